@@ -1,0 +1,11 @@
+namespace Intuit.QBDT.Webconnector.Version
+{                      
+    /// <summary>
+    /// web connector decoration 
+    /// </summary>
+    internal class WebConnectorVersion
+	{
+		public const string WC_VER = "3.0.0.94";
+        public const string WC_COPYRIGHT = "Copyright © 2020";
+	}
+}

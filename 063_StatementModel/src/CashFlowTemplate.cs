@@ -1,0 +1,21 @@
+namespace StatementModel
+{
+	/// <summary>
+	/// Cash-flow variant of Template: supplies the statement instance and the account filter.
+	/// </summary>
+	public class CashFlowTemplate : StatementModel.Template
+	{
+		protected override Statement CreateStatementInstance()
+		{
+			return new CashFlowStatement();
+		}
+		/// <summary>
+		/// Filters the imported master chart down to accounts tagged for the cash-flow statement
+		/// type.
+		/// </summary>
+		protected override Quatalor.Common.QBAccess.AccountCollection GetAccountsForStatementType(Quatalor.Common.QBAccess.AccountCollection masterAccounts)
+		{
+			return masterAccounts.GetAccountsForStatementType(Quatalor.Common.StatementTypes.CashFlowStmt);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace StatementModel {
+	/// <summary>
+	/// Enum containing the different possible orientations
+	/// </summary>
+	public enum Orientation {
+		None,
+		Landscape,
+		Portrait
+	}
+}

@@ -1,0 +1,60 @@
+namespace StatementModel.Properties
+{
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class ErrorMessageResources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal ErrorMessageResources()
+        {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if ((object.ReferenceEquals(resourceMan, null)))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("StatementModel.Properties.ErrorMessageResources", typeof(global::StatementModel.Properties.ErrorMessageResources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string InvalidColumn
+        {
+            get
+            {
+                return ResourceManager.GetString("InvalidColumn", resourceCulture);
+            }
+        }
+
+        internal static string InvalidRow
+        {
+            get
+            {
+                return ResourceManager.GetString("InvalidRow", resourceCulture);
+            }
+        }
+    }
+}
