@@ -1,4 +1,4 @@
-using QBSeedPubCommon;
+// using QBSeedPubCommon;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

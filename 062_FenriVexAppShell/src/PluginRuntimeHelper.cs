@@ -1,5 +1,5 @@
 using System;
-using QBSeedPubCommon;
+// using QBSeedPubCommon;
 using System.Dynamic;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;

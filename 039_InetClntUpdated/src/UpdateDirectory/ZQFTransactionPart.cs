@@ -67,12 +67,12 @@ namespace InetClntUpdated.UpdateDirectory
 
         public int GetHeaderChunkSize()
         {
-            return InetClntUpdated.Utils.CommonMethods.ConvertStringToInt(HeaderChunk.HeaderChunkSize);
+            return CommonMethods.ConvertStringToInt(HeaderChunk.HeaderChunkSize);
         }
 
         public int GetDataChunkSize()
         {
-            return InetClntUpdated.Utils.CommonMethods.ConvertStringToInt(HeaderChunk.DataChunkSize);
+            return CommonMethods.ConvertStringToInt(HeaderChunk.DataChunkSize);
         }
 
         public static String CopyAndPad(String sourceString, int length)
@@ -137,56 +137,56 @@ namespace InetClntUpdated.UpdateDirectory
 
             try
             {
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 3, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 3, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.HeaderChunkSize = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 8, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 8, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.DataChunkSize = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.HeaderVersion = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.ServiceID = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 2, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.SubServiceID = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 10, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 10, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.PartID = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 5, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 5, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
                 headerChunk.Error = readData;
 
 
-                eRet = InetClntUpdated.Utils.CommonMethods.ReadFileData(file, fileBeginPos, 20, ref readData);
+                eRet = CommonMethods.ReadFileData(file, fileBeginPos, 20, ref readData);
                 if (eRet != InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError)
                     return eRet;
 
@@ -220,7 +220,7 @@ namespace InetClntUpdated.UpdateDirectory
             InetClntUpdated.Utils.CommonEnumAndConstants.QFError qfError = InetClntUpdated.Utils.CommonEnumAndConstants.QFError.ICNoError;
             try
             {
-                qfError = (InetClntUpdated.Utils.CommonEnumAndConstants.QFError)InetClntUpdated.Utils.CommonMethods.ConvertStringToInt(HeaderChunk.Error);
+                qfError = (InetClntUpdated.Utils.CommonEnumAndConstants.QFError)CommonMethods.ConvertStringToInt(HeaderChunk.Error);
             }
             catch (Exception e)
             {
