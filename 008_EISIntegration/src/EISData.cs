@@ -401,9 +401,9 @@ namespace EISIntegration
             EISIntegration.AccountInterfaceServiceRef.CustomerAccount[] CustAcctCol = ProxyCaller.CustAcctColl;
             if (CustAcctCol.Length > 0)
             {
-                // The first returned account is always the one whose product account is used for
-                // the billing profile lookup.
-                int GroupHostId = 0;
+                // The account GetCustomerDetails chose by CAN (the first one when none matches, as with a
+                // single account) gives the product account for the billing profile lookup.
+                int GroupHostId = Math.Max(0, Array.FindIndex(CustAcctCol, a => a.customerAccountNumber == CAN));
 
                 EISIntegration.CommerceInterfaceServiceRef.BillingProfile[] BillingProfileObj = ProxyCaller.LookUpBillingProfile(CustAcctCol[GroupHostId].productAccount);
 

@@ -70,8 +70,8 @@ namespace ScheduledTasks
             {
                 ScheduledTaskTrace.Info("DailySchedule : IsDue : case Fail ");
                 // Any other status is handled as a failure. The schedule stays due while
-                // RetryCount is 0 through 5 inclusive, with no time check at all.
-                if (RetryCount <= GetMaxRetries())
+                // RetryCount is below GetMaxRetries, with no time check at all.
+                if (RetryCount < GetMaxRetries())
                 {
                     retDueVal = true;
                 }
@@ -112,9 +112,10 @@ namespace ScheduledTasks
                     currentScheduledTime = (currentTime.Value).AddHours(-1 * (tsDelta.Hours));
                 }
 
-                // Minutes and seconds are dropped so the slot falls on the hour.
+                // Minutes, seconds and milliseconds are dropped so the slot falls on the hour.
                 currentScheduledTime = currentScheduledTime.Value.AddMinutes(-1 * currentScheduledTime.Value.Minute);
                 currentScheduledTime = currentScheduledTime.Value.AddSeconds(-1 * currentScheduledTime.Value.Second);
+                currentScheduledTime = currentScheduledTime.Value.AddMilliseconds(-1 * currentScheduledTime.Value.Millisecond);
             }
             else
             {

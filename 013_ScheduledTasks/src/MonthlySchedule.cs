@@ -87,9 +87,9 @@ namespace ScheduledTasks
             else
             {
                 ScheduledTaskTrace.Info("MonthlySchedule : IsDue : case Fail ");
-                // The failure case ignores time. The schedule is due while RetryCount is 0 through
-                // 5.
-                if (RetryCount <= GetMaxRetries())
+                // The failure case ignores time. The schedule is due while RetryCount is below
+                // GetMaxRetries.
+                if (RetryCount < GetMaxRetries())
                 {
                     retDueVal = true;
                 }

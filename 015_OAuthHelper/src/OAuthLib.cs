@@ -74,6 +74,8 @@ namespace OAuthHelper
             // secret from Settings.
             IOAuthSession session = OAuthUtils.GetRequestToken(environ, out requestToken);
 
+            // A verifier left from an earlier grant must not count for this one.
+            Settings.Default.VERIFIER_CODE = String.Empty;
             // This opens a WPF browser window to display the authorization grant page.
             OpenGrantPageWithWPFBrowser(session, requestToken);
 
@@ -106,10 +108,10 @@ namespace OAuthHelper
             IToken requestToken;
             IOAuthSession session = OAuthUtils.GetRequestToken(environ, out requestToken);
 
+            Settings.Default.VERIFIER_CODE = String.Empty;
             // This opens a WPF browser window to display the authorization grant page.
             OpenGrantPageWithWPFBrowser(session, requestToken);
-            // Empty if the user closed the window without granting, unless a verifier remains from
-            // an earlier run.
+            // Empty if the user closed the window without granting.
             oauthVerifier = Settings.Default.VERIFIER_CODE;
 
             if (!String.IsNullOrEmpty(Settings.Default.VERIFIER_CODE))

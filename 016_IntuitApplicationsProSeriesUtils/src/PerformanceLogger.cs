@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using Intuit.Applications.ProSeries.UtilsIni;
-using Intuit.Applications.ProSeries.UtilsIni.Interfaces;
+using Intuit.Applications.ProSeries.Utils.Ini.Interfaces;
 using log4net;
 
 namespace Intuit.Applications.ProSeries.UtilsLog

@@ -737,19 +737,19 @@ namespace OnBoardingServiceAccess.Consumer
 			extractMasterAccountResult.SubscriptionService = new List<SubAccount>();
 			
 			var creditCardAccount = new SubAccount();
-			creditCardAccount.ServiceType = ServiceTypeEnum.creditcard;
+			creditCardAccount.ServiceType = ServiceTypeEnum.CreditCard;
 			creditCardAccount.AccountNumber = responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_CREDITCARD_ACCOUNT_NUMBER];
 			creditCardAccount.Status = GetSubscriptionAccountStatusEnumFromString(responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_CREDITCARD_STATUS]);
 			extractMasterAccountResult.SubscriptionService.Add(creditCardAccount);
 			
 			var checkAccount = new SubAccount();
-			checkAccount.ServiceType = ServiceTypeEnum.check;
+			checkAccount.ServiceType = ServiceTypeEnum.Check;
 			checkAccount.AccountNumber = responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_CHECK_ACCOUNT_NUMBER];
 			checkAccount.Status = GetSubscriptionAccountStatusEnumFromString(responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_CHECK_STATUS]);
 			extractMasterAccountResult.SubscriptionService.Add(checkAccount);
 			
 			var ipnAccount = new SubAccount();
-			ipnAccount.ServiceType = ServiceTypeEnum.inventoryservice;
+			ipnAccount.ServiceType = ServiceTypeEnum.IPN;
 			ipnAccount.AccountNumber = responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_IPN_ACCOUNT_NUMBER];
 			ipnAccount.Status = GetSubscriptionAccountStatusEnumFromString(responseElementsAndValues[RESPONSENODE_MASTER_ACCOUNT_IPN_STATUS]);
 			extractMasterAccountResult.SubscriptionService.Add(ipnAccount);
@@ -787,27 +787,27 @@ namespace OnBoardingServiceAccess.Consumer
 			switch (merchantOrderStatus)
 			{
 				case "Approved":
-					return DecisionEnum.approved;
+					return DecisionEnum.Approved;
 				case "Boarded":
-					return DecisionEnum.boarded;
+					return DecisionEnum.Boarded;
 				case "Closed":
-					return DecisionEnum.closed;
+					return DecisionEnum.Closed;
 				case "Complete":
-					return DecisionEnum.complete;
+					return DecisionEnum.Complete;
 				case "Created":
-					return DecisionEnum.created;
+					return DecisionEnum.Created;
 				case "Declined":
-					return DecisionEnum.declined;
+					return DecisionEnum.Declined;
 				case "Error":
-					return DecisionEnum.error;
+					return DecisionEnum.Error;
 				case "InReview":
-					return DecisionEnum.inreview;
+					return DecisionEnum.InReview;
 				case "Processing":
-					return DecisionEnum.processing;
+					return DecisionEnum.Processing;
 				case "Withdrawn":
-					return DecisionEnum.withdrawn;
+					return DecisionEnum.Withdrawn;
 				default:
-					return DecisionEnum.closed;
+					return DecisionEnum.Closed;
 			}
 		}
 		
@@ -822,11 +822,11 @@ namespace OnBoardingServiceAccess.Consumer
 			switch (merchantOrderAttachUserType)
 			{
 				case "New":
-					return AttachUserType.NEW;
+					return AttachUserType.New;
 				case "Upgrador":
-					return AttachUserType.UPGRADOR;
+					return AttachUserType.Upgrador;
 				default:
-					return AttachUserType.NEW;
+					return AttachUserType.New;
 			}
 		}
 

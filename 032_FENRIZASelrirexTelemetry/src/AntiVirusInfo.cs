@@ -48,7 +48,7 @@ namespace FENRIZA.Selrirex.Telemetry
                 osArchitectureVal = "Error";
                 string msg = "Error while getting os architecture details";
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("{0}{1}", msg, exception.ToString());
+                logger.LogError("AntiVirusInfo", "{0}{1}", msg, exception.ToString());
             }
 
             return osArchitectureVal;
@@ -163,7 +163,7 @@ namespace FENRIZA.Selrirex.Telemetry
             {
                 string msg = "Error while reporting antivirus details to service";
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("{0}{1}", msg, exception.ToString());
+                logger.LogError("AntiVirusInfo", "{0}{1}", msg, exception.ToString());
             }
         }
 
@@ -191,7 +191,7 @@ namespace FENRIZA.Selrirex.Telemetry
             {
                 var msg = @"Error while dispatching antivirus details to service";
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("{0}{1}", msg, exception.ToString());
+                logger.LogError("AntiVirusInfo", "{0}{1}", msg, exception.ToString());
             }
 
         }
@@ -226,7 +226,7 @@ namespace FENRIZA.Selrirex.Telemetry
             {
                 string msg = "Error while Creating or Appending antivirus details file";
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("{0}{1}", msg, exception.ToString());
+                logger.LogError("AntiVirusInfo", "{0}{1}", msg, exception.ToString());
             }
         }
 

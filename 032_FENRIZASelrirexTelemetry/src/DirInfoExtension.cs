@@ -60,13 +60,12 @@ namespace FENRIZA.Selrirex.Telemetry
 
         public static int TryGetRemoteProtocolInformation(this DirectoryInfo fi, out FILE_REMOTE_PROTOCOL_INFORMATION f)
         {
+            int error = 0;
             f = new FILE_REMOTE_PROTOCOL_INFORMATION();
             if (g_handle != new IntPtr(-1))
             {
                 // Version 2 of the structure is used from Windows 8 (6.2) onward, else version 1.
-                // This check compares Major and Minor separately, so 10.0 fails the Minor test and
-                // gets version 1.
-                if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor >= 2)
+                if (Environment.OSVersion.Version >= new Version(6, 2))
                 {
                     f.StructureVersion = 2;
                 }
@@ -79,16 +78,15 @@ namespace FENRIZA.Selrirex.Telemetry
                 f.StructureSize = (ushort)Marshal.SizeOf(f);
                 if (NativeMethods.GetFileInformationByHandleEx(g_handle, FILE_INFO_BY_HANDLE_CLASS.FileRemoteProtocolInfo, ref f, f.StructureSize) == 0)
                 {
-                    Marshal.GetLastWin32Error();
+                    error = Marshal.GetLastWin32Error();
                 }
             }
             else
             {
-                Marshal.GetLastWin32Error();
+                error = Marshal.GetLastWin32Error();
             }
-            // Returns 0 whether or not the native call succeeded. On failure, f keeps only the
-            // version and size set above.
-            return 0;
+            // On failure, f keeps only the version and size set above.
+            return error;
         }
 
         public static string FinalPathName(this DirectoryInfo fi)
@@ -97,7 +95,7 @@ namespace FENRIZA.Selrirex.Telemetry
             int flags = 0;
             if (g_handle != new IntPtr(-1))
             {
-                finalPath = NativeWrapped.GetFinalPathNameByHandle(g_handle, flags, 0);
+                finalPath = NativeWrapped.GetFinalPathNameByHandle(g_handle, 0, flags);
             }
             return finalPath;
         }

@@ -49,7 +49,7 @@ namespace FENRIZA.Selrirex.Telemetry
                 var logger = Factory.GetInstance<ILogger>();
                 // Only the message is passed as a format argument, so the stack trace is not
                 // logged.
-                logger.LogError("exception occured while initializing applicationleveldata", ex.Message);
+                logger.LogError("InitTelemetry", "exception occured while initializing applicationleveldata {0}", ex.Message);
 
             }
             return retVal;
@@ -74,7 +74,7 @@ namespace FENRIZA.Selrirex.Telemetry
             catch (Exception ex)
             {
                 var logger = Factory.GetInstance<ILogger>();
-                logger.LogError("exception occured while initializing applicationleveldata", ex.Message);
+                logger.LogError("InitTelemetry", "exception occured while initializing applicationleveldata {0}", ex.Message);
 
             }
             return retVal;

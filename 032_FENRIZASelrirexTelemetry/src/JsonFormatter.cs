@@ -75,7 +75,7 @@ namespace FENRIZA.Selrirex.Telemetry
             catch (System.Exception ex)
             {
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("exception occured while formatting msg to json format", ex.Message);
+                logger.LogError("JsonFormatter", "exception occured while formatting msg to json format {0}", ex.Message);
             }
 
             return data;

@@ -37,19 +37,19 @@ namespace FENRIZA.Selrirex.Telemetry
         }
 
         /// <summary>
-        /// The callBack argument is not forwarded. Send failures are logged and not rethrown.
+        /// callBack gets the status of the upload. Send failures are logged and not rethrown.
         /// </summary>
         public void LogAsync(string scenario, string message, MessageType type, IDictionary<string, string> basicLogData, IDictionary<string, string> additionalLogData, Action<CLSResponse> callBack = null)
         {
             string data = JsonFormatter.FormatData(scenario, message, selrirexAppName, type, basicLogData, additionalLogData);
             try
             {
-                SendDataAsync(data);
+                SendDataAsync(data, status => callBack?.Invoke(new CLSResponse { CLSStatus = status }));
             }
             catch (Exception ex)
             {
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("exception occured while posting data to trinity", ex.Message);
+                logger.LogError("Telemetry", "exception occured while posting data to trinity {0}", ex.Message);
             }
         }
 
@@ -78,7 +78,7 @@ namespace FENRIZA.Selrirex.Telemetry
             catch (System.Exception ex)
             {
                 ILogger logger = Factory.GetInstance<ILogger>();
-                logger.LogError("exception occured while posting data to trinity", ex.Message);                
+                logger.LogError("Telemetry", "exception occured while posting data to trinity {0}", ex.Message);                
             }
             return cls;
         }

@@ -1,4 +1,3 @@
-using Intuit.Qb.FeaturesSharedLib;
 using Intuit.FenriVex.RecommendationsLib.Interfaces;
 using ManagedCommon.Utils.Tracing;
 using System;

@@ -17,12 +17,12 @@ namespace Intuit.FenriVex.QBRecommendations
         {
             get
             {
-                return EngineThreadSupport.ImplicitlyThreadSafe;
+                return EngineThreadSupport.ForeGround | EngineThreadSupport.BackGround;
             }
         }
 
         /// <summary>
-        /// Completed only when the store returns at least one valid message; an empty reply, no
+        /// Succeeded only when the store returns at least one valid message; an empty reply, no
         /// parsed entries or any exception all give Failed with null recommendations.
         /// </summary>
         public virtual ProviderStatus GetRecommendations(string contextId, IDictionary<string, string> reParameters, out IList<Recommendation> recommendations)
@@ -41,7 +41,7 @@ namespace Intuit.FenriVex.QBRecommendations
                     recommendations = MessageData.FromXml(msgData);
                     if (recommendations.Count > 0)
                     {
-                        recoProviderStatus = ProviderStatus.Completed;
+                        recoProviderStatus = ProviderStatus.Succeeded;
                     }
                     else
                     {

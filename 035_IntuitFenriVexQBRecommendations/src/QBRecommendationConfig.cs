@@ -49,7 +49,7 @@ namespace Intuit.FenriVex.QBRecommendations
             {
                 // Every failure is logged and swallowed, so startup continues without
                 // recommendations.
-                TraceMessage.Info("Error during initializing recommendation library context;" + ex.ToString());
+                TraceMessage.Error("Error during initializing recommendation library context;" + ex.ToString());
             }
             finally
             {

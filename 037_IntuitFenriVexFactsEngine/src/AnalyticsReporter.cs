@@ -5,6 +5,7 @@ namespace Intuit.FenriVex.FactsEngine
     using System.Globalization;
     using CLSCLientLibrary;
     using Intuit.FenriVex.FactsEngine.Interfaces;
+    using FactsEngineUid = Intuit.FenriVex.EventUploader.FactsEngineUid;
 
     /// <summary>
     /// Collects every fact from a store and uploads it in one batch, then optionally uploads a

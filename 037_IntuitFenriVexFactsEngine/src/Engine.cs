@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using Intuit.FenriVex.FactsEngine.Interfaces;
+using FactsEngineUid = Intuit.FenriVex.EventUploader.FactsEngineUid;
 
 namespace Intuit.FenriVex.FactsEngine
 {

@@ -107,16 +107,12 @@ namespace Intuit.FenriVex.FactsEngine
                 IdentifierName, IdentifierDescription, IdentifierGroup, SourceTypeName, SourceTypeContext);
         }
 
-        /// <summary>
-        /// Description and group are hashed without a null guard, so a definition built with a null
-        /// one throws here.
-        /// </summary>
         public override int GetHashCode()
         {
             int hashcode = 0;
             hashcode ^= this.IdentifierName.GetHashCode();
-            hashcode ^= this.IdentifierDescription.GetHashCode();
-            hashcode ^= this.IdentifierGroup.GetHashCode();
+            hashcode ^= (this.IdentifierDescription ?? string.Empty).GetHashCode();
+            hashcode ^= (this.IdentifierGroup ?? string.Empty).GetHashCode();
             hashcode ^= this.SourceTypeName.GetHashCode();
             hashcode ^= (this.SourceTypeContext ?? string.Empty).GetHashCode();
             hashcode ^= (this.Query ?? string.Empty).GetHashCode();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using Intuit.FenriVex.FactsEngine.Crypto;
+using CLSCLientLibrary.Crypto;
 using Intuit.FenriVex.FactsEngine.Interfaces;
 using Action = System.Action;
 
@@ -60,8 +60,6 @@ namespace Intuit.FenriVex.FactsEngine
         /// <param name="pathToFactDefinitionsFile">File from which fact definition are loaded</param>
         public FactDefinitionProvider(string pathToFactDefinitionsFile)
         {
-            // The list is created once and never replaced, so a reload appends to the same
-            // instance rather than starting from empty.
             this.listOfFactDefinitions = new List<FactDefinition>();
             this.isInitialized = false;
             this.pathToFactDefinitionsFile = pathToFactDefinitionsFile;
@@ -101,8 +99,8 @@ namespace Intuit.FenriVex.FactsEngine
         /// </summary>
         public void ReloadDefinitions()
         {
-            // Only clears the flag; the existing list is not cleared, so the next access adds the
-            // freshly loaded definitions to those already held.
+            // The next access loads the definitions afresh into the emptied list.
+            this.listOfFactDefinitions.Clear();
             this.isInitialized = false;
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Intuit.FenriVex.FactsEngine.Crypto;
+using CLSCLientLibrary.Crypto;
 using Intuit.FenriVex.FactsEngine.Interfaces;
 
 

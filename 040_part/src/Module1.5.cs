@@ -23,7 +23,6 @@ using SetUp.Utils;
 using std;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using ManagedCommon = Intuit.FenriVex.ManagedCommon;
 
 internal partial class Module1
 {

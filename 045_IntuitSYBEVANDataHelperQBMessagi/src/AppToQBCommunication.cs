@@ -105,8 +105,8 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
 		{
 			AssertIsOpen();
 
-			// Delete clears the block after reading and Keep leaves it for another reader.
-			QBSharedMemory.DataSecurity dataSecurityLevel = (clearMemory) ? QBSharedMemory.DataSecurity.Delete : QBSharedMemory.DataSecurity.Keep;
+			// ClearMemory clears the block after reading; without it the block stays for another reader.
+			QBSharedMemory.DataSecurity dataSecurityLevel = (clearMemory) ? QBSharedMemory.DataSecurity.ClearMemory : 0;
 
 			string retData = m_sharedMemory.RetrieveFromMemory(dataSecurityLevel);
 

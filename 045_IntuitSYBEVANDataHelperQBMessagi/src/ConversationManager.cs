@@ -5,6 +5,9 @@ using System.Windows.Forms;
 
 namespace Intuit.SYBEVAN.DataHelper.QBMessaging
 {
+	public delegate void UserEventHandler(object sender, UserEventArgs e);
+	public delegate void QBMsgParamDelegate(QBIMMsg msg);
+
 	public class UserEventArgs : EventArgs
 	{
 		private QBMsgAddressee m_user;
@@ -571,8 +574,8 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
 					}
 				default:
 					{
-						// we only support action messages here, so ignore if it begins with QBInterAppCmds.ActionsToQB.SEND_MSG
-						if (QBInterAppCmds.ActionsToQB.SEND_MSG > e.Msg.Action)
+						// we only support action messages here, so ignore if it begins with QBInterAppCmds.ActionsToQB.SEND_TEXT
+						if (QBInterAppCmds.ActionsToQB.SEND_TEXT > e.Msg.Action)
 						{
 							Logger.WriteToLog("Received action {0} from user {1}", e.Msg.Action, e.Msg.Sender.Name);
 							OnActionReceived(e);

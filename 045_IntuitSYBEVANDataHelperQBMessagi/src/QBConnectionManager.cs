@@ -5,6 +5,7 @@ using System.Threading;
 namespace Intuit.SYBEVAN.DataHelper.QBMessaging
 {
     public delegate void IMMsgReceivedHandler(object sender, IMMsgReceivedEventArgs e);
+    public delegate void ParentAppDisconnectHandler();
 
     public class IMMsgReceivedEventArgs : EventArgs
     {

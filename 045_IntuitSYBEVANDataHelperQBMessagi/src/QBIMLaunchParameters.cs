@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
+using Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService;
 using Intuit.SYBEVAN.DataHelper.QBMessaging.SharedMemory;
 
 namespace Intuit.SYBEVAN.DataHelper.QBMessaging

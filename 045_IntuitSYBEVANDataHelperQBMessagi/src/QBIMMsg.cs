@@ -156,6 +156,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             Action = copy.Action;
             Xtra = copy.Xtra;
             ConvId = copy.ConvId;
+            Version = copy.Version;
         }
 
         public QBIMMsg Clone()

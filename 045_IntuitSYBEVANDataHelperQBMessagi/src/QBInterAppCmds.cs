@@ -49,7 +49,44 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             /// <summary>
             /// Close any open company files.
             /// </summary>
-            FORCE_CLOSE_COMPANY_FILE = (uint)205
+            FORCE_CLOSE_COMPANY_FILE = (uint)205,
+            // Requests the messenger relays to the other users (same values as in ActionsToQB).
+            /// <summary>
+            /// Gather this user's status and send it to the other users.
+            /// </summary>
+            QBMsgStatusReport = (uint)108,
+            /// <summary>
+            /// Ask the other users which company files they have open.
+            /// </summary>
+            QBMsgShowCompanyFile = (uint)109,
+            /// <summary>
+            /// Ask the other users to save and close the company file.
+            /// </summary>
+            QBMsgCloseCompanyFileAfterSave = (uint)110,
+            /// <summary>
+            /// The database connection went stale.
+            /// </summary>
+            QBMsgDBConnectionStale = (uint)112,
+            /// <summary>
+            /// Show the messenger here and with the other users.
+            /// </summary>
+            ExitClear = (uint)120,
+            /// <summary>
+            /// Hide the messenger here and with the other users.
+            /// </summary>
+            ExitNotClear = (uint)121,
+            /// <summary>
+            /// Bring the messenger's main window forward.
+            /// </summary>
+            QBMsgOpenConversationWindow = (uint)122,
+            /// <summary>
+            /// Closes the messenger (SHUTDOWN).
+            /// </summary>
+            QBMsgExitApp = SHUTDOWN,
+            /// <summary>
+            /// Open a conversation with the users and text of the QBAppUserTextMsg in shared memory (CREATE_MSG).
+            /// </summary>
+            QBMsgOpenMessagingUI = CREATE_MSG
         };
 
         /// <summary>
@@ -88,11 +125,63 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             /// After QB logoff dialog times out or is cancelled.
             /// </summary>
             QBIM_NOTIFY_CANCEL_LOGOFFMSG = (uint)107,
+            /// <summary>
+            /// This user's status report (text "company~message~announcement~extra").
+            /// </summary>
+            QBMsgStatusReport = (uint)108,
+            /// <summary>
+            /// Request to show which company files are open.
+            /// </summary>
+            QBMsgShowCompanyFile = (uint)109,
+            /// <summary>
+            /// Request to save and close the company file.
+            /// </summary>
+            QBMsgCloseCompanyFileAfterSave = (uint)110,
+            /// <summary>
+            /// Request to close the company file when possible.
+            /// </summary>
+            QBMsgCloseCompanyFileWhenPossible = (uint)111,
+            /// <summary>
+            /// The database connection went stale.
+            /// </summary>
+            QBMsgDBConnectionStale = (uint)112,
+            /// <summary>
+            /// Show the messenger.
+            /// </summary>
+            QBMsgShowFenriVexMessenger = (uint)113,
+            /// <summary>
+            /// Hide the messenger.
+            /// </summary>
+            QBMsgHideFenriVexMessenger = (uint)114,
+            /// <summary>
+            /// The admin closes the company file.
+            /// </summary>
+            AdminCloseCompanyFile = (uint)115,
+            /// <summary>
+            /// The admin cancelled closing the company file.
+            /// </summary>
+            CancelCoCloseMsg = (uint)116,
+            /// <summary>
+            /// The admin's message about closing the company file.
+            /// </summary>
+            AdminMsgForCloseCompanyFile = (uint)117,
+            /// <summary>
+            /// The admin's message about closing the company file, as sent.
+            /// </summary>
+            AdminMsgForCloseCo_sent = (uint)118,
+            /// <summary>
+            /// The admin's session can close; refreshes the notice without blocking.
+            /// </summary>
+            CanAdminSessionClose = (uint)119,
             // QB_CHAT_SUPPORT
             /// <summary>
             /// Text message between two clients.
             /// </summary>
             SEND_TEXT = (uint)200,
+            /// <summary>
+            /// A text message received (SEND_TEXT).
+            /// </summary>
+            MsgReceived = SEND_TEXT,
             /// <summary>
             /// Close any open company files.
             /// </summary>

@@ -137,7 +137,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             string strWrite = string.Format(kReadSQL, whichPref.ToString(), EscapeSqlLiteral(userName));
             // Anything other than success with data, such as an absent row or an error, falls back
             // to the default.
-            if (DBConnection.Result.SuccessWithData != m_dbConnection.SqlReadString(strWrite, out retValue))
+            if (SqlErrorId.kSuccess != m_dbConnection.SqlReadString(strWrite, out retValue))
             {
                 retValue = defaultValue;
             }

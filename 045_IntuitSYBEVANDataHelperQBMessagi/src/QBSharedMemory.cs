@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService;
 using Intuit.SYBEVAN.DataHelper.QBMessaging.SharedMemory;
 
 namespace Intuit.SYBEVAN.DataHelper.QBMessaging

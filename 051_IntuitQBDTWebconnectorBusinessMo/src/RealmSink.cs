@@ -79,13 +79,13 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 			{
 				Log.Debug(string.Format("WSS connection established for RealmId: {0}", request.RealmId));
 				response.Message = "Create WSSConnection Request Processed";
-				response.StatusCode = ResponseStatusCodes.ok;
+				response.StatusCode = ResponseStatusCodes.StatusSuccess;
 			}
 			else
 			{
 				Log.Error(string.Format("Failed to create WSS connection for RealmId: {0}", request.RealmId));
 				response.Message = "Failed to process create WSS connection request";
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 			}
 
 			return response;
@@ -114,7 +114,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 				{
 					Log.Debug(string.Format("CreateWssConnection: Wss connection exists for RealmId: {0}", request.RealmId));
 					response = new  ServiceResponse();
-					response.StatusCode = ResponseStatusCodes.ok;
+					response.StatusCode = ResponseStatusCodes.StatusSuccess;
 					response.Message = "Wss connection exists for this Realm";
 				}
 				else
@@ -129,7 +129,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 			{
 				Log.Error(string.Format("Failed to create wss connection for RealmId: {0}", realmId), ex);
 				response = new  ServiceResponse();
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 				response.HResult = ex.HResult;
 				response.Message = ex.Message;
 			}
@@ -162,28 +162,28 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 					if (RemoteConnectionCollection.IsAppSubscribed (request.RealmId, appData.AppId, TimeSpan.FromSeconds (7)))
 					{
 						Log.Debug(string.Format("App subscribed successfully. RealmId: {0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
-						response.StatusCode = ResponseStatusCodes.ok;
+						response.StatusCode = ResponseStatusCodes.StatusSuccess;
 						response.Message = "App Subscription Successful";
 						LogTrackingHelper.AddTracking("Setup Done.","AppSubscribed" , "RealmId", realmId, "AppId", AppId);
 					}
 					else
 					{
 						Log.Error(string.Format("Failed to subscribe App. RealmId: {0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
-						response.StatusCode = ResponseStatusCodes.error;
+						response.StatusCode = ResponseStatusCodes.StatusError;
 						response.Message = "Failed to process App Subscription request";
 					}
 				}
 				else
 				{
 					Log.Error(string.Format("Connection subscription request for a realm which is disabled. RealmId: {0}, AppID: {1}",realmId, AppId ));
-					response.StatusCode = ResponseStatusCodes.error;
+					response.StatusCode = ResponseStatusCodes.StatusError;
 					response.Message = "Connection subscription request for a realm which is disabled";
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.Error(string.Format("Failed to subscribe for RealmId: {0}, AppId {1}", realmId, AppId), ex);
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 				response.HResult = ex.HResult;
 				response.Message = ex.Message;
 			}
@@ -198,26 +198,26 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 				if (ConfigManager.IsRealmEnabled(request.RealmId))
 				{
 
-					Log.Debug(string.Format("Received unsubscription request for App: {0}, RealmId: {1}", request.AppInfo.Id, request.RealmId));
+					Log.Debug(string.Format("Received unsubscription request for App: {0}, RealmId: {1}", request.AppId, request.RealmId));
 					// The app is removed from the configuration before it is unsubscribed
 					// remotely. If the remote call throws, the configuration change remains and an
 					// error is returned.
-					ConfigManager.RemoveQBAppData (request.RealmId, request.AppInfo.Id);
-					RemoteConnectionCollection.UnSubscribe (request.RealmId, request.AppInfo.Id);
-					response.StatusCode = ResponseStatusCodes.ok;
+					ConfigManager.RemoveQBAppData (request.RealmId, request.AppId);
+					RemoteConnectionCollection.UnSubscribe (request.RealmId, request.AppId);
+					response.StatusCode = ResponseStatusCodes.StatusSuccess;
 					response.Message = string.Empty;
 				}
 				else
 				{
 					Log.Error(string.Format("Connection unsubscription request for a realm which is disabled. RealmId: {0}", request.RealmId));
-					response.StatusCode = ResponseStatusCodes.error;
+					response.StatusCode = ResponseStatusCodes.StatusError;
 					response.Message = "Connection unsubscription request for a realm which is disabled";
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.Error("Failed to unsubscribe", ex);
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 				response.HResult = ex.HResult;
 				response.Message = ex.Message;
 			}
@@ -260,7 +260,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 						var AppStatusAPIresult = WebConnectorAPIs.getAppStatus (request.RealmId, headers, subscribedApps);
 						if (AppStatusAPIresult.Item1 == HttpStatusCode.OK) {
 							status.AnyAppUnableToConnect = false;
-							response.StatusCode = ResponseStatusCodes.ok;
+							response.StatusCode = ResponseStatusCodes.StatusSuccess;
 							if (request.IncludeAppStatus) {
 								RealmAppStatus realmStatus = null;
 								try {
@@ -284,13 +284,13 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 					response.Message = JsonConvert.SerializeObject (status);
 					// The status code is ok whenever a status was built. A failed app-status call
 					// shows up only as AnyAppUnableToConnect inside the serialized message.
-					response.StatusCode = ResponseStatusCodes.ok;
+					response.StatusCode = ResponseStatusCodes.StatusSuccess;
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.Error("Failed to create wss connection", ex);
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 				response.HResult = ex.HResult;
 				response.Message = ex.Message;
 			}
@@ -308,15 +308,15 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 			try
 			{
 				realmId = request.RealmId;
-				appId = request.AppId;
+				appId = request.AppInfo.Id;
 				LogTrackingHelper.AddTracking("Reconnect Request","ReconnectRequest", "RealmId", realmId, "AppId", appId);
 				RealmGroup configRealm = ConfigManager.GetRealm(request.RealmId);
-				QBAppData configApp = ConfigManager.GetQBAppData (request.RealmId, request.AppId);
+				QBAppData configApp = ConfigManager.GetQBAppData (request.RealmId, request.AppInfo.Id);
 				// Reconnect needs both the realm and this app to be stored already. Otherwise an
 				// error is returned without touching any connection.
 				if ( configRealm != null && configApp != null)
 				{
-					Log.Debug(string.Format("ReconnectWssConnection: Received Reconnect wss connection request for App: {0}, RealmId: {1}", request.AppId, request.RealmId));
+					Log.Debug(string.Format("ReconnectWssConnection: Received Reconnect wss connection request for App: {0}, RealmId: {1}", request.AppInfo.Id, request.RealmId));
 					string Unprotect_Id_slot = DataProtection.Unprotect(configRealm.IdSlot);
 					// A reconnect is done when the stored IdSlot, unprotected, differs from the
 					// decoded IdSlot in the request, or when the realm has no live connection. If
@@ -336,40 +336,40 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services
 						// checks below decide the response, so the waits together add up to at
 						// most the 3.5 + 3.5 seconds given.
 						RemoteConnectionCollection.IsConnected(request.RealmId, TimeSpan.FromSeconds(3.5));
-						RemoteConnectionCollection.IsAppSubscribed(request.RealmId, request.AppId, TimeSpan.FromSeconds(3.5));
-						if (RemoteConnectionCollection.IsConnected(request.RealmId) && RemoteConnectionCollection.IsAppSubscribed(request.RealmId, request.AppId))
+						RemoteConnectionCollection.IsAppSubscribed(request.RealmId, request.AppInfo.Id, TimeSpan.FromSeconds(3.5));
+						if (RemoteConnectionCollection.IsConnected(request.RealmId) && RemoteConnectionCollection.IsAppSubscribed(request.RealmId, request.AppInfo.Id))
 						{
 							response.Message = "App Reconnect Request Processed successfully";
-							response.StatusCode = ResponseStatusCodes.ok;
-							Log.Debug(string.Format("Reconnect successful for RealmId:{0}, AppId: {1}", request.RealmId, request.AppId));
+							response.StatusCode = ResponseStatusCodes.StatusSuccess;
+							Log.Debug(string.Format("Reconnect successful for RealmId:{0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
 							LogTrackingHelper.AddTracking("Reconnect Success", "ReconnectSuccess", "RealmId", realmId, "AppId", appId);
 						}
 						else
 						{
 							response.Message = "App Reconnect Request Processed with error or timeout";
-							response.StatusCode = ResponseStatusCodes.error;
-							Log.Error(string.Format("Reconnect Failed or timedout for RealmId:{0}, AppId: {1}", request.RealmId, request.AppId));
+							response.StatusCode = ResponseStatusCodes.StatusError;
+							Log.Error(string.Format("Reconnect Failed or timedout for RealmId:{0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
 						}
 					}
 					else
 					{
-						response.StatusCode = ResponseStatusCodes.ok;
+						response.StatusCode = ResponseStatusCodes.StatusSuccess;
 						response.Message = "Connection Already exists";
-						Log.Debug(string.Format("Same connection exists for RealmId: {0}, AppId: {1}", request.RealmId, request.AppId));
+						Log.Debug(string.Format("Same connection exists for RealmId: {0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
 						LogTrackingHelper.AddTracking("Reconnect with same credentials", "ReconnectSuccess", "RealmId", realmId, "AppId", appId);
 					}
 				}
 				else
 				{
-					Log.Error(string.Format("Wss connection does not exists for RealmId: {0}, AppId: {1}", request.RealmId, request.AppId));
-					response.StatusCode = ResponseStatusCodes.error;
+					Log.Error(string.Format("Wss connection does not exists for RealmId: {0}, AppId: {1}", request.RealmId, request.AppInfo.Id));
+					response.StatusCode = ResponseStatusCodes.StatusError;
 					response.Message = "Wss connection does not exist for this AppId";
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.Error(string.Format("Failed to reconnect wss connection for RealmId: {0}, AppId: {1}", realmId, appId), ex);
-				response.StatusCode = ResponseStatusCodes.error;
+				response.StatusCode = ResponseStatusCodes.StatusError;
 				response.HResult = ex.HResult;
 				response.Message = ex.Message;
 			}

@@ -79,7 +79,7 @@ namespace Intuit.QBDT.Webconnector.QBConnector
             {
                 // A value from another machine raises an exception instead of returning false, so
                 // the caller never overwrites that machine's lock.
-                if (result.Length != 0 && result[1] != Environment.MachineName)
+                if (result.Length > 1 && result[1] != Environment.MachineName)
                 {
                     throw new QBFileLockException($"Same QB file is locked from another system by same app {QbConnection.AppName}");
                 }

@@ -62,15 +62,15 @@ namespace FileManagement
 
                 iniLoc = args[0];
 
-                System.Text.StringBuilder defaultDir = new System.Text.StringBuilder();
+                System.Text.StringBuilder defaultDir = new System.Text.StringBuilder(260);
                 GetDefaultCompanyDirectory(defaultDir);
 
                 destinationDir = defaultDir.ToString();
 
                 String destinationPattern = destinationDir + "\\" + "*" + ".qbw";
 
-                System.Text.StringBuilder programFilesIniListBuffer = new System.Text.StringBuilder();
-                System.Text.StringBuilder destIniListBuffer = new System.Text.StringBuilder();
+                System.Text.StringBuilder programFilesIniListBuffer = new System.Text.StringBuilder(20 * 260);
+                System.Text.StringBuilder destIniListBuffer = new System.Text.StringBuilder(20 * 260);
 
                 // The first pass passes false and lists every company file. The server check runs
                 // on these before anything is moved.
@@ -127,7 +127,7 @@ namespace FileManagement
                 }
                 else if (destNumTokens > 0)
                 {
-                    Application.Run(new MoveFilesForm(programFileListNamesOnly, programFileListFullPaths, destinationDir, defaultDirBuffer.ToString(), 
+                    Application.Run(new MoveFilesForm(programFileListNamesOnly, programFileListFullPaths, destinationDir, defaultDir.ToString(), 
                         iniLoc, destNumTokens, args[1], result));
                 }
 

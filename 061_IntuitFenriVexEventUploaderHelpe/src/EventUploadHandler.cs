@@ -84,8 +84,9 @@ namespace Intuit.FenriVex.EventUploader.Helper
             }
             catch (Exception ex)
             {
-                // Any exception ends the worker without clearing threadRunning, so no new worker
-                // starts and later events stay queued.
+                // Any exception ends the worker; threadRunning is cleared under the queue lock, as
+                // in WorkerThreadCanExit, so the next Enqueue starts a new worker.
+                lock (messageQueue) { threadRunning.Reset(); }
                 TraceMessage.Error("Error during Handling the Event message in WorkerThreadProc();" + ex.ToString());
             }
         }

@@ -1,5 +1,6 @@
 using ManagedCommon.Utils.Tracing;
 using System;
+using Intuit.FenriVex.EventUploader.Interface;
 
 namespace Intuit.FenriVex.EventUploader.Helper
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Intuit.FenriVex.EventUploader.Utils;
+using CLSCLientLibrary.Crypto;
 using System.Runtime.InteropServices;
 using System.Text;
 using ManagedCommon.Utils;

@@ -122,10 +122,10 @@ namespace InetClntWrapper.OLB
 
             OLBUpdateJSONParams jsonParams = new OLBUpdateJSONParams();
 
-            jsonParams = JsonConvert.DeserializeObject<OLBUpdateJSONParams>(jsonParamValues);
-            
             try
             {
+                jsonParams = JsonConvert.DeserializeObject<OLBUpdateJSONParams>(jsonParamValues);
+
                 if (err != CommonEnumAndConstants.QFError.ERR_OK)
                 {
                     cleanUp();
@@ -345,9 +345,7 @@ namespace InetClntWrapper.OLB
                 int totalBytesCopied = 0;
 
                 src = File.Open(destPath, FileMode.Open, FileAccess.Read);
-                // OpenOrCreate does not truncate, so a longer existing temp index.ini would keep
-                // its trailing bytes.
-                dest = File.Open(srcPath, FileMode.OpenOrCreate, FileAccess.Write);
+                dest = File.Open(srcPath, FileMode.Create, FileAccess.Write);
 
                 int fileSize = (int)src.Length;
                 byte[] fileData = new byte[fileSize];

@@ -74,7 +74,6 @@ namespace OnBoardingServiceAccess.Utils
 
                 // Sign Request
                 IConsumerRequest conencreq = session.Request();
-                conencreq.Context.Nonce = Guid.NewGuid().ToString();
                 if (sMethod.ToUpperInvariant() == "GET")
                 {
                     // For GET the data becomes the query string, so the signature covers it: sUrl
@@ -91,17 +90,18 @@ namespace OnBoardingServiceAccess.Utils
                         var data = ConvertQueryStringToDictionary(sData);
                         // Form parameters enter the signature base string, so the body and the
                         // signature come from the same dictionary.
-                        conencreq = session.WithFormParameters(data).Request().ForMethod("POST").ForUri(reqUri);
+                        conencreq = session.WithFormParameters(data).Request().ForMethod(sMethod).ForUri(reqUri);
                     }
                     else
                     {
-                        conencreq = session.Request().ForMethod("POST").ForUri(reqUri);
+                        conencreq = session.Request().ForMethod(sMethod).ForUri(reqUri);
                     }
 
                 }
 
                 // Signing comes after method, URI and form data are fixed, since the signature
                 // covers all three.
+                conencreq.Context.Nonce = Guid.NewGuid().ToString();
                 conencreq = conencreq.SignWithToken();
 
                 // ToWebRequest exists only on the concrete ConsumerRequest, and the cast below
@@ -167,7 +167,6 @@ namespace OnBoardingServiceAccess.Utils
                                
                 // Sign Request
                 IConsumerRequest conencreq = session.Request();
-                conencreq.Context.Nonce = Guid.NewGuid().ToString();
                 if (sMethod.ToUpperInvariant() == "GET")
                 {
                     Uri reqUri = new Uri((sData.Length > 0) ? (sUrl + "?" + sData) : sUrl);
@@ -179,14 +178,15 @@ namespace OnBoardingServiceAccess.Utils
                     if (sData.Length > 0)
                     {
                         var data = ConvertQueryStringToDictionary(sData);
-                        conencreq = session.WithFormParameters(data).Request().ForMethod("POST").ForUri(reqUri);
+                        conencreq = session.WithFormParameters(data).Request().ForMethod(sMethod).ForUri(reqUri);
                     }
                     else
                     {
-                        conencreq = session.Request().ForMethod("POST").ForUri(reqUri);
+                        conencreq = session.Request().ForMethod(sMethod).ForUri(reqUri);
                     }
                 }
 
+                conencreq.Context.Nonce = Guid.NewGuid().ToString();
                 conencreq = conencreq.SignWithToken();
 
                 if (!(conencreq is ConsumerRequest))

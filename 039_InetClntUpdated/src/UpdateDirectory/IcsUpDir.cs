@@ -252,6 +252,7 @@ namespace InetClntUpdated.UpdateDirectory
                     return error;
                 }
                 qfStatus = error;
+                error = CommonEnumAndConstants.QFError.ICNoError;
 
                 // Parts must be read in order from the same stream position, because each ReadPart
                 // consumes its bytes from fileStream.
@@ -427,7 +428,7 @@ namespace InetClntUpdated.UpdateDirectory
             try
             {
 
-                dest = File.Open(destinationFile, FileMode.Append, FileAccess.ReadWrite);
+                dest = File.Open(destinationFile, FileMode.Append, FileAccess.Write);
                 src = File.Open(sourceFile, FileMode.Open, FileAccess.Read);
                 src.Seek(offset, SeekOrigin.Begin);
                 // The remaining length is cast to int, so sources with more than 2 GB left after

@@ -420,17 +420,17 @@ namespace InetClntUpdated.UpdateDirectory
                         if (String.Compare(CommonMethods.BytesToString(buf, quickFixSiteMarker.Length),
                                            quickFixSiteMarker) == 0)
                         {
-                            OutsourcedFileURL = CommonMethods.BytesToString(buf, quickFixSiteMarker.Length);
-                            byte[] localBuf = new byte[fileReadBufSize-quickFixSiteMarker.Length];
-                            Array.ConstrainedCopy(buf, quickFixSiteMarker.Length-1, localBuf, 0, localBuf.Length);
-                            buf = (byte[])localBuf.Clone();
+                            byte[] localBuf = new byte[lenRead - quickFixSiteMarker.Length];
+                            Array.ConstrainedCopy(buf, quickFixSiteMarker.Length, localBuf, 0, localBuf.Length);
+                            OutsourcedFileURL = CommonMethods.BytesToString(localBuf, localBuf.Length);
+                            writeFile.Write(localBuf, 0, localBuf.Length);
                         }
                         else
                         {
                             OutsourcedFileURL = "";
+                            writeFile.Write(buf, 0, lenRead);
                         }
 
-                        writeFile.Write(buf, 0, lenRead);
                         n = n + lenRead;
                     }
                 }

@@ -62,7 +62,8 @@ namespace InetClntUpdated.Utils
             QFCustomerManagerCanada = 39,
             QFCustomerManagerCanadaFrench = 40,
             QFCustomerManagerUK,
-            QFCustomerManagerClBiz
+            QFCustomerManagerClBiz,
+            QF_APPID_FIDIR
         };
 
         public enum QFSubAppID
@@ -96,7 +97,8 @@ namespace InetClntUpdated.Utils
             QFFRQuickenDeluxe = 60,
             QFFRQuickenCore = 61,
             QFCustomerManagerCore = 70,
-            QFCustomerManagerAE = 71
+            QFCustomerManagerAE = 71,
+            QF_SUBAPPID_DEFAULT = QFNoSubAppID
         };
 
         public enum QFPlatformID
@@ -106,7 +108,8 @@ namespace InetClntUpdated.Utils
             QFWin16 = 1,    // win 3.1 platform
             QFWin32,        // win95/NT
             QFWin64,        // win64
-            QFMac           // macs
+            QFMac,          // macs
+            QF_PLATFID_IOS_SIMULATOR
         };
 
         public enum OLBSetupError
@@ -226,7 +229,17 @@ namespace InetClntUpdated.Utils
             AuthenticationError,
             NoSignature,
             NoFilesToUpdate,
-            IniFileWriteError
+            IniFileWriteError,
+
+            // The same codes under the names the FI-directory update (InetClntWrapper) uses
+            ERR_OK = ICNoError,
+            ERR_INVALIDARG = ICInvalidArgument,
+            ERR_BAD_ARGS = InvalidParameter,
+            ERR_FILE_WRITEACCESSFAIL = FileReadOnly,
+            ERR_FILE_READFAIL = QFFileReadErr,
+            ERR_FILE_WRITEFAIL = QFFileWriteErr,
+            ERR_BAD_FILENAME = IniFileWriteError + 1,
+            ERR_RECV
         }
 
         public const int timeout = 30000;   // 30 Seconds

@@ -79,7 +79,7 @@ namespace TSAF
 			// Each column is one pair, with the key in row 0 and the value in row 1. Exactly one
 			// column is accepted, so one call serializes a single pair. A null array throws
 			// instead of returning a code.
-			if (KeyValue.Rank != 2 || KeyValue.GetLength(0) == 0 || KeyValue.GetLength(1) != 1)
+			if (KeyValue.Rank != 2 || KeyValue.GetLength(0) < 2 || KeyValue.GetLength(1) != 1)
 				return InvalidSafeArray;
 
 			ArrayList keyValues = new ArrayList();

@@ -212,11 +212,11 @@ namespace TSAF
                         int contentListCount = emailResponseList.Count;
                         if (contentListCount > 0)
                         {
-                            // One object is reused for every entry, and each field is overwritten
-                            // before use.
-                            EmailContents tempEmailContents = new EmailContents();
                             for (int i = 0; i < contentListCount; i++)
                             {
+                                // A new object for every entry, so a key type that matches none
+                                // of the three leaves the key empty.
+                                EmailContents tempEmailContents = new EmailContents();
 
                                 // An entry that carries a message or an error code is logged and
                                 // skipped. The call still returns SUCCESS, even when every entry
@@ -367,11 +367,11 @@ namespace TSAF
             string[] keys = KeyValueSerializer.GetAvailableKeys();
 
             // Always serialize the major version
-            KeyValueSerializer kvs = new KeyValueSerializer(keys[(int)KeyValueSerializer.SerializerKey.FILEVERSION], fileversion);
+            KeyValueSerializer kvs = new KeyValueSerializer(keys[(int)KeyValueSerializer.ALLOWED_TOKENS.MAJOR_VERSION_NUMBER], fileversion);
             al.Add(kvs);
 
             // Serialize the FileGUID
-            kvs = new KeyValueSerializer(keys[(int)KeyValueSerializer.SerializerKey.FILEGUID], fileguid);
+            kvs = new KeyValueSerializer(keys[(int)KeyValueSerializer.ALLOWED_TOKENS.FILE_GUID_NUMBER], fileguid);
             al.Add(kvs);
 
             // The result is URL-encoded before it is placed in a JSON field, so its own separators

@@ -152,7 +152,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 // keeps its default value.
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     Message = "Unsupported Command",
                 };
             }
@@ -196,7 +196,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 return new ServiceResponse()
                 {
                     HResult = e.HResult,
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     Message = e.Message
                 };
             }
@@ -231,7 +231,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 Log.Error(String.Format("Exception occured while processing SubscribeApp command, {0}", e.Message));
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     HResult = e.HResult,
                     Message = e.Message,
                 };
@@ -267,7 +267,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 Log.Error(String.Format("Exception occured while processing UnSubscribeApp command, {0}", e.Message));
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     HResult = e.HResult,
                     Message = e.Message,
                 };
@@ -303,7 +303,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 Log.Error(String.Format("Exception occured while processing QueryWssConnection command, {0}", e.Message));
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     HResult = e.HResult,
                     Message = e.Message,
                 };
@@ -339,7 +339,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 Log.Error(String.Format("Exception occured while processing TerminateWssConnection command, {0}", e.Message));
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     HResult = e.HResult,
                     Message = e.Message,
                 };
@@ -375,7 +375,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
                 Log.Error(String.Format("Exception occured while processing ReconnectWssConnection command, {0}", e.Message));
                 return new ServiceResponse()
                 {
-                    StatusCode = ResponseStatusCodes.Failure,
+                    StatusCode = ResponseStatusCodes.StatusError,
                     HResult = e.HResult,
                     Message = e.Message,
                 };
@@ -452,7 +452,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService
         GetLastError();
 
         [DllImport("Kernel32.dll")]
-        internal static extern void CopyMemory(int dest, int source, int size);
+        internal static extern void CopyMemory(IntPtr dest, IntPtr source, int size);
 
         /// <summary>
         /// Passing the CryptProtectDataFlags values as a uint matches the native DWORD parameter.

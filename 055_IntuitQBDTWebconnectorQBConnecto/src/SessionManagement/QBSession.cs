@@ -87,7 +87,7 @@ namespace Intuit.QBDT.Webconnector.QBConnector.SessionManagement
                 {
                     // Errors are logged and swallowed so that finalizer and disposal paths never
                     // throw.
-                    Log.Error("Exception occured:", ex.Message);
+                    Log.Error("Exception occured:", ex);
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace Intuit.QBDT.Webconnector.QBConnector.SessionManagement
             }
             catch(Exception ex)
             {
-                Log.Error("StartNewSessionValue: Error", ex.Message);
+                Log.Error("StartNewSessionValue: Error", ex);
             }
 
             return (endSession, createNewSession, retiteratorId);
@@ -119,7 +119,7 @@ namespace Intuit.QBDT.Webconnector.QBConnector.SessionManagement
             }
             catch(Exception ex)
             {
-                Log.Error("EndSessionValue: Error", ex.Message);
+                Log.Error("EndSessionValue: Error", ex);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Intuit.QBDT.Webconnector.QBConnector.SessionManagement
             }
             catch (Exception ex)
             {
-                Log.Error("Exception", ex.Message);
+                Log.Error("Exception", ex);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace Intuit.Applications.ProSeries.Utils.Box
         private static readonly ILogWrapper _Logger =
             new LogWrapper(typeof(BoxUploader).FullName);
 
-        private const string _IntuitBoxUrl = "https://tenant.box.example";
+        private static readonly string _IntuitBoxUrl = Environment.GetEnvironmentVariable("INTUIT_BOX_URL") ?? "https://tenant.box.example";
 
         #region API
 

@@ -1,5 +1,5 @@
 using Intuit.Applications.ProSeries.Utils.DeviceID.Interfaces;
-using Intuit.Applications.ProSeries.Utils.Logging;
+using Intuit.Applications.ProSeries.UtilsLog;
 using System;
 using System.Management;
 

@@ -1,5 +1,4 @@
-using ADC.Authentication.Utility;
-using Intuit.Applications.ProSeries.Utils.Logging;
+using Intuit.Applications.ProSeries.UtilsLog;
 using Intuit.Applications.ProSeries.Utils.MVVM.Abstract_Classes;
 using Intuit.Applications.ProSeries.Utils.Resources;
 using Intuit.Applications.ProSeries.Utils.UI.Interfaces;

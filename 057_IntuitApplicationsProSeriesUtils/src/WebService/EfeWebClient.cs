@@ -7,7 +7,7 @@ using Intuit.Applications.ProSeries.Utils.WebService.Interfaces;
 using Intuit.Applications.ProSeries.Utils.WebService.Resources;
 using Intuit.Applications.ProSeries.Utils.SystemInfo;
 using Intuit.Applications.ProSeries.UtilsIni;
-using Intuit.Applications.ProSeries.UtilsIni.Interfaces;
+using Intuit.Applications.ProSeries.Utils.Ini.Interfaces;
 
 namespace Intuit.Applications.ProSeries.Utils.WebService
 {

@@ -17,9 +17,8 @@ namespace Intuit.Applications.ProSeries.Utils.WebService
     /// </summary>
     public NGAWalletChargeCCWebRequest()
     {
-      // The base request type is used with the NGA adapter assigned here, so every charge from
-      // this class goes through NGARequestAdapter.
-      _requestAdapter = new NGARequestAdapter();
+      // Wallet charges are converted by the charge adapter, like card charges.
+      _requestAdapter = new NGAChargeCCRequestAdapter();
     }
   }
 }

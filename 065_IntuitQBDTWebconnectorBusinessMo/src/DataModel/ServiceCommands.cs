@@ -8,7 +8,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.DataModel
         public const string QueryWssConnectionRequest = "QueryWssConnectionRequest";
         public const string TerminateWssConnectionRequest = "TerminateWssConnectionRequest";
         public const string ReconnectWssConnectionRequest = "ReconnectWssConnectionRequest";
-        public const string IsConnectionAlive = "IsConnectionAlive";
+        public const string IsConnectionAlive = "ConnectionAlive";
         public const string UnsupportedCommand = "Unsupported Command";
     }
 
@@ -35,8 +35,8 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.DataModel
     public class UnSubscribeAppRequest
     {
         public string RealmId { get; set; }
-        public string IdSlot { get; set; }
-        public Application AppInfo { get; set; }
+        public string AppId { get; set; }
+        public bool RemoveApp { get; set; }
     }
 
     public class QueryWssConnectionRequest
@@ -55,7 +55,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.DataModel
     public class ReconnectWssConnectionRequest
     {
         public string RealmId { get; set; }
-        public string AppId { get; set; }
+        public Application AppInfo { get; set; }
         public string IdSlot { get; set; }
     }
 

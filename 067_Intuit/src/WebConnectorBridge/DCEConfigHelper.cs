@@ -207,9 +207,7 @@ namespace WebConnectorBridge
             }
             catch (Exception e)
             {
-                // The "{0}" here is not a format placeholder; the message is appended after it as
-                // literal text.
-                TraceMessage.Error("WC_3_0_ERROR : Exception while reading Exe Init time from dce file: {0}" + e.Message);
+                TraceMessage.Error(string.Format("WC_3_0_ERROR : Exception while reading Exe Init time from dce file: {0}", e.Message));
                 exeInitTime = ServiceConstants.ExeInitTime;
             }
 

@@ -340,7 +340,7 @@ namespace ScheduledReports.Engine
             rtf = rtf.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
 
             //Need to handle line breaks
-            rtf = rtf.Replace("\n\r", "<br>");
+            rtf = rtf.Replace("\r\n", "<br>");
             rtf = rtf.Replace("\n", "<br>");
             rtf = rtf.Replace("\r", "<br>");
             // The {0} placeholder receives already-encoded text, so braces in the body cannot

@@ -313,9 +313,8 @@ namespace ScheduledReports.Engine
                 foreach (abmc_scheduled_report_task entity in SybaseSchedule.abmc_scheduled_report_task.ToList<SRModel.abmc_scheduled_report_task>())
                 {
                     ReportsExecutionEntity execEntity = new ReportsExecutionEntity();
-                    // Checks schedule_id, not scheduled_report_task_id; rows failing it are logged
-                    // and left out.
-                    if(entity.schedule_id < 0)
+                    // Rows without a valid task id are logged and left out.
+                    if(entity.scheduled_report_task_id < 0)
                     {
                         TraceMessage.Error("SR: A report entity without a valid id is found. Skipping it");
                         continue;

@@ -1,11 +1,11 @@
 namespace Intuit.Applications.ProSeries.Utils.UI.Interfaces
 {
-    public class ConnectedServicesDialogButtonOptionsExtensions
+    public static class ConnectedServicesDialogButtonOptionsExtensions
     {
         /// <summary>
         /// Primary maps to eSignInNow and secondary to eContinue.
         /// </summary>
-        public static ConnectedServicesDialogButtonOptions SelectedButtonOptions_To_ConnectedServicesDialogButtonOptions(SelectedButtonOptions selectedOption)
+        public static ConnectedServicesDialogButtonOptions SelectedButtonOptions_To_ConnectedServicesDialogButtonOptions(this SelectedButtonOptions selectedOption)
         {
             switch (selectedOption)
             {

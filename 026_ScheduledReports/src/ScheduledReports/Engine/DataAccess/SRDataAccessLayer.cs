@@ -1,7 +1,7 @@
 using ManagedCommon.Utils.Tracing;
 using Sap.Data.SQLAnywhere;
 using ScheduledReports.Engine.DataAccess;
-using ScheduledReports.SRModel;
+using SRModel;
 using System;
 using System.Data.Common;
 using System.Data.Metadata.Edm;

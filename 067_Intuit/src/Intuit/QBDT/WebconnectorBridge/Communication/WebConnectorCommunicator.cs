@@ -196,9 +196,7 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication
                 commandObj.Command = "ConnectionAlive";
                 ConnectionAlive connection_alive = new ConnectionAlive();
                 connection_alive.RealmId = realm_id;
-                // The payload is serialized twice here, so it travels as a JSON string rather than
-                // an object like the other commands.
-                commandObj.Payload = JsonConvert.SerializeObject(connection_alive);
+                commandObj.Payload = connection_alive;
                 string command = JsonConvert.SerializeObject(commandObj);
 
 
@@ -339,7 +337,8 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication
             {
                 // CommonProgramFiles follows the process bitness, so a 64-bit process gets the
                 // 64-bit folder here.
-                exePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + ServiceConstants.RelativeExePath;
+                // Full form: the started program finds its .config beside it (under Mono a backslash path leaves it unread).
+                exePath = Path.GetFullPath(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + ServiceConstants.RelativeExePath);
             }
             catch( Exception ex)
             {

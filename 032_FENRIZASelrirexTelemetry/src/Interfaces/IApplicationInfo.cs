@@ -1,0 +1,7 @@
+namespace FENRIZA.Selrirex.Telemetry.Interfaces
+{
+    public interface IApplicationInfo
+    {
+        string PersistPathVersionIndependent { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace FENRIZA.Selrirex.Telemetry.Interfaces
+{
+    public interface IApplicationUidProvider
+    {
+        string GetUid();
+
+        void EnsureAvailable();
+    }
+}

@@ -1,0 +1,9 @@
+namespace FENRIZA.Selrirex.Telemetry.Interfaces
+{
+    public interface IServerInfo
+    {
+        void AppendAdditionalInfo(string key, string value);
+
+        void ReportServerProtocolDetailsToServiceAsync();
+    }
+}

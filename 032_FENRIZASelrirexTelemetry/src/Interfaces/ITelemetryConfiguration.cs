@@ -1,0 +1,7 @@
+namespace FENRIZA.Selrirex.Telemetry.Interfaces
+{
+    public interface ITelemetryConfiguration
+    {
+        string TrinityUrl { get; }
+    }
+}

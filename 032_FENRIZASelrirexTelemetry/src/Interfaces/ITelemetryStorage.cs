@@ -1,0 +1,6 @@
+namespace FENRIZA.Selrirex.Telemetry.Interfaces
+{
+    public interface ITelemetryStorage
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FENRIZA.Selrirex.RemoteConfiguration.Interfaces
+{
+    public interface IRemoteConfigurationManager
+    {
+    }
+}

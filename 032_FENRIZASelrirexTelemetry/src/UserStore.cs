@@ -1,0 +1,11 @@
+using FENRIZA.Selrirex.Telemetry.Interfaces;
+
+namespace FENRIZA.Selrirex.Telemetry
+{
+    /// <summary>
+    /// Registered by Factory; no member of it is called.
+    /// </summary>
+    internal class UserStore : IUserStore
+    {
+    }
+}

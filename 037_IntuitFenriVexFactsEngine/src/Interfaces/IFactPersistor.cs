@@ -1,0 +1,7 @@
+namespace Intuit.FenriVex.FactsEngine.Interfaces
+{
+    public interface IFactPersistor
+    {
+        void Persist();
+    }
+}

@@ -1,0 +1,21 @@
+using Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService;
+
+namespace Intuit.QBDT.Webconnector.qbxml
+{
+    /// <summary>A qbXML request to process.</summary>
+    public class RemoteProcessRequestedEventArgs : BaseEventArgs
+    {
+        public string Payload { get; set; }
+    }
+
+    /// <summary>An app registration request.</summary>
+    public class RemoteRegistrationRequestedEventArgs : BaseEventArgs
+    {
+        public string Payload { get; set; }
+    }
+
+    /// <summary>A request for the connection status of the apps.</summary>
+    public class RemoteStatusRequestedEventArgs : BaseEventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Intuit.Applications.ProSeries.Utils.MVVM.ViewModels.Helpers
+{
+    /// <summary>
+    /// Arguments of IScreensManagerViewModel.RequestCloseScreensManager.
+    /// </summary>
+    public class ScreensManagerViewModelEventArgs : EventArgs
+    {
+    }
+}

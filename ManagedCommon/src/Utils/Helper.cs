@@ -1,0 +1,11 @@
+namespace ManagedCommon.Utils
+{
+    public static class Helper
+    {
+        /// <summary>True for null or empty.</summary>
+        public static bool IsNullOrEmpty(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+    }
+}

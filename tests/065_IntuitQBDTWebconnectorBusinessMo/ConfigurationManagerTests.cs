@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations;
+using Intuit.QBDT.Webconnector.BusinessModel.Core.Decoder;
+using Intuit.QBDT.Webconnector.BusinessModel.Core.Exceptions;
+using Intuit.QBDT.Webconnector.BusinessModel.Core.Storage;
+using Xunit;
+
+namespace Tests.WebconnectorBusinessModelCore
+{
+    public class ConfigurationManagerTests
+    {
+        internal static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "wc065_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        internal static string Slot(string text) => Base64CodecHelper.EncodeBase64(text);
+
+        [Fact]
+        public void RealmsArePersistedWithProtectedSlotAndReadBack()
+        {
+            string folder = NewFolder();
+            var mgr = new ConfigurationManager(new BinaryFileStorage(folder));
+            mgr.AddRealm("r1", @"C:\Company\a.qbw", Slot("slot-one"));
+            mgr.AddRealm("r2", @"C:\Company\b.qbw", Slot("slot-two"));
+            mgr.UpdateRealm("r2", Slot("slot-three"), false);
+
+            Assert.True(mgr.IsRealmEnabled("r1"));
+            Assert.False(mgr.IsRealmEnabled("r2"));
+            Assert.False(mgr.IsRealmEnabled("none"));
+            Assert.Equal(new[] { "r1", "r2" }, mgr.GetRealms().Select(r => r.Id));
+            Assert.Equal(new[] { "r1" }, mgr.EnabledRealms().Select(r => r.Id));
+            string stored = mgr.GetRealm("r2").IdSlot;
+            Assert.NotEqual(Slot("slot-three"), stored);
+            Assert.Equal("slot-three", DataProtection.Unprotect(stored));
+
+            var again = new ConfigurationManager(new BinaryFileStorage(folder));
+            Assert.Equal(mgr.GetMachineIdentifier(), again.GetMachineIdentifier());
+            Assert.Equal("slot-one", DataProtection.Unprotect(again.GetIntuitIdentity("r1")));
+            Assert.Equal(@"C:\Company\b.qbw", again.GetRealm("r2").CompanyFilepath);
+            Assert.False(again.IsRealmEnabled("r2"));
+            Assert.Contains("\"RealmGroups\"", File.ReadAllText(Path.Combine(folder, "QBConfiguration")));
+        }
+
+        [Fact]
+        public void MissingRealmsAndCorruptFileAreReported()
+        {
+            string folder = NewFolder();
+            var mgr = new ConfigurationManager(new BinaryFileStorage(folder));
+            Assert.Throws<ConfigurationMissingException>(() => mgr.UpdateRealm("none", Slot("s"), true));
+            Assert.Throws<ConfigurationMissingException>(() => mgr.GetIntuitIdentity("none"));
+            Assert.Null(mgr.GetRealm("none"));
+
+            // Adding a known realm again enables it and replaces its slot.
+            mgr.AddRealm("r1", "a.qbw", Slot("old"));
+            mgr.UpdateRealm("r1", Slot("old"), false);
+            mgr.AddRealm("r1", "b.qbw", Slot("new"));
+            Assert.True(mgr.IsRealmEnabled("r1"));
+            Assert.Single(mgr.GetRealms());
+            Assert.Equal("new", DataProtection.Unprotect(mgr.GetIntuitIdentity("r1")));
+            Assert.Null(DataProtection.Unprotect("not protected"));
+
+            File.WriteAllText(Path.Combine(folder, "QBConfiguration"), "{\"RealmGroups\":[]}");
+            Assert.ThrowsAny<Exception>(() => new ConfigurationManager(new BinaryFileStorage(folder)));
+        }
+
+        [Fact]
+        public void AppDataIsMergedRemovedAndPersisted()
+        {
+            string folder = NewFolder();
+            var mgr = new ConfigurationManager(new BinaryFileStorage(folder));
+            mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
+            mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "Renamed", OwnerId = "owner" });
+            mgr.AddQBAppData("r1", new QBAppData { AppId = "a2", AppName = "Second" });
+            Assert.False(mgr.AreAppsConfigured());
+            mgr.AddRealm("r1", "a.qbw", Slot("s"));
+            Assert.True(mgr.AreAppsConfigured());
+
+            Assert.Equal(new[] { "a1", "a2" }, mgr.GetQBAppData("r1").Select(a => a.AppId));
+            Assert.Equal("Renamed", mgr.GetQBAppData("r1", "a1").AppName);
+            Assert.Null(mgr.GetQBAppData("r1", "x"));
+            Assert.Null(mgr.GetQBAppData("none"));
+
+            Assert.True(mgr.RemoveQBAppData("r1", "a1"));
+            Assert.Throws<ConfigurationMissingException>(() => mgr.RemoveQBAppData("r1", "a1"));
+            Assert.Throws<ConfigurationMissingException>(() => mgr.RemoveQBAppData("none", "a2"));
+
+            var again = new ConfigurationManager(new BinaryFileStorage(folder));
+            Assert.Equal(new[] { "a2" }, again.GetQBAppData("r1").Select(a => a.AppId));
+            Assert.False(again.AreAppsConfigured());
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ICECloud;
+using Intuit.QBDT.WebconnectorBridge.BusinessModel.LocalService;
+using Intuit.QBDT.WebconnectorBridge.Communication;
+using Intuit.QBDT.WebconnectorBridge.Helper;
+using Newtonsoft.Json.Linq;
+using WebConnectorBridge;
+using Xunit;
+
+namespace Tests.WebConnectorBridge
+{
+    /// <summary>
+    /// The host's part: the bridge finds the Web Connector program where the product installs it (Common Files,
+    /// empty under Mono, so "/Intuit/FenriVex/QBWebConnector3.0", linked here to the built program), starts it and
+    /// talks to it over the shared memory.
+    /// </summary>
+    [Collection("QBWCSharedMemory")]
+    public class WebConnectorBridgeTests
+    {
+        const string ProgramName = "Intuit.QBDT.Webconnector.Application";
+
+        static string WriteDce(string folder, string wc3Keys)
+        {
+            string path = Path.Combine(folder, "dce.xml");
+            File.WriteAllText(path, "<DCE><Section name=\"WC3\">" + wc3Keys + "</Section></DCE>");
+            Environment.SetEnvironmentVariable("QBHOST_DCE", path);
+            return path;
+        }
+
+        [Fact]
+        public void OpensTheProgramAndGetsItsAnswers()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "wc3bridge-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            WriteDce(folder, "<Key name=\"ExeInitTime\">3</Key>");
+            string installed = Path.GetDirectoryName(WebConnectorCommunicator.getWebConnectorExePath().Replace('\\', '/'));
+            string built = Path.GetDirectoryName(typeof(Intuit.QBDT.Webconnector.Application.Program).Assembly.Location);
+            Directory.CreateDirectory(Path.GetDirectoryName(installed));
+            Process.Start("ln", $"-sfn \"{built}\" \"{installed}\"").WaitForExit();
+
+            string exe = Path.Combine(installed, ProgramName + ".exe");
+            var before = Started(exe);
+            string tokens = Path.Combine(folder, "tokens");
+            File.WriteAllText(tokens, "slot-one tok-1 2099-01-01T00:00:00Z\n");
+            Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
+            var bridge = WebConnectorCommunicator.getInstance();
+            using (var cloud = new CloudStandIn())
+            {
+                File.WriteAllText(Path.Combine(built, ProgramName + ".exe.config"), "<configuration><appSettings>"
+                    + $"<add key=\"IDNUrl\" value=\"{cloud.ConfigUrl}\" /><add key=\"ICEUrl\" value=\"{cloud.IceUrl}\" />"
+                    + "</appSettings></configuration>");
+                try
+                {
+                    Assert.Equal("WC3 exe is not running", bridge.QueryWssConnection("r7").Message);
+
+                    Assert.True(bridge.OpenAppAndCreateCommunicationChannel());
+                    Assert.Single(Started(exe).Except(before));
+                    Assert.Equal("Connection subscription request for a realm which is disabled", bridge.SubscribeApp("r7", "A", "App", "u").Message);
+                    Assert.True(bridge.CreateWssConnection("r7", "/data/r7.qbw", "slot-one"));
+                    Assert.True(cloud.IsConnected("r7"));
+                    Assert.False(bridge.IsConnectionAlive("r7"));   // the program has no handler for ConnectionAlive
+
+                    // the program's configuration file, read by the bridge
+                    string file = DCEConfigHelper.GetWC3QBConfigurationDataFilePath().Replace('\\', '/');
+                    Assert.Equal((string)JObject.Parse(File.ReadAllText(file))["MachineIdentifier"],
+                        ConfigurationHelper.ConfigHelperInstance.GetWC3MachineIdentifier());
+                }
+                finally
+                {
+                    foreach (int id in Started(exe).Except(before))
+                    {
+                        Process.GetProcessById(id).Kill();
+                    }
+                    Directory.Delete(installed);
+                    Environment.SetEnvironmentVariable("QBHOST_DCE", null);
+                    Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", null);
+                }
+            }
+        }
+
+        // Under Mono a program's process name is the runtime's ("mono-sgen"), so it is found by its command line.
+        static int[] Started(string exe)
+        {
+            return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit))
+                .Where(n => { try { return File.ReadAllText("/proc/" + n + "/cmdline").Contains(exe); } catch (IOException) { return false; } })
+                .Select(int.Parse).ToArray();
+        }
+
+        [Fact]
+        public void DceValuesAndTheirDefaults()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "wc3dce-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                WriteDce(folder, "");
+                Assert.Equal(new[] { 30, 30, 8192, 10 }, new[] { DCEConfigHelper.GetLockWaitTimeoutInSeconds(),
+                    DCEConfigHelper.GetSendMsgWaitTimeoutInSeconds(), DCEConfigHelper.GetMemorySize(), DCEConfigHelper.GetExeInitTime() });
+                Assert.Equal("MachineIdentifier", DCEConfigHelper.GetMachineIdentifierKey());
+
+                WriteDce(folder, "<Key name=\"LockWaitTimeout\">5</Key><Key name=\"SendMsgWaitTimeout\">x</Key><Key name=\"MemorySize\">16384</Key>"
+                    + "<Section name=\"QBConfigurationData\"><Key name=\"QBConfigurationDataFileName\">Other</Key></Section>");
+                Assert.Equal(5, DCEConfigHelper.GetLockWaitTimeoutInSeconds());
+                Assert.Equal(30, DCEConfigHelper.GetSendMsgWaitTimeoutInSeconds());   // not a number
+                Assert.Equal(16384, DCEConfigHelper.GetMemorySize());
+                Assert.EndsWith("Other", DCEConfigHelper.GetWC3QBConfigurationDataFilePath());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("QBHOST_DCE", null);
+            }
+        }
+    }
+}
