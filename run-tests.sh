@@ -3,6 +3,8 @@
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# the SQL Anywhere replacement's server (PostgreSQL) for the tests that use the company database; kept if already up
+bash stubs/Sap.Data.SQLAnywhere/start-pg.sh || echo "PostgreSQL did not start: the tests that need it will fail"
 dotnet build Solution.sln -nologo -v q 2>&1 | tail -n 30 || true
 dotnet build tests/Tests.csproj -nologo -v q > /tmp/tests-build.log 2>&1 || { tail -n 40 /tmp/tests-build.log; echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

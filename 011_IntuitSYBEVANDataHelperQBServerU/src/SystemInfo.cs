@@ -167,9 +167,10 @@ namespace Intuit.SYBEVAN.DataHelper.QBServerUtilityMgr
 			m_OSBuildNumber		= GetSystemPropertyString(PROPERTY_BUILDNUMBER, WIN32_CLASS_OPERATING_SYS);
 			m_OSServicePack		= GetSystemPropertyString(PROPERTY_SEVICEPACK, WIN32_CLASS_OPERATING_SYS);
 			m_Processor			= GetSystemPropertyString(PROPERTY_PROCESSOR_NAME, WIN32_CLASS_PROCESSOR);
-			// FreePhysicalMemory is reported in kilobytes, while TotalPhysicalMemory below is in
-			// bytes; the two strings are not in the same unit.
+			// FreePhysicalMemory is reported in kilobytes, TotalPhysicalMemory below in bytes; free
+			// memory is kept in bytes too.
 			m_FreeMemory		= GetSystemPropertyString(PROPERTY_FREE_RAM, WIN32_CLASS_OPERATING_SYS);
+			if (ulong.TryParse(m_FreeMemory, out ulong freeKB)) m_FreeMemory = (freeKB * 1024).ToString();
 			m_TotalMemory		= GetSystemPropertyString(PROPERTY_TOTAL_RAM, WIN32_CLASS_COMPUTER_SYS);
 			m_IPAddress			= GetSystemIPAddress();
 		}

@@ -95,6 +95,7 @@ namespace FenriVexMessaging
             this.ConversationTextBox.TabIndex = 7;
             this.ConversationTextBox.TabStop = false;
             this.ConversationTextBox.Text = "";
+            this.ConversationTextBox.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.ConversationTextBox_LinkClicked);
             // 
             // tblLayoutPanel
             // 

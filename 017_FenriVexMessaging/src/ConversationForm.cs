@@ -14,7 +14,7 @@ namespace FenriVexMessaging
         #region MODULE SPECIFIC DECLARATIONS
 
         /// <summary>
-        /// Compared with the Seconds component only when the Minutes component is 0.
+        /// Compared with the Seconds component only when less than a minute is left.
         /// </summary>
         private const Int32 kTimer_NotifyTime = 20; // 20 seconds
         private const Int32 kPanelHeight_Hidden = 0;
@@ -836,9 +836,9 @@ namespace FenriVexMessaging
         {
             try
             {
-                // Only the Minutes and Seconds components are tested, not Hours, so zero is
-                // reached when both components read 0.
-                if (ts.Minutes == 0 && ts.Seconds == 0)
+                // The whole minutes left (hours included) and the seconds component are tested, so
+                // zero is reached only when no time is left.
+                if ((int)ts.TotalMinutes == 0 && ts.Seconds == 0)
                 {
                     DisplayTime(new TimeSpan(0, 0, 0));
                     timerLogOutCompany.Stop();
@@ -861,7 +861,7 @@ namespace FenriVexMessaging
                     // on screen.
                     _notificationVisible = false;
                 }
-                else if (ts.Minutes == 0 && ts.Seconds == Convert.ToInt32(kTimer_NotifyTime))//notify user
+                else if ((int)ts.TotalMinutes == 0 && ts.Seconds == Convert.ToInt32(kTimer_NotifyTime))//notify user
                 {
                     // if user is running multiple apps then he/she may miss message prompt,
                     //  so prompt the user with the message.
@@ -891,7 +891,7 @@ namespace FenriVexMessaging
                 // rather than showing a negative time.
                 if (ts.Minutes >= 0 && ts.Seconds >= 0)
                 {
-                    lblTimer.Text = String.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
+                    lblTimer.Text = String.Format("{0:00}:{1:00}", (int)ts.TotalMinutes, ts.Seconds);
                 }
             }
             catch (Exception Ex)

@@ -56,6 +56,7 @@ namespace Intuit.CynoRen.SyncManagerProxy
             SetCreator<ILogger>(CreateLogger);
             SetCreator<ISyncInteractionNativeMethods>(CreateQBNativeMethodsCalled);
             SetCreator<IWritebackPayloadStore>(GetWritebackPayloadStore);
+            SetCreator<ICredentialStore>(CreateCredentialStore);
         }
 
         /// <summary>
@@ -139,6 +140,11 @@ namespace Intuit.CynoRen.SyncManagerProxy
         static Func<IQBCredentialProvider> CreateQBCredentialProvider = () =>
         {
             return new QBCredentialProvider();
+        };
+
+        static Func<ICredentialStore> CreateCredentialStore = () =>
+        {
+            return new CredentialStore();
         };
 
         static Func<IQBSDKRequestProcessor> GetRequestProcessor = () =>

@@ -135,7 +135,7 @@ namespace FenriVexFileManager
             try
             {
                 QfmLogger.LogMessage(string.Format("Bringing process :{0} to the front", processName));
-                var retval = Process.GetProcessesByName(processName);
+                var retval = Array.FindAll(Process.GetProcessesByName(processName), p => p.Id != Process.GetCurrentProcess().Id);
                 if (retval.Length > 0)
                 {
                     var pid = retval[0].MainWindowHandle;

@@ -4,7 +4,8 @@
    (System.Windows.Forms.XplatUI.PostMessage), so the window's WndProc receives it. Messages meant for
    other processes (the host's windows, BroadcastSystemMessage with BSF_IGNORECURRENTTASK, thread
    messages) have no receiver here: they are recorded in HostCalls.log and answer success, as is
-   FlashWindowEx (flashing a window's caption or taskbar button). */
+   FlashWindowEx (flashing a window's caption or taskbar button), ShowWindow and SetForegroundWindow
+   (bringing another process's window forward). */
 #include "hostsettings.h"
 #include <dlfcn.h>
 #include <stdint.h>
@@ -69,6 +70,12 @@ long BroadcastSystemMessageA(uint32_t flags, uint32_t* recipients, unsigned int 
 long BroadcastSystemMessage(uint32_t flags, uint32_t* recipients, unsigned int msg, unsigned int wParam, unsigned int lParam)
 {
     return BroadcastSystemMessageA(flags, recipients, msg, wParam, lParam);
+}
+
+int ShowWindow(intptr_t hwnd, int cmdShow)
+{
+    record("ShowWindow", hwnd, (unsigned int)cmdShow, 0, 0);
+    return 1;
 }
 
 int SetForegroundWindow(intptr_t hwnd)

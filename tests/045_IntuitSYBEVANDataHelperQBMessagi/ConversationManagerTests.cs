@@ -9,14 +9,14 @@ namespace Tests.QBMessenger
         [Fact]
         public void NewConversationManagerReadsTheLaunchSettingsFromSharedMemory()
         {
-            using (var host = new Host("Alice"))
+            using (var host = new Host(Host.Alice))
             {
                 host.WriteLaunchSettings(true, 1);
-                using (var alice = new Messenger("Alice"))
+                using (var alice = new Messenger(Host.Alice))
                 {
                     alice.User.Launch(Host.MajorVersion);
 
-                    Assert.Equal("Alice", alice.User.Name);
+                    Assert.Equal(Host.Alice, alice.User.Name);
                     Assert.True(alice.User.IsAdmin);
                     Assert.True(alice.User.HasPermission(1));
                     using (var memory = Host.Memory())
@@ -34,7 +34,7 @@ namespace Tests.QBMessenger
             {
                 memory.SetDataAsString("");
             }
-            using (var alice = new Messenger("Alice"))
+            using (var alice = new Messenger(Host.Alice))
             {
                 var e = Assert.Throws<InvalidOperationException>(() => alice.User.Launch(Host.MajorVersion));
                 Assert.Contains("Unable to open shared memory", e.Message);
@@ -44,23 +44,23 @@ namespace Tests.QBMessenger
         [Fact]
         public void EnterQBChatRoomConnectsAndListsTheUsers()
         {
-            using (var bobHost = new Host("Bob"))
-            using (var bob = Messenger.Entered(bobHost, "Bob"))
-            using (var aliceHost = new Host("Alice"))
-            using (var alice = Messenger.Entered(aliceHost, "Alice"))
+            using (var bobHost = new Host(Host.Bob))
+            using (var bob = Messenger.Entered(bobHost, Host.Bob))
+            using (var aliceHost = new Host(Host.Alice))
+            using (var alice = Messenger.Entered(aliceHost, Host.Alice))
             {
-                Assert.Contains("Bob#" + bob.User.Id, alice.User.Users());
-                Assert.Equal("entered Alice", bob.User.Heard("entered"));
+                Assert.Contains(Host.Bob + "#" + bob.User.Id, alice.User.Users());
+                Assert.Equal("entered " + Host.Alice, bob.User.Heard("entered " + Host.Alice));
             }
         }
 
         [Fact]
         public void EnterQBChatRoomFailsWhenTheHostsConnectionIsNotFound()
         {
-            using (var host = new Host("Alice", openOwnConnection: false))
+            using (var host = new Host(Host.Alice, openOwnConnection: false))
             {
                 host.WriteLaunchSettings(false, 0);
-                using (var alice = new Messenger("Alice"))
+                using (var alice = new Messenger(Host.Alice))
                 {
                     alice.User.Launch(Host.MajorVersion);
 
@@ -72,44 +72,44 @@ namespace Tests.QBMessenger
         [Fact]
         public void SendMessageReachesTheOtherUsersTextReceived()
         {
-            using (var bobHost = new Host("Bob"))
-            using (var bob = Messenger.Entered(bobHost, "Bob"))
-            using (var aliceHost = new Host("Alice"))
-            using (var alice = Messenger.Entered(aliceHost, "Alice"))
+            using (var bobHost = new Host(Host.Bob))
+            using (var bob = Messenger.Entered(bobHost, Host.Bob))
+            using (var aliceHost = new Host(Host.Alice))
+            using (var alice = Messenger.Entered(aliceHost, Host.Alice))
             {
-                alice.User.Send("Bob", "it's in C:\\Data, Bob");
+                alice.User.Send(Host.Bob, "it's in C:\\Data, Bob");
 
-                Assert.Equal("text Alice: it's in C:\\Data, Bob", bob.User.Heard("text"));
+                Assert.Equal("text " + Host.Alice + ": it's in C:\\Data, Bob", bob.User.Heard("text " + Host.Alice));
             }
         }
 
         [Fact]
         public void ChangeUserStatusReachesTheOtherUsersUserStatusChanged()
         {
-            using (var bobHost = new Host("Bob"))
-            using (var bob = Messenger.Entered(bobHost, "Bob"))
-            using (var aliceHost = new Host("Alice"))
-            using (var alice = Messenger.Entered(aliceHost, "Alice"))
+            using (var bobHost = new Host(Host.Bob))
+            using (var bob = Messenger.Entered(bobHost, Host.Bob))
+            using (var aliceHost = new Host(Host.Alice))
+            using (var alice = Messenger.Entered(aliceHost, Host.Alice))
             {
                 alice.User.ChangeStatus(UserStatus.Status.Away);
 
-                Assert.Equal("status Alice Away", bob.User.Heard("status Alice"));
+                Assert.Equal("status " + Host.Alice + " Away", bob.User.Heard("status " + Host.Alice));
             }
         }
 
         [Fact]
         public void LeaveQBChatRoomSendsTheLeavingNotice()
         {
-            using (var bobHost = new Host("Bob"))
-            using (var bob = Messenger.Entered(bobHost, "Bob"))
-            using (var aliceHost = new Host("Alice"))
-            using (var alice = Messenger.Entered(aliceHost, "Alice"))
+            using (var bobHost = new Host(Host.Bob))
+            using (var bob = Messenger.Entered(bobHost, Host.Bob))
+            using (var aliceHost = new Host(Host.Alice))
+            using (var alice = Messenger.Entered(aliceHost, Host.Alice))
             {
-                Assert.Equal("entered Alice", bob.User.Heard("entered"));
+                Assert.Equal("entered " + Host.Alice, bob.User.Heard("entered " + Host.Alice));
 
                 alice.User.Leave();
 
-                Assert.Equal("left Alice", bob.User.Heard("left"));
+                Assert.Equal("left " + Host.Alice, bob.User.Heard("left " + Host.Alice));
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,7 +24,10 @@ namespace Tests.QBMessenger
     /// </summary>
     public sealed class Host : IDisposable
     {
-        public const string MajorVersion = "45";
+        // Per test process, so that test runs side by side keep to their own shared memory and users.
+        public static readonly string MajorVersion = "45_" + Process.GetCurrentProcess().Id;
+        public static readonly string Alice = "Alice" + Process.GetCurrentProcess().Id;
+        public static readonly string Bob = "Bob" + Process.GetCurrentProcess().Id;
         private readonly SAConnection connection;
 
         public Host(string user, bool openOwnConnection = true)
@@ -66,6 +70,8 @@ namespace Tests.QBMessenger
         public void Dispose()
         {
             connection?.Dispose();
+            // the block's file (ManagedCommon's QBSharedMemory), named after this process
+            File.Delete(Path.Combine(Path.GetTempPath(), "QBIMSharedMemory" + MajorVersion + ".shm"));
         }
 
         [StructLayout(LayoutKind.Sequential)]

@@ -19,6 +19,7 @@ namespace Tests.FileManagementTool
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "fm059test_" + Guid.NewGuid().ToString("N"));
         private readonly string _program, _ini, _common, _dest;
+        private readonly string _hostIni = Environment.GetEnvironmentVariable("QBHOST_INI");
 
         public FileManagementTests()
         {
@@ -37,6 +38,7 @@ namespace Tests.FileManagementTool
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("QBHOST_INI", _hostIni);
             Environment.SetEnvironmentVariable("SAMBA_CONFIG", null);
             Directory.Delete(_dir, true);
         }

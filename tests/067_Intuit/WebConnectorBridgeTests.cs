@@ -41,12 +41,12 @@ namespace Tests.WebConnectorBridge
             Directory.CreateDirectory(Path.GetDirectoryName(installed));
             Process.Start("ln", $"-sfn \"{built}\" \"{installed}\"").WaitForExit();
 
-            string exe = Path.Combine(installed, ProgramName + ".exe");
-            var before = Started(exe);
+            var before = Started(ProgramName + ".exe");
             string tokens = Path.Combine(folder, "tokens");
             File.WriteAllText(tokens, "slot-one tok-1 2099-01-01T00:00:00Z\n");
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
             var bridge = WebConnectorCommunicator.getInstance();
+            string realm = "r" + Guid.NewGuid().ToString("N");   // the program's configuration is machine-wide and kept
             using (var cloud = new CloudStandIn())
             {
                 File.WriteAllText(Path.Combine(built, ProgramName + ".exe.config"), "<configuration><appSettings>"
@@ -54,14 +54,14 @@ namespace Tests.WebConnectorBridge
                     + "</appSettings></configuration>");
                 try
                 {
-                    Assert.Equal("WC3 exe is not running", bridge.QueryWssConnection("r7").Message);
+                    Assert.Equal("WC3 exe is not running", bridge.QueryWssConnection(realm).Message);
 
                     Assert.True(bridge.OpenAppAndCreateCommunicationChannel());
-                    Assert.Single(Started(exe).Except(before));
-                    Assert.Equal("Connection subscription request for a realm which is disabled", bridge.SubscribeApp("r7", "A", "App", "u").Message);
-                    Assert.True(bridge.CreateWssConnection("r7", "/data/r7.qbw", "slot-one"));
-                    Assert.True(cloud.IsConnected("r7"));
-                    Assert.False(bridge.IsConnectionAlive("r7"));   // the program has no handler for ConnectionAlive
+                    Assert.Single(Started(ProgramName + ".exe").Except(before));
+                    Assert.Equal("Connection subscription request for a realm which is disabled", bridge.SubscribeApp(realm, "A", "App", "u").Message);
+                    Assert.True(bridge.CreateWssConnection(realm, "/data/r7.qbw", "slot-one"));
+                    Assert.True(cloud.IsConnected(realm));
+                    Assert.False(bridge.IsConnectionAlive(realm));   // the program has no handler for ConnectionAlive
 
                     // the program's configuration file, read by the bridge
                     string file = DCEConfigHelper.GetWC3QBConfigurationDataFilePath().Replace('\\', '/');
@@ -70,7 +70,7 @@ namespace Tests.WebConnectorBridge
                 }
                 finally
                 {
-                    foreach (int id in Started(exe).Except(before))
+                    foreach (int id in Started(ProgramName + ".exe").Except(before))
                     {
                         Process.GetProcessById(id).Kill();
                     }
@@ -82,10 +82,10 @@ namespace Tests.WebConnectorBridge
         }
 
         // Under Mono a program's process name is the runtime's ("mono-sgen"), so it is found by its command line.
-        static int[] Started(string exe)
+        static int[] Started(string exeName)
         {
             return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit))
-                .Where(n => { try { return File.ReadAllText("/proc/" + n + "/cmdline").Contains(exe); } catch (IOException) { return false; } })
+                .Where(n => { try { return File.ReadAllText("/proc/" + n + "/cmdline").Contains(exeName); } catch (IOException) { return false; } })
                 .Select(int.Parse).ToArray();
         }
 

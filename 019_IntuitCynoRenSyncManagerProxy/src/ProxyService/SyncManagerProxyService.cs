@@ -148,8 +148,6 @@ namespace Intuit.CynoRen.SyncManagerProxy.ProxyService
 
                 this.baseAddress = GetBaseAddress();
 
-                // ServiceHost is created inside the try, so if GetBaseAddress threw, the finally
-                // block would find serviceHost still null.
                 this.serviceHost = new ServiceHost(typeof(ServiceImplementation));
 
                 IList<ServiceImplementation.ImplementedService> implementedServices = ServiceImplementation.GetImplementedServices();
@@ -182,17 +180,20 @@ namespace Intuit.CynoRen.SyncManagerProxy.ProxyService
             finally
             {
                 // A faulted host must be aborted, because Close on a faulted channel throws.
-                if (this.serviceHost.State == CommunicationState.Faulted)
+                if (this.serviceHost?.State == CommunicationState.Faulted)
                 {
                     this.serviceHost.Abort();
                 }
                 else
                 {
-                    this.serviceHost.Close();
+                    this.serviceHost?.Close();
                 }
                 // Events are unhooked after Close, so Closed still fires and ProxyStopped is
                 // raised first.
-                this.UnsubscribeServiceHostEvents();
+                if (this.serviceHost != null)
+                {
+                    this.UnsubscribeServiceHostEvents();
+                }
                 this.serviceHost = null;
                 // Cleared last, so Start can launch a new thread only after teardown is finished.
                 this.proxyServiceThreadRunning.Reset();

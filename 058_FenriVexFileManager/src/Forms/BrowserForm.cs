@@ -1,6 +1,5 @@
 namespace FenriVexFileManager.Forms
 {
-   using QfmCommon.Log;
    using System;
    using System.ComponentModel;
    using System.Windows.Forms;

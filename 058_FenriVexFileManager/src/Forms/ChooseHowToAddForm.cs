@@ -1,7 +1,6 @@
 namespace FenriVexFileManager.Forms
 {
     using QfmController;
-    using FenriVexFileManager.Log;
     using FenriVexFileManager.UIComponents;
     using System.ComponentModel;
     using System.Windows.Forms;

@@ -1,7 +1,5 @@
 namespace FenriVexFileManager.Forms
 {
-    using FenriVexFileManager.Control;
-    using FenriVexFileManager.Log;
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;

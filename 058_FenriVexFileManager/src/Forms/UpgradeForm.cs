@@ -487,8 +487,8 @@ namespace FenriVexFileManager.Forms
                                 QfmLogger.LogErrorMessage("some error occurred: " + ex.ToString());
                             }
 
-                            processIndex++;
                             worker.ReportProgress(processIndex, checkedCount);
+                            processIndex++;
                         }
                         else
                         {

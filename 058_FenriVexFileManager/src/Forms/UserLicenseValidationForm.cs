@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Intuit.Qfm.QfmController;
-using Intuit.Qfm.QfmCommon.Logger;
+using QfmController;
+using QfmCommon.Utilities;
 using System.Linq;
 using FenriVexFileManager.Properties;
 using System.Net.Mail;

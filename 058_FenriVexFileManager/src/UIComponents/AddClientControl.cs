@@ -5,12 +5,12 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Intuit.Qfm.QfmController;
-using Intuit.Qfm.QfmCommon.Utilities;
+using QfmController;
+using QfmCommon.Utilities;
 
 using FenriVexFileManager.Forms;
 using FenriVexFileManager.Properties;
-using ControllerInterface = Intuit.Qfm.QfmController.ControllerInterface;
+using ControllerInterface = QfmController.ControllerInterface;
 
 namespace FenriVexFileManager.UIComponents {
 

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Intuit.Qfm.QfmController.ControllerInterface;
-using Intuit.Qfm.QfmController;
+using QfmController.ControllerInterface;
+using QfmController;
 using System.IO;
-using Intuit.Qfm.QfmCommon;
 using FenriVexFileManager.Properties;
 
 namespace FenriVexFileManager.UIComponents

@@ -607,6 +607,7 @@ namespace FenriVexFileManager.UIComponents
             else if (!_passwordReset && _passwordChange && !_controller.IsValidNewLogin(name, word))
             {
                 PasswordErrorProvider.SetError(PasswordTextBox, MessageResource.RecentPassword);
+                _userPassword = string.Empty;
             }
             else
             {

@@ -334,9 +334,10 @@ namespace FenriVexFileManager.UIComponents
                 PasswordErrorProvider.SetError(PasswordTextBox, MessageResource.LoginComplexPassword);
                 _userPassword = string.Empty;
             }
-            else if (!_passwordReset && !_controller.IsValidNewLogin(confirm, response))
+            else if (!_passwordReset && !_controller.IsValidNewLogin(_userName, response))
             {
                 PasswordErrorProvider.SetError(PasswordTextBox, MessageResource.RecentPassword);
+                _userPassword = string.Empty;
             }
             else
             {

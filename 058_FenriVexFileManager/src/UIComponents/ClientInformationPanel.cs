@@ -193,7 +193,7 @@ namespace FenriVexFileManager.UIComponents
 
             foreach (ClientFile companyFile in this._companyFiles)
             {
-                if (string.Equals(companyFile.Name, selectedFile))
+                if (this._companyFiles.IndexOf(companyFile) == this.CompanyFileComboBox.SelectedIndex)
                 {
                     string closingDate = companyFile.ClosingDate;
                     string taxForm = companyFile.TaxForm;

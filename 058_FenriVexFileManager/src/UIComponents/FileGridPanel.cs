@@ -6,9 +6,8 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using FenriVexFileManager.Events;
 using FenriVexFileManager.Properties;
-using FenriVexFileManager.Shell;
-using Intuit.Qfm.QfmController.ControllerInterface;
-using Intuit.Qfm.QfmModel;
+using QfmController.ControllerInterface;
+using QfmModel;
 
 namespace FenriVexFileManager.UIComponents
 {

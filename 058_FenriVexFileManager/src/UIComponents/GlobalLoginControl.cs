@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using QfmController.ControllerInterface;
-using QfmCommon.QfmMessage;
 
 namespace FenriVexFileManager.UIComponents
 {

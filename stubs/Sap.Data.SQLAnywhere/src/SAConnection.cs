@@ -71,7 +71,9 @@ namespace Sap.Data.SQLAnywhere
 
         private static NpgsqlConnectionStringBuilder Server()
         {
-            return new NpgsqlConnectionStringBuilder(Environment.GetEnvironmentVariable(ServerSetting) ?? DefaultServer);
+            // One server session per SAConnection, as in SQL Anywhere: its number (the backend pid) and its
+            // transaction state end with it, so no pooled session carries them over to the next connection.
+            return new NpgsqlConnectionStringBuilder(Environment.GetEnvironmentVariable(ServerSetting) ?? DefaultServer) { Pooling = false };
         }
 
         private string Property(string name, string shortName)
