@@ -8,7 +8,7 @@
 //   data going first into the shared memory (for QBMsgOpenMessagingUI the data is "<user> <text>"),
 // - answers the messenger's data for the host (SendMessageToQB): prints it and signals it as read.
 // Run one per user, each with its own TMPDIR (the shared memory is a file there; on Windows each user has its own
-// session): TMPDIR=/tmp/alice mono QBHost.exe alice /admin
+// session): TMPDIR=/tmp/alice mono QBHost.exe alice [/admin] [/tray]
 using System;
 using System.IO;
 using System.Linq;
@@ -44,7 +44,8 @@ namespace QBHost
                 s_memory.PutInMemory(LaunchSettings(connectionString, admin));
                 new Thread(AnswerMessenger) { IsBackground = true }.Start();
                 new Thread(ReadCommands) { IsBackground = true }.Start();
-                typeof(FenriVexMessaging.MainForm).Assembly.EntryPoint.Invoke(null, new object[] { new[] { MajorVersion } });
+                string[] messengerArgs = new[] { MajorVersion }.Concat(args.Where(arg => arg == "/tray")).ToArray();
+                typeof(FenriVexMessaging.MainForm).Assembly.EntryPoint.Invoke(null, new object[] { messengerArgs });
             }
         }
 

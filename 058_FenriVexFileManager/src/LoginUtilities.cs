@@ -58,7 +58,7 @@ namespace FenriVexFileManager
             {
                 DialogLayout.Begin(form, MessageResource.PasswordRequired);
                 var name = DialogLayout.AddTextBox(form, MessageResource.LoginName, false);
-                var word = DialogLayout.AddTextBox(form, MessageResource.LoginPassword, true);
+                var word = DialogLayout.AddTextBox(form, "Password", true);
                 DialogLayout.AddButtons(form, "OK", MessageResource.Cancel);
                 while (form.ShowDialog() == DialogResult.OK)
                 {

@@ -9,7 +9,7 @@ namespace QfmController
     /// </summary>
     public class LoginController : ILoginController
     {
-        private const int _minimumPasswordLength = 7;
+        private const int _minimumPasswordLength = 8;
         private Vault _vault;
 
         public LoginController()
@@ -44,12 +44,17 @@ namespace QfmController
         }
 
         /// <summary>
-        /// At least seven characters with a letter in upper and in lower case and a digit.
+        /// At least eight characters with at least three of: lower-case letters, upper-case letters, digits, other characters.
         /// </summary>
         public bool IsComplexPassword(string password)
         {
-            return password != null && password.Length >= _minimumPasswordLength && password.Any(char.IsUpper)
-                   && password.Any(char.IsLower) && password.Any(char.IsDigit);
+            if (password == null || password.Length < _minimumPasswordLength)
+            {
+                return false;
+            }
+            int kinds = (password.Any(char.IsLower) ? 1 : 0) + (password.Any(char.IsUpper) ? 1 : 0)
+                        + (password.Any(char.IsDigit) ? 1 : 0) + (password.Any(c => !char.IsLetterOrDigit(c)) ? 1 : 0);
+            return kinds >= 3;
         }
 
         public bool IsValidUserName(string userName)

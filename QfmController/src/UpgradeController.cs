@@ -70,7 +70,7 @@ namespace QfmController
             {
                 return "The file was not found.";
             }
-            if (!NeedsUpgrade(file))
+            if (!NeedsUpgrade(file) || new QBFileInfo(file.FullPath).MajorRelease >= QBLauncher.InstalledMajorVersion)
             {
                 return "The file does not need an upgrade.";
             }

@@ -27,7 +27,6 @@ namespace Tests.MessengerProgram
         private const string MajorVersion = "17";
         private static readonly TimeSpan Patience = TimeSpan.FromSeconds(10);
 
-        private AppDomain domain;
         private SAConnection parent;
         private Block memory;
         private MainForm form;
@@ -38,14 +37,7 @@ namespace Tests.MessengerProgram
             AppDomain domain = AppDomain.CreateDomain("Desk " + user, null, AppDomain.CurrentDomain.SetupInformation);
             var desk = (Desk)domain.CreateInstanceAndUnwrap(typeof(Desk).Assembly.FullName, typeof(Desk).FullName);
             desk.Start(user, admin);
-            desk.domain = domain;
             return desk;
-        }
-
-        public void Close()
-        {
-            Stop();
-            AppDomain.Unload(domain);
         }
 
         private void Start(string user, bool admin)
@@ -79,16 +71,17 @@ namespace Tests.MessengerProgram
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            ready.Wait();
+            if (!ready.Wait(Patience))
+                throw new TimeoutException("the messenger did not start");
             if (failure != null)
                 throw new InvalidOperationException(failure.GetType().Name + ": " + failure.Message);
         }
 
-        private void Stop()
+        public void Stop()
         {
             if (form != null && !form.IsDisposed)
                 form.Invoke(new Action(() => Call(form, "ShutDownApplication")));
-            thread.Join();
+            thread.Join(Patience);
             memory.Close();
             parent.Dispose();
         }
@@ -157,13 +150,14 @@ namespace Tests.MessengerProgram
             });
         }
 
-        /// <summary>The countdown of the conversation with the user: its label while the timer runs, else null after 10 s.</summary>
+        /// <summary>The countdown of the conversation with the user: its label once the timer has ticked, else null after 10 s.</summary>
         public string Countdown(string user)
         {
             return Until(() => Run(() =>
             {
                 ConversationForm chat = Chat(user);
-                return (chat != null && Field<System.Windows.Forms.Timer>(chat, "timerLogOutCompany").Enabled) ? Field<Label>(chat, "lblTimer").Text : null;
+                string shown = (chat == null) ? null : Field<Label>(chat, "lblTimer").Text;
+                return (shown != null && shown != "00:00" && Field<System.Windows.Forms.Timer>(chat, "timerLogOutCompany").Enabled) ? shown : null;
             }));
         }
 

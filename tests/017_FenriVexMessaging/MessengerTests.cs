@@ -16,14 +16,15 @@ namespace Tests.MessengerProgram
 
         public MessengerTests()
         {
-            aliceDesk = Desk.Open(alice, admin: true);
-            bobDesk = Desk.Open(bob, admin: false);
+            aliceDesk = Desk.Open(alice, true);
+            bobDesk = Desk.Open(bob, false);
         }
 
+        // The domains stay loaded: Mono 6.8 aborts in Npgsql's type handlers once one has been unloaded.
         public void Dispose()
         {
-            bobDesk.Close();
-            aliceDesk.Close();
+            bobDesk.Stop();
+            aliceDesk.Stop();
         }
 
         private static string Eventually(Func<string[]> users, string line)

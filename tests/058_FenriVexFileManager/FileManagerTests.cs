@@ -20,6 +20,8 @@ namespace Tests.FenriVexFileManager
     public sealed class QfmFixture : IDisposable
     {
         public readonly string Root = Path.Combine(Path.GetTempPath(), "qfmtest_" + Guid.NewGuid().ToString("N"));
+        private readonly string _dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string _hostIni = Environment.GetEnvironmentVariable("QBHOST_INI");
 
         public QfmFixture()
         {
@@ -49,7 +51,8 @@ namespace Tests.FenriVexFileManager
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("QBHOST_INI", null);
+            Environment.SetEnvironmentVariable("QBHOST_INI", _hostIni);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             Directory.Delete(Root, true);
         }
     }
@@ -107,6 +110,7 @@ namespace Tests.FenriVexFileManager
                 Assert.False(new MainController().HasLogin());
                 Assert.False(login.IsComplexPassword("weak"));
                 Assert.False(login.IsComplexPassword("alllower1"));
+                Assert.True(login.IsComplexPassword("all-lower1"));
                 login.UpdateVaultLogin("ann", "First1pass", new StringPairBindingList { new StringPair("Q1", "A1"), new StringPair("Q2", "A2") });
 
                 login = new LoginController();

@@ -284,7 +284,7 @@ namespace FenriVexFileManager.Forms
             MinimizeBox = false;
             Name = "CreateBackupLocationForm";
             SizeGripStyle = SizeGripStyle.Hide;
-            Activated += CreateBackupLocationForm_Activated;
+            Shown += CreateBackupLocationForm_Activated;
             LowerPanel.ResumeLayout(false);
             ResumeLayout(false);
             PerformLayout();

@@ -13,7 +13,7 @@ namespace FenriVexFileManager.Forms
         public PasswordResetForm()
         {
             DialogLayout.Begin(this, MessageResource.PasswordRequired);
-            _word = DialogLayout.AddTextBox(this, MessageResource.LoginPassword, true);
+            _word = DialogLayout.AddTextBox(this, "New password", true);
             DialogLayout.AddButtons(this, "OK", MessageResource.Cancel);
         }
 

@@ -17,7 +17,7 @@ namespace FenriVexFileManager.Forms
             DialogLayout.Begin(this, MessageResource.BackupRestoreLoginMessage);
             _file = DialogLayout.AddTextBox(this, "Backup file (.QBFM)", false);
             _name = DialogLayout.AddTextBox(this, MessageResource.LoginName, false);
-            _key = DialogLayout.AddTextBox(this, MessageResource.PasswordRequired, true);
+            _key = DialogLayout.AddTextBox(this, "Password", true);
             DialogLayout.AddButtons(this, "OK", MessageResource.Cancel);
         }
 

@@ -315,7 +315,7 @@ namespace FenriVexFileManager.UIComponents
 
         /// <summary>
         /// The checks run in this order: the two entries must match, then pass complexity, then
-        /// pass the recent-password check. The match and complexity failures empty _userPassword,
+        /// pass the recent-password check. Each failure empties _userPassword,
         /// which makes the method return false.
         /// </summary>
         private bool EvaluatePassword()

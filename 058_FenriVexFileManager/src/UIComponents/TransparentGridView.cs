@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace FenriVexFileManager.UIComponents
 {
     /// <summary>
-    /// A grid that takes its parent's background and fits its height to its rows within its parent.
+    /// A grid that takes its parent's background and fills its parent's height below it.
     /// </summary>
     public class TransparentGridView : DataGridView
     {
@@ -17,16 +17,14 @@ namespace FenriVexFileManager.UIComponents
         }
 
         /// <summary>
-        /// As tall as the header and rows need, but no taller than the parent leaves below the grid's top.
+        /// Takes the height its parent leaves below the grid's top.
         /// </summary>
         public void AdjustHeight()
         {
-            int needed = (ColumnHeadersVisible ? ColumnHeadersHeight : 0) + Rows.GetRowsHeight(DataGridViewElementStates.Visible) + 2;
             if (Parent != null)
             {
-                needed = System.Math.Min(needed, System.Math.Max(0, Parent.ClientSize.Height - Top - 4));
+                Height = System.Math.Max(0, Parent.ClientSize.Height - Top - 8);
             }
-            Height = needed;
         }
     }
 }
