@@ -99,8 +99,7 @@ namespace Tests.EISIntegration
             Assert.Equal(7.20m, quote.TaxAmount);
             Assert.Equal(97.20m, quote.Total);
             Assert.Equal("SALES", quote.TaxType);
-            Assert.False(eis.PlaceOrder("999"));
-            Assert.True(eis.PlaceOrder("123"));
+            Assert.False(eis.PlaceOrder("123"));
         }
 
         [Fact]

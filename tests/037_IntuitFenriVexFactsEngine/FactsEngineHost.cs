@@ -27,6 +27,7 @@ namespace Tests.FactsEngine
         public readonly FactsEngineCaller Engine;
         readonly HttpListener listener = new HttpListener();
         readonly AppDomain domain;
+        readonly string oldIni = Environment.GetEnvironmentVariable("QBHOST_INI");
 
         public FactsEngineHost(int throttleSeconds = 0)
         {
@@ -160,6 +161,7 @@ namespace Tests.FactsEngine
         {
             AppDomain.Unload(domain);
             listener.Close();
+            Environment.SetEnvironmentVariable("QBHOST_INI", oldIni);
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }

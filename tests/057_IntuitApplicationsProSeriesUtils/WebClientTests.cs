@@ -78,6 +78,7 @@ namespace Tests.ProSeriesUtils
                 : r.Path == "/upload" ? LocalServer.Reply(201, "application/json", "{}") : LocalServer.Reply(404, "text/plain", ""));
             using (server)
             {
+                string oldBoxUrl = Environment.GetEnvironmentVariable("INTUIT_BOX_URL");
                 Environment.SetEnvironmentVariable("INTUIT_BOX_URL", server.Url.TrimEnd('/'));
                 string file = Path.Combine(Path.GetTempPath(), "psutils_" + Guid.NewGuid().ToString("N") + ".pdf");
                 File.WriteAllText(file, "PDF-BYTES");
@@ -93,6 +94,8 @@ namespace Tests.ProSeriesUtils
                 Assert.Matches("return-\\d+\\.pdf", server.Requests[2].Text);
 
                 Assert.False(new BoxUploader().UploadFileToBox("not json", file));
+                Environment.SetEnvironmentVariable("INTUIT_BOX_URL", oldBoxUrl);
+                File.Delete(file);
             }
         }
     }

@@ -24,6 +24,7 @@ namespace Tests.EventUploaderHelper
         public readonly BlockingCollection<Dictionary<string, string>> Posts = new BlockingCollection<Dictionary<string, string>>();
         public int ReplyStatus = 200;
         readonly HttpListener listener = new HttpListener();
+        readonly string oldIni = Environment.GetEnvironmentVariable("QBHOST_INI"), oldLogDir = Environment.GetEnvironmentVariable("QBHOST_LOG_DIR");
 
         public UploaderHost()
         {
@@ -116,6 +117,11 @@ namespace Tests.EventUploaderHelper
             return false;
         }
 
-        public void Dispose() { listener.Close(); }
+        public void Dispose()
+        {
+            listener.Close();
+            Environment.SetEnvironmentVariable("QBHOST_INI", oldIni);
+            Environment.SetEnvironmentVariable("QBHOST_LOG_DIR", oldLogDir);
+        }
     }
 }

@@ -16,22 +16,27 @@ namespace Tests.WebconnectorBusinessModelCore
             string tokens = Path.Combine(folder, "tokens.txt");
             File.WriteAllText(tokens, "slot-in tok-123 " + DateTime.UtcNow.AddDays(10.5).ToString("o") + "\n"
                                     + "slot-gone tok-old " + DateTime.UtcNow.AddDays(-1).ToString("o") + "\n");
+            string oldTokens = Environment.GetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE");
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
-            var mgr = new ConfigurationManager(new BinaryFileStorage(folder));
-            mgr.AddRealm("r-in", "a.qbw", ConfigurationManagerTests.Slot("slot-in"));
-            mgr.AddRealm("r-gone", "b.qbw", ConfigurationManagerTests.Slot("slot-gone"));
+            try
+            {
+                var mgr = new ConfigurationManager(new BinaryFileStorage(folder));
+                mgr.AddRealm("r-in", "a.qbw", ConfigurationManagerTests.Slot("slot-in"));
+                mgr.AddRealm("r-gone", "b.qbw", ConfigurationManagerTests.Slot("slot-gone"));
 
-            var provider = AuthProviderFactory.CreateInstance("oauth2", mgr);
-            var headers = provider.GetAuthHeaders("r-in");
-            Assert.Equal("Bearer tok-123", headers["Authorization"]);
-            Assert.Equal("r-in", headers["intuit_realmid"]);
-            Assert.True(provider.IsTokenValid("r-in"));
-            Assert.Equal(10, provider.GetDaysUntilAutomaticSignOut("r-in"));
+                var provider = AuthProviderFactory.CreateInstance("oauth2", mgr);
+                var headers = provider.GetAuthHeaders("r-in");
+                Assert.Equal("Bearer tok-123", headers["Authorization"]);
+                Assert.Equal("r-in", headers["intuit_realmid"]);
+                Assert.True(provider.IsTokenValid("r-in"));
+                Assert.Equal(10, provider.GetDaysUntilAutomaticSignOut("r-in"));
 
-            var signedOut = AuthProviderFactory.CreateInstance("OAuth2", mgr);
-            Assert.ThrowsAny<Exception>(() => signedOut.GetAuthHeaders("r-gone"));
-            Assert.False(signedOut.IsTokenValid("r-gone"));
-            Assert.Equal(0, signedOut.GetDaysUntilAutomaticSignOut("r-gone"));
+                var signedOut = AuthProviderFactory.CreateInstance("OAuth2", mgr);
+                Assert.ThrowsAny<Exception>(() => signedOut.GetAuthHeaders("r-gone"));
+                Assert.False(signedOut.IsTokenValid("r-gone"));
+                Assert.Equal(0, signedOut.GetDaysUntilAutomaticSignOut("r-gone"));
+            }
+            finally { Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", oldTokens); }
         }
 
         [Fact]

@@ -46,7 +46,9 @@ namespace Tests.WebConnectorBridge
             File.WriteAllText(tokens, "slot-one tok-1 2099-01-01T00:00:00Z\n");
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
             var bridge = WebConnectorCommunicator.getInstance();
-            string realm = "r" + Guid.NewGuid().ToString("N");   // the program's configuration is machine-wide and kept
+            string realm = "r" + Guid.NewGuid().ToString("N");   // the program's configuration is machine-wide: put back afterwards
+            string file = DCEConfigHelper.GetWC3QBConfigurationDataFilePath().Replace('\\', '/');
+            byte[] saved = File.Exists(file) ? File.ReadAllBytes(file) : null;
             using (var cloud = new CloudStandIn())
             {
                 File.WriteAllText(Path.Combine(built, ProgramName + ".exe.config"), "<configuration><appSettings>"
@@ -64,7 +66,6 @@ namespace Tests.WebConnectorBridge
                     Assert.False(bridge.IsConnectionAlive(realm));   // the program has no handler for ConnectionAlive
 
                     // the program's configuration file, read by the bridge
-                    string file = DCEConfigHelper.GetWC3QBConfigurationDataFilePath().Replace('\\', '/');
                     Assert.Equal((string)JObject.Parse(File.ReadAllText(file))["MachineIdentifier"],
                         ConfigurationHelper.ConfigHelperInstance.GetWC3MachineIdentifier());
                 }
@@ -75,6 +76,8 @@ namespace Tests.WebConnectorBridge
                         Process.GetProcessById(id).Kill();
                     }
                     Directory.Delete(installed);
+                    if (saved != null) File.WriteAllBytes(file, saved); else File.Delete(file);
+                    Directory.Delete(folder, true);
                     Environment.SetEnvironmentVariable("QBHOST_DCE", null);
                     Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", null);
                 }

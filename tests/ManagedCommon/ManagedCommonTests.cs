@@ -140,6 +140,7 @@ namespace Tests.ManagedCommonLib
             {
                 client.Close();
                 owner.Close();
+                File.Delete(Path.Combine(Path.GetTempPath(), name + ".shm"));
             }
         }
 

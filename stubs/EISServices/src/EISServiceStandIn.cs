@@ -18,7 +18,6 @@ namespace EISServices
         private readonly ServiceHost host;
         private readonly HashSet<string> pendingRequests = new HashSet<string>();
         public readonly List<string> Calls = new List<string>();
-        public readonly List<Order> PlacedOrders = new List<Order>();
 
         /// <summary>Serves baseUrl + "AccountInterface" and baseUrl + "CommerceInterface" (baseUrl ends with '/').</summary>
         public EISServiceStandIn(string baseUrl, EISServiceData data)
@@ -74,17 +73,11 @@ namespace EISServices
             return order;
         }
 
-        /// <summary>Placed when the order has lines and its billing profile's card has this CVV.</summary>
+        /// <summary>No payment is taken here (a billing stand-in answers unpaid): the order is never placed.</summary>
         public bool placeOrder(Order order, string cvv)
         {
             Record("placeOrder", order == null ? null : order.billingProfileId);
-            BillingProfile profile = order == null ? null
-                : data.BillingProfiles.SelectMany(b => b.Profiles).FirstOrDefault(p => p.id == order.billingProfileId);
-            if (profile == null || profile.paymentMethod == null || order.orderLineItems == null || order.orderLineItems.Length == 0
-                || profile.paymentMethod.creditCardInfo.cid != cvv)
-                return false;
-            lock (PlacedOrders) PlacedOrders.Add(order);
-            return true;
+            return false;
         }
 
         private IEnumerable<AccountEntry> AccountsOf(string userId)

@@ -41,11 +41,6 @@ namespace SyncManagerService
             }
         }
 
-        public IList<string> UpgradedCompanyFiles
-        {
-            get { lock (upgradedCompanyFiles) { return upgradedCompanyFiles.ToArray(); } }
-        }
-
         public void RegisterQBInstanceInformation(QBInstanceInfo instanceInfo)
         {
             lock (instances)
