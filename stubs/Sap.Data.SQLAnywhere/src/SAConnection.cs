@@ -102,7 +102,6 @@ namespace Sap.Data.SQLAnywhere
                 }
                 if (InfoMessage != null)
                 {
-                    server.Pooling = false;
                     listener = new NpgsqlConnection(server.ConnectionString);
                     listener.Open();
                     listener.Notification += (sender, e) => InfoMessage?.Invoke(this, new SAInfoMessageEventArgs(e.Payload));
