@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Compiles the native host stand-ins (stubs/<Src>/*.c + stubs/host/hostsettings.c) into shared
-# libraries named as the DllImports name them. Usage: build-native.sh <outdir> <Src>=<FileName> ...
+# libraries named as the DllImports name them, and the program launcher. Usage: build-native.sh <outdir> <Src>=<FileName> ...
 # Each file is written under a temporary name and renamed, so builds running at once don't clash.
 set -eu
 stubs="$(cd "$(dirname "$0")/.." && pwd)"
@@ -17,3 +17,6 @@ for pair in "$@"; do
   cp "${built[$src]}" "$out/.$name.$$" && mv -f "$out/.$name.$$" "$out/$name"
 done
 for t in "${built[@]}"; do rm -f "$t"; done
+# The program launcher (stubs/ProgramLauncher) is an executable that embeds the Mono runtime.
+gcc -O1 -Wall -I /usr/include/mono-2.0 "$stubs/ProgramLauncher/launcher.c" -lmono-2.0 -o "$out/.ProgramLauncher.$$"
+mv -f "$out/.ProgramLauncher.$$" "$out/ProgramLauncher"

@@ -14,8 +14,8 @@ namespace Tests.WebConnectorBridge
 {
     /// <summary>
     /// The host's part: the bridge finds the Web Connector program where the product installs it (Common Files,
-    /// empty under Mono, so "/Intuit/FenriVex/QBWebConnector3.0", linked here to the built program), starts it and
-    /// talks to it over the shared memory.
+    /// empty under Mono, so "/Intuit/FenriVex/QBWebConnector3.0": the program launcher under the program's name, and
+    /// "program" linked to the built program), starts it and talks to it over the shared memory.
     /// </summary>
     [Collection("QBWCSharedMemory")]
     public class WebConnectorBridgeTests
@@ -38,10 +38,12 @@ namespace Tests.WebConnectorBridge
             WriteDce(folder, "<Key name=\"ExeInitTime\">3</Key>");
             string installed = Path.GetDirectoryName(WebConnectorCommunicator.getWebConnectorExePath().Replace('\\', '/'));
             string built = Path.GetDirectoryName(typeof(Intuit.QBDT.Webconnector.Application.Program).Assembly.Location);
-            Directory.CreateDirectory(Path.GetDirectoryName(installed));
-            Process.Start("ln", $"-sfn \"{built}\" \"{installed}\"").WaitForExit();
+            Directory.CreateDirectory(installed);
+            File.Copy(Path.Combine(built, "ProgramLauncher"), Path.Combine(installed, ProgramName + ".exe"), true);
+            Process.Start("chmod", $"+x \"{installed}/{ProgramName}.exe\"").WaitForExit();
+            Process.Start("ln", $"-sfn \"{built}\" \"{installed}/program\"").WaitForExit();
 
-            var before = Started(ProgramName + ".exe");
+            var before = Started();
             string tokens = Path.Combine(folder, "tokens");
             File.WriteAllText(tokens, "slot-one tok-1 2099-01-01T00:00:00Z\n");
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
@@ -59,9 +61,12 @@ namespace Tests.WebConnectorBridge
                     Assert.Equal("WC3 exe is not running", bridge.QueryWssConnection(realm).Message);
 
                     Assert.True(bridge.OpenAppAndCreateCommunicationChannel());
-                    Assert.Single(Started(ProgramName + ".exe").Except(before));
+                    Assert.True(bridge.OpenAppAndCreateCommunicationChannel());   // running: not started again
+                    Assert.Single(Started().Except(before));
                     Assert.Equal("Connection subscription request for a realm which is disabled", bridge.SubscribeApp(realm, "A", "App", "u").Message);
                     Assert.True(bridge.CreateWssConnection(realm, "/data/r7.qbw", "slot-one"));
+                    Assert.Equal("App Subscription Successful", bridge.SubscribeApp(realm, "A", "App", "u").Message);
+                    Assert.Equal(realm, (string)JObject.Parse(bridge.QueryWssConnection(realm).Message)["RealmId"]);
                     Assert.True(cloud.IsConnected(realm));
                     Assert.False(bridge.IsConnectionAlive(realm));   // the program has no handler for ConnectionAlive
 
@@ -71,11 +76,12 @@ namespace Tests.WebConnectorBridge
                 }
                 finally
                 {
-                    foreach (int id in Started(ProgramName + ".exe").Except(before))
+                    foreach (int id in Started().Except(before))
                     {
                         Process.GetProcessById(id).Kill();
                     }
-                    Directory.Delete(installed);
+                    Directory.Delete(Path.Combine(installed, "program"));
+                    Directory.Delete(installed, true);
                     if (saved != null) File.WriteAllBytes(file, saved); else File.Delete(file);
                     Directory.Delete(folder, true);
                     Environment.SetEnvironmentVariable("QBHOST_DCE", null);
@@ -84,12 +90,9 @@ namespace Tests.WebConnectorBridge
             }
         }
 
-        // Under Mono a program's process name is the runtime's ("mono-sgen"), so it is found by its command line.
-        static int[] Started(string exeName)
+        static int[] Started()
         {
-            return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit))
-                .Where(n => { try { return File.ReadAllText("/proc/" + n + "/cmdline").Contains(exeName); } catch (IOException) { return false; } })
-                .Select(int.Parse).ToArray();
+            return Process.GetProcessesByName(ProgramName).Select(p => p.Id).ToArray();
         }
 
         [Fact]
