@@ -23,6 +23,14 @@ namespace Intuit.QBWindows
         {
         }
 
+        /// <summary>Made by the host for the native dialog frame that shows element; observer decides whether it may close.</summary>
+        public unsafe WPFShell(WPFUnmanagedShell* unmanagedShell, System.Windows.UIElement element, ManagedCommon.Dialogs.IWPFShellObserver observer)
+        {
+            this.m_WPFUnmanagedShell = unmanagedShell;
+            this.m_wpfUIElement = element;
+            this.m_WPFShellObserver = observer;
+        }
+
         private unsafe void ReleaseResources()
         {
             if (!this.disposed)
@@ -110,7 +118,7 @@ namespace Intuit.QBWindows
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
-internal struct HWND__
+public struct HWND__
 {
     private int handle;
 }
