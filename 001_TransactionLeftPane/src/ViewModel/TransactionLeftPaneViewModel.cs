@@ -238,10 +238,10 @@ namespace TransactionLeftPane.ViewModel
             // An empty or all-blank search matches every invoice, because IndexOf of an empty
             // string returns 0. For example, "  " trims to "" and every invoice matches.
             IEnumerable<QBInvoiceData> searchedList = this.InvoiceRepositoryObj.AllInvoices.Where(x =>
-                                                (x.CustomerName.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0
+                                                (x.CustomerName?.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0
                                                 || x.DueDateStr.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0
-                                                || x.AmountStr.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0
-                                                || x.InvoiceID.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0));
+                                                || x.AmountStr?.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0
+                                                || x.InvoiceID?.IndexOf(searchedString, StringComparison.CurrentCultureIgnoreCase) >= 0));
 
             PopulateCacheWithEnumerator(searchedList);
 
@@ -523,12 +523,15 @@ namespace TransactionLeftPane.ViewModel
         }
 
         /// <summary>
-        /// Only the static reference is dropped; the next Instance access builds a fresh view model
-        /// with a new, empty repository.
+        /// The next Instance is a fresh view model with a new, empty repository. The host subscribes
+        /// to LoadInvoiceDataExecuted once, so its handlers move to that instance, or a reloaded pane
+        /// would never be filled.
         /// </summary>
         public static void Cleanup()
         {
+            RoutedEventHandler loadHandlers = _instance?.LoadInvoiceDataExecuted;
             _instance = null;
+            Instance.LoadInvoiceDataExecuted += loadHandlers;
         }
     }
 }
