@@ -40,8 +40,8 @@ namespace AlternateVendor.Convertor
                 // The payload must be a JSON object; the list is read from the property named by
                 // key, and a missing key or non-object lands in the catch.
                 dynamic SerializedObject = serializer.Deserialize<dynamic>(jsonString);
-                // JavaScriptSerializer turns JSON arrays into object[], so anything other than an
-                // array under key yields an empty list.
+                // JavaScriptSerializer turns JSON arrays into object[] (ArrayList under Mono), so
+                // anything other than an array under key yields an empty list.
                 if (IsJsonArray(SerializedObject[key]))
                 {
                     allVendorsList = serializer.ConvertToType<List<VendorItemEntity>>(SerializedObject[key]);
@@ -61,7 +61,7 @@ namespace AlternateVendor.Convertor
             {
                 return false;
             }
-            return ((Type)sourceObject.GetType()).IsArray;
+            return ((Type)sourceObject.GetType()).IsArray || sourceObject is System.Collections.ArrayList;
         }
     }
 }

@@ -243,7 +243,7 @@ namespace AlternateVendor.Entity
                         // The rejected change is undone by writing the field directly, so the
                         // count and map stay untouched.
                         this.status = AlternateVendor.Utils.Collections.Status.None.ToString();
-                        CustomMessageBox.ShowOK(StringResources.warningMoreThanFourVendors, StringResources.warningTitle, StringResources.okButtonText, MessageBoxImage.Warning);
+                        ShowMoreThanFourVendorsWarning();
 
                         // The notification is queued so it arrives after the binding finishes
                         // writing the value. A notification raised during that write is not picked
@@ -255,6 +255,15 @@ namespace AlternateVendor.Entity
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The warning box is WPF; in a method of its own, a runtime without WPF (Mono) fails only
+        /// when the box is due, not on every status change.
+        /// </summary>
+        private static void ShowMoreThanFourVendorsWarning()
+        {
+            CustomMessageBox.ShowOK(StringResources.warningMoreThanFourVendors, StringResources.warningTitle, StringResources.okButtonText, MessageBoxImage.Warning);
         }
 
         public double LastCost
@@ -323,7 +332,7 @@ namespace AlternateVendor.Entity
             set
             {
                 vendorPartNum = value;
-                NotifyPropertyChanged("VendorPartNumber");
+                NotifyPropertyChanged("VendorPartNum");
             }
         }
 

@@ -46,8 +46,8 @@ namespace AlternateVendor.Model
 
         /// <summary>
         /// Merges the server's vendor list with the stored vendor-item rows by VendRecNum, marks
-        /// the preferred vendor, and records each row's starting NameKind. AlternateVendorCount is
-        /// only incremented here, never reset.
+        /// the preferred vendor, and records each row's starting NameKind. AlternateVendorCount starts
+        /// again from the item's stored alternates.
         /// </summary>
         public List<VendorItemEntity> GetData(Int64 itemRecNum, Int64 prefVendRecNum)
         {
@@ -57,6 +57,7 @@ namespace AlternateVendor.Model
             StringAndJsonConvertor jsonConvertor = new StringAndJsonConvertor();
             String vendorItemDataDetails = String.Empty;
             String vendorItemDataFromDBDetails = String.Empty;
+            AlternateVendorManager.AlternateVendorManagerInstance.CollectionsInstance.AlternateVendorCount = 0;
 
             try
             {
