@@ -57,7 +57,7 @@ namespace FenriVexFileManager
             using (var form = new Form())
             {
                 DialogLayout.Begin(form, MessageResource.PasswordRequired);
-                var name = DialogLayout.AddTextBox(form, MessageResource.LoginName, false);
+                var name = DialogLayout.AddTextBox(form, "User name", false);
                 var word = DialogLayout.AddTextBox(form, "Password", true);
                 DialogLayout.AddButtons(form, "OK", MessageResource.Cancel);
                 while (form.ShowDialog() == DialogResult.OK)
@@ -70,10 +70,15 @@ namespace FenriVexFileManager
         }
 
         /// <summary>
-        /// After a restore the restored login is replaced with a new one.
+        /// After a restore the restored login is replaced with a new one; a restored vault without a login gets one made.
         /// </summary>
         public void ChangeRestoreLogin(IController controller)
         {
+            if (!controller.HasLogin())
+            {
+                CreateLogin();
+                return;
+            }
             using (var form = new ChangeRestoreLoginForm())
             {
                 form.Questions = ChallengeQuestionList;

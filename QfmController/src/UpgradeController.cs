@@ -57,11 +57,14 @@ namespace QfmController
             return ExternalFileInfo.IsCompanyFileExtension(file.Extension) && file.MajorRelease < QBLauncher.InstalledMajorVersion;
         }
 
+        /// <summary>
+        /// Pre-check of the batch upgrade: a network file not approved by the user. A refusal goes to the summary log.
+        /// </summary>
         public string DetermineUnsupportedDriveMessage(string fullPath, string clientName, bool upgradeNetwork)
         {
-            return !upgradeNetwork && QBUpgradeHelper.IsFilePathOnNetworkDrive(fullPath)
+            return BatchUpgradeLogger.LogPreCheckFailure(clientName, fullPath, !upgradeNetwork && QBUpgradeHelper.IsFilePathOnNetworkDrive(fullPath)
                 ? string.Format("{0}: files on a network drive are upgraded only when you approve it.", clientName)
-                : string.Empty;
+                : string.Empty);
         }
 
         public string Upgrade(ClientFile file)
@@ -109,7 +112,8 @@ namespace QfmController
         }
 
         /// <summary>
-        /// A file another program holds open cannot be upgraded: answers the message to show, else empty.
+        /// A file another program holds open, or one that is gone, cannot be upgraded: answers the message to show
+        /// (also written to the summary log), else empty.
         /// </summary>
         public static string CheckIfQbwFileIsLockedForBatchUpdate(string path, string clientName)
         {
@@ -120,9 +124,13 @@ namespace QfmController
                 }
                 return string.Empty;
             }
+            catch (Exception ex) when (ex is FileNotFoundException || ex is DirectoryNotFoundException)
+            {
+                return BatchUpgradeLogger.LogPreCheckFailure(clientName, path, string.Format("{0}: the file was not found.", clientName));
+            }
             catch (IOException ex)
             {
-                return string.Format("{0}: the file is in use ({1}).", clientName, ex.Message);
+                return BatchUpgradeLogger.LogPreCheckFailure(clientName, path, string.Format("{0}: the file is in use ({1}).", clientName, ex.Message));
             }
         }
     }
@@ -142,6 +150,18 @@ namespace QfmController
         {
             File.AppendAllText(QfmFileUtilities.BatchUpgradeSummaryLogFile,
                 string.Format("{0}\t{1}\t{2}{3}", clientName, path, result, Environment.NewLine));
+        }
+
+        /// <summary>
+        /// A pre-check's answer: a refusal (not empty) is logged as the file's result; the answer is handed back.
+        /// </summary>
+        public static string LogPreCheckFailure(string clientName, string path, string message)
+        {
+            if (!string.IsNullOrEmpty(message))
+            {
+                LogBatchUpgradeResult(clientName, path, message);
+            }
+            return message;
         }
     }
 

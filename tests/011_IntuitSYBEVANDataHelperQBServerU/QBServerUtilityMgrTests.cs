@@ -149,7 +149,9 @@ namespace Tests.QBServerUtilityMgr
                 Assert.Equal(new[] { "DBSrv:Stopped", "PortFinder:Running" },
                     services.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + ":" + r.Cells[1].Value));
                 Assert.Equal(Path.Combine(_dir, "co"), Find<ListBox>(form, "foldersList").Items[0]);
-                Assert.NotEmpty(((System.Data.DataTable)Find<DataGridView>(form, "drivesGrid").DataSource).Rows);
+                var drives = ((System.Data.DataTable)Find<DataGridView>(form, "drivesGrid").DataSource).Rows.Cast<System.Data.DataRow>();
+                Assert.NotEmpty(drives);
+                Assert.DoesNotContain(drives, r => (string)r["Drive Letter"] == "\\"); // the root drive keeps its name
 
                 MethodInfo toggle = form.GetType().GetMethod("ToggleService", BindingFlags.NonPublic | BindingFlags.Instance);
                 toggle.Invoke(form, new object[] { 0, true });

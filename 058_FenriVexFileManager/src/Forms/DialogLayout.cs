@@ -26,7 +26,9 @@ namespace FenriVexFileManager.Forms
 
         public static TextBox AddTextBox(Form form, string label, bool password)
         {
-            AddText(form, label).Height = 18;
+            var text = AddText(form, label);
+            text.Height = 18;
+            form.ClientSize = new Size(form.ClientSize.Width, text.Bottom + 2);
             var box = new TextBox { Location = new Point(12, form.ClientSize.Height), Width = 396, UseSystemPasswordChar = password };
             Grow(form, box);
             return box;

@@ -11,7 +11,7 @@ namespace FenriVexFileManager.Forms
         public DisplayError()
         {
             DialogLayout.Begin(this, MessageResource.ErrorCaption);
-            DialogLayout.AddText(this, MessageResource.InvalidLicense);
+            DialogLayout.AddText(this, "The license details could not be verified.");
             DialogLayout.AddButtons(this, "OK", null);
         }
     }

@@ -14,9 +14,9 @@ namespace FenriVexFileManager.Forms
 
         public RestoreBackupLoginForm()
         {
-            DialogLayout.Begin(this, MessageResource.BackupRestoreLoginMessage);
+            DialogLayout.Begin(this, "Restore File Manager Backup");
             _file = DialogLayout.AddTextBox(this, "Backup file (.QBFM)", false);
-            _name = DialogLayout.AddTextBox(this, MessageResource.LoginName, false);
+            _name = DialogLayout.AddTextBox(this, "User name", false);
             _key = DialogLayout.AddTextBox(this, "Password", true);
             DialogLayout.AddButtons(this, "OK", MessageResource.Cancel);
         }

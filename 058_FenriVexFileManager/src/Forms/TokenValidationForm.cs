@@ -13,7 +13,7 @@ namespace FenriVexFileManager.Forms
         public TokenValidationForm()
         {
             DialogLayout.Begin(this, MessageResource.RecoveryFailCaption);
-            _token = DialogLayout.AddTextBox(this, MessageResource.InvalidToken, false);
+            _token = DialogLayout.AddTextBox(this, "Token from the support page", false);
             DialogLayout.AddButtons(this, "OK", MessageResource.Cancel).Click += (s, e) =>
             {
                 if (!QfmController.QBAccessController.IsValidToken(_token.Text.Trim()))

@@ -49,7 +49,7 @@ namespace System.Management
                         }
                         objects.Add(new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
                         {
-                            ["Name"] = drive.Name.TrimEnd('/'),
+                            ["Name"] = drive.Name.Length > 1 ? drive.Name.TrimEnd('/') : drive.Name,
                             ["Size"] = drive.TotalSize.ToString(),
                             ["FreeSpace"] = drive.AvailableFreeSpace.ToString()
                         });
