@@ -5,7 +5,6 @@ using AdvancedBankfeedsWorkflow.WPF.ViewModel;
 using AdvancedBankfeedsWorkflow.WPF.View;
 using Intuit.QBWindows;
 using OLB_Alias;
-using OLB_AliasesMgmt.WPF.View;
 using OLB_Center;
 using OLB_Util;
 using OLB_Center.WPF.ViewModel.Signup;
@@ -485,14 +484,6 @@ internal unsafe partial class Module1
     internal static unsafe void LaunchStatusWidget(OLB_Bridge* bridge)
     {
         new BankFeedsServiceHelper().LaunchStatusWidget();
-    }
-
-    internal static unsafe HWND__* LaunchWPFAliasMgmt(HWND__* parent, int x, int y, int width, int height)
-    {
-        QB2WPFBridge qB2WPFBridge = new QB2WPFBridge((IntPtr)((void*)parent), x, y, width, height);
-        RuleListView ruleListView = new RuleListView((IntPtr)((void*)parent));
-        qB2WPFBridge.Show((UIElement)ruleListView);
-        return (HWND__*)qB2WPFBridge.GetHostWnd().ToPointer();
     }
 
     internal static void ResetSelectedItemInGrid()
