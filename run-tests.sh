@@ -3,17 +3,20 @@
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# this checkout's own folder for the logs and results (git-ignored), so runs in other checkouts keep theirs
+run=.test-run
+mkdir -p "$run"
 # the SQL Anywhere replacement's server (PostgreSQL) for the tests that use the company database; kept if already up
 bash stubs/Sap.Data.SQLAnywhere/start-pg.sh || echo "PostgreSQL did not start: the tests that need it will fail"
 dotnet build Solution.sln -nologo -v q 2>&1 | tail -n 30 || true
-dotnet build tests/Tests.csproj -nologo -v q > /tmp/tests-build.log 2>&1 || { tail -n 40 /tmp/tests-build.log; echo "0 passed, 1 failed"; exit 1; }
+dotnet build tests/Tests.csproj -nologo -v q > "$run/tests-build.log" 2>&1 || { tail -n 40 "$run/tests-build.log"; echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/bin/Debug/net48
-xvfb-run -a mono "$runner" "$out/Tests.dll" -noshadow -parallel none -xml /tmp/tests-result.xml "$@" 2>&1 | tee /tmp/tests-run.log | grep -vE '^\s*$' | tail -n 60
-python3 - <<'PY'
+xvfb-run -a mono "$runner" "$out/Tests.dll" -noshadow -parallel none -xml "$run/tests-result.xml" "$@" 2>&1 | tee "$run/tests-run.log" | grep -vE '^\s*$' | tail -n 60
+python3 - "$run/tests-result.xml" <<'PY'
 import re, sys, xml.etree.ElementTree as ET
 try:
-    root = ET.parse('/tmp/tests-result.xml').getroot()
+    root = ET.parse(sys.argv[1]).getroot()
 except Exception as e:
     print("0 passed, 1 failed"); sys.exit(1)
 p = sum(int(a.get('passed', 0)) for a in root.iter('assembly'))

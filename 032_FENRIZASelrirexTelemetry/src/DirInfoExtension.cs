@@ -114,6 +114,11 @@ namespace FENRIZA.Selrirex.Telemetry
             {
                 return new DriveInfo(path1.Substring(0, 1));
             }
+            // Under Mono a local final path has no drive letter ("/data/x"): its DriveInfo is the mount it lies on.
+            if (!string.IsNullOrEmpty(path1) && path1.StartsWith("/"))
+            {
+                return new DriveInfo(path1);
+            }
             return null;
         }
     }

@@ -17,6 +17,6 @@ for r in sqlany:"LOGIN PASSWORD 'sqlany'" qbadmingroup:NOLOGIN qbusergroup:NOLOG
   [ "$(psql_pg "-c \"select 1 from pg_roles where rolname = '$name'\"")" = 1 ] || psql_pg "-c \"CREATE ROLE $name ${r#*:}\""
 done
 [ "$(psql_pg "-c \"select 1 from pg_database where datname = 'sqlany'\"")" = 1 ] || psql_pg "-c \"CREATE DATABASE sqlany OWNER sqlany\""
-cp schema.sql /tmp/sqlany-schema.sql && chmod 644 /tmp/sqlany-schema.sql
-psql_pg "-d sqlany -c 'SET client_min_messages = warning' -c 'SET ROLE sqlany' -f /tmp/sqlany-schema.sql"
+# the schema goes in on standard input (read by this shell), so the postgres user needs no file of its own
+psql_pg "-d sqlany -c 'SET client_min_messages = warning' -c 'SET ROLE sqlany' -f -" < schema.sql
 echo "PostgreSQL for Sap.Data.SQLAnywhere is up (database sqlany on 127.0.0.1:5432)"

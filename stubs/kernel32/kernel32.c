@@ -1,6 +1,7 @@
 /* Stands in for kernel32.dll (Windows system library), only for what jobs running here call: the INI
    profile functions read and write real INI files (ANSI/UTF-8 and UTF-16 forms), LocalFree releases
-   memory handed out by the other stand-ins (crypt32), Sleep sleeps. Backslashes in paths are taken as
+   memory handed out by the other stand-ins (crypt32), Sleep sleeps (the file-handle functions are in
+   fileinfo.c). Backslashes in paths are taken as
    '/'. Mono's /etc/mono/config maps every "kernel32.dll" import (any case) to the process's own
    symbols, so this library serves the names "kernel32" and "Kernel32"; an assembly that imports
    "kernel32.dll" functions from here maps them in its .config (stubs/README.md). The memory-copy
@@ -41,8 +42,8 @@ long WritePrivateProfileString(const char* section, const char* key, const char*
     return WritePrivateProfileStringA(section, key, val, filePath);
 }
 
-/* UTF-16 <-> UTF-8 for the W forms (malloc'd; NULL stays NULL). */
-static char* to_utf8(const uint16_t* w)
+/* UTF-16 <-> UTF-8 for the W forms (malloc'd; NULL stays NULL); also used by fileinfo.c. */
+__attribute__((visibility("hidden"))) char* to_utf8(const uint16_t* w)
 {
     size_t n = 0, i, o = 0;
     char* s;
@@ -61,7 +62,7 @@ static char* to_utf8(const uint16_t* w)
     return s;
 }
 
-static int to_utf16(const char* s, uint16_t* w, int size)
+__attribute__((visibility("hidden"))) int to_utf16(const char* s, uint16_t* w, int size)
 {
     const unsigned char* p = (const unsigned char*)s;
     int o = 0;

@@ -92,6 +92,8 @@ namespace Tests.SolreTecNet
             Assert.False(_client.AddReview("999", "Useful", "bob", "5"));
             Assert.True(_client.ReportFeedback("<metadata><title>Spam</title><description>Not a report</description>" +
                 "<username>bob</username><useremail>bob@example.com</useremail></metadata>"));
+            Assert.False(_client.ReportFeedback("<metadata><title>Spam</title><description></description>" +
+                "<username>bob</username><useremail>bob@example.com</useremail></metadata>"));   // refused: errcode 1
         }
 
         [Fact]

@@ -111,15 +111,62 @@ namespace Tests.SelrirexTelemetry
             Assert.Contains("Error while reporting antivirus details to serviceSystem.", log);
         }
 
-        [Fact]
-        public void ServerInfoWithoutKernel32PassesTheOpenCatchAndStillDispatches()
+        /// <summary>ServerInfo on the folder (made first unless missing), as the host starts it; the payload it dispatched.</summary>
+        static JToken ServerInfoPayload(string folder, bool missing = false)
         {
-            Init().AddApplicationInfo("datapath", Path.GetTempPath());
-            new ServerInfo().ReportServerProtocolDetailsToServiceAsync();
-            var ev = JObject.Parse(TrinityServer.WaitFor("\"serverinfo\""))["event"];
-            Assert.Equal(Path.GetTempPath(), (string)ev["datapath"]);
-            Assert.NotNull(ev["payload"]["windowserror"]);
-            Assert.Equal(new IntPtr(-1), DirInfoExtension.g_handle);
+            if (!missing) Directory.CreateDirectory(folder);
+            try
+            {
+                Init().AddApplicationInfo("datapath", folder);
+                new ServerInfo().ReportServerProtocolDetailsToServiceAsync();
+                var ev = JObject.Parse(TrinityServer.WaitFor("\"" + folder + "\""))["event"];
+                Assert.Equal("serverinfo", (string)ev["message"]);
+                Assert.Equal(new IntPtr(-1), DirInfoExtension.g_handle);   // closed again
+                return ev["payload"];
+            }
+            finally { if (!missing) Directory.Delete(folder); }
+        }
+
+        [Fact]
+        public void ServerInfoReportsALocalFolderAsItsDriveAndAMissingOneByItsError()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "srvlocal_" + Guid.NewGuid().ToString("N"));
+            var payload = ServerInfoPayload(folder);
+            var drive = new DriveInfo(Path.GetTempPath());   // here: Fixed, ext
+            Assert.Equal(drive.DriveType.ToString(), (string)payload["datapathtype"]);
+            Assert.Equal(drive.DriveFormat, (string)payload["driveformat"]);
+            Assert.Equal("NotApplicable", (string)payload["protocol"]);
+            Assert.Equal("NoError", (string)payload["windowserror"]);
+
+            payload = ServerInfoPayload(Path.Combine(Path.GetTempPath(), "srvmissing_" + Guid.NewGuid().ToString("N")), true);
+            Assert.Equal("2", (string)payload["windowserror"]);   // ERROR_FILE_NOT_FOUND
+            Assert.Null(payload["datapathtype"]);
+        }
+
+        [Fact]
+        public void ServerInfoReportsAFolderOnAnSmbMountAsNetworkWithItsProtocol()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "srvsmb_" + Guid.NewGuid().ToString("N"));
+            string mounts = folder + ".mounts", ini = folder + ".ini", oldIni = Environment.GetEnvironmentVariable("QBHOST_INI");
+            // the mount table the host stand-in reads: the folder is an SMB share of this machine
+            File.WriteAllText(mounts, "/dev/vda / ext4 rw 0 0\n//127.0.0.1/books " + folder + " cifs rw,vers=3.1.1,addr=127.0.0.1 0 0\n");
+            File.WriteAllText(ini, "[Host]\nMountTable=" + mounts + "\n");
+            Environment.SetEnvironmentVariable("QBHOST_INI", ini);
+            try
+            {
+                var payload = ServerInfoPayload(folder);
+                Assert.Equal("Network", (string)payload["datapathtype"]);
+                Assert.Equal("SMB 3.1", (string)payload["protocol"]);
+                Assert.Equal("1", (string)payload["flags"]);   // REMOTE_PROTOCOL_FLAG_LOOPBACK
+                Assert.Equal("NoError", (string)payload["windowserror"]);
+                Assert.Equal("NotApplicable", (string)payload["driveformat"]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("QBHOST_INI", oldIni);
+                File.Delete(mounts);
+                File.Delete(ini);
+            }
         }
 
         [Fact]

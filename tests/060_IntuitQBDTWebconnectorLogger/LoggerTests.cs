@@ -11,16 +11,32 @@ using Xunit;
 
 namespace Tests.WebconnectorLogger
 {
-    public class LoggerTests
+    public class LoggerTests : IDisposable
     {
+        static readonly string LogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+            "Intuit", "WebConnector 3.0", "Log");
+        // the log folder is machine-wide: the files a test's loggers start there go afterwards
+        readonly List<string> started = new List<string>();
+
+        public void Dispose()
+        {
+            foreach (string file in started) File.Delete(file);
+        }
+
+        FileLogger NewFileLogger(LogLevel level)
+        {
+            var logger = new FileLogger(level);
+            string file = Path.Combine(LogFolder, logger.FileName.Split('\\').Last());
+            if (!File.Exists(file)) started.Add(file);
+            return logger;
+        }
+
         static string Id() => Guid.NewGuid().ToString("N");
 
         static string ReadLog(FileLogger logger)
         {
             // FileName is built with backslashes; MONO_IOMAP maps them to folders.
-            string real = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                "Intuit", "WebConnector 3.0", "Log", logger.FileName.Split('\\').Last());
-            return File.ReadAllText(real);
+            return File.ReadAllText(Path.Combine(LogFolder, logger.FileName.Split('\\').Last()));
         }
 
         static string CaptureConsole(Action action)
@@ -39,7 +55,7 @@ namespace Tests.WebconnectorLogger
             string log = null;
             string console = CaptureConsole(() =>
             {
-                using (var file = new FileLogger(LogLevel.Tracking))
+                using (var file = NewFileLogger(LogLevel.Tracking))
                 using (var con = new ConsoleLogger(LogLevel.Tracking))
                 {
                     file.Initialize();
@@ -65,7 +81,7 @@ namespace Tests.WebconnectorLogger
         public void FileLoggerWritesItsLineAndDropsLessSevereEvents()
         {
             string info = Id(), error = Id();
-            using (var file = new FileLogger(LogLevel.Warning))
+            using (var file = NewFileLogger(LogLevel.Warning))
             {
                 file.Initialize();
                 Log.Info(info);

@@ -44,13 +44,13 @@ namespace Tests.EventUploaderHelper
                     "EventCatagory=\"setup\" EventOwner=\"olb\" EventString=\"first bank\"", post["eventmessage1"]);
 
                 string value;
-                var diag = host.Diagnostics("Uploader", "EndTime");
+                var diag = host.Diagnostics();
                 Assert.True(diag.TryGetEntry("AnalyticsReporter", "UploadStatus", out value));
                 Assert.Equal("Success", value);
                 Assert.True(diag.TryGetEntry("AnalyticsReporter", "EventMessageCount", out value));
                 Assert.Equal("1", value);
                 Assert.True(diag.TryGetEntry("AnalyticsReporter", "STTLogEntry", out value));
-                Assert.EndsWith("status=done n=1||", value);
+                Assert.EndsWith(host.LastReplyEntry, value);
             }
         }
 
@@ -64,7 +64,7 @@ namespace Tests.EventUploaderHelper
                 host.NextPost();
 
                 string value;
-                var diag = host.Diagnostics("Uploader", "EndTime");
+                var diag = host.Diagnostics();
                 Assert.True(diag.TryGetEntry("AnalyticsReporter", "UploadStatus", out value));
                 Assert.Equal("Failure", value);
                 Assert.True(diag.TryGetEntry("AnalyticsReporter", "EventMessageCount", out value));

@@ -23,6 +23,10 @@ namespace Tests.EventUploaderHelper
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "evup_" + Guid.NewGuid().ToString("N"));
         public readonly BlockingCollection<Dictionary<string, string>> Posts = new BlockingCollection<Dictionary<string, string>>();
         public int ReplyStatus = 200;
+        // Each reply body is told apart (the uploader records it as its STTLogEntry), so a test reads the dump of its own event.
+        readonly string replyTag = Guid.NewGuid().ToString("N");
+        int replies;
+        volatile string lastReply;
         readonly HttpListener listener = new HttpListener();
         readonly string oldIni = Environment.GetEnvironmentVariable("QBHOST_INI"), oldLogDir = Environment.GetEnvironmentVariable("QBHOST_LOG_DIR");
 
@@ -74,8 +78,9 @@ namespace Tests.EventUploaderHelper
                 string[] kv = pair.Split('=');
                 form[Decode(kv[0])] = kv.Length > 1 ? Decode(kv[1]) : "";
             }
+            lastReply = "status=done&n=1&reply=" + replyTag + "." + Interlocked.Increment(ref replies);
+            byte[] reply = Encoding.UTF8.GetBytes(lastReply);
             Posts.Add(form);
-            byte[] reply = Encoding.UTF8.GetBytes("status=done&n=1");
             ctx.Response.StatusCode = ReplyStatus;
             ctx.Response.OutputStream.Write(reply, 0, reply.Length);
             ctx.Response.Close();
@@ -90,8 +95,14 @@ namespace Tests.EventUploaderHelper
             return post;
         }
 
-        /// <summary>Waits for the worker's diagnostics dump that holds the given entry, and reads it back.</summary>
-        public ContextPersist Diagnostics(string context, string identifier)
+        /// <summary>The last reply as the uploader records it in STTLogEntry.</summary>
+        public string LastReplyEntry { get { return lastReply.Replace("&", " ") + "||"; } }
+
+        /// <summary>
+        /// Waits for the worker's diagnostics dump of the event the server answered last (its STTLogEntry ends with
+        /// that reply), and reads it back.
+        /// </summary>
+        public ContextPersist Diagnostics()
         {
             string path = Path.Combine(Folder, "diag.xml"), value;
             for (int i = 0; i < 100; i++, Thread.Sleep(100))
@@ -100,11 +111,11 @@ namespace Tests.EventUploaderHelper
                 {
                     var diag = new ContextPersist("UploaderDiagnostics", "DiagnosticInfo");
                     using (var file = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) diag.Load(file);
-                    if (diag.TryGetEntry(context, identifier, out value)) return diag;
+                    if (diag.TryGetEntry("AnalyticsReporter", "STTLogEntry", out value) && value.EndsWith(LastReplyEntry)) return diag;
                 }
                 catch (Exception) { }
             }
-            throw new TimeoutException("no diagnostics were dumped");
+            throw new TimeoutException("no diagnostics were dumped for " + lastReply);
         }
 
         public bool WaitForTrace(string text)
@@ -119,7 +130,10 @@ namespace Tests.EventUploaderHelper
 
         public void Dispose()
         {
+            // the worker dumps after the reply: let it finish with this folder before it goes
+            if (lastReply != null) try { Diagnostics(); } catch (TimeoutException) { }
             listener.Close();
+            try { Directory.Delete(Folder, true); } catch (Exception) { }
             Environment.SetEnvironmentVariable("QBHOST_INI", oldIni);
             Environment.SetEnvironmentVariable("QBHOST_LOG_DIR", oldLogDir);
         }

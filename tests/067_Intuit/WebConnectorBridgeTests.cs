@@ -44,6 +44,9 @@ namespace Tests.WebConnectorBridge
             Process.Start("ln", $"-sfn \"{built}\" \"{installed}/program\"").WaitForExit();
 
             var before = Started();
+            // the program logs to the machine-wide log folder: the files it starts there go afterwards
+            string logs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Intuit", "WebConnector 3.0", "Log");
+            string[] logsBefore = Directory.Exists(logs) ? Directory.GetFiles(logs) : new string[0];
             string tokens = Path.Combine(folder, "tokens");
             File.WriteAllText(tokens, "slot-one tok-1 2099-01-01T00:00:00Z\n");
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", tokens);
@@ -84,6 +87,8 @@ namespace Tests.WebConnectorBridge
                     Directory.Delete(installed, true);
                     if (saved != null) File.WriteAllBytes(file, saved); else File.Delete(file);
                     Directory.Delete(folder, true);
+                    if (Directory.Exists(logs))
+                        foreach (string log in Directory.GetFiles(logs, ProgramName + "_*").Except(logsBefore)) File.Delete(log);
                     Environment.SetEnvironmentVariable("QBHOST_DCE", null);
                     Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", null);
                 }
@@ -117,6 +122,7 @@ namespace Tests.WebConnectorBridge
             finally
             {
                 Environment.SetEnvironmentVariable("QBHOST_DCE", null);
+                Directory.Delete(folder, true);
             }
         }
     }

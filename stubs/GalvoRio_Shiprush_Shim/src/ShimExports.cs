@@ -2,11 +2,15 @@
 // and for the ShipRush shipping product behind it. Its one export, Communicate, takes the request that
 // Shim64 wrote to the registry value PLS ("Name=value" lines: FunctionName, Param1..Param4), carries it
 // out on the state it keeps (loaded mode, properties, parameters, last error), writes the reply back in
-// the same lines followed by Done=1, and returns the status. No carrier account exists here, so
-// IsShipRushConfigured answers 0.
+// the same lines followed by Done=1, and returns the status. What the installed ShipRush offers is set by
+// the environment: SHIPRUSH_METHODS names the methods ExecuteShipRushMethod runs (comma-separated; another
+// name fails), SHIPRUSH_CONFIGURED the ShipRush type and carrier pairs that have an account
+// ("type:carrier", comma-separated), for which IsShipRushConfigured answers 1, else 0. Both need ShipRush
+// loaded.
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GalvoRio.Shiprush.Shim
 {
@@ -84,11 +88,19 @@ namespace GalvoRio.Shiprush.Shim
                     parameters[param3] = param2;
                     return 0;
                 case "ExecuteShipRushMethod":
+                    if (!Setting("SHIPRUSH_METHODS").Contains(param1))
+                        return Fail("ShipRush has no method " + param1 + ".");
                     return 0;
                 case "IsShipRushConfigured":
-                    return 0;
+                    return Setting("SHIPRUSH_CONFIGURED").Contains(param3 + ":" + param4) ? 1 : 0;
             }
             return Fail("Unknown function " + function + ".");
+        }
+
+        private static string[] Setting(string name)
+        {
+            return (Environment.GetEnvironmentVariable(name) ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(v => v.Trim()).ToArray();
         }
 
         private static int Fail(string text)

@@ -2,7 +2,8 @@
 // listener on 127.0.0.1 that keeps the catalogue in memory. POST /report stores a template record
 // (<params> with the metadata and the zipped, Base64-encoded preview and template) and answers its new
 // id; GET /metadata lists the records of a country; GET /reporttemplate?reportid=n sends the template's
-// zip; POST /review adds a review to a record; POST /feedback keeps a note for the admin. Replies are
+// zip; POST /review adds a review to a record; POST /feedback keeps a note for the admin (title, description,
+// username and useremail given, else refused). Replies are
 // <response><errcode>0</errcode>...</response>, errcode 1 with errtext when a request is refused.
 // Run alone: mono SolreTecCatalogue.exe <port>
 using System;
@@ -18,6 +19,9 @@ namespace SolreTecCatalogue
     {
         private static readonly string[] RequiredFields = { "title", "description", "username", "useremail", "reportcategory",
             "calendartype", "applicableindustries", "countrycode", "daterange", "reportpreview", "reporttemplate" };
+
+        // what a feedback note must carry (the fields the client sends)
+        private static readonly string[] FeedbackFields = { "title", "description", "username", "useremail" };
 
         private readonly HttpListener _listener = new HttpListener();
         private readonly List<XElement> _reports = new List<XElement>();
@@ -121,6 +125,9 @@ namespace SolreTecCatalogue
                     return Reply(0, null);
 
                 case "feedback":
+                    string absent = FeedbackFields.FirstOrDefault(f => string.IsNullOrEmpty((string)data.Element(f)));
+                    if (absent != null)
+                        return Reply(1, "Missing " + absent);
                     _feedback.Add(data);
                     return Reply(0, null);
             }
