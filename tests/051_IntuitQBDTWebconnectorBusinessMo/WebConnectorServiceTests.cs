@@ -15,13 +15,19 @@ using Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService;
 using Intuit.QBDT.WebconnectorBridge.BusinessModel.LocalService;
 using Intuit.QBDT.WebconnectorBridge.Communication;
 using Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory;
+using Intuit.QBDT.Webconnector.QBConnector;
+using Intuit.QBDT.Webconnector.QBConnector.SessionManagement;
+using Intuit.QBDT.Webconnector.qbxml;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests.WebConnectorService
 {
     /// <summary>
-    /// The Web Connector's service as its program joins it (RealmSink, Service, LocalServer, RemoteConnectionCollection),
+    /// The Web Connector's service as its program joins it (RealmSink, Service, LocalServer, RemoteConnectionCollection,
+    /// QBXMLSink over 055's sessions and the request processor stand-in),
     /// the cloud stand-in on 127.0.0.1, and the host's bridge (067) sending its commands over the shared memory.
     /// </summary>
     [Collection("QBWCSharedMemory")]
@@ -32,6 +38,7 @@ namespace Tests.WebConnectorService
         readonly ConfigurationManager config;
         readonly RemoteConnectionCollection connections;
         readonly RealmSink sink;
+        readonly QBXMLSink requests;
         readonly SharedMemoryCommunication channel = new SharedMemoryCommunication();
         readonly WebConnectorCommunicator bridge = WebConnectorCommunicator.getInstance();
 
@@ -44,10 +51,13 @@ namespace Tests.WebConnectorService
             typeof(IDNConfig).GetField("IDNUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, cloud.ConfigUrl);
 
             config = new ConfigurationManager(new BinaryFileStorage(folder));
-            connections = new RemoteConnectionCollection(new RemoteConnectionFactory(),
+            var factory = new RemoteConnectionFactory();
+            connections = new RemoteConnectionCollection(factory,
                 new RemoteConnectionData { URl = cloud.IceUrl, AuthProviderType = "OAuth2", ConfigurationManager = config });
             sink = new RealmSink(config, new Service(), connections);
             sink.Start();
+            requests = new QBXMLSink(config, connections, factory, new Sessions(), new QBFactory());
+            requests.Start();
             Assert.True(bridge.CreateCommunicationChannel());
             Assert.True(channel.CreateCommunicationChannel());
         }
@@ -55,11 +65,77 @@ namespace Tests.WebConnectorService
         public void Dispose()
         {
             channel.Dispose();
+            requests.Dispose();
             connections.Dispose();
             ((IDisposable)typeof(Service).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sink.LocalService)).Dispose();
             sink.Dispose();
             cloud.Dispose();
             Environment.SetEnvironmentVariable("SPC_AUTHORIZATION_TOKEN_FILE", null);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>A session manager of its own, so other tests' use of the process-wide one does not meet it.</summary>
+        class Sessions : SessionManager { }
+
+        /// <summary>Pushes a qbXML request for the app and returns the reply the program published back to the cloud.</summary>
+        Reply PushRequest(string realm, string appId, string qbXML)
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string data = JsonConvert.SerializeObject(new RemoteData { OperationType = "ProcessRequest", TransactionId = id, ReplyTo = "q-" + id, AppId = appId, Payload = qbXML });
+            Assert.Equal("{ \"clientReceived\":true}", cloud.Push(realm, data, "{}", TimeSpan.FromSeconds(10)));
+            string published = null;
+            SpinWait.SpinUntil(() => (published = cloud.Received.FirstOrDefault(r => r.StartsWith("publishEvent " + realm + " ") && r.Contains(id))) != null, TimeSpan.FromSeconds(10));
+            Assert.NotNull(published);
+            var reply = JsonConvert.DeserializeObject<Reply>(published.Substring(("publishEvent " + realm + " ").Length));
+            Assert.Equal("q-" + id, reply.ReplyTo);
+            return reply;
+        }
+
+        const string CompanyQuery = "<?xml version=\"1.0\"?><?qbxml version=\"13.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\"><CompanyQueryRq requestID=\"1\" /></QBXMLMsgsRq></QBXML>";
+
+        static XElement CompanyQueryRs(Reply reply) => XElement.Parse(reply.Payload).Element("QBXMLMsgsRs").Element("CompanyQueryRs");
+
+        string CompanyFile(string name)
+        {
+            string file = Path.Combine(folder, name);
+            File.WriteAllText(file, "");
+            return file;
+        }
+
+        [Fact]
+        public void PushedRequestReachesTheAppsCompanyFileAndTheResponseGoesBackToTheCloud()
+        {
+            string file = CompanyFile("Acme.QBW");
+            Assert.True(bridge.CreateWssConnection("r4", file, "slot-one"));
+            Assert.Equal(ResponseStatusCodes.StatusSuccess, bridge.SubscribeApp("r4", "INTUIT_WC3_1", "Sync", Guid.NewGuid().ToString()).StatusCode);
+
+            XElement rs = CompanyQueryRs(PushRequest("r4", "INTUIT_WC3_1", CompanyQuery));
+            Assert.Equal("0", (string)rs.Attribute("statusCode"));
+            Assert.Equal("Acme", rs.Element("CompanyRet").Element("CompanyName").Value);   // the request processor opened the realm's file
+            Assert.Contains("UNLOCKED:", File.ReadAllText(file + ".qbxmlrp.xml"));          // under the app's lock, released
+
+            Assert.Equal("Failed to process request. Reason: App INTUIT_WC3_9 is not subscribed on RealmId: r4",
+                PushRequest("r4", "INTUIT_WC3_9", CompanyQuery).Payload);
+        }
+
+        [Fact]
+        public void UnsubscribingOneAppLeavesTheOtherConnectedAndServed()
+        {
+            Assert.True(bridge.CreateWssConnection("r5", CompanyFile("Two.QBW"), "slot-one"));
+            Assert.Equal("App Subscription Successful", bridge.SubscribeApp("r5", "INTUIT_WC3_A", "A", Guid.NewGuid().ToString()).Message);
+            Assert.Equal("App Subscription Successful", bridge.SubscribeApp("r5", "INTUIT_WC3_B", "B", Guid.NewGuid().ToString()).Message);
+
+            Assert.Equal(ResponseStatusCodes.StatusSuccess, bridge.UnSubscribeApp("r5", "INTUIT_WC3_A", true).StatusCode);
+            SpinWait.SpinUntil(() => !connections.IsAppSubscribed("r5", "INTUIT_WC3_A"), TimeSpan.FromSeconds(5));
+            Assert.False(connections.IsAppSubscribed("r5", "INTUIT_WC3_A"));
+            Assert.True(connections.IsAppSubscribed("r5", "INTUIT_WC3_B"));
+
+            var query = Send("QueryWssConnectionRequest", new QueryWssConnectionRequest { RealmId = "r5", IncludeAppStatus = true });
+            var status = JsonConvert.DeserializeObject<Intuit.QBDT.Webconnector.BusinessModel.Core.DataModel.ConnectedAppStatus>(query.Message);
+            Assert.Equal("Connected", status.AppStatuses.Single(a => a.AppId == "INTUIT_WC3_B").Status);
+
+            Assert.Equal("Two", CompanyQueryRs(PushRequest("r5", "INTUIT_WC3_B", CompanyQuery)).Element("CompanyRet").Element("CompanyName").Value);
+            Assert.StartsWith("Failed to process request. Reason: App INTUIT_WC3_A is not subscribed", PushRequest("r5", "INTUIT_WC3_A", CompanyQuery).Payload);
         }
 
         ServiceResponse Send(string command, object payload)

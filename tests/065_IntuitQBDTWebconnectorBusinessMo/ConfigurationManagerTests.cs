@@ -93,5 +93,23 @@ namespace Tests.WebconnectorBusinessModelCore
             Assert.Equal(new[] { "a2" }, again.GetQBAppData("r1").Select(a => a.AppId));
             Assert.False(again.AreAppsConfigured());
         }
+
+        [Fact]
+        public void ConcurrentReadersThenAWriterAllFinish()
+        {
+            var mgr = new ConfigurationManager(new BinaryFileStorage(NewFolder()));
+            mgr.AddRealm("r1", "a.qbw", Slot("s"));
+            var start = new System.Threading.Barrier(4);
+            var readers = Enumerable.Range(0, 4).Select(_ => System.Threading.Tasks.Task.Run(() =>
+            {
+                start.SignalAndWait();
+                for (int i = 0; i < 2000; i++) Assert.True(mgr.IsRealmEnabled("r1"));
+            })).ToArray();
+            Assert.True(System.Threading.Tasks.Task.WaitAll(readers, TimeSpan.FromSeconds(20)));   // throws a reader's exception
+
+            var writer = System.Threading.Tasks.Task.Run(() => mgr.AddRealm("r2", "b.qbw", Slot("t")));
+            Assert.True(writer.Wait(TimeSpan.FromSeconds(5)));
+            Assert.True(mgr.IsRealmEnabled("r2"));
+        }
     }
 }

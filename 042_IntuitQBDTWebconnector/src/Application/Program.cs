@@ -9,12 +9,16 @@ using Intuit.QBDT.Webconnector.BusinessModel.Services;
 using Intuit.QBDT.Webconnector.BusinessModel.Services.LocalService;
 using Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService;
 using Intuit.QBDT.Webconnector.Logger;
+using Intuit.QBDT.Webconnector.QBConnector;
+using Intuit.QBDT.Webconnector.QBConnector.SessionManagement;
+using Intuit.QBDT.Webconnector.qbxml;
 
 namespace Intuit.QBDT.Webconnector.Application
 {
     /// <summary>
-    /// The Web Connector program: the local command service for the host's bridge, and a connection to the cloud
-    /// for every enabled realm of the configuration. Runs until Ctrl+C.
+    /// The Web Connector program: the local command service for the host's bridge, a connection to the cloud for
+    /// every enabled realm of the configuration, and the qbXML requests the cloud pushes answered through the host's
+    /// request processor. Runs until Ctrl+C.
     /// </summary>
     public static class Program
     {
@@ -38,10 +42,13 @@ namespace Intuit.QBDT.Webconnector.Application
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
 
-            using (var remoteConnections = new RemoteConnectionCollection(new RemoteConnectionFactory(), connectionData))
+            var factory = new RemoteConnectionFactory();
+            using (var remoteConnections = new RemoteConnectionCollection(factory, connectionData))
             using (var worker = new RealmSink(config, new Service(), remoteConnections))
+            using (var requests = new QBXMLSink(config, remoteConnections, factory, SessionManager.GetSessionManager(), new QBFactory()))
             {
                 worker.Start();
+                requests.Start();
                 remoteConnections.Initialize();
                 Log.Info("Web Connector running");
                 stop.WaitOne();

@@ -107,7 +107,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
                 }
                 else
                 {
-                    Log.Error("RequestReponseListner callback handler is Null. Cannot receive messages.", "RequestReponseListner");
+                    Log.Error("RequestReponseListner callback handler is Null. Cannot receive messages.");
                 }
             }
             catch (Exception exception)
@@ -167,9 +167,10 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
 
         public virtual bool IsAppSubscribed(string channelId, TimeSpan timeout)
         {
-            // Waits at most the timeout for a subscription event, then reports the current state
-            // whether or not one arrived.
-            ConnectionMetadata.WaitOnSubscriptionEvent(timeout);
+            // Waits at most the timeout for this channel's subscription, then reports the current
+            // state whether or not it arrived. (The metadata's subscription event stays set after the
+            // first channel, so it cannot tell when a later one is confirmed.)
+            SpinWait.SpinUntil(() => IsAppSubscribed(channelId), timeout);
             return IsAppSubscribed(channelId);
         }
 

@@ -74,6 +74,12 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         /// </summary>
         /// <value>The subscribed topics.</value>
         public List<string> SubscribedTopics { get; private set; } = new List<string>();
+
+        /// <summary>
+        /// The channels (apps) whose subscription to the connection's topic the server confirmed.
+        /// </summary>
+        private HashSet<string> SubscribedChannels { get; } = new HashSet<string>();
+
         /// <summary>
         /// Sets the ids.
         /// </summary>
@@ -119,13 +125,13 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
             var eventTopic = "sbseg.qbdt.datatransfer";
 
             // Topic expected from the server is the base topic plus this connection id, e.g.
-            // "sbseg.qbdt.datatransfer.123" for connection "123". The channelId argument is not
-            // used.
+            // "sbseg.qbdt.datatransfer.123" for connection "123". A channel id also needs that
+            // channel's own subscription; an empty one asks for the topic alone.
             eventTopic = eventTopic + "." + this.ConnectionId;
 
             lock (this.lockobject)
             {
-                if (this.SubscribedTopics.Contains(eventTopic))
+                if (this.SubscribedTopics.Contains(eventTopic) && (string.IsNullOrEmpty(channelId) || this.SubscribedChannels.Contains(channelId)))
                 {
                     isValidTopic = true;
                 }
@@ -138,13 +144,15 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         /// Adds the subscription.
         /// </summary>
         /// <param name="topicList">The topic list.</param>
-        public void AddSubscription(List<string> topicList)
+        /// <param name="channelId">The channel subscribed.</param>
+        public void AddSubscription(List<string> topicList, string channelId = "")
         {
             lock (this.lockobject)
             {
-                // AddRange does not skip duplicates, so a repeated topic appears twice.
-                // List.Remove deletes only one occurrence per call.
+                // AddRange does not skip duplicates: each channel's subscription adds the topic once,
+                // and List.Remove deletes one occurrence per unsubscribed channel.
                 this.SubscribedTopics.AddRange(topicList);
+                this.SubscribedChannels.Add(channelId);
             }
 
             // Set outside the lock; the topics are already in the list by the time a waiter wakes.
@@ -155,10 +163,12 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         /// Removes the subscription.
         /// </summary>
         /// <param name="topicList">The topic list.</param>
-        public void RemoveSubscription(List<string> topicList)
+        /// <param name="channelId">The channel unsubscribed.</param>
+        public void RemoveSubscription(List<string> topicList, string channelId = "")
         {
             lock (this.lockobject)
             {
+                this.SubscribedChannels.Remove(channelId);
                 foreach (var topic in topicList)
                 {
                     // Topics that are not present are ignored by List.Remove.
@@ -175,6 +185,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
             lock (this.lockobject)
             {
                 this.SubscribedTopics.Clear();
+                this.SubscribedChannels.Clear();
             }
 
             // Reset makes later WaitOnSubscriptionEvent calls block until a new subscription

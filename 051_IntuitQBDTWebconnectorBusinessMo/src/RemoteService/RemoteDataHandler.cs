@@ -48,7 +48,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.RemoteService
                     RegistrationRequested?.Invoke(this, registration);
                     break;
                 case Constants.ProcessRequestOperation:
-                    var process = new RemoteProcessRequestedEventArgs { Payload = data.Payload };
+                    var process = new RemoteProcessRequestedEventArgs { AppId = data.AppId, Payload = data.Payload };
                     process.Initialize(data);
                     ProcessRequested?.Invoke(this, process);
                     break;

@@ -29,9 +29,10 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
         public string GetData(string channelId, string bizId)
         {
             // The JSON is built by hand, so a bizId or Target containing a quote or backslash
-            // produces invalid JSON. The topic must match the prefix IsTopicSubscribed checks for.
+            // produces invalid JSON. The topic must match the prefix IsTopicSubscribed checks for;
+            // the channel (app) subscribes to it.
             return $"{{\"webEventsMetadata\":{{\"bizId\":\"{bizId}\"}}," +
-                $"\"topics\":[\"sbseg.qbdt.datatransfer\"],\"target\":\"{Target}\"}}";
+                $"\"topics\":[\"sbseg.qbdt.datatransfer\"],\"target\":\"{Target}\",\"channelId\":\"{channelId}\"}}";
         }
         }
 }

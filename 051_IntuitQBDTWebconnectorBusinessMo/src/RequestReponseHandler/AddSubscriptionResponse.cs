@@ -37,7 +37,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
             // Adding the topics also signals the subscription event and releases
             // WaitOnSubscriptionEvent. Invalid topics are not recorded, and Validate returns true
             // even when SubscribedTopics is empty.
-            remoteConnection.ConnectionMetadata.AddSubscription(this.SubscribedTopics);
+            remoteConnection.ConnectionMetadata.AddSubscription(this.SubscribedTopics, channelId);
             return true;
         }
     }

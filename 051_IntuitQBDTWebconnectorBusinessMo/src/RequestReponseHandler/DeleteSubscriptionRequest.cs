@@ -26,9 +26,9 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
         /// <returns>Json data</returns>
         public string GetData(string channelId)
         {
-            // Same topic and target as the add request but without webEventsMetadata; Target is
-            // inserted without escaping.
-            return "{" + $"\"topics\":[\"sbseg.qbdt.datatransfer\"],\"target\":\"{Target}\"" + "}";
+            // Same topic, target and channel as the add request but without webEventsMetadata;
+            // Target is inserted without escaping. Only this channel's subscription is deleted.
+            return "{" + $"\"topics\":[\"sbseg.qbdt.datatransfer\"],\"target\":\"{Target}\",\"channelId\":\"{channelId}\"" + "}";
         }
     }
 }

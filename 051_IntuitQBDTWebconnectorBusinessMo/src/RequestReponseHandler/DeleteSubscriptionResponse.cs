@@ -33,7 +33,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
             Log.Debug($"Data: {data}");
             // Only the confirmed topics are removed. The subscription event stays set, so waiters
             // are not blocked again until ClearSubscriptionList.
-            remoteConnection.ConnectionMetadata.RemoveSubscription(this.UnSubscribedTopics);
+            remoteConnection.ConnectionMetadata.RemoveSubscription(this.UnSubscribedTopics, channelId);
             return true;
             }
     }

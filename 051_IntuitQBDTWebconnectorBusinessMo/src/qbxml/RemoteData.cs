@@ -13,6 +13,8 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         public string RealmId { get; set; }
         public DateTime TimeStamp { get; set; }
         public string OperationType { get; set; }
+        /// <summary>The app a ProcessRequest is for (its channel on the connection).</summary>
+        public string AppId { get; set; }
         public string Payload { get; set; }
     }
 }

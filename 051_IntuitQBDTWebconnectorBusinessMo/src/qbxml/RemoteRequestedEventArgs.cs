@@ -2,9 +2,10 @@ using Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService;
 
 namespace Intuit.QBDT.Webconnector.qbxml
 {
-    /// <summary>A qbXML request to process.</summary>
+    /// <summary>A qbXML request to process for an app.</summary>
     public class RemoteProcessRequestedEventArgs : BaseEventArgs
     {
+        public string AppId { get; set; }
         public string Payload { get; set; }
     }
 

@@ -10,7 +10,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
 {
     /// <summary>
     /// Holds the whole configuration in memory and rewrites the full file on every change. Writers
-    /// take rwlock directly; readers share it through a counter so several reads can run together.
+    /// and readers take rwlock.
     /// </summary>
     public class ConfigurationManager : IConfigurationManager
     {
@@ -33,12 +33,6 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
         }
 
         private Object rwlock = new Object();
-        private Object readOnlyLock = new Object();
-        /// <summary>
-        /// Number of readers currently inside ReadSafely; the first reader takes rwlock and the
-        /// last one releases it.
-        /// </summary>
-        private int readCounter = 0; 
 
         #region IConfigurationManager
 
@@ -225,8 +219,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
         }
 
         /// <summary>
-        /// Runs under the shared read lock even though it removes an entry and writes the file, so
-        /// it can overlap other readers.
+        /// Runs under the read lock even though it removes an entry and writes the file.
         /// </summary>
         public bool RemoveQBAppData(string realmId, string appId)
         {
@@ -268,8 +261,8 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
         }
 
         /// <summary>
-        /// Calls EnabledRealms from inside ReadSafely; this works because the read counter is
-        /// already above zero and no second Monitor.Enter happens.
+        /// Calls EnabledRealms from inside ReadSafely; this works because the thread already
+        /// holding rwlock may enter it again.
         /// </summary>
         public bool AreAppsConfigured()
         {
@@ -313,35 +306,18 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
         }
 
         /// <summary>
-        /// Only the first reader enters rwlock, so a reader blocks while a writer holds it, and
-        /// writers wait until every reader has left.
+        /// A reader holds rwlock on its own thread: a reader blocks while a writer holds it, and
+        /// writers wait until the reader has left. (Monitor.Exit must run on the thread that
+        /// entered, so readers cannot share one entry among threads.)
         /// </summary>
         private void AquireReadLock()
         {
-            lock (readOnlyLock)
-            {
-                if (readCounter == 0)
-                {
-                    System.Threading.Monitor.Enter(rwlock);
-                }
-                ++readCounter;
-            }
+            System.Threading.Monitor.Enter(rwlock);
         }
 
-        /// <summary>
-        /// Monitor.Exit must run on the thread that entered. If the last reader is not the first
-        /// one, this throws SynchronizationLockException.
-        /// </summary>
         private void RelaseReadLock()
         {
-            lock (readOnlyLock)
-            {
-                --readCounter;
-                if (readCounter == 0)
-                {
-                    System.Threading.Monitor.Exit(rwlock);
-                }
-            }
+            System.Threading.Monitor.Exit(rwlock);
         }
 
         /// <summary>

@@ -1,10 +1,11 @@
 // Stand-in for the Web Connector's cloud services, on 127.0.0.1:
 // - ICE, the RSocket event endpoint: web socket handshake (an Authorization header is required), then the frames of
-//   stubs/RSocket/src/Frame.cs; answers addConnection, addSubscription, deleteSubscription and publishEvent, and pushes
-//   requests to a realm's connection (Push) and returns the client's answer.
+//   stubs/RSocket/src/Frame.cs; answers addConnection, addSubscription and deleteSubscription (of one channel, an app,
+//   to the realm's topic: the topic stays while another channel holds it; each reply names the topic for its channel),
+//   publishEvent, and pushes requests to a realm's connection (Push) and returns the client's answer.
 // - IDN, the cloud config: GET /config.json names the status API below.
-// - The app status API: POST /status {"RealmId","AppId":[..]} answers each app "Connected" while its realm has an open
-//   connection with subscribed topics, else "Disconnected".
+// - The app status API: POST /status {"RealmId","AppId":[..]} with "Authorization: Bearer <token>" (else 401) answers
+//   each app "Connected" while an open connection of its realm holds the app's subscription, else "Disconnected".
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -30,7 +31,7 @@ namespace ICECloud
             public string RealmId;
             public string Authorization;
             public readonly object SendLock = new object();
-            public readonly HashSet<string> Topics = new HashSet<string>();
+            public readonly Dictionary<string, HashSet<string>> Topics = new Dictionary<string, HashSet<string>>();   // topic: channels
             public readonly ConcurrentDictionary<int, TaskCompletionSource<Frame>> Pushes = new ConcurrentDictionary<int, TaskCompletionSource<Frame>>();
             public int LastPushId;
         }
@@ -193,11 +194,15 @@ namespace ICECloud
                 case "addSubscription":
                 case "deleteSubscription":
                     var topics = data["topics"].Select(t => (string)t + "." + (string)data["target"]).ToList();
+                    string channel = (string)data["channelId"] ?? "";
                     lock (client.Topics)
                     {
                         foreach (var topic in topics)
                         {
-                            if (operation == "addSubscription") client.Topics.Add(topic); else client.Topics.Remove(topic);
+                            HashSet<string> channels;
+                            if (!client.Topics.TryGetValue(topic, out channels)) client.Topics[topic] = channels = new HashSet<string>();
+                            if (operation == "addSubscription") channels.Add(channel); else channels.Remove(channel);
+                            if (channels.Count == 0) client.Topics.Remove(topic);
                         }
                     }
                     reply = operation == "addSubscription"
@@ -211,6 +216,11 @@ namespace ICECloud
                     return new Frame(FrameType.Error, request.StreamId, "", "Unknown operation " + operation);
             }
             return new Frame(FrameType.Payload, request.StreamId, "", JsonConvert.SerializeObject(reply));
+        }
+
+        private bool IsSubscribed(string realmId, string channel)
+        {
+            return clients.Keys.Where(c => c.RealmId == realmId).Any(c => { lock (c.Topics) return c.Topics.Values.Any(channels => channels.Contains(channel)); });
         }
 
         private async Task ServeHttp()
@@ -231,16 +241,21 @@ namespace ICECloud
                 {
                     reply = JsonConvert.SerializeObject(new { StatusAPIEndpoint = "http://127.0.0.1:" + HttpPort + "/status" });
                 }
+                else if (!(context.Request.Headers["Authorization"] ?? "").StartsWith("Bearer ") || context.Request.Headers["Authorization"].Length <= 7)
+                {
+                    Received.Enqueue("status refused: no bearer token");
+                    context.Response.StatusCode = 401;
+                    reply = "";
+                }
                 else
                 {
                     JObject body = JObject.Parse(new StreamReader(context.Request.InputStream).ReadToEnd());
                     string realm = (string)body["RealmId"];
                     Received.Enqueue("status " + realm + " " + body.ToString(Formatting.None));
-                    bool connected = clients.Keys.Any(c => c.RealmId == realm && c.Topics.Count > 0);
                     reply = JsonConvert.SerializeObject(new
                     {
                         RealmId = realm,
-                        AppStatus = body["AppId"].Select(app => new { AppId = (string)app, Status = connected ? "Connected" : "Disconnected", Message = "", HostName = "" })
+                        AppStatus = body["AppId"].Select(app => new { AppId = (string)app, Status = IsSubscribed(realm, (string)app) ? "Connected" : "Disconnected", Message = "", HostName = "" })
                     });
                 }
                 byte[] bytes = Encoding.UTF8.GetBytes(reply);
