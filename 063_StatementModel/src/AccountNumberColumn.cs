@@ -1,6 +1,6 @@
 using System;
 using StatementModel.Properties;
-using Quatalor.Common.QBAccess;
+using Fsd.Common.QBAccess;
 
 namespace StatementModel
 {

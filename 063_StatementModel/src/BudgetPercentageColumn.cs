@@ -1,6 +1,6 @@
 using System;
-using Quatalor.Common;
-using Quatalor.Common.QBAccess;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
 
 namespace StatementModel
 {

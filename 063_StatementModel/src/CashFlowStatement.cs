@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Quatalor.Common.QBAccess;
-using Quatalor.Common;
+using Fsd.Common.QBAccess;
+using Fsd.Common;
 
 namespace StatementModel
 {

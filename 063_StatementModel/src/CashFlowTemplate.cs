@@ -13,9 +13,9 @@ namespace StatementModel
 		/// Filters the imported master chart down to accounts tagged for the cash-flow statement
 		/// type.
 		/// </summary>
-		protected override Quatalor.Common.QBAccess.AccountCollection GetAccountsForStatementType(Quatalor.Common.QBAccess.AccountCollection masterAccounts)
+		protected override Fsd.Common.QBAccess.AccountCollection GetAccountsForStatementType(Fsd.Common.QBAccess.AccountCollection masterAccounts)
 		{
-			return masterAccounts.GetAccountsForStatementType(Quatalor.Common.StatementTypes.CashFlowStmt);
+			return masterAccounts.GetAccountsForStatementType(Fsd.Common.StatementTypes.CashFlowStmt);
 		}
 	}
 }

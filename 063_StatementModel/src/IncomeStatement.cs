@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Quatalor.Common.QBAccess;
-using Quatalor.Common;
+using Fsd.Common.QBAccess;
+using Fsd.Common;
 
 namespace StatementModel
 {

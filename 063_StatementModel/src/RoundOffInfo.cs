@@ -1,4 +1,4 @@
-using Quatalor.Common.QBAccess;
+using Fsd.Common.QBAccess;
 
 namespace StatementModel
 {

@@ -1,6 +1,6 @@
 namespace StatementModel {   
     using System;
-    using Quatalor.Common;
+    using Fsd.Common;
 
     public class RowCollection : NoNullsCollection<Row> {
         

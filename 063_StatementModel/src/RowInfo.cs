@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using Quatalor.Common.QBAccess;
+using Fsd.Common.QBAccess;
 
 namespace StatementModel
 {

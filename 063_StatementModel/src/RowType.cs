@@ -13,6 +13,8 @@ namespace StatementModel {
 		Total, 
 		EditableText, 
 		Account,
-		GroupSubtotal
+		GroupSubtotal,
+		// matches every row type in the reference queries
+		Any
 	}
 }

@@ -2,10 +2,10 @@ namespace StatementModel
 {
     using Events;
     using Fsd.Common;
-    using Fsd.Common.Filters;
+    // using Fsd.Common.Filters; (declared nowhere, nothing used)
     using Fsd.Common.QBAccess;
-    using Fsd.Common.QBAccess.Processing;
-    using Fsd.Common.QBAccess.TransactionFilters;
+    // using Fsd.Common.QBAccess.Processing; (declared nowhere, nothing used)
+    // using Fsd.Common.QBAccess.TransactionFilters; (declared nowhere, nothing used)
     using Properties;
     using RowStrategies;
     using System;
@@ -268,6 +268,12 @@ namespace StatementModel
                 }
             }
 
+            // The operands left by name take their position, as AmountFormulaOperands fills them (Row.ApplyFormula).
+            for (int index = 0; index < operandNames.Length; index++)
+            {
+                subtotalFormula = subtotalFormula.Replace("{" + operandNames[index] + "}", "{" + index + "}");
+            }
+
             return subtotalFormula;
         }
 
@@ -287,7 +293,8 @@ namespace StatementModel
             int operandReferenceCount = cellIds.Count <= operandNames.Length ? cellIds.Count : operandNames.Length;
             for (int index = 0; index < operandReferenceCount; index++)
             {
-                totalFormula = Regex.Replace(totalFormula, cellIds[index], "{" + operandNames[index] + "}", RegexOptions.IgnoreCase);
+                // positional, as AmountFormulaOperands fills it (Row.ApplyFormula)
+                totalFormula = Regex.Replace(totalFormula, cellIds[index], "{" + index + "}", RegexOptions.IgnoreCase);
             }
 
             return totalFormula;
@@ -935,7 +942,7 @@ namespace StatementModel
                 {
                     OnRowChanged(fsdRow, Rows.IndexOf(fsdRow), false, false);
 
-                    ColumnIndexCollection index = Columns.FindBalanceIndexes();
+                    Collection<int> index = Columns.FindBalanceIndexes();
 
                     DisplayZeroBalanceRow(fsdRow, index);
                 }

@@ -9,7 +9,7 @@ namespace StatementModel
   using System.Xml.Serialization;
   using Fsd.Common;
   using Fsd.Common.QBAccess;
-  using StatementModel.Deserializers;
+  // using StatementModel.Deserializers; (declared nowhere, nothing used)
   using StatementModel.Events;
   using StatementModel.Properties;
   using StatementModel.RowStrategies;
@@ -1067,7 +1067,7 @@ namespace StatementModel
         if (row != null)
         {
           this.Columns[columnIndex].SetRow(row.Name);
-          UpdateEquations(this.Columns[columnIndex], columnIndex);
+          UpdateEquations();
         }
       }
     }
@@ -1118,7 +1118,7 @@ namespace StatementModel
       for (int columnCount = columnIndex; columnCount < this.Columns.Count; columnCount++)
       {
         Column column = this.Columns.GetColumnAt(columnCount);
-        this.UpdateEquations(column, this.Columns.IndexOf(column));
+        this.UpdateEquations();
 
         OnColumnChanged(column, this.Columns.IndexOf(column), true);
       }
@@ -1201,7 +1201,7 @@ namespace StatementModel
       foreach (Column column in changedColumns)
       {
         this.CreateRowTotalFormula(column);
-        this.UpdateEquations(column, this.Columns.IndexOf(column));
+        this.UpdateEquations();
         this.OnColumnChanged(column, this.Columns.IndexOf(column), false);
       }
 

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Quatalor.Common.QBAccess;
+using Fsd.Common.QBAccess;
 
 namespace StatementModel
 {
@@ -114,7 +114,7 @@ namespace StatementModel
                 for (int index = 0; index < Columns.Count; index++)
                 {
                     Column currentColumn = Columns.GetColumnAt(index);
-                    UpdateEquations(currentColumn, index);
+                    UpdateEquations();
                     OnColumnChanged(currentColumn, index, true);
                 }
             }
@@ -210,7 +210,7 @@ namespace StatementModel
                 if (firstOperandColumn != null)
                 {
                     int index = Columns.IndexOf(firstOperandColumn);
-                    UpdateEquations(firstOperandColumn, index);
+                    UpdateEquations();
                     OnColumnChanged(firstOperandColumn, index, false);
                 }
 
@@ -224,7 +224,7 @@ namespace StatementModel
                         // Columns.IndexOf is used for the equation update while the loop index is
                         // used for the notification. Both give the same position for a column
                         // found in the list.
-                        UpdateEquations(column, Columns.IndexOf(column));
+                        UpdateEquations();
                         OnColumnChanged(column, index, false);
                     }
                 }

@@ -6,8 +6,8 @@ using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Quatalor.Common;
-using Quatalor.Common.QBAccess;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
 using StatementModel.ColumnStrategies;
 using StatementModel.Properties;
 using StatementModel.RowStrategies;
@@ -944,7 +944,7 @@ namespace StatementModel
                 // have been one of their operands.
                 for (int i = 0; i < Columns.Count; ++i)
                 {
-                    this.SetDefaultOperandColumns(Columns[i], i, Columns);
+                    SetDefaultOperandColumns(Columns[i], i, Columns);
                 }
 
                 // Columns tied to both the old and the new first operand are refreshed, since the

@@ -6,11 +6,14 @@ using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml.Serialization;
-using Quatalor.Common;
-using Quatalor.Common.QBAccess;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
 using StatementModel.ColumnStrategies;
 using StatementModel.Events;
 using StatementModel.Properties;
+
+using QuatalorLogger = Fsd.Common.FsdLogger;
+using QuatalorException = Fsd.Common.FsdException;
 
 namespace StatementModel
 {

@@ -7,8 +7,8 @@ using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using Quatalor.Common;
-using Quatalor.Common.QBAccess;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
 using StatementModel.Events;
 using StatementModel.Properties;
 using StatementModel.ColumnStrategies;
@@ -969,7 +969,7 @@ namespace StatementModel
           column.SetFormula(newFormula);
           column.SetTotalFormula(newTotalFormula);
           int columnIndex = Columns.IndexOf(column);
-          UpdateEquations(column, columnIndex);
+          UpdateEquations();
 
           OnColumnChanged(column, columnIndex, false);
         }

@@ -64,7 +64,7 @@ namespace StatementModel
         /// </summary>
         internal override void UpgradeRowInfo()
         {
-            if (OriginalRowType == RowType.NotInitialized)
+            if (OriginalRowType == RowType.None)
             {
                 OriginalRowType = RowType;
             }

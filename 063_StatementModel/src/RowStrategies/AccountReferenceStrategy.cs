@@ -96,7 +96,7 @@ namespace StatementModel.RowStrategies
                         if (rowType == RowType.GroupSubtotal)
                             rowType = row.OriginalRowType;
 
-                        _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, rowType));
+                        _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, rowType, 0));
                         result = true;
                     }
                     break;
@@ -109,7 +109,7 @@ namespace StatementModel.RowStrategies
                         if (boolHasRow || !(row.HasRowType(currentRow.RowType)))
                         {
                             _sharingRow = row.Name;
-                            _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, row.RowType));
+                            _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, row.RowType, 0));
                             result = true;
                             // The reference is recorded before the link is made, so a failed
                             // AddRow must roll back both the sharing name and the memento entry.

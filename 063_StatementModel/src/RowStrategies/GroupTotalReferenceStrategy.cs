@@ -102,7 +102,7 @@ namespace StatementModel.RowStrategies
                 case RowType.Total:
                     if (!_referenceMemento.RowMap.ContainsKey(row.Name))
                     {
-                        _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, row.RowType));
+                        _referenceMemento.AddRowInfo(new RowReferenceInfo(row.Name, row.RowType, 0));
                         result = true;
                         // The entry is recorded first and removed again if linking fails; a row
                         // already holding this row counts as linked.

@@ -12,7 +12,7 @@ using System.Xml.Linq;
 
 namespace Interop.QBXMLRP2
 {
-    internal class CompanyData
+    internal partial class CompanyData
     {
         private readonly string companyFile;
         private readonly string storeFile;
@@ -70,6 +70,11 @@ namespace Interop.QBXMLRP2
                 case "DataExtModRq": return DataExtMod(rq.Element("DataExtMod"));
                 case "CompanyQueryRq": return CompanyQuery(rq);
                 default:
+                    XElement rs = QueryLists(rq);
+                    if (rs != null)
+                    {
+                        return rs;
+                    }
                     string name = rq.Name.LocalName;
                     return Rs(name.EndsWith("Rq") ? name.Substring(0, name.Length - 2) + "Rs" : name + "Rs", 3, $"The request {name} is not supported");
             }
@@ -124,7 +129,9 @@ namespace Interop.QBXMLRP2
         private XElement CompanyQuery(XElement rq)
         {
             var owners = rq.Elements("OwnerID").Select(o => o.Value).ToList();
+            // the company's other fields (FirstMonthFiscalYear, LegalCompanyName ...) are the stored CompanyInfo ones
             var company = new XElement("CompanyRet", new XElement("CompanyName", Path.GetFileNameWithoutExtension(companyFile)),
+                store.Elements("CompanyInfo").Elements(),
                 store.Elements("DataExt").Where(r => (string)r.Element("OtherDataExtType") == "Company" && owners.Contains((string)r.Element("OwnerID"))).Select(Ret));
             return Rs("CompanyQueryRs", 0, "Status OK", company);
         }

@@ -1,0 +1,97 @@
+// Where the product keeps its settings and files: the preference store (an INI file, FSD_PREFERENCES or
+// <application data>/Fsd/Preferences.ini), template locations and the document list of a statement book.
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+
+namespace Fsd.Common
+{
+    public static class Preferences
+    {
+        /// <summary>The section holding this version's settings.</summary>
+        public const string VersionSection = "Version1";
+
+        private static string FileName
+        {
+            get
+            {
+                string file = Environment.GetEnvironmentVariable("FSD_PREFERENCES");
+                return string.IsNullOrEmpty(file)
+                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Fsd", "Preferences.ini")
+                    : file;
+            }
+        }
+
+        public static string ReadString(string section, string key, string defaultValue)
+        {
+            if (!File.Exists(FileName))
+            {
+                return defaultValue;
+            }
+            bool inSection = false;
+            foreach (string line in File.ReadAllLines(FileName).Select(l => l.Trim()))
+            {
+                int eq = line.IndexOf('=');
+                if (line.StartsWith("["))
+                {
+                    inSection = string.Equals(line.Trim('[', ']', ' '), section, StringComparison.OrdinalIgnoreCase);
+                }
+                else if (inSection && eq > 0 && string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return line.Substring(eq + 1).Trim();
+                }
+            }
+            return defaultValue;
+        }
+
+        /// <summary>A stored "True"/"False" (any case), else the default text read the same way.</summary>
+        public static bool ReadBool(string section, string key, string defaultValue)
+        {
+            bool value;
+            return bool.TryParse(ReadString(section, key, defaultValue), out value) ? value : bool.TryParse(defaultValue, out value) && value;
+        }
+    }
+
+    public static class FilePath
+    {
+        /// <summary>The folder of the templates that come with the product: preference TemplateFolder, else Templates beside this library.</summary>
+        private static string DefaultTemplateFolder
+        {
+            get
+            {
+                return Preferences.ReadString(Preferences.VersionSection, "TemplateFolder",
+                    Path.Combine(Path.GetDirectoryName(typeof(FilePath).Assembly.Location), "Templates"));
+            }
+        }
+
+        /// <summary>The full path of a template: in the location given, else in the default template folder; null without a name.</summary>
+        public static string GetTemplateFileLocation(string templateFileName, string templateLocation)
+        {
+            if (string.IsNullOrEmpty(templateFileName))
+            {
+                return null;
+            }
+            if (Path.IsPathRooted(templateFileName))
+            {
+                return templateFileName;
+            }
+            return Path.Combine(string.IsNullOrEmpty(templateLocation) ? DefaultTemplateFolder : templateLocation, templateFileName);
+        }
+    }
+
+    public static class DocumentActions
+    {
+        /// <summary>Adds a document of the folder to the list once (by its full path); false when the file is not there or already listed.</summary>
+        public static bool AddTemplateToDocumentList(Collection<string> documents, string documentFileName, string folderPath)
+        {
+            string path = Path.Combine(folderPath, documentFileName);
+            if (!File.Exists(path) || documents.Contains(path))
+            {
+                return false;
+            }
+            documents.Add(path);
+            return true;
+        }
+    }
+}
