@@ -16,7 +16,7 @@ namespace PelbeTec
     /// quick fill may bind a filtered copy. m_bProcessing marks text and selection changes the
     /// control makes itself, so TextChanged does not start quick fill again.
     /// </summary>
-    public class ComboBoxQB : ClipboardNotificationComboBox
+    public partial class ComboBoxQB : ClipboardNotificationComboBox
     {
         public delegate void D_AddNew(ComboBoxQB ctrl);
         public delegate void D_AddNewInProgress(bool bStatus);

@@ -1177,6 +1177,7 @@ namespace PelbeTec
 
         private void DateDateTimePicker_ValueChanged(object sender, EventArgs e)
         {
+            OnDateChanged();
         }
 
         #endregion
@@ -1685,7 +1686,7 @@ namespace PelbeTec
 
             // A name not found among customers and jobs is looked up again in the vendor-only
             // list.
-            if (DataGridViewQBEntry.enumQBNameType.kQBNameTypeInvalid == eNamesFilterType)
+            if (DataGridViewQBEntry.enumQBNameType.kQBNameTypeNone == eNamesFilterType)
             {
                 eNamesFilterType = m_DataGridViewExpenses.GetQBNameType( strPayeeName, Resource.StrPayeeGridComboBoxVendorsOnly );
             }
