@@ -33,8 +33,8 @@ namespace HBServiceEngine
             // The owner is a native handle, not a WPF Window, so it goes through the interop
             // helper. CenterOwner then centers the dialog over it.
             helper.Owner = GetQBMainWindow();
-            // An empty order id means no order was placed, so the button offers a retry. Either
-            // label only closes the window.
+            // An empty order id means no order was placed, so the button offers a retry: it closes
+            // the window and hands the retry to the service (MyTryAgain); Finish only closes it.
             if (string.IsNullOrEmpty(orderid))
             {
                 btnFinish.Content = "Try Again";
@@ -61,6 +61,11 @@ namespace HBServiceEngine
         private void btnFinish_Click(object sender, RoutedEventArgs e)
         {
             Close();
+            BillingDetailsViewModel vm = DataContext as BillingDetailsViewModel;
+            if ("Try Again".Equals(btnFinish.Content) && vm != null && vm.MyTryAgain != null)
+            {
+                vm.MyTryAgain();
+            }
         }     
 
        

@@ -62,7 +62,7 @@ namespace HBServiceEngine
                     try
                     {
                         Assembly plugin = Assembly.LoadFrom(dll);
-                        foreach (Type type in plugin.GetTypes().Where(t => t.IsClass && !t.IsAbstract && typeof(IQBServiceCreator).IsAssignableFrom(t)))
+                        foreach (Type type in LoadableTypes(plugin).Where(t => t.IsClass && !t.IsAbstract && typeof(IQBServiceCreator).IsAssignableFrom(t)))
                         {
                             IQBService service = ((IQBServiceCreator)Activator.CreateInstance(type)).CreateService();
                             services.Add(service);
@@ -74,6 +74,22 @@ namespace HBServiceEngine
                         TraceMessage.Error("HomeBase :: QBServiceManager could not load " + dll + " : " + e.ToString());
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The plug-in's types that load. Where WPF is absent (Mono) a plug-in's views do not, and GetTypes gives
+        /// the others with the error; the creator and service are among them.
+        /// </summary>
+        private static IEnumerable<Type> LoadableTypes(Assembly plugin)
+        {
+            try
+            {
+                return plugin.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
             }
         }
 

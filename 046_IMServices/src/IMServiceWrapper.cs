@@ -24,10 +24,9 @@ using ManagedCommon.QBEnvironment;
 
 namespace IMServices
 {
-    public class IMServiceWrapper : BasicServiceImpl
+    public partial class IMServiceWrapper : BasicServiceImpl
     {
         IMServicesDetailsViewModel _servicevm;
-        IMServicesView _serviceview;
         bool _edit;
         bool _orderSucceeded;
 
@@ -145,7 +144,7 @@ namespace IMServices
                     appdata.srvTextunderImage = "Guaranteed to work with FenriVex";
                     appdata.srvIcon = "/HBUI;component/Resources/Images/IMServicesIcon.png"; // Order Checks Image"
 
-                    _legacyCommand = "qbw:appcardbrowser?url=www.market.example/HOMEC&amp;HideURL=y&amp;unique=y&amp;Height=220&amp;Width=340&amp;XOffset=10&amp;YOffset=10";
+                    _legacyCommand = "qbw:appcardbrowser?url=www.market.example/HOMEC&HideURL=y&unique=y&Height=220&Width=340&XOffset=10&YOffset=10";
                     try
                     {
                         // The values are read one after another. The first missing node throws, so
@@ -285,7 +284,7 @@ namespace IMServices
                     {
                         TrackOrderChecksEvents("OneClickFlow"); 
                         //show the appcard
-                        srvAppCard = new AppCard(_appcardUrl, this.serviceAppCardHandler);
+                        NewAppCard(_appcardUrl);
 
                         // Set Billing and Payment Details
                         _billingDetails.Reset();
@@ -298,7 +297,7 @@ namespace IMServices
                     else
                     {
                         string editorderUrl = _editOrderUrl + "?ImprintID=" + this._imprintId + "&Step=1&brand=3&Action=rubyedit&UIType=" + this.UIType;
-                        srvAppCard = new AppCard(editorderUrl, this.serviceAppCardHandler);
+                        NewAppCard(editorderUrl);
                         
                     }
 
@@ -306,9 +305,8 @@ namespace IMServices
                     // inside the modal loop and the while condition reads it once the dialog
                     // returns.
                     _edit = false;
-                    srvAppCard.Title = "Order Checks";
                     // Show it modal, so that Billing View can be shown after it is closed.
-                    srvAppCard.ShowDialog();
+                    ShowAppCard("Order Checks");
 
                 } while (_edit);
             }
@@ -347,10 +345,7 @@ namespace IMServices
         {
             TrackOrderChecksEvents("ProceedToPayment");
             
-            if (srvAppCard != null)
-            {
-                srvAppCard.Hide();
-            }
+            HideAppCard();
 
             // This handler is added on every proceed and removed when the billing dialog closes in
             // ShowBillingDialog. A second proceed before that removal would make validation run
@@ -680,10 +675,7 @@ namespace IMServices
                 #endregion
             }
 
-            if (srvBillingDialog != null)
-            { 
-                srvBillingDialog.Close();
-            }
+            CloseBillingDialog();
             return result;
         }
 
@@ -817,9 +809,7 @@ namespace IMServices
                     trackURL = trackURL + "?status=fail&orderid=" + _orderID;
                     _orderSucceeded = false;
                 }
-                Window confirm_dialog = new ConfirmDialog(_servicevm.BillingViewModel, data, _orderID, trackURL);
-                confirm_dialog.Title = _servicevm.Title;
-                confirm_dialog.ShowDialog();
+                ShowConfirmDialog(data, _orderID, trackURL);
 
                 //Cleaning up the Session State.
                 _sessionId = String.Empty;
@@ -957,7 +947,7 @@ namespace IMServices
                 "<script language=\"JavaScript1.2\"> " +
                 "    var orderID =\"" + HttpUtility.JavaScriptStringEncode(orderid) + "\"; " +
                 "     " +
-                "   mboxCreate('orderConfirmPageRubyOneClick', 'OrderID=orderid', 'ProductPlatform=RUBY'); " +
+                "   mboxCreate('orderConfirmPageRubyOneClick', 'OrderID=' + orderID, 'ProductPlatform=RUBY'); " +
                 "</script> " +
                 "<script language=\"javascript\" type=\"text/javascript\"> " +
                 "    var orderID =\"" + HttpUtility.JavaScriptStringEncode(orderid) + "\";" +
