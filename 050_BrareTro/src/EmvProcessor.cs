@@ -1,4 +1,3 @@
-using ConfigEngine;
 using ManagedCommon.Utils;
 using System;
 using System.Collections.Generic;
@@ -593,9 +592,7 @@ namespace BrareTro
         public void onWaitingForCard(Bbpos.BBDevice.ClassicDesktop.CheckCardMode checkCardMode)
         {
             EmvWorkFlowState.Status = EmvStatus.WaitingForCard;
-            // This stores the configured mode from the field, not the checkCardMode argument the
-            // reader reported.
-            EmvWorkFlowState.CheckCardMode = CheckCardMode;
+            EmvWorkFlowState.CheckCardMode = checkCardMode;
             _emvEventlListenerCollection.onWaitingForCard(checkCardMode);
             Logger.Info("EMV: Waiting for Card, Mode:" + checkCardMode.ToString());
         }

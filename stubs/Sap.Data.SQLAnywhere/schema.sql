@@ -103,3 +103,16 @@ CREATE TABLE IF NOT EXISTS ABMCFactsEngineRun (
     RunID       integer   PRIMARY KEY,
     LastRunTime timestamp NOT NULL
 );
+
+-- Persistent task queue (TaskQueue library; 050 PTQTask/AddTask): one row per queued task.
+CREATE TABLE IF NOT EXISTS tq_task_queue (
+    task_id            bigserial PRIMARY KEY,
+    task_type          text      NOT NULL,
+    task_data          text,
+    task_owner_type    text      NOT NULL,
+    task_owner_value   text,
+    linked_entity_type text,
+    retry_count        integer   NOT NULL DEFAULT 0,
+    start_date         timestamp NOT NULL,
+    expiry_date        timestamp NOT NULL
+);

@@ -6,7 +6,7 @@ namespace BrareTro.DataAccess
 {
     public class BrareTroDataAccessLayer
     {
-        public BrareTro.BrareTroModel.BrareTroEntities Context { get; set; }
+        public BrareTroModel.BrareTroEntities Context { get; set; }
         public string Connection { get; set; }
         public MetadataWorkspace workspace { get; set; }
         public BrareTroDataAccessLayer(DbConnectionData connData)

@@ -1,0 +1,14 @@
+using ManagedConfigEngine;
+
+namespace BrareTro
+{
+    /// <summary>Feature switches of the host's config engine (DCE): a feature is on when its key holds 1 or true.</summary>
+    public static class KillSwitchHelper
+    {
+        public static bool IsFeatureEnabled(string group, string key)
+        {
+            string value = ConfigEngine.Instance.GetValue(group, key);
+            return value != null && (value.Trim() == "1" || value.Trim().ToLowerInvariant() == "true");
+        }
+    }
+}
