@@ -13,6 +13,18 @@ namespace DLP.UI.Model
     /// </summary>
     public class EmployeeGroupCollectionModel : IGroupCollectionModel
     {
+        /// <summary>
+        /// A role's rights on an employee group, by bit position plus one in ActionType (View is bit 0).
+        /// </summary>
+        public enum EmployeeActionTypeEnum
+        {
+            View = 1,
+            Modify = 3,
+            Delete = 4,
+            Print = 5,
+            ViewPayrollInfo = 6
+        }
+
         private IList<EmployeeGroupModel> groupsField;
         [JsonProperty("RoleId")]
         public int RoleId

@@ -149,7 +149,8 @@ namespace DLP.UI.Model
         public enum Types
         {
             STATIC,
-            DYNAMIC
+            DYNAMIC,
+            UNKNOWN
         }
     }
 }

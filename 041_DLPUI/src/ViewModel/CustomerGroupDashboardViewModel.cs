@@ -17,6 +17,7 @@ namespace DLP.UI.ViewModel
     using ManagedModel = UI.Model;
     using ManagedCommon.Dialogs;
     using DLP.UI.Dialogs;
+    using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
     using ManagedCommon.Utils.Tracing;
     #endregion Namespaces
 

@@ -1,7 +1,9 @@
 using DLP.UI.Commands;
 using DLP.UI.DataAccess;
 using DLP.UI.Dialogs;
+using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
 using DLP.UI.Helpers;
+using Constants = DLP.UI.Helpers.Constants;
 using DLP.UI.Model;
 using DLP.UI.NativeBridge;
 using DLP.UI.Resources;

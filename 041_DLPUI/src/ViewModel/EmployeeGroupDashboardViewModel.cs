@@ -17,6 +17,7 @@ namespace DLP.UI.ViewModel
     using System.Windows;
     using System.Windows.Input;
     using DLP.UI.Dialogs;
+    using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
     #endregion NameSpaces
 
     /// <summary>

@@ -1,6 +1,8 @@
 using DLP.UI.Commands;
 using DLP.UI.Dialogs;
+using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
 using DLP.UI.Helpers;
+using Constants = DLP.UI.Helpers.Constants;
 using DLP.UI.Model;
 using DLP.UI.NativeBridge;
 using DLP.UI.ViewModel.Base;

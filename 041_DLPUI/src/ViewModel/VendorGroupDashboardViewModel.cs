@@ -8,6 +8,7 @@ using ManagedCommon.Utils.Tracing;
 using DLP.UI.Commands;
 using DLP.UI.DataAccess;
 using DLP.UI.Dialogs;
+using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
 using DLP.UI.Model;
 using DLP.UI.View.CreateGroup;
 

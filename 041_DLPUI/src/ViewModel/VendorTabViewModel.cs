@@ -13,6 +13,7 @@ namespace DLP.UI.ViewModel
     using DLP.UI.Commands;
     using DLP.UI.DataAccess;
     using DLP.UI.Dialogs;
+    using DialogFactory = ManagedCommon.Dialogs.DialogFactory;
     using DLP.UI.Helpers.Constants;
     using DLP.UI.Model;
     using DLP.UI.NativeBridge;
