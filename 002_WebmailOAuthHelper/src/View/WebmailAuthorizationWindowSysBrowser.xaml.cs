@@ -323,7 +323,7 @@ namespace WebmailOAuthHelper.View
         {
             // The state is set before CancelAsync because DoWork checks it together with
             // CancellationPending once the wait returns.
-            WebmailAuthorizationState = WebmailOAuthHelper.Utils.AuthorizationState.UserCancelledAuthorizationWindow;
+            WebmailAuthorizationState = AuthorizationState.UserCancelledAuthorizationWindow;
             // Force cancel on background worker
             if (m_primaryBackgroundWorker.IsBusy)
             {

@@ -60,7 +60,8 @@ namespace PAuthHelper.Utils
         AuthrizationRetry = 3,
         AuthorizationFailed = 4,
         UserDeniedAuthorization = 5,
-        AuthorizationComplete = 6
+        AuthorizationComplete = 6,
+        AuthorizationCancelled = 7
     };
 
     public class Helper

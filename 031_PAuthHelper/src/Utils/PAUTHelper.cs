@@ -148,6 +148,8 @@ namespace PAuthHelper.Utils
                 Helper.IsInternetConnectionAvailable();
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(authURL);
                 webrequest.Method = "POST";
+                // No body: sent as Content-Length 0 (Mono's client otherwise sends no length, which servers refuse with 411).
+                webrequest.ContentLength = 0;
                 webrequest.Accept = "application/json";
                 webrequest.Headers.Add("Cache-Control", "no-cache");
                 webrequest.Headers.Add(authHeader);
