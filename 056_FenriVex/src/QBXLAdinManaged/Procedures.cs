@@ -587,7 +587,7 @@ internal static partial class Procedures
             AddColumn(ref szOutputString, employee.balanceVacation / 3600d);
             AddColumn(ref szOutputString, getFilingStatus(employee.taxFedSetup.FilingStatus, employee.taxStateSetup.StateLived, "FED"));
             AddColumn(ref szOutputString, employee.taxFedSetup.Allowances);
-            AddColumn(ref szOutputString, employee.taxFedSetup.Extra.Amount);
+            AddColumn(ref szOutputString, employee.taxFedSetup.get_Extra().Amount);
             AddColumn(ref szOutputString, employee.taxFedSetup.SubjectToAEIC);
             AddColumn(ref szOutputString, employee.taxFedSetup.SubjectToFUTA);
             AddColumn(ref szOutputString, employee.taxFedSetup.SubjectToMCARE);

@@ -35,6 +35,7 @@ namespace QBXLAdinManaged
             // Size 101 gives valid indexes 0 through 100; the loops below walk the array up to its
             // upper bound.
             commandArray = new CmdHandler[101];
+            Class_Initialize_Renamed();
         }
 
         public void Initialize(object addInSite)
@@ -83,6 +84,19 @@ namespace QBXLAdinManaged
             get
             {
                 return _evXLBridge;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_evXLBridge != null)
+                {
+                    _evXLBridge.GenerateData -= GenerateData;
+                }
+                _evXLBridge = value;
+                if (_evXLBridge != null)
+                {
+                    _evXLBridge.GenerateData += GenerateData;
+                }
             }
         }
 
@@ -168,6 +182,9 @@ namespace QBXLAdinManaged
             // Host connections are closed during teardown, after the command handlers are
             // released.
             closeQBConnsectionsIfOpen();
+
+            // The bridge's events end with the add-in, as its WithEvents reference did.
+            evXLBridge = null;
 
             logThis = "End Class_Terminate";
             logThisAction(ref logThis);
