@@ -103,3 +103,49 @@ CREATE TABLE IF NOT EXISTS ABMCFactsEngineRun (
     RunID       integer   PRIMARY KEY,
     LastRunTime timestamp NOT NULL
 );
+
+-- SQL Anywhere's today(): the current date.
+CREATE OR REPLACE FUNCTION today() RETURNS date AS $$ SELECT current_date $$ LANGUAGE sql STABLE;
+
+-- 014 income tracker blocks (MoneyBarDBInterface, SqlQueries): sales orders by line item, open
+-- estimates, and the receivable transactions (invoices, statement charges, credit memos, journal
+-- entries, payments, sales receipts). SQL Anywhere bit columns are smallint.
+CREATE TABLE IF NOT EXISTS abmc_sales_order_header (
+    transaction_id integer PRIMARY KEY,
+    customer_name  text,
+    txn_date       date
+);
+
+CREATE TABLE IF NOT EXISTS abmc_sales_order_lineitem (
+    lineitem_id                   integer       PRIMARY KEY,
+    transaction_id                integer       NOT NULL,
+    amount_amt                    numeric(18,2),
+    open_balance_amt              numeric(18,2),
+    is_invoiced_bool              smallint      NOT NULL DEFAULT 0,
+    is_paid_bool                  smallint      NOT NULL DEFAULT 0,
+    is_source_bool                smallint      NOT NULL DEFAULT 1,
+    is_memorized_transaction_bool smallint      NOT NULL DEFAULT 0,
+    is_inactive_bool              smallint      NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS abmc_estimate_header (
+    transaction_id                integer       PRIMARY KEY,
+    customer_name                 text,
+    txn_date                      date,
+    open_balance_amt              numeric(18,2),
+    is_active_bool                smallint      NOT NULL DEFAULT 1,
+    is_invoiced_bool              smallint      NOT NULL DEFAULT 0,
+    is_memorized_transaction_bool smallint      NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS abmc_ar_transaction (
+    transaction_id                integer       PRIMARY KEY,
+    transaction_type              text          NOT NULL,
+    customer_name                 text,
+    transaction_date              date,
+    due_date                      date,
+    amount_amt                    numeric(18,2),
+    open_balance_amt              numeric(18,2),
+    is_paid_bool                  smallint      NOT NULL DEFAULT 0,
+    is_memorized_transaction_bool smallint      NOT NULL DEFAULT 0
+);

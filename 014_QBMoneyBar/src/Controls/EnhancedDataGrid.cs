@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Automation.Peers;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 
 namespace QBMoneyBar.Controls
 {

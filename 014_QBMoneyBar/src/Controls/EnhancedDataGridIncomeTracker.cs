@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Input;
 using ManagedCommon.Utils;
 using ManagedCommon.Utils.Tracing;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using QBMoneyBar.Compare;
 using QBMoneyBar.Model;
 

@@ -415,9 +415,10 @@ namespace QBMoneyBar.DataAccess
 
         public void CloseMoneybar()
         {
-            // Throws NullReferenceException when no handler is attached, and nothing here catches
-            // it. ReleaseMoneyBarEntityFactory would then stop before Dispose runs.
-            MoneyBarCloseCommand(this, null);
+            if (MoneyBarCloseCommand != null)
+            {
+                MoneyBarCloseCommand(this, null);
+            }
         }
 
         /// <summary>

@@ -3810,7 +3810,7 @@ namespace QBMoneyBar.ViewModel
                     XDocument loadedData = XDocument.Parse(_allCustomerNameXML);
                     foreach (var datacollection in loadedData.Descendants("AllCustomerData"))
                     {
-                        foreach (var entity in loadedData.Descendants("AllCustomerName"))
+                        foreach (var entity in datacollection.Descendants("AllCustomerName"))
                         {
                             QBAllCustomerNameEntity qbAllCustomerNameEntityobject = new QBAllCustomerNameEntity
                             {
@@ -3854,7 +3854,7 @@ namespace QBMoneyBar.ViewModel
 
                     foreach (var datacollection in loadedData.Descendants("AllCustomerData"))
                     {
-                        foreach (var entity in loadedData.Descendants("AllCustomerName"))
+                        foreach (var entity in datacollection.Descendants("AllCustomerName"))
                         {
                             QBAllCustomerNameEntity qbAllCustomerNameEntityobject = new QBAllCustomerNameEntity
                                                                                             {
@@ -3966,7 +3966,7 @@ namespace QBMoneyBar.ViewModel
                     XDocument loadedData = XDocument.Parse(_QBMoneyBarXML);
                     foreach (var datacollection in loadedData.Descendants("AllTxnList"))
                     {
-                        foreach (var entity in loadedData.Descendants("QBAllTxnData"))
+                        foreach (var entity in datacollection.Descendants("QBAllTxnData"))
                         {
                             // Each ?? pair repeats the same TryParse call. Each amount therefore
                             // reduces to the parsed value when TryParse gives one, and to
