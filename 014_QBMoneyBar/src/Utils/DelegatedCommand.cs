@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 
-namespace ManagedCommon.Utils
+namespace QBMoneyBar.Utils
 {
     /// <summary>A command without parameter that calls a delegate, enabled while the optional check says so.</summary>
     public class DelegatedCommand : ICommand
