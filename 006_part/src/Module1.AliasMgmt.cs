@@ -3,8 +3,7 @@ using System.Windows;
 using Intuit.QBWindows;
 using OLB_AliasesMgmt.WPF.View;
 
-// LaunchWPFAliasMgmt, moved here from Module1.cs whole: it opens 036's RuleListView and waits out of the build
-// (see OLBBridge.csproj) until 036 (OLBAliasesMgmtWPF) is in.
+// LaunchWPFAliasMgmt, moved here from Module1.cs whole: it opens 036's RuleListView.
 internal unsafe partial class Module1
 {
     internal static unsafe HWND__* LaunchWPFAliasMgmt(HWND__* parent, int x, int y, int width, int height)

@@ -2,7 +2,8 @@
    the company database (here the INI file PrefsFile, default <DataFolder>/HostPrefs.ini, sections
    [Company] and [User]; values are kept as given, the host's at-rest encryption is not copied), the
    company file GUID and bank-feeds logging config from the settings, log posting over plain HTTP, and
-   the online-banking workflow commands (recorded; a reply is read from <DataFolder>/OLB/<command>.xml). */
+   the online-banking workflow commands (recorded; the renaming-rules commands answered by olbaliases.c, any
+   other's reply read from <DataFolder>/OLB/<command>.xml). */
 #include "hostsettings.h"
 #include <netdb.h>
 #include <stdint.h>
@@ -117,12 +118,15 @@ void InsightsLogsToIPD(const char* payload)
 /* Online-banking workflow commands run in the host: recorded; the reply (if any) is the file
    <DataFolder>/OLB/<command>.xml. Returns 0 for success, as the callers expect. */
 typedef struct { char* m_strData; unsigned int m_nSize; } stXML;
+int olb_alias_command(const char* cmd, stXML* data);
 int QBOLBWorkflow_ExecuteCmd(const char* strCmd, stXML* data)
 {
     char line[8192], path[4200];
     FILE* f;
+    int result;
     snprintf(line, sizeof line, "QBONLI32 QBOLBWorkflow_ExecuteCmd %s %s", strCmd, data->m_strData ? data->m_strData : "");
     host_log_call(line);
+    if ((result = olb_alias_command(strCmd, data)) >= 0) return result;
     snprintf(path, sizeof path, "%s/OLB/%s.xml", host_setting("DataFolder", "."), strCmd);
     if ((f = fopen(path, "rb"))) {
         long size;

@@ -110,7 +110,8 @@ namespace Tests.OnlineBankingBridge
             Environment.SetEnvironmentVariable("QBHOST_INI", ini);
 
             Assert.True(Module1.RunOLBCenter(C("OLBCenter"), C("<Accounts/>"), 3) == null);
-            Module1.LoadOLBAliasMgmtData(C("Alias"), C("<Rules><Rule name=\"Amazon\"/></Rules>"), 1);
+            // recorded, then handed to 036's rule repository, whose rule models hold WPF list views: Mono cannot load them
+            Assert.Throws<TypeLoadException>(() => Module1.LoadOLBAliasMgmtData(C("Alias"), C("<Rules><Rule name=\"Amazon\"/></Rules>"), 1));
             Module1.NotifyQBAccountList(C("<QBAccounts/>"));
             Module1.HandleAdvancedBankfeedsEdListNotification(2, true, false, true);
             Module1.DownloadTransactionsFromEWC(C("TP-9"), C("First Bank"), C("1001"), 55, C("alice"), C("2026-01-01"), C("2026-01-31"));

@@ -571,15 +571,16 @@ namespace OLB_AliasesMgmt.WPF.Model
                 return;
             }
             // Puts the built rules in place of the root opening tag. The format text must supply
-            // the root element itself.
-            rulesXml=rulesXml.Replace("<TxnMappingRules>", TNARuleFormat);
-            if (!string.IsNullOrEmpty(rulesXml))
+            // the root element itself. The host's XML is kept as given, so each initialisation
+            // merges the rule in once.
+            string mergedRulesXml = rulesXml.Replace("<TxnMappingRules>", TNARuleFormat);
+            if (!string.IsNullOrEmpty(mergedRulesXml))
             {
                 try
                 {
                     // A parse failure is logged and leaves the list with whatever rules were added
                     // before it.
-                    TxnMappingRules txnMappingRules = XmlParser.GetXmlDeserializedObject<TxnMappingRules>(rulesXml);
+                    TxnMappingRules txnMappingRules = XmlParser.GetXmlDeserializedObject<TxnMappingRules>(mergedRulesXml);
                     if (txnMappingRules.Items != null)
                     {
                         foreach (TxnMappingRulesTxnMappingRule rule in txnMappingRules.Items)
@@ -591,10 +592,14 @@ namespace OLB_AliasesMgmt.WPF.Model
                 }
                 catch (Exception ex)
                 {
-                    TraceMessage.Error("Couldnt load the incoming xml in Rules" + ex + rulesXml);
+                    TraceMessage.Error("Couldnt load the incoming xml in Rules" + ex + mergedRulesXml);
                 }
             }
-            _rulesList[0].ActionDescription = "Leave Payee & Account Blank";
+            // The merged rule comes first; a failed parse leaves the list empty.
+            if (_rulesList.Count > 0)
+            {
+                _rulesList[0].ActionDescription = "Leave Payee & Account Blank";
+            }
 
         }
 

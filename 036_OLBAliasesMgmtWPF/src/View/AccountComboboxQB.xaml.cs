@@ -51,7 +51,7 @@ namespace OLB_AliasesMgmt.WPF.View
             ComboBoxUserData accountCBoxUserData = new ComboBoxUserData();
             // Requests the "Any" view type; GetAddNewNameData maps every value except the vendor
             // one to "Any".
-            accountCBoxUserData.SetAddNewQBItemWorkflowType(ComboBoxUserData.enumAddNewQBItemWorkflowType.AddNewQBItemNameAny);
+            accountCBoxUserData.SetAddNewQBItemWorkflowType(ComboBoxUserData.enumAddNewQBItemWorkflowType.kAddNewQBItemAccountTypeDefault);
                                                                                                                                                                                                                                 
             ComboQBAccount.SetAddNewHandler(new PelbeTec.ComboBoxQB.D_AddNew(AddNewAccountName), accountCBoxUserData);
 

@@ -49,7 +49,7 @@ namespace OLB_AliasesMgmt.WPF.View
                     return;
                 if ((pressedKey == Key.Tab) || (pressedKey == Key.Return) || (pressedKey == Key.LeftShift) || (pressedKey == Key.RightShift) || (pressedKey == Key.Down) || (pressedKey == Key.Up) || (pressedKey == Key.Left) || (pressedKey == Key.Right))
                 {
-                    if ((Keyboard.FocusedElement is Microsoft.Windows.Controls.DataGridCell) && (Keyboard.Modifiers == ModifierKeys.None))
+                    if ((Keyboard.FocusedElement is System.Windows.Controls.DataGridCell) && (Keyboard.Modifiers == ModifierKeys.None))
                     {
                         var args = new KeyEventArgs(Keyboard.PrimaryDevice, Keyboard.PrimaryDevice.ActiveSource, 0, Key.Tab);
                         args.RoutedEvent = Keyboard.KeyDownEvent;

@@ -440,7 +440,7 @@ namespace OLB_AliasesMgmt.WPF.View {
             ComboBoxUserData comboBoxUserData = new ComboBoxUserData();
 
             //Set up our preferred setup and then call against combobox for expected setup.
-            comboBoxUserData.SetAddNewQBItemWorkflowType(ComboBoxUserData.enumAddNewQBItemWorkflowType.VENDOR);
+            comboBoxUserData.SetAddNewQBItemWorkflowType(ComboBoxUserData.enumAddNewQBItemWorkflowType.kAddNewQBItemNameVendorViewType);
 
             //Reset to provide AddNew Running in place to process the Add New Qbeditem.
             ComboQBName.SetAddNewHandler(new ComboBoxQB.D_AddNew(AddNewQBName),comboBoxUserData);

@@ -102,7 +102,7 @@ namespace OLB_AliasesMgmt.WPF.View
                         // A synthetic Tab is injected so that Enter, the arrow keys and Shift on
                         // these columns move to the next cell, but only when a cell has focus and
                         // no modifier is held.
-                        if ((System.Windows.Input.Keyboard.FocusedElement is Microsoft.Windows.Controls.DataGridCell) && (System.Windows.Input.Keyboard.Modifiers == ModifierKeys.None))  
+                        if ((System.Windows.Input.Keyboard.FocusedElement is System.Windows.Controls.DataGridCell) && (System.Windows.Input.Keyboard.Modifiers == ModifierKeys.None))  
                         {
                             KeyEventArgs _e = new KeyEventArgs(System.Windows.Input.Keyboard.PrimaryDevice, System.Windows.Input.Keyboard.PrimaryDevice.ActiveSource, 0, Key.Tab);
                             _e.RoutedEvent = System.Windows.Input.Keyboard.KeyDownEvent;
