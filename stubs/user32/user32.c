@@ -5,7 +5,7 @@
    other processes (the host's windows, BroadcastSystemMessage with BSF_IGNORECURRENTTASK, thread
    messages) have no receiver here: they are recorded in HostCalls.log and answer success, as is
    FlashWindowEx (flashing a window's caption or taskbar button), ShowWindow and SetForegroundWindow
-   (bringing another process's window forward). */
+   (bringing another process's window forward). GetLastActivePopup and GetWindowText(Length) answer for windows without popups or captions. */
 #include "hostsettings.h"
 #include <dlfcn.h>
 #include <stdint.h>
@@ -90,3 +90,11 @@ int FlashWindowEx(FLASHWINFO* info)
     record("FlashWindowEx", info->hwnd, info->dwFlags, info->uCount, info->dwTimeout);
     return 0;
 }
+
+/* The host's windows are not here: a window has no popups of its own (Win32 then answers the window itself)
+   and no caption text. */
+intptr_t GetLastActivePopup(intptr_t hwnd) { return hwnd; }
+int GetWindowTextLengthA(intptr_t hwnd) { return 0; }
+int GetWindowTextLength(intptr_t hwnd) { return 0; }
+int GetWindowTextA(intptr_t hwnd, char* text, int count) { if (count > 0) text[0] = 0; return 0; }
+int GetWindowText(intptr_t hwnd, char* text, int count) { if (count > 0) text[0] = 0; return 0; }

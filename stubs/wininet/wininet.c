@@ -1,11 +1,12 @@
 /* Stands in for wininet.dll's InternetGetConnectedState (Windows system library). The connection
    state comes from the ConnectionState setting (the Windows flags: 0x01 modem, 0x02 LAN, 0x04 proxy,
    0x20 offline; 0 = no connection); without it, a network interface other than loopback that is up
-   counts as a LAN connection. */
+   counts as a LAN connection. InternetSetOption is recorded. */
 #include "hostsettings.h"
 #include <ifaddrs.h>
 #include <net/if.h>
 #include <stddef.h>
+#include <stdio.h>
 
 #define INTERNET_CONNECTION_LAN 0x02
 #define INTERNET_CONNECTION_OFFLINE 0x20
@@ -26,4 +27,13 @@ int InternetGetConnectedState(int* lpdwFlags, int dwReserved)
     }
     if (lpdwFlags) *lpdwFlags = flags;
     return flags != 0 && !(flags & INTERNET_CONNECTION_OFFLINE);
+}
+
+/* InternetSetOption: the browser session options (e.g. 42, end the session: drops its cookies) are recorded in HostCalls.log. */
+int InternetSetOption(void* hInternet, int option, void* buffer, int length)
+{
+    char line[64];
+    snprintf(line, sizeof line, "wininet InternetSetOption %d", option);
+    host_log_call(line);
+    return 1;
 }

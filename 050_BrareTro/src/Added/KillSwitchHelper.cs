@@ -10,5 +10,12 @@ namespace BrareTro
             string value = ConfigEngine.Instance.GetValue(group, key);
             return value != null && (value.Trim() == "1" || value.Trim().ToLowerInvariant() == "true");
         }
+
+        /// <summary>As above; the default answers when the key is absent.</summary>
+        public static bool IsFeatureEnabled(string group, string key, bool defaultValue)
+        {
+            string value = ConfigEngine.Instance.GetValue(group, key);
+            return string.IsNullOrEmpty(value) ? defaultValue : IsFeatureEnabled(group, key);
+        }
     }
 }

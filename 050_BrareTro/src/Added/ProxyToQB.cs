@@ -5,7 +5,7 @@ using ManagedCommon.Utils;
 namespace BrareTro
 {
     /// <summary>BrareTro's calls into the host (FeaturesBridge.DLL); the values ManagedCommon's ProxyToQb already answers are taken from it.</summary>
-    public class ProxyToQB
+    public partial class ProxyToQB
     {
         private const string Bridge = "FeaturesBridge.DLL";
 
