@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using HomePageInsights.Model;
-using HomePageInsights.Utilities.DataValueListConverters;
+// using HomePageInsights.Utilities.DataValueListConverters; (declared nowhere; nothing from it is used)
 
 namespace HomePageInsights.Controls
 {

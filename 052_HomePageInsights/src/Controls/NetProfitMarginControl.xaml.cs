@@ -1,4 +1,4 @@
-using HomePageInsights.Classes.Business_Logic;
+// using HomePageInsights.Classes.Business_Logic; (declared nowhere; nothing from it is used)
 using HomePageInsights.Model;
 using System.Windows;
 using System.Windows.Controls;

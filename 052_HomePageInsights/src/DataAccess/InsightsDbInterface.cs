@@ -70,7 +70,7 @@ namespace HomePageInsights.DataAccess
             IDataReader reader;
             try
             {
-                if (queryItem.QueryType == QueryType.Query)
+                if (queryItem.QueryType == InsightsQueryType.ExecQuery)
                 {
                     reader = _dbConnection.ExecuteQuery(queryItem.QueryString);
                 }

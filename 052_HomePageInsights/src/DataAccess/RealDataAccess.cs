@@ -48,17 +48,24 @@ namespace HomePageInsights.DataAccess
                 if (dbInterface.InitializeDbInterface())
                 {
                     reader = dbInterface.QueryData(queryItem);
+                    if (reader != null)
+                    {
+                        // The rows are read here, while the connection is still open.
+                        var table = new DataTable();
+                        table.Load(reader);
+                        reader = table.CreateDataReader();
+                    }
                 }
-                // The interface is released before the reader is returned. Setting the local to
+                // The interface is released before the rows are returned. Setting the local to
                 // null stops the finally block from releasing it a second time.
                 dbInterface.ReleaseDbInterface();
                 dbInterface = null;
 
                 try
                 {
-                    // The slot is given back here, before the caller reads the rows. The limit of
-                    // MaxDbConnections therefore covers only opening the connection and running
-                    // the query.
+                    // The slot is given back here, after the rows were read. The limit of
+                    // MaxDbConnections covers opening the connection, running the query and
+                    // reading its rows.
                     _semaphore.Release();
                 }
                 catch (Exception e)

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using HomePageInsights.DataAccess;
-using HomePageInsights.ModelView;
+// using HomePageInsights.ModelView; (declared nowhere; nothing from it is used)
 using HomePageInsights.Resources;
 using HomePageInsights.Utils;
 using ManagedCommon.Utils.Tracing;
@@ -700,7 +700,7 @@ namespace HomePageInsights.Model
             string preferenceFilter;
             // The stored preference is a display key; an empty value falls back to the last fiscal
             // year filter.
-            preferenceFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightBHBusinessGrowthFilterProperty, (int)BizHealthDateComparisonFilterEnum.Compared_To_Last_Fiscal_Year);
+            preferenceFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightBHBusinessGrowthFilterProperty);
             _filterViewSelection = (preferenceFilter == string.Empty) ? InsightsRepository.Instance.BizHealthDateComparisonFilterDisplayDictionary.Where(
                         key => key.Value == BizHealthDateComparisonFilterEnum.Compared_To_Last_Fiscal_Year).First().Key : preferenceFilter;
             // Both dictionaries are looked up by the display key and then by enum value, so a
@@ -752,7 +752,7 @@ namespace HomePageInsights.Model
                     // the new choice.
                     QBProxy.WriteUserDBPreferences(StaticConstants.InsightBHBusinessGrowthFilterProperty, _filterViewSelection);
 
-                    InsightsRepository.Instance.MarkWidgetDirty((int)WidgetOrderPosition.BusinessGrowthSales);
+                    InsightsRepository.Instance.MarkWidgetDirty((int)InsightsWidgetId.BusinessGrowth);
                     InsightsRepository.Instance.RefreshDirtyWidgets();
                     NotifyPropertyChanged("NetSalesView");
                 }

@@ -88,7 +88,7 @@ namespace HomePageInsights.Model
                 QBProxy.WriteUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom, iniString);
             }
 
-            m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom, userId: 0);
+            m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom);
 
             if (m_CarouselPreference != null)
             {
@@ -126,7 +126,7 @@ namespace HomePageInsights.Model
 
             try
             {
-                string m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom, userId: 0);
+                string m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom);
                 if (m_CarouselPreference != null)
                 {
                     m_CarouselPreference = ValidatePrefs(m_CarouselPreference);
@@ -253,7 +253,7 @@ namespace HomePageInsights.Model
         {
             try
             {
-                string m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom, userId: 0);
+                string m_CarouselPreference = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom);
 
                 if (m_CarouselPreference != null)
                 {

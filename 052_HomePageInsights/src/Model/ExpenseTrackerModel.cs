@@ -283,7 +283,7 @@ namespace HomePageInsights.Model
                     // Persist first, then mark the widget dirty, then refresh, so the refresh sees
                     // it as dirty.
                     QBProxy.WriteUserDBPreferences(StaticConstants.InsightExpenseTrackerFilterProperty, _filterViewSelection);
-                    InsightsRepositoryInstance.MarkWidgetDirty((int)WidgetType.ETwidget);
+                    InsightsRepositoryInstance.MarkWidgetDirty((int)InsightsWidgetId.ExpenseTracker);
                     InsightsRepositoryInstance.RefreshDirtyWidgets();
                     
                 }

@@ -80,7 +80,7 @@ namespace HomePageInsights.Model
         /// </summary>
         private void LoadPreservedState()
         {
-            string preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OpenInvoiceCountString);
+            string preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OpenInvoiceCountString, false);
             // A key that was never written reads back as an empty string and is treated as 0. Any
             // other non-numeric text makes the Convert call below throw.
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
@@ -88,23 +88,23 @@ namespace HomePageInsights.Model
             // culture. Plain integer text like "12" parses the same either way.
             this._prevSessionOpenInvoiceCount = Convert.ToInt32(preservedDataString);
 
-            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OverdueInvoiceCountString);
+            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OverdueInvoiceCountString, false);
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
             this._prevSessionOverdueInvoiceCount = Convert.ToInt32(preservedDataString);
 
-            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.PaidInvoiceCountString);
+            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.PaidInvoiceCountString, false);
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
             this._prevSessionPaidInvoiceCount = Convert.ToInt32(preservedDataString);
 
-            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OpenInvoiceAmountString);
+            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OpenInvoiceAmountString, false);
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
             this._prevSessionOpenInvoiceAmount = Convert.ToDecimal(preservedDataString, CultureInfo.InvariantCulture);
 
-            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OverdueInvoiceAmountString);
+            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.OverdueInvoiceAmountString, false);
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
             this._prevSessionOverdueInvoiceAmount = Convert.ToDecimal(preservedDataString, CultureInfo.InvariantCulture);
 
-            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.PaidInvoiceAmountString);
+            preservedDataString = Utils.QBProxy.ReadPreferencesFromQB(this.PaidInvoiceAmountString, false);
             preservedDataString = preservedDataString == string.Empty ? "0" : preservedDataString;
             this._prevSessionPaidInvoiceAmount = Convert.ToDecimal(preservedDataString, CultureInfo.InvariantCulture);
 

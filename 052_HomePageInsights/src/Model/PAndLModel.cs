@@ -177,7 +177,7 @@ namespace HomePageInsights.Model
                 NotifyPropertyChanged(nameof(IntervalY));
             }
 
-            if (String.Compare(e.PropertyName, nameof(PAndLDataModel.FinishedLoading), StringComparison.Ordinal) == 0)
+            if (String.Compare(e.PropertyName, StaticConstants.FinishedLoading, StringComparison.Ordinal) == 0)
             {
                 FinishedLoading();
             }

@@ -11,7 +11,7 @@ using System.Windows.Input;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using HomePageInsights.Common;
+// using HomePageInsights.Common; (declared nowhere; nothing from it is used)
 
 namespace HomePageInsights.Model
 {
@@ -736,10 +736,10 @@ namespace HomePageInsights.Model
         /// </summary>
         public void Initialize()
         {
-            var tmpSelectedCategoryFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightPYCategoryGroupByFilterProperty, (int)QBUserPrefScope.CurrentUser);
+            var tmpSelectedCategoryFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightPYCategoryGroupByFilterProperty);
             _selectedCategoryFilter = tmpSelectedCategoryFilter == string.Empty ? "All" : tmpSelectedCategoryFilter;
 
-            var tmpSelectedDurationFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightPYDurationGroupByFilterProperty, (int)QBUserPrefScope.CurrentUser);
+            var tmpSelectedDurationFilter = QBProxy.ReadUserDBPreferences(StaticConstants.InsightPYDurationGroupByFilterProperty);
             _selectedDurationFilter = tmpSelectedDurationFilter == string.Empty
                 ? InsightsRepository.Instance.DurationGroupByFilterDictionary.Where(Key => Key.Value == DurationGroupByFilterEnum.Group_By_Year_Comparison).First().Key.ToString() : tmpSelectedDurationFilter;
         }

@@ -6,7 +6,7 @@ namespace HomePageInsights.Model
     /// Shared constants. The string values of the preference keys are what gets stored. Changing
     /// one means values saved under the old key are no longer read.
     /// </summary>
-    public class StaticConstants
+    public partial class StaticConstants
     {
         public static readonly int LogoImageMaxWidth = 52;
         public static readonly int LogoImageMaxHeight = 52;

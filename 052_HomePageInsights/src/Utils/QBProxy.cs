@@ -18,7 +18,7 @@ namespace HomePageInsights.Utils
     /// managed exceptions, logs them and returns a fallback value, so a failure in the native layer
     /// does not reach the dashboard.
     /// </summary>
-    public class QBProxy
+    public partial class QBProxy
     {
         /// <summary>
         /// Default buffer capacity for preference reads: 1024 * 1024 + 10 = 1,048,586 characters.

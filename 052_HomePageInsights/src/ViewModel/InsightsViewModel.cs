@@ -160,7 +160,7 @@ namespace HomePageInsights.ViewModel
                 InsightsRepository.Instance.DoAnimateDonot = true;
                 // The carousel is marked dirty before RefreshDirtyWidgets, because the refresh
                 // handles only widgets marked dirty.
-                InsightsRepository.Instance.MarkWidgetDirty((Int32)InsightsWidgetId.Carousal);
+                InsightsRepository.Instance.MarkWidgetDirty((Int32)InsightsWidgetId.AllCarouselWidgets);
                 InsightsRepository.Instance.RefreshDirtyWidgets();
             }
             try
@@ -614,7 +614,7 @@ namespace HomePageInsights.ViewModel
         }
         public void LoadCustomizeData()
         {
-            string CustomizeDetailStr = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom, (int)UserPreferenceKeys.HOMEPAGE_DB_KEY);
+            string CustomizeDetailStr = QBProxy.ReadUserDBPreferences(StaticConstants.HomepageInsightsCarouselCustom);
             if(CustomizeDetailStr!=null)
                 CustomizeDetailStr = CarouselModel.ValidatePrefs(CustomizeDetailStr);
             

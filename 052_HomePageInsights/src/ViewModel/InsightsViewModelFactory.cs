@@ -55,7 +55,8 @@ namespace HomePageInsights.ViewModel
         /// <returns>InsightsMainUserControl object, or null if none was created yet.</returns>
         public static InsightsMainUserControl GetInsightsTabView()
         {
-            return mainUserCtrlObj;
+            // The host's print and left-navigation calls come here; the tab is made on first need.
+            return mainUserCtrlObj ?? (InsightsMainUserControl)GetInsightsTabView(GetInsightsTabViewModel());
         }
 
         /// <summary>

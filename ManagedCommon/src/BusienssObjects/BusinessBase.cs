@@ -15,5 +15,14 @@ namespace ManagedCommon.BusienssObjects
                 handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        /// <summary>Tells the views that each of the named properties changed.</summary>
+        public void NotifyPropertyChanged(params string[] propertyNames)
+        {
+            foreach (string propertyName in propertyNames)
+            {
+                NotifyPropertyChanged(propertyName);
+            }
+        }
     }
 }
