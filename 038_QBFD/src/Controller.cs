@@ -446,7 +446,16 @@ namespace QBFD
                                     if (this.m_DBCore.IsFileFixable() == true)
                                     {
                                         Logger.WriteToFileInfo("file has Login problem " + m_tracker.Result + " and can be repaired");
-                                        DoRepairLogin();
+                                        // The file is backed up before its login is repaired (the backup's
+                                        // completion starts the login repair).
+                                        if (!m_backupDone)
+                                        {
+                                            DoBackup();
+                                        }
+                                        else
+                                        {
+                                            DoRepairLogin();
+                                        }
                                     }
                                     else
                                     {

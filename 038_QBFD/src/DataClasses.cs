@@ -4,7 +4,7 @@ using System.Windows;
 
 using QBFD;
 
-using QBFDLocalRepairCore;
+// using QBFDLocalRepairCore;  (an absent library of which nothing here is used)
 
 
 
@@ -26,6 +26,9 @@ namespace QBFD
         HOSTING_CHECK
     }
 
+    // An older version of NetworkRepairCore's ConnectivityStatus, FirewallStatus and NetworkConnectivityStatus:
+    // the built copy is NetworkRepairCore/src/NetworkConnectivityStatus.cs, which Controller and ShowWizard use.
+#if OLD_NETWORK_STATUS_TYPES
     /// <summary>
     /// Green, Red and Yellow are ratings. NotAdminUser and QBNotInstalled are reasons no rating was
     /// made. The numeric values are not a severity order, so compare members only for equality.
@@ -172,6 +175,8 @@ namespace QBFD
             }
         }
     }
+
+#endif
 
     /// <summary>
     /// Shared state passed to each wizard screen. The upload page also uses it as its DataContext

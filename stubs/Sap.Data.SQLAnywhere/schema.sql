@@ -116,3 +116,25 @@ CREATE TABLE IF NOT EXISTS tq_task_queue (
     start_date         timestamp NOT NULL,
     expiry_date        timestamp NOT NULL
 );
+
+-- Company files that File Doctor (038, DBRepairCore) checks: rows of each file under the Guid of its header.
+CREATE TABLE IF NOT EXISTS qbfd_user (
+    file_guid text NOT NULL,
+    user_name text NOT NULL,
+    password  text NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS qbfd_name (
+    file_guid text    NOT NULL,
+    list_id   integer NOT NULL,
+    name      text    NOT NULL
+);
+CREATE TABLE IF NOT EXISTS qbfd_txn (
+    file_guid text    NOT NULL,
+    txn_id    integer NOT NULL,
+    name_id   integer NOT NULL,
+    amount    numeric NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS qbfd_publication (
+    file_guid text NOT NULL,
+    name      text NOT NULL
+);
