@@ -8,7 +8,7 @@ namespace EvvoNex
         [System.Diagnostics.DebuggerNonUserCode()]
 		public ExcelRibbonControl()
 		{
-            System.Globalization.CultureInfo cc = System.Globalization.CultureInfo.GetCultureInfo(Fsd.Common.Preferences.ReadString(Fsd.Common.Preferences.VersionSection, EvvoNex.Properties.PreferenceInfo.CultureKey, "en-US"));
+            System.Globalization.CultureInfo cc = System.Globalization.CultureInfo.GetCultureInfo(Fsd.Common.Preferences.ReadString(Fsd.Common.Preferences.VersionSection, Fsd.UI.PreferenceInfo.CultureKey, "en-US"));
             System.Threading.Thread.CurrentThread.CurrentCulture = cc;
             System.Threading.Thread.CurrentThread.CurrentUICulture = cc;
 			InitializeComponent();

@@ -173,7 +173,7 @@ namespace EvvoNex
                 Row rowAtPoint = worksheet.Statement.Rows.GetRowAt(worksheet.SelectedRow);
                 // Combine and separate act on accounts, so both are enabled only when the selected
                 // row is an account row; any other row type or no row disables both.
-                CombineAccountsButton.Enabled = SeparateAccountsButton.Enabled = ((rowAtPoint != null) && (rowAtPoint.RowType == RowType.AccountRow));
+                CombineAccountsButton.Enabled = SeparateAccountsButton.Enabled = ((rowAtPoint != null) && (rowAtPoint.RowType == RowType.Account));
             }
             else
             {
@@ -198,11 +198,11 @@ namespace EvvoNex
         /// </summary>
         private void SetInsertColumnState(ISheet worksheet)
         {
-            InsertAccountColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.AccountColumn);
-            InsertBudgetPercentColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.BudgetPercentColumn);
-            InsertFenriVexDataActualColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.FenriVexDataActualColumn);
-            InsertFenriVexDataBudgetColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.FenriVexDataBudgetColumn);
-            InsertFenriVexDataColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.FenriVexData);
+            InsertAccountColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
+            InsertBudgetPercentColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.BudgetPercentage);
+            InsertFenriVexDataActualColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.Actual);
+            InsertFenriVexDataBudgetColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.Budget);
+            InsertFenriVexDataColumnButton.Enabled = worksheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
         }
 
 	    #region button code

@@ -299,16 +299,42 @@ namespace Fsd.Common.QBAccess
     }
 
     /// <summary>The company's information as the host reports it.</summary>
-    public class ClientInfo
+    public partial class ClientInfo
     {
         public ClientInfo()
         {
             CompanyName = string.Empty;
             FirstMonthFiscalYear = Month.January;
+            Address = new ClientAddress();
+            LegalAddress = new ClientAddress();
         }
 
         public string CompanyName { get; set; }
 
         public Month FirstMonthFiscalYear { get; set; }
+
+        public string LegalCompanyName { get; set; }
+        public string CompanyType { get; set; }
+        public ClientAddress Address { get; set; }
+        public ClientAddress LegalAddress { get; set; }
+        public string Phone { get; set; }
+        public string Fax { get; set; }
+        public string Email { get; set; }
+        public string Website { get; set; }
+        public string FederalEin { get; set; }
+        public string SSN { get; set; }
+    }
+
+    /// <summary>A postal address of the company (qbXML Addr1..Addr4, City, State, PostalCode, Country).</summary>
+    public class ClientAddress
+    {
+        public string Address1 { get; set; }
+        public string Address2 { get; set; }
+        public string Address3 { get; set; }
+        public string Address4 { get; set; }
+        public string City { get; set; }
+        public string State { get; set; }
+        public string PostalCode { get; set; }
+        public string Country { get; set; }
     }
 }

@@ -180,7 +180,7 @@ namespace Fsd.Common
     }
 
     /// <summary>Fiscal years of a company whose fiscal year starts in a given month; a fiscal year is named by the calendar year it starts in.</summary>
-    public class DateFunctions
+    public partial class DateFunctions
     {
         private readonly Month _firstMonthFiscalYear;
         private readonly DateTime _date;

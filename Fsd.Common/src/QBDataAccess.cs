@@ -9,7 +9,7 @@ using Interop.QBXMLRP2;
 
 namespace Fsd.Common.QBAccess
 {
-    public static class QBDataAccess
+    public static partial class QBDataAccess
     {
         private const string AppName = "Fsd Financial Statements";
         private const string QbXmlVersion = "13.0";
@@ -52,8 +52,29 @@ namespace Fsd.Common.QBAccess
             {
                 info.CompanyName = (string)company.Element("CompanyName") ?? string.Empty;
                 info.FirstMonthFiscalYear = ParseEnum((string)company.Element("FirstMonthFiscalYear"), Month.January);
+                info.LegalCompanyName = (string)company.Element("LegalCompanyName");
+                info.CompanyType = (string)company.Element("CompanyType");
+                info.Address = ReadAddress(company.Element("Address"));
+                info.LegalAddress = ReadAddress(company.Element("LegalAddress"));
+                info.Phone = (string)company.Element("Phone");
+                info.Fax = (string)company.Element("Fax");
+                info.Email = (string)company.Element("Email");
+                info.Website = (string)company.Element("CompanyWebSite");
+                info.FederalEin = (string)company.Element("EIN");
+                info.SSN = (string)company.Element("SSN");
             }
             return info;
+        }
+
+        private static ClientAddress ReadAddress(XElement address)
+        {
+            return address == null ? new ClientAddress() : new ClientAddress
+            {
+                Address1 = (string)address.Element("Addr1"), Address2 = (string)address.Element("Addr2"),
+                Address3 = (string)address.Element("Addr3"), Address4 = (string)address.Element("Addr4"),
+                City = (string)address.Element("City"), State = (string)address.Element("State"),
+                PostalCode = (string)address.Element("PostalCode"), Country = (string)address.Element("Country"),
+            };
         }
 
         /// <summary>Balance sheet accounts as of the end date and income and expense accounts over the period, for the given accounts.</summary>

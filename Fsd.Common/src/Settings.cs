@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Fsd.Common
 {
-    public static class Preferences
+    public static partial class Preferences
     {
         /// <summary>The section holding this version's settings.</summary>
         public const string VersionSection = "Version1";
@@ -53,10 +53,10 @@ namespace Fsd.Common
         }
     }
 
-    public static class FilePath
+    public static partial class FilePath
     {
         /// <summary>The folder of the templates that come with the product: preference TemplateFolder, else Templates beside this library.</summary>
-        private static string DefaultTemplateFolder
+        public static string DefaultTemplateFolder
         {
             get
             {
@@ -80,7 +80,7 @@ namespace Fsd.Common
         }
     }
 
-    public static class DocumentActions
+    public static partial class DocumentActions
     {
         /// <summary>Adds a document of the folder to the list once (by its full path); false when the file is not there or already listed.</summary>
         public static bool AddTemplateToDocumentList(Collection<string> documents, string documentFileName, string folderPath)

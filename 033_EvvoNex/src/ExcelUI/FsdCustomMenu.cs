@@ -6,7 +6,6 @@ using Microsoft.Office.Interop.Excel;
 using Fsd.Common;
 using Fsd.UI;
 using EvvoNex.UI;
-using EvvoNex.Icons;
 using EvvoNex.Properties;
 using StatementModel;
 using StatementModel.Events;
@@ -189,7 +188,7 @@ namespace EvvoNex.ExcelUI
 				Row row = _workbook.ActiveSheet.Statement.Rows.GetRowAt(_workbook.ActiveSheet.SelectedRow);
 				// Roll up and separate apply only to group rows. A null row, such as a selection
 				// outside the statement's rows, disables both.
-				_customMenuButtonRollupAccounts.Enabled = _customMenuButtonSeparateAccounts.Enabled = ((row != null) && (row.RowType == RowType.group));
+				_customMenuButtonRollupAccounts.Enabled = _customMenuButtonSeparateAccounts.Enabled = ((row != null) && (row.RowType == RowType.Account));
 				// The sheet decides whether the current selection may be deleted. The menu only
 				// mirrors that answer.
 				_customMenuButtonDeleteRows.Enabled = _workbook.ActiveSheet.IsSelectionValidForDelete();
@@ -200,7 +199,7 @@ namespace EvvoNex.ExcelUI
 		{
 			// The description column can never be deleted. The button is enabled only for a
 			// non-null, non-description focused column.
-			_customMenuButtonDeleteColumns.Enabled = (e.Column != null && e.Column.ColumnType != ColumnType.description);
+			_customMenuButtonDeleteColumns.Enabled = (e.Column != null && e.Column.ColumnType != ColumnType.Description);
 
 			int descriptionColumnIndex = _workbook.ActiveSheet.Statement.Columns.GetDescriptionColumnIndex();
 			// Even when the focused column is deletable, a multi-column selection that includes
@@ -607,7 +606,7 @@ namespace EvvoNex.ExcelUI
 				_customMenuButtonQuickZoom.Enabled = allowQuickZoom;
 				// This uses the same group-row rule as RowSelectionChanged, so both paths agree on
 				// roll up and separate.
-				_customMenuButtonRollupAccounts.Enabled = _customMenuButtonSeparateAccounts.Enabled = (currentRow != null) && (currentRow.RowType == RowType.group);
+				_customMenuButtonRollupAccounts.Enabled = _customMenuButtonSeparateAccounts.Enabled = (currentRow != null) && (currentRow.RowType == RowType.Account);
 			}
 			else // No active document
 			{
@@ -636,13 +635,13 @@ namespace EvvoNex.ExcelUI
 			// No need to continue updating if the statement object is null.
 			if (workSheet != null && workSheet.Statement != null)
 			{
-				_customMenuButtonInsertAccountsColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.account);
-				_customMenuButtonInsertPercentBudgetColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.percentBudget);
-				_customMenuButtonInsertQBDataActualColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.QBData);
-				_customMenuButtonInsertQBDataBudgetColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.QBDataB);				
+				_customMenuButtonInsertAccountsColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
+				_customMenuButtonInsertPercentBudgetColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.BudgetPercentage);
+				_customMenuButtonInsertQBDataActualColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Actual);
+				_customMenuButtonInsertQBDataBudgetColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Budget);				
 				// The general data-columns button is keyed to the QBDataNoInsertWarning column
 				// type, separate from the actual and budget variants above it.
-				_customMenuButtonInsertQBDataColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.QBDataNoInsertWarning);
+				_customMenuButtonInsertQBDataColumns.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
 			}
 		}
 

@@ -6,6 +6,7 @@ using StatementModel;
 
 namespace EvvoNex.ExcelUI
 {
+	using UI = Fsd.UI;
 	public static partial class FsdToolbar
 	{
 		/// <summary>
@@ -255,11 +256,11 @@ namespace EvvoNex.ExcelUI
 			//set insert column state based on the allowed insert columns for require rows
 			if (workSheet != null && workSheet.Statement != null)
 			{
-				_toolbarMenuInsertColumnAccounts.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.AccountValues);
-				_toolbarMenuInsertColumnPercentOfBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.PercentOfWhole);
-				_toolbarMenuInsertColumnFenriVexDataActual.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.AccountValuesActual);
-				_toolbarMenuInsertColumnFenriVexDataBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.AccountValuesBudget);
-				_toolbarMenuInsertColumnFenriVexData.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.AccountValuesRangeRelative);
+				_toolbarMenuInsertColumnAccounts.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
+				_toolbarMenuInsertColumnPercentOfBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Percentage);
+				_toolbarMenuInsertColumnFenriVexDataActual.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Actual);
+				_toolbarMenuInsertColumnFenriVexDataBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Budget);
+				_toolbarMenuInsertColumnFenriVexData.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
 			}
 		}
 

@@ -25,12 +25,13 @@ namespace EvvoNex.ExcelUI
 {
    using Statement = StatementModel.Statement;
    using Style = Microsoft.Office.Interop.Excel.Style;
+   using FsdDataSheetHelper = EvvoNex.ExcelUI.QuatalorDataSheetHelper;
 
    /// <summary>
    /// This is the implementation of the interface defined for interaction
    /// with an Excel instance.
    /// </summary>
-   public class FsdWorkbook : IDisposable, IWorkbook
+   public partial class FsdWorkbook : IDisposable, IWorkbook
    {
       #region Event declarations
 
@@ -962,15 +963,15 @@ namespace EvvoNex.ExcelUI
                   break;
 
                case FileAccessStatus.AccessFailure:
-                  errorMessage = ErrorMsgResource.FsdFailAccess;
+                  errorMessage = ErrorMsgResource.QuatalorFailAccess;
                   break;
 
                case FileAccessStatus.FileLocked:
-                  errorMessage = ErrorMsgResource.FsdFailLock;
+                  errorMessage = ErrorMsgResource.QuatalorFailLock;
                   break;
 
                case FileAccessStatus.FileReadOnly:
-                  errorMessage = ErrorMsgResource.FsdFailReadOnly;
+                  errorMessage = ErrorMsgResource.QuatalorFailReadOnly;
                   break;
             }
 

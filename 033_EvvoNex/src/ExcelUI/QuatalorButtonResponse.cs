@@ -7,29 +7,29 @@ using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 
-using Quatalor.Common;
+using Fsd.Common;
 using EvvoNex.Properties;
 using EvvoNex.Office2003;
-using EvvoNex.Stat2007;
+using QuatalorButtonHandler = Fsd.UI.FsdButtonHandler;
 using EvvoNex.StyleUI;
-using Quatalor.UI;
-using Quatalor.UI.StatementDesigner;
-using Quatalor.UI.StatementDesigner.Components;
-using Quatalor.UI.StatementUI;
-using Quatalor.Common.QBAccess;
+using Fsd.UI;
+using Quatalor = Fsd;
+using QuatalorLogger = Fsd.Common.FsdLogger;
+using QuatalorException = Fsd.Common.FsdException;
+using Fsd.Common.QBAccess;
 using System.IO;
 
 using Excel = Microsoft.Office.Interop.Excel;
-using Quatalor.Common.Migrate;
-using Quatalor.UI.Dialogs;
+using QuatalorSdkException = Fsd.Common.FsdSdkException;
+using QuatalorHelp = Fsd.UI.FsdHelp;
 using EvvoNex.ExcelUI;
-using Quatalor.UI.Forms;
+using QuatalorWorkbook = EvvoNex.ExcelUI.FsdWorkbook;
 using StatementModel;
-using StatementModel.Decorators;
 using StatementModel.Interfaces;
 
 namespace EvvoNex.ExcelUI
 {
+    using UI = Fsd.UI;
     /// <summary>
     /// Ribbon command handler for statement-book reports. Every command works on the single static
     /// workbook held here, so the last constructed instance decides which workbook all instances
@@ -109,7 +109,7 @@ namespace EvvoNex.ExcelUI
         {
             // The basis, empty filters and empty date range are placeholders, because only
             // document templates are listed and those ignore statement filters.
-            using (AddTemplateForm form = new AddTemplateForm(Basis.AccrualBasis, new FilterNamesCollection(), new DateRange(), TemplateTypes.DocumentTemplates))
+            using (AddTemplateForm form = new AddTemplateForm(Basis.Accrual, new FilterNamesCollection(), new DateRange(), TemplateTypes.DocumentTemplates))
             {
                 DialogResult result = form.ShowDialog();
 
@@ -294,7 +294,7 @@ namespace EvvoNex.ExcelUI
             }
             catch (Exception expn)
             {
-                Quatalor.Common.QuatalorLogger.LogException(expn);
+                QuatalorLogger.LogException(expn);
             }
         }
 
@@ -370,7 +370,7 @@ namespace EvvoNex.ExcelUI
 
         public void DownloadQuatalorConversionTool()
         {
-            Process.Start(CommandButtonResource.IswQuatalorConversionTool);
+            Process.Start(CommandButtonResource.IswFsdConversionTool);
         }
 
         public void InsertAccountantInfo(string[] fields)
@@ -1320,7 +1320,7 @@ namespace EvvoNex.ExcelUI
                         {
                             QuatalorLogger.LogException(pathEx);
                             // show general message that the template file path name is too long 
-                            Quatalor.UI.StatementDesigner.QswMessages.DisplayErrorMessage(Resources.PathTooLongMessage, Resources.CaptionError);
+                            OpsManager.Error(Resources.PathTooLongMessage, Resources.CaptionError);
                         }
                         catch (Exception ex)
                         {

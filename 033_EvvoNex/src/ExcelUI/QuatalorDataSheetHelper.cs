@@ -3,8 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using CommonUI = Quatalor.UI.Common.CommonUI;
-using Quatalor.Doc.Activity.Excel;
+using CommonUI = Fsd.UI.CommonUI;
+using Quatalor = Fsd;
 using EvvoNex.Properties;
 
 namespace EvvoNex.ExcelUI

@@ -4,16 +4,15 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Quatalor.Common;
-using Quatalor.Common.Themes;
-using Quatalor.Common.QBAccess;
-using Quatalor.Doc;
-using Quatalor.Doc.Activity;
-using Quatalor.Extraction;
+using Fsd.Common;
+using QuatalorLogger = Fsd.Common.FsdLogger;
+using Fsd.Common.QBAccess;
+using QuatalorException = Fsd.Common.FsdException;
+using Fsd.UI;
 using EvvoNex.Properties;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using Word = Microsoft.Office.Interop.Word;
-using Quatalor.UI.Properties;
+using Fsd.UI.Properties;
 
 
 namespace EvvoNex.Office2003

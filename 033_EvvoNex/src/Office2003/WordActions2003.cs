@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Word;
 using System.IO;
-using Quatalor.Common;
+using Fsd.Common;
+using Quatalor = Fsd;
+using QuatalorException = Fsd.Common.FsdException;
 using EvvoNex.Properties;
-using Quatalor.UI;
+using Fsd.UI;
 using System.Windows.Forms;
 
 namespace EvvoNex.Office2003
@@ -186,7 +188,7 @@ namespace EvvoNex.Office2003
                         {
                             // Only command bars whose name contains the product name are made
                             // visible; other toolbars keep their current state.
-                            if (commandBar.Name.Contains(Quatalor.Common.ProductInfo.ProductNameWithoutIntuit))
+                            if (commandBar.Name.Contains(ProductInfo.ProductNameWithoutIntuit))
                             {
                                 commandBar.Visible = true;
                             }
@@ -216,7 +218,7 @@ namespace EvvoNex.Office2003
 
         public void LaunchWordHelp(string helpFolderPath)
         {
-            Quatalor.Common.QuatalorHelp.TopicHelp("Word2003ToolbarHelpButton", helpFolderPath);
+            FsdHelp.TopicHelp("Word2003ToolbarHelpButton", helpFolderPath);
         }
 
         public void OpenWordDocument()

@@ -6,8 +6,10 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Word;
 using Word = Microsoft.Office.Interop.Word;
 
-using Quatalor.Common;
-using Quatalor.Common.QBAccess;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
+using Fsd.UI;
+using QuatalorHelp = Fsd.UI.FsdHelp;
 using EvvoNex.Properties;
 
 namespace EvvoNex.UI

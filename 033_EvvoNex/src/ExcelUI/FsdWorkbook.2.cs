@@ -1,0 +1,40 @@
+// The constructor and Excel event wiring of FsdWorkbook (the first commit lacks them): the workbook takes the VSTO
+// workbook, hooks its window, activation, save and sheet events, pools the statement sheets, reads the settings and
+// then opens the statement cached in the document, or asks for a new one when the document holds none.
+using System.Collections.Generic;
+using EvvoNex.Properties;
+using Fsd.UI;
+
+namespace EvvoNex.ExcelUI
+{
+   public partial class FsdWorkbook
+   {
+      public FsdWorkbook(ThisWorkbook workbook)
+      {
+         _workbook = workbook;
+         _sheets = new List<FsdSheet>();
+
+         _actionPane = new ActionsPaneControl();
+         _workbook.ActionsPane.Controls.Add(_actionPane);
+
+         _workbook.WindowActivate += WorkbookWindowActivate;
+         _workbook.ActivateEvent += WorkbookActivateEvent;
+         _workbook.BeforeSave += WorkbookBeforeSave;
+         _workbook.Deactivate += WorkbookDeactivate;
+         _workbook.SheetActivate += SheetActivate;
+         _workbook.SheetDeactivate += SheetDeactivate;
+
+         InitializeAvailableSheets();
+         ReadFormattingSettings();
+
+         if (_workbook.StatementBook != null && _workbook.StatementBook.Statements.Count > 0)
+         {
+            LoadCachedStatement();
+         }
+         else
+         {
+            DisplayNewStatementForm();
+         }
+      }
+   }
+}

@@ -1,0 +1,176 @@
+// The add-in's statement forms in their plainest working form: the new-statement form (one template, its statement
+// type, name, folder, basis and period), the add-template form over the book's settings, the account list window,
+// the actions pane and the open warning.
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Fsd.Common;
+using Fsd.Common.QBAccess;
+using StatementModel;
+using StatementModel.Interfaces;
+
+namespace Fsd.UI
+{
+    public class NewMultiStatementForm : Form
+    {
+        protected readonly ComboBox TemplateBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top };
+        protected readonly ComboBox TypeBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top };
+        protected readonly TextBox NameBox = new TextBox { Dock = DockStyle.Top };
+        protected readonly TextBox FolderBox = new TextBox { Dock = DockStyle.Top };
+        protected readonly ComboBox BasisBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top };
+        protected readonly DateTimePicker FromBox = new DateTimePicker { Dock = DockStyle.Top };
+        protected readonly DateTimePicker ToBox = new DateTimePicker { Dock = DockStyle.Top };
+        private FilterNamesCollection _classFilter = new FilterNamesCollection();
+
+        public NewMultiStatementForm()
+        {
+            Text = "New Statement";
+            string folder = FilePath.DefaultTemplateFolder;
+            if (Directory.Exists(folder))
+            {
+                TemplateBox.Items.AddRange(Directory.GetFiles(folder, "*.xml").Select(Path.GetFileName).Cast<object>().ToArray());
+            }
+            TypeBox.Items.AddRange(new object[] { StatementTypes.BalanceSheet, StatementTypes.IncomeStatement, StatementTypes.CashFlow, StatementTypes.RetainedEarnings, StatementTypes.Budget });
+            BasisBox.Items.AddRange(new object[] { Basis.Accrual, Basis.Cash });
+            BasisBox.SelectedIndex = 0;
+            TypeBox.SelectedIndex = 0;
+            FolderBox.Text = FilePath.GetDefaultClientStatementFolder(SafeCompanyName());
+            var create = new Button { Text = "Create", DialogResult = DialogResult.Yes, Dock = DockStyle.Bottom };
+            foreach (Control c in new Control[] { ToBox, FromBox, BasisBox, FolderBox, NameBox, TypeBox, TemplateBox })
+            {
+                Controls.Add(c);
+            }
+            Controls.Add(create);
+            AcceptButton = create;
+        }
+
+        /// <summary>The statement's folder is made when the user creates the statement.</summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (DialogResult == DialogResult.Yes && !string.IsNullOrEmpty(FolderBox.Text))
+            {
+                Directory.CreateDirectory(FolderBox.Text);
+            }
+            base.OnFormClosed(e);
+        }
+
+        private static string SafeCompanyName()
+        {
+            try
+            {
+                return QBDataAccess.GetClientCompanyInfo().CompanyName;
+            }
+            catch (Exception ex)
+            {
+                FsdLogger.LogErrorMessage("No company for the new statement folder: " + ex.Message);
+                return string.Empty;
+            }
+        }
+
+        protected void Preset(Basis basis, FilterNamesCollection classFilter, DateRange dateRange)
+        {
+            BasisBox.SelectedItem = basis;
+            _classFilter = classFilter ?? new FilterNamesCollection();
+            if (dateRange != null && dateRange.ToDate >= dateRange.FromDate && dateRange.FromDate > DateTimePicker.MinimumDateTime)
+            {
+                FromBox.Value = dateRange.FromDate;
+                ToBox.Value = dateRange.ToDate;
+            }
+        }
+
+        /// <summary>The statement chosen; null when no template is chosen.</summary>
+        public NewMultiStatementData NewMultiStatementData
+        {
+            get
+            {
+                if (TemplateBox.SelectedItem == null)
+                {
+                    return null;
+                }
+                var range = new DateRange(FromBox.Value.Date, ToBox.Value.Date);
+                var data = new NewMultiStatementData
+                {
+                    StatementName = string.IsNullOrEmpty(NameBox.Text) ? Path.GetFileNameWithoutExtension((string)TemplateBox.SelectedItem) : NameBox.Text,
+                    StatementFileLocation = FolderBox.Text,
+                    StatementBasis = (Basis)BasisBox.SelectedItem,
+                    StatementClassFilter = _classFilter,
+                    StatementDateRange = range,
+                };
+                data.NewStatementDataList.Add(new NewStatementData
+                {
+                    TemplateFileName = (string)TemplateBox.SelectedItem,
+                    TemplateLocation = FilePath.DefaultTemplateFolder,
+                    StatementType = (StatementTypes)TypeBox.SelectedItem,
+                    Basis = data.StatementBasis,
+                    ClassFilter = _classFilter,
+                    DateRange = range,
+                });
+                return data;
+            }
+        }
+    }
+
+    /// <summary>Adds a statement of a template to the open book, on the book's basis, classes and period.</summary>
+    public class AddTemplateForm : NewMultiStatementForm
+    {
+        public AddTemplateForm(Basis basis, FilterNamesCollection classFilter, DateRange dateRange, TemplateTypes templateTypes)
+        {
+            Text = templateTypes == TemplateTypes.DocumentTemplates ? "Add Document" : "Add Statement";
+            Preset(basis, classFilter, dateRange);
+        }
+    }
+
+    /// <summary>Warns before a workbook of an older version is opened and converted.</summary>
+    public class WarnBeforeOpenForm : Form
+    {
+        public WarnBeforeOpenForm()
+        {
+            Text = ProductInfo.ProductNameWithoutIntuit;
+            Controls.Add(new Label { Text = "This statement was made with an older version. It will be converted when it is opened.", Dock = DockStyle.Fill });
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            Controls.Add(ok);
+            AcceptButton = ok;
+        }
+    }
+
+    /// <summary>The accounts of the active statement.</summary>
+    public class AccountListWindow : Form
+    {
+        public AccountListWindow(IWorkbook workbook)
+        {
+            Text = "Accounts";
+            var list = new ListBox { Dock = DockStyle.Fill };
+            ISheet sheet = workbook.ActiveSheet;
+            if (sheet != null && sheet.Statement != null && sheet.Statement.Accounts != null)
+            {
+                foreach (Account account in sheet.Statement.Accounts)
+                {
+                    list.Items.Add(account.Name);
+                }
+            }
+            Controls.Add(list);
+        }
+    }
+
+    /// <summary>The task pane beside the workbook: it tells the user while the company data is being read.</summary>
+    public class ActionsPaneControl : UserControl
+    {
+        private readonly Label _message = new Label { Dock = DockStyle.Top, AutoSize = true };
+
+        public ActionsPaneControl()
+        {
+            Controls.Add(_message);
+        }
+
+        public void DisplayOpeningRefreshMessage()
+        {
+            _message.Text = "Reading the company data…";
+        }
+
+        public void HideRefreshWarning()
+        {
+            _message.Text = string.Empty;
+        }
+    }
+}
