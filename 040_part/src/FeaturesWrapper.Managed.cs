@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using IUSIntegrator;
 using ManagedCommon.Utils.Tracing;
+using std;
 
 internal partial class Module1
 {

@@ -10,6 +10,7 @@ using ATL;
 using ROAHelper.Model;
 using ROAHelper.Utils;
 using ManagedCommon.Utils.Tracing;
+using std;
 using ManagedCommon.UserControls;
 internal partial class Module1
 {
@@ -164,7 +165,7 @@ internal partial class Module1
 	internal static unsafe bool IsLessThanStd(ContainerBase* self, AlertName* _Left, AlertName* _Right)
 	{
 		// Keys are ordered by CompareAlertNames, so map ordering follows that comparison.
-		return CompareAlertNames(_Left, _Right) < 0;
+		return CompareAlertNames(null, _Left, _Right);
 	}
 
 	internal static unsafe std.KeyTuple* AssignStdNjFrom(std.KeyTuple* self, AlertName* _This_arg)

@@ -527,7 +527,7 @@ internal partial class Module1
 			QBDiagnosticsDashboardViewModelEvents.getInstance().SetDashboardViewModelEvent(e);
 			// The control is constructed for its side effects on e; the new object is not stored
 			// here.
-			new QBProActiveView.Dashboard.View.DashboardUserControl(e);
+			new QBProActiveView.DashBoard.View.DashboardUserControl(e);
 			isFirstDashboardLoad = false;
 		}
 		// Runs on every call, including the first, so the first load both builds the dashboard and

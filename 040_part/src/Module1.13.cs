@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using QBProActiveView.AlertTemplates;
 using WpfQBMailEdit;
+using std;
 
 internal partial class Module1
 {

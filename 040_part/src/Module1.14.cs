@@ -866,12 +866,13 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void RegisterExitHandler()
-	{
-		// Registers kpk to run when the process exits, so its cleanup happens during managed
-		// shutdown.
-		_atexit_m(&kpk);
-	}
+	// A second RegisterExitHandler with the same signature; the one built is Module1.5.cs's (registers hpu). Kept as written:
+	// internal static unsafe void RegisterExitHandler()
+	// {
+	// 	// Registers kpk to run when the process exits, so its cleanup happens during managed
+	// 	// shutdown.
+	// 	_atexit_m(&kpk);
+	// }
 
 	internal static unsafe QBSendFormInterop* CopySendFormInterop(QBSendFormInterop* self, QBSendFormInterop* _Right)
 	{

@@ -664,7 +664,7 @@ return -2147024362;
 return 0;
 }
 internal static unsafe void RaiseWin32Exception(uint dwExceptionCode, uint dwExceptionFlags) {
-RaiseException(dwExceptionCode, dwExceptionFlags, 0u, 0L);
+RaiseException(dwExceptionCode, dwExceptionFlags, 0u, null);
 }
 internal static unsafe void NoOpCriticalSectionInit(CComCriticalSection* self) {
 }
@@ -691,7 +691,7 @@ return null;
 if (num != 0) {
 // Copies by byte length, not by characters up to a terminator, so embedded nulls and odd byte
 // lengths are kept.
-char* result = SysAllocStringByteLen(*(long*)self, SysStringByteLen(num));
+char* result = SysAllocStringByteLen((sbyte*)num, SysStringByteLen((char*)num));
 return result;
 }
 char* result2 = SysAllocStringByteLen(null, 0u);

@@ -874,7 +874,7 @@ internal partial class Module1
 		}
 		// With a null output buffer and zero size, the call only returns how many wide chars the
 		// input needs and writes nothing.
-		ulong num = (ulong)MultiByteToWideChar(3u, 0u, _str, (int)_count, 0L, 0);
+		ulong num = (ulong)MultiByteToWideChar(3u, 0u, _str, (int)_count, null, 0);
 		// A zero result is a failure only when there was input; an empty input legitimately needs
 		// zero chars.
 		if (num == 0 && _count != 0)

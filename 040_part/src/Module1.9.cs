@@ -7,7 +7,7 @@ using MiniDocCenter.ViewModel;
 using MiniDocCenter.ViewModel.Wrapper;
 using QBExpenseTracker.ViewModel;
 using QBMoneyBar;
-using QBMoneyBar.DataAccess.QBMoneyBarEntityFactory;
+using static QBMoneyBar.DataAccess.QBMoneyBarEntityFactory;
 using QBMoneyBar.IProxy;
 using QBMoneyBar.Model;
 using QBMoneyBar.ViewModel;

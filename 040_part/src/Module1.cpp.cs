@@ -7,17 +7,15 @@ using std;
 
 internal partial class Module1
 {
-	/// <summary>
-	/// Native operator delete taking only the pointer, bound as an unmanaged entry point. The
-	/// two-argument overload below also passes the block size.
-	/// </summary>
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void delete(void* p0);
-
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void delete(void* p0, ulong p1);
+	// Native operator delete taking only the pointer; the two-argument overload also passes the block size.
+	// Both overloads are declared once, in Module1.cs (delete(void*) and delete(void*, ulong)); kept here as written:
+	// [SuppressUnmanagedCodeSecurity]
+	// [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	// internal unsafe static extern void delete(void* p0);
+	//
+	// [SuppressUnmanagedCodeSecurity]
+	// [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	// internal unsafe static extern void delete(void* p0, ulong p1);
 
 	/// <summary>
 	/// These accessors reinterpret the pair itself as its first member. That only holds while the
