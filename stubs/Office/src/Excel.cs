@@ -33,7 +33,7 @@ namespace Microsoft.Office.Interop.Excel
         public bool DisplayAlerts { get; set; } = true;
         public bool DisplayDocumentActionTaskPane { get; set; }
         public object StatusBar { get; set; } = false;
-        public string Version { get { return "12.0"; } }
+        public string Version { get { return Environment.GetEnvironmentVariable("EXCEL_VERSION") ?? "12.0"; } }
         public string Caption { get; set; } = "Microsoft Excel";
         public XlMousePointer Cursor { get; set; } = XlMousePointer.xlDefault;
         public Microsoft.Office.Core.CommandBars CommandBars { get; } = new Microsoft.Office.Core.CommandBars();
@@ -279,6 +279,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         private readonly Dictionary<Tuple<int, int>, Cell> _cells = new Dictionary<Tuple<int, int>, Cell>();
         internal Worksheet(Workbook book, string name, string codeName) { Book = book; Name = name; CodeName = codeName; }
+        public Worksheet(Application application) : this(new Workbook(application), "Sheet1", "Sheet1") { }
+        public Application Application { get { return Book.Application; } }
         internal Workbook Book;
         internal const int MaxRow = 65536;
         internal const int MaxColumn = 256;
