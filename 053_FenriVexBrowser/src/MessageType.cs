@@ -1,30 +1,6 @@
-using QBOLib.SDK.QBFCAccess;
 using System;
-using System.Data;
-using System.Dynamic;
-using System.IO;
-using FenriVex.Browser.QMLExports;
-using System.IO.Pipes;
-using QBFC13Lib;
-using QBOLib.SDK.File;
-using IPPLogin.OAuthComponent;
-using FenriVex.Browser.Exceptions;
-using FenriVex.Browser.ODHydrator;
-using FenriVex.Browser.Validators;
-using System.Web.Script.Serialization;
-using System.Web;
-using QBOLib.SDK.File.Logger;
-using QCDLogger.Internal;
-using Environment = QBOLib.SDK.File.Environment;
-using FenriVex.Browser.Utils;
-using FenriVex.Browser.Implementation;
-using LocalizationLibrary;
-using Newtonsoft.Json;
-using FenriVex.Browser.AuthUtils;
-using BrareTro;
-using BrareTro.PaymentsIdentity;
-using BrareTroCommandType = BrareTro.PaymentsIdentity.CommandType;
 
+// The using list of the lost QBBrowser class that stood here named assemblies this part does not use.
 namespace FenriVex.Browser
 {
     /// <summary>

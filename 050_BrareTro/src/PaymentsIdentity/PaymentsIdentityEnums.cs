@@ -18,5 +18,6 @@ namespace BrareTro.PaymentsIdentity
         SIGNIN = 1,
         SIGNOUT = 2,
         SIGNIN_NO_REALM = 3,
+        OIICached = 4,
     }
 }

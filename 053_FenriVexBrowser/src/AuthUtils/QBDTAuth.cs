@@ -91,7 +91,7 @@ namespace FenriVex.Browser.AuthUtils
             // already signed in.
             if (isalreadylogged && !authParam.GetBrowserParamValue(QBBrowserParam.RFASHOWRFA, false))
             {
-                _roaState = RoaStatus.SUCCESS;
+                _roaState = RoaStatus.Success;
                 // The callback runs synchronously on the caller's thread here, unlike the widget
                 // path.
                 _callback(_roaState, this);

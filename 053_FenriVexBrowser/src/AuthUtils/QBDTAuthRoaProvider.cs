@@ -8,7 +8,6 @@ using RealmMgmtManaged;
 using RealmMgmtManaged.window;
 using RealmMgmtManaged.UserManagement;
 using FenriVex.Browser.AuthUtils;
-using QBLogger;
 using LeftNavigationPane.MyApplications.Model;
 
 namespace FenriVex.Browser.AuthUtils

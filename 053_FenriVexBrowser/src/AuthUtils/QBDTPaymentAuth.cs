@@ -1,4 +1,3 @@
-using QBOLib.SDK.IPP;
 using BrareTro.PaymentsIdentity;
 using System;
 using System.Windows;
@@ -8,10 +7,8 @@ using ROAHelper.Model;
 using ROAHelper.Utils;
 using SetUp.Utils;
 using Microsoft.Win32;
-using IPP.SDK.Logger;
 
 using FenriVex.Browser.Exceptions;
-using IPPLogin.OAuthComponent;
 using FenriVex.Browser.Utils;
 using CefSharp.Wpf;
 
@@ -58,10 +55,10 @@ namespace FenriVex.Browser.AuthUtils
 
                 // Any other state leaves _roaState as it was, and the callback still fires, so
                 // callers must check the status.
-                if (_authProvider.PaymentsLoginState == PaymentsLoginState.LoggedIn ||
-                   _authProvider.PaymentsLoginState == PaymentsLoginState.LoggedInRealmLess)
+                if (_authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN ||
+                   _authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN_NO_REALM)
                 {
-                    _roaState = RoaStatus.SUCCESS;
+                    _roaState = RoaStatus.Success;
                 }
                     _callback(_roaState, this);
             }
@@ -81,10 +78,10 @@ namespace FenriVex.Browser.AuthUtils
             // check whether the current runtime session (already before calling the api) is logged in with OAuthToken (LoggedIn, LoggedInRealmLess)
             if (_authProvider != null )
             {
-                if (_authProvider.PaymentsLoginState == PaymentsLoginState.LoggedIn ||
-                   _authProvider.PaymentsLoginState == PaymentsLoginState.LoggedInRealmLess)
+                if (_authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN ||
+                   _authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN_NO_REALM)
                 {
-                    _callback(RoaStatus.SUCCESS, this);
+                    _callback(RoaStatus.Success, this);
                     return true;
                 }
             }
@@ -173,8 +170,8 @@ namespace FenriVex.Browser.AuthUtils
             string userName = null;
             if (_authProvider != null)
             {
-                if (_authProvider.PaymentsLoginState == PaymentsLoginState.LoggedIn ||
-                       _authProvider.PaymentsLoginState == PaymentsLoginState.LoggedInRealmLess)
+                if (_authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN ||
+                       _authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN_NO_REALM)
                 {
                     userName = PaymentsIdentityManager.Instance.GetPaymentsUserEmailId();
                 }
@@ -188,8 +185,8 @@ namespace FenriVex.Browser.AuthUtils
             string realmId = null;
             if (_authProvider != null)
             {
-                if (_authProvider.PaymentsLoginState == PaymentsLoginState.LoggedIn ||
-                       _authProvider.PaymentsLoginState == PaymentsLoginState.LoggedInRealmLess)
+                if (_authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN ||
+                       _authProvider.PaymentsLoginState == PaymentsLoginState.SIGNIN_NO_REALM)
                 {
                     realmId = PaymentsIdentityManager.Instance.GetPaymentsUserAuthId();
                 }

@@ -40,7 +40,7 @@ namespace FenriVex.Browser.AuthUtils
             OnSaveOauth = (DelegateLoginSuccessful)Convert.ChangeType(roaCallback, typeof(DelegateLoginSuccessful));
             _roaControl = new IUSWPFUserControl();
             // The callback's result is cast to the widget's status code type.
-            _roaControl._cb += (object sender, OAuthCredentials creds) => { return (ROAHelper.IUSStatusCode)OnSaveOauth(sender, creds); };
+            _roaControl._cb += (object sender, OAuthCredentials creds) => { return (ROAHelper.Model.IUSStatusCode)OnSaveOauth(sender, creds); };
             _roaControl.IUSOptions = iusOptions;
             _roaControl.LoadIUSWidget();
             

@@ -1,10 +1,9 @@
 using FenriVex.Browser.AuthUtils;
-using FenriVex.Browser.Implementation;
 using System.Windows;
 
 namespace FenriVex.Browser.Utils
 {
-    public enum WINDOW_TYPE { MDI, MODAL, CALLOUT };
+    public enum WINDOW_TYPE { MDI, MODAL, CALLOUT, EMBEDDED };
     public interface IProxyToQB
     {
         string GetValueFromDCE(string sectionKey, string paramKey);

@@ -22,6 +22,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using static FenriVex.Browser.AuthUtils.AuthProviderCreator;
+using ProxyToQB = FenriVex.Browser.Utils.ProxyToQB;
 
 namespace FenriVex.Browser.Views
 {
@@ -465,6 +466,13 @@ namespace FenriVex.Browser.Views
 
             AuthParams _authParam = new AuthParams(_browserParam, callbackWhenDone, _qbBrowserLogger);
             AuthProvider authProvider = FenriVex.Browser.AuthUtils.AuthProviderCreator.GetAuthProvider(authType);
+            if (authProvider == null)
+            {
+                // No sign-in exists for this auth type (OII): the error panel, not an unsigned page.
+                _browserLogger.Error("AppShellV2: no auth provider for " + authType);
+                this.userControlGrid.Children.Add(getSomeThingWentWrongUserControl());
+                return;
+            }
 
             //update visiblity incase auth objects are created on different thread
             switch (authProvider.AuthType)
@@ -483,7 +491,7 @@ namespace FenriVex.Browser.Views
                         string strPluginId = string.Empty;
                         strPluginId = ExpandoHelper.getValueFromExpandoObj(browserParams, "PluginId");
 
-                        if (authProvider.PaymentsLoginState == PaymentsIdentity.PaymentsLoginState.OIICached)
+                        if (authProvider.PaymentsLoginState == BrareTro.PaymentsIdentity.PaymentsLoginState.OIICached)
                         {
                             _bRoaControlVisible = true;
                         }

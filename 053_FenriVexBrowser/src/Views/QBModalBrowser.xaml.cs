@@ -17,6 +17,7 @@ using System.Windows.Media.Effects;
 using System.Windows.Data;
 using System.Windows.Controls;
 using System.Windows.Media;
+using FenriVex.CEFBrowserHost.BrowserExtensions;
 
 namespace FenriVex.Browser.Views
 {
@@ -459,7 +460,7 @@ namespace FenriVex.Browser.Views
                 default:
                     break;
             }
-            return hwnd;
+            return IntPtr.Zero;
         }
 
         /// <summary>

@@ -17,9 +17,18 @@ namespace CefSharp.Wpf
         }
     }
 
-    public class ChromiumWebBrowser : ContentControl, IDisposable
+    public class ChromiumWebBrowser : ContentControl, IDisposable, IWebBrowser, IBrowser
     {
         private string address;
+
+        /// <summary>The browser behind the control (the control itself here: one main frame, no others).</summary>
+        public IWebBrowser WebBrowser { get { return this; } }
+
+        public IBrowser GetBrowser() { return this; }
+
+        public IFrame MainFrame { get { return new Frame(address); } }
+
+        public IFrame GetFrame(string name) { return name == "main" ? MainFrame : null; }
 
         public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
 
@@ -29,7 +38,7 @@ namespace CefSharp.Wpf
             set
             {
                 address = value;
-                FrameLoadStart?.Invoke(this, new FrameLoadStartEventArgs(null, new MainFrame(value)));
+                FrameLoadStart?.Invoke(this, new FrameLoadStartEventArgs(null, new Frame(value)));
             }
         }
 
@@ -41,14 +50,18 @@ namespace CefSharp.Wpf
             IsDisposed = true;
         }
 
-        private class MainFrame : IFrame
+        private class Frame : IFrame
         {
-            public MainFrame(string url)
+            public Frame(string url)
             {
                 Url = url;
             }
 
             public string Url { get; private set; }
+            public string Name { get { return "main"; } }
+
+            /// <summary>No page here to paste into.</summary>
+            public void Paste() { }
         }
     }
 }

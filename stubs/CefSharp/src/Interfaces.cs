@@ -8,11 +8,20 @@ namespace CefSharp
 {
     public interface IBrowser
     {
+        IFrame MainFrame { get; }
+        IFrame GetFrame(string name);
     }
 
     public interface IFrame
     {
         string Url { get; }
+        string Name { get; }
+        void Paste();
+    }
+
+    public interface IWebBrowser
+    {
+        IBrowser GetBrowser();
     }
 
     public interface IRequest

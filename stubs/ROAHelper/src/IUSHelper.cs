@@ -47,6 +47,32 @@ namespace ROAHelper.Utils
             return creds;
         }
 
+        /// <summary>The Authorization header of the options' user's kept tokens, else null.</summary>
+        public static System.Net.WebHeaderCollection GetOAuth2Header(IUSOptions options)
+        {
+            OAuthCredentials creds = GetCredentials(options);
+            if (creds == null)
+            {
+                return null;
+            }
+            var headers = new System.Net.WebHeaderCollection();
+            headers.Add("Authorization", "Bearer " + creds.Ticket);
+            return headers;
+        }
+
+        /// <summary>The URL with the options' user's kept ticket (and realm when given) added; the URL itself without tokens.</summary>
+        public static string GetHydrationURLWithUnscopedTicket(IUSOptions options, string url, string realmId)
+        {
+            OAuthCredentials creds = GetCredentials(options);
+            if (creds == null || string.IsNullOrEmpty(url))
+            {
+                return url;
+            }
+            string sep = url.Contains("?") ? "&" : "?";
+            string result = url + sep + "ticket=" + Uri.EscapeDataString(creds.Ticket);
+            return string.IsNullOrEmpty(realmId) ? result : result + "&realmId=" + Uri.EscapeDataString(realmId);
+        }
+
         /// <summary>Keeps the user's tokens for the options' offering.</summary>
         public static void SaveCredentials(IUSOptions options, OAuthCredentials creds)
         {

@@ -13,6 +13,8 @@ namespace ROAHelper.View
         public IUSOptions IUSOptions { get; set; }
         public ROAOptions ROAOptions { get; set; }
         public IUSWidgetState IUSState { get; set; }
+        public System.Windows.Controls.WebBrowser EmbBrowser { get; set; }
+        public CefSharp.Wpf.ChromiumWebBrowser EmbBrowserCef { get; set; }
         public event IUSHelper.DelegateLoginSuccessful _cb;
 
         public void LoadIUSWidget()

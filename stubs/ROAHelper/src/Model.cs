@@ -8,11 +8,16 @@ namespace ROAHelper.Model
     {
         kCore = 0,
         kPay = 1,
+        GDN = 2,
     }
 
     /// <summary>Who signs in and how the sign-in page opens.</summary>
     public class IUSOptions
     {
+        public IUSOptions(string userEmailID) : this(userEmailID, false, null)
+        {
+        }
+
         public IUSOptions(string userEmailID, bool isUserIdReadOnly, object parent)
         {
             UserEmailID = userEmailID;
@@ -25,6 +30,7 @@ namespace ROAHelper.Model
         public bool ShowSignupLink { get; set; }
         public bool OpenSignUpURL { get; set; }
         public OfferingID OfferingId { get; set; }
+        public string FlowString { get; set; }
     }
 
     /// <summary>The options the sign-in page is told about the product and flow.</summary>
