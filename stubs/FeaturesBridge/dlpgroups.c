@@ -26,29 +26,6 @@ static const char* dlp_path(const char* name)
     return path;
 }
 
-static char* read_file(const char* path)
-{
-    FILE* f = fopen(path, "rb");
-    long size;
-    char* text;
-    if (!f) return NULL;
-    fseek(f, 0, SEEK_END);
-    size = ftell(f);
-    rewind(f);
-    text = malloc(size + 1);
-    text[fread(text, 1, size, f)] = 0;
-    fclose(f);
-    return text;
-}
-
-static int write_file(const char* path, const char* text)
-{
-    FILE* f = fopen(path, "wb");
-    if (!f) return 0;
-    fputs(text, f);
-    return fclose(f) == 0;
-}
-
 /* The value after "key": in a JSON text (number or string start), or NULL. */
 static const char* json_value(const char* json, const char* key)
 {
@@ -61,7 +38,7 @@ static const char* json_value(const char* json, const char* key)
     return p;
 }
 
-static char* lists_file(const char* name) { return read_file(dlp_path(name)); }
+static char* lists_file(const char* name) { return host_read_file(dlp_path(name)); }
 static char* value_list(const char* entity, double fieldId)
 {
     char name[128];
@@ -117,7 +94,7 @@ int SaveGroupToDB(const char* entityJson, int entityGroupType, int* groupId)
     *groupId = ++id;
     text = malloc(strlen(entityJson) + 16);
     sprintf(text, "%.*s%d%s", (int)(idValue - entityJson), entityJson, id, idValue + strspn(idValue, "-0123456789"));
-    ok = write_file(group_file(entityGroupType, id), text);
+    ok = host_write_file(group_file(entityGroupType, id), text);
     free(text);
     return ok;
 }
@@ -126,13 +103,13 @@ int UpdateGroupToDB(const char* entityJson, int entityGroupType)
 {
     const char* idValue = json_value(entityJson, "GroupID");
     int id = idValue ? atoi(idValue) : 0;
-    return id > 0 && each_group(entityGroupType, find_id, &id) && write_file(group_file(entityGroupType, id), entityJson);
+    return id > 0 && each_group(entityGroupType, find_id, &id) && host_write_file(group_file(entityGroupType, id), entityJson);
 }
 
 char* GetGroup(int groupID)
 {
     int type = each_group(0, find_id, &groupID);
-    return type ? read_file(group_file(type, groupID)) : NULL;
+    return type ? host_read_file(group_file(type, groupID)) : NULL;
 }
 
 /* 1 deleted, 0 failed, 2 refused: the group is used by a role's data-level permission. */
@@ -148,7 +125,7 @@ struct text { char* s; size_t n; };
 static int append_group(int type, int id, const char* path, void* arg)
 {
     struct text* t = arg;
-    char* group = read_file(path);
+    char* group = host_read_file(path);
     if (!group) return 0;
     t->s = realloc(t->s, t->n + strlen(group) + 2);
     t->n += sprintf(t->s + t->n, "%s%s", t->s[t->n - 1] == '[' ? "" : ",", group);
@@ -224,7 +201,7 @@ static const char* actions_file(int roleId, int groupEntityType)
    user's create permission). */
 char* GetGroupsWithActions(int groupEntityType, int roleId)
 {
-    char* saved = read_file(actions_file(roleId, groupEntityType));
+    char* saved = host_read_file(actions_file(roleId, groupEntityType));
     const char* savedGroups = json_value(saved, "Groups");
     const char* createBit = json_value(saved, "CreateBit");
     char* prefix;
@@ -246,7 +223,7 @@ int SaveGroupActionsToDB(const char* jsonRep)
 {
     const char* role = json_value(jsonRep, "RoleId");
     const char* type = json_value(jsonRep, "GroupEntityType");
-    return role && write_file(actions_file(atoi(role), type ? atoi(type) : 0), jsonRep);
+    return role && host_write_file(actions_file(atoi(role), type ? atoi(type) : 0), jsonRep);
 }
 
 /* A group is used once a role's saved actions give it some right. */
@@ -265,7 +242,7 @@ int IsGroupUsedByDLP(int groupId)
     while (!used && (e = readdir(dir)))
         if (sscanf(e->d_name, "GroupActions_%d_%d.json", &role, &type) == 2)
         {
-            char* saved = read_file(dlp_path(e->d_name));
+            char* saved = host_read_file(dlp_path(e->d_name));
             used = each_element(json_value(saved, "Groups"), grants_group, &groupId);
             free(saved);
         }
@@ -275,7 +252,7 @@ int IsGroupUsedByDLP(int groupId)
 
 static int has_name(int type, int id, const char* path, void* arg)
 {
-    char* group = read_file(path);
+    char* group = host_read_file(path);
     const char* name = json_value(group, "GroupName");
     size_t n = strlen(arg);
     int same = name && *name == '"' && strncasecmp(name + 1, arg, n) == 0 && name[n + 1] == '"';

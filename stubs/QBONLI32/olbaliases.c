@@ -17,30 +17,6 @@ static const char* olb_file(const char* name)
     return host_path(path);
 }
 
-static char* read_file(const char* path)
-{
-    FILE* f = fopen(path, "rb");
-    long size;
-    char* text;
-    if (!f) return NULL;
-    fseek(f, 0, SEEK_END);
-    size = ftell(f);
-    rewind(f);
-    text = malloc(size + 1);
-    text[fread(text, 1, size, f)] = 0;
-    fclose(f);
-    return text;
-}
-
-static int write_file(const char* path, const char* text)
-{
-    FILE* f = fopen(path, "wb");
-    if (!f) return 0;
-    fputs(text, f);
-    fclose(f);
-    return 1;
-}
-
 static void reply(stXML* data, const char* text)
 {
     free(data->m_strData);
@@ -106,7 +82,7 @@ static char* xml_decode(char* s)
 /* The stored rules, an empty packet when there are none yet. */
 static char* load_rules(void)
 {
-    char* rules = read_file(olb_file("Aliases.xml"));
+    char* rules = host_read_file(olb_file("Aliases.xml"));
     return rules ? rules : host_strdup("<TxnMappingRules></TxnMappingRules>");
 }
 
@@ -175,7 +151,7 @@ static int add_rules(const char* packet, stXML* data)
         added++;
         p = end;
     }
-    if (!added || !write_file(olb_file("Aliases.xml"), rules)) { free(rules); reply(data, "No rule to add."); return 1; }
+    if (!added || !host_write_file(olb_file("Aliases.xml"), rules)) { free(rules); reply(data, "No rule to add."); return 1; }
     free(rules);
     return 0;
 }
@@ -195,7 +171,7 @@ static int change_rule(const char* packet, int remove, stXML* data)
     memcpy(rule, s, e - s);
     rule[e - s] = 0;
     next = splice(rules, at, len, remove ? "" : rule);
-    write_file(olb_file("Aliases.xml"), next);
+    host_write_file(olb_file("Aliases.xml"), next);
     free(id); free(rules); free(next); free(rule);
     return 0;
 }
@@ -218,7 +194,7 @@ static int add_new_item(const char* request, const char* listFile, const char* l
                  view && strcmp(view, "Vendor") == 0 ? "Vendor" : "Other Name", rowTag);
     else
         snprintf(row, sizeof row, "<%s><LongName>%s</LongName><Name>%s</Name></%s>", rowTag, longCell, nameCell, rowTag);
-    list = read_file(olb_file(listFile));
+    list = host_read_file(olb_file(listFile));
     if (!list) {
         size_t n = strlen(row) + 2 * strlen(listTag) + 64;
         list = malloc(n);
@@ -230,7 +206,7 @@ static int add_new_item(const char* request, const char* listFile, const char* l
     if (!where) where = strstr(list, end);
     if (!where) { free(list); free(input); free(parent); free(view); reply(data, ""); return 1; }
     next = splice(list, where - list, 0, row);
-    write_file(olb_file(listFile), next);
+    host_write_file(olb_file(listFile), next);
     reply(data, xml_decode(fullName));
     free(list); free(next); free(input); free(parent); free(view);
     return 0;

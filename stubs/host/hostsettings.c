@@ -144,3 +144,26 @@ char* host_strdup(const char* s)
 {
     return s ? strdup(s) : NULL;
 }
+
+char* host_read_file(const char* path)
+{
+    FILE* f = fopen(path, "rb");
+    long size;
+    char* text;
+    if (!f) return NULL;
+    fseek(f, 0, SEEK_END);
+    size = ftell(f);
+    rewind(f);
+    text = malloc(size + 1);
+    text[fread(text, 1, size, f)] = 0;
+    fclose(f);
+    return text;
+}
+
+int host_write_file(const char* path, const char* text)
+{
+    FILE* f = fopen(path, "wb");
+    if (!f) return 0;
+    fputs(text, f);
+    return fclose(f) == 0;
+}

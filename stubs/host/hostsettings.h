@@ -37,6 +37,10 @@ unsigned int host_message_id(const char* name);
 /* A malloc'd copy of s (NULL stays NULL): strings returned to the marshaller, which frees them. */
 char* host_strdup(const char* s);
 
+/* Whole text of a file (malloc'd, NULL when it can't be opened); writing one: 1 on success. */
+char* host_read_file(const char* path);
+int host_write_file(const char* path, const char* text);
+
 #pragma GCC visibility pop
 
 #endif
