@@ -1,5 +1,8 @@
 using System;
 using System.Data.Metadata.Edm;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Sap.Data.SQLAnywhere;
 
 namespace TaskQueue.DataAccess
 {
@@ -19,8 +22,8 @@ namespace TaskQueue.DataAccess
 
     /// <summary>
     /// The task table's connection: the host's connection string without pooling, and the entity
-    /// metadata of the task model (none is embedded: the entity path needs a store provider for
-    /// SQL Anywhere, which no served package has, so the workspace holds no model).
+    /// metadata of the task model (PTQModel.csdl/.ssdl/.msl, embedded in this assembly) on the
+    /// SQL Anywhere provider.
     /// </summary>
     public class TQDataAccessLayer
     {
@@ -33,7 +36,10 @@ namespace TaskQueue.DataAccess
             if (connData.IsValid)
             {
                 Connection = string.Format("{0}{1}", connData.QbConnString, ";Pooling=false");
-                workspace = new MetadataWorkspace();
+                // The store metadata names the SQL Anywhere provider, which its factory registers for the
+                // process when first loaded.
+                RuntimeHelpers.RunClassConstructor(typeof(SAFactory).TypeHandle);
+                workspace = new MetadataWorkspace(new[] { "res://TaskQueue/" }, new[] { Assembly.GetExecutingAssembly() });
             }
         }
     }

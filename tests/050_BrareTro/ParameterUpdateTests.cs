@@ -4,6 +4,8 @@ using System.IO;
 using Bbpos.BBDevice.ClassicDesktop;
 using BrareTro;
 using BrareTro.EMVParameterDownload;
+using Sap.Data.SQLAnywhere;
+using TaskQueue;
 using TaskQueue.PTQTaskFactory;
 using Xunit;
 
@@ -62,10 +64,58 @@ namespace Tests.BrareTroTests
                 finally
                 {
                     Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
+                    QueuedTasks("DELETE");
                 }
             }
         }
     
+        /// <summary>This machine's parameter update tasks in the task table (PostgreSQL of stubs/Sap.Data.SQLAnywhere/start-pg.sh).</summary>
+        private static object QueuedTasks(string verb)
+        {
+            using (var connection = new SAConnection("UID=dba;PWD=sql"))
+            {
+                connection.Open();
+                var command = new SACommand(verb + " FROM tq_task_queue WHERE task_type = ? AND task_owner_value = ?", connection);
+                command.Parameters.AddWithValue("type", TASK_TYPE.EMV_PARAMETER_UPDATE.ToString());
+                command.Parameters.AddWithValue("owner", AddTask.GetMachineID());
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>A session of the program (own statics): the company file opens, then the reader is plugged in.</summary>
+        private static void PlugInSession()
+        {
+            FileOpenListener.OnFileOpen();
+            EmvProcessor.Instance().ConnectUsb();
+            EmvProcessor.Instance().DisconnectUsb();
+        }
+
+        /// <summary>The first session's plug-in queues the task for this machine; the next session finds it through the task model and adds none.</summary>
+        [Fact]
+        public void PlugInQueuesOneTaskForTheMachine()
+        {
+            using (var host = new HostFolder("MASEnabled=1\n[SBSSettings]\nEMV.VendorToken=vendor-token\n[EmvReader]\nPresent=1\n",
+                "<DCE><Section name=\"PAYMENTS_EMV\"><Key name=\"EMVEnabled\">1</Key></Section></DCE>"))
+            {
+                QueuedTasks("DELETE");
+                try
+                {
+                    for (int session = 1; session <= 2; session++)
+                    {
+                        AppDomain domain = AppDomain.CreateDomain("session" + session, null, AppDomain.CurrentDomain.SetupInformation);
+                        try { domain.DoCallBack(PlugInSession); } finally { AppDomain.Unload(domain); }
+                        Assert.Equal(1L, QueuedTasks("SELECT count(*)"));
+                    }
+                    Assert.InRange((DateTime)QueuedTasks("SELECT max(expiry_date)"), DateTime.UtcNow.AddDays(29), DateTime.UtcNow.AddDays(31));
+                    Assert.DoesNotContain("[ERROR]", File.ReadAllText(Path.Combine(host.Dir, "ManagedTrace.log")));
+                }
+                finally
+                {
+                    QueuedTasks("DELETE");
+                }
+            }
+        }
+
         /// <summary>A sale waiting for a card holds the reader: the update stops as busy and leaves the reader's keys alone.</summary>
         [Fact]
         public void UpdateDuringASaleReportsBusy()

@@ -8,6 +8,7 @@
 // - InfoMessage: "MESSAGE ... TO CLIENT FOR CONNECTION n" (SACommand) is a NOTIFY on the channel
 //   sa_message_n. A connection that has InfoMessage handlers when it opens keeps a second
 //   PostgreSQL connection that LISTENs on its channel and raises InfoMessage for each message.
+// - Its provider factory is SAFactory, which Entity Framework's EntityConnection asks for.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -169,6 +170,8 @@ namespace Sap.Data.SQLAnywhere
                 }
             }
         }
+
+        protected override DbProviderFactory DbProviderFactory { get { return SAFactory.Instance; } }
 
         public new SACommand CreateCommand()
         {
