@@ -11,7 +11,7 @@ namespace EvvoNex
         /// <summary>The Excel version from which the ribbon replaces the toolbar and menu.</summary>
         private const int RibbonVersion = 12;
 
-        internal FsdWorkbook FsdWorkbook { get; private set; }
+        public FsdWorkbook FsdWorkbook { get; private set; }
         internal QuatalorButtonResponse ButtonResponse { get; private set; }
         internal ExcelRibbonControl Ribbon { get; private set; }
 

@@ -82,15 +82,17 @@ namespace Fsd.Common
 
     public static partial class DocumentActions
     {
-        /// <summary>Adds a document of the folder to the list once (by its full path); false when the file is not there or already listed.</summary>
+        /// <summary>Copies a document template (from the template folders) into the statement's folder and lists it once
+        /// by its name, as the statement's documents are kept beside the statement; false when there is no such template.</summary>
         public static bool AddTemplateToDocumentList(Collection<string> documents, string documentFileName, string folderPath)
         {
-            string path = Path.Combine(folderPath, documentFileName);
-            if (!File.Exists(path) || documents.Contains(path))
+            string template = new[] { FilePath.DefaultTemplateFolder, FilePath.CustomTemplateFolderLocation(false) }
+                .Select(folder => Path.Combine(folder, documentFileName)).FirstOrDefault(File.Exists);
+            if (template == null || documents.Contains(documentFileName) || !AddDocument(template, folderPath, null))
             {
                 return false;
             }
-            documents.Add(path);
+            documents.Add(documentFileName);
             return true;
         }
     }

@@ -126,6 +126,7 @@ namespace Fsd.Common
 
         public void Save(string fileName)
         {
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(fileName)));
             using (var writer = File.Create(fileName))
             {
                 new XmlSerializer(typeof(Stylesheet)).Serialize(writer, this);

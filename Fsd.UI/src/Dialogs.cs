@@ -125,14 +125,36 @@ namespace Fsd.UI
         public string DisplayFormat { get { return _format.Text; } }
     }
 
+    /// <summary>The statement's page header and footer, left, center and right; written to the statement on OK.</summary>
     public class HeaderFooterDialog : PlainDialog
     {
+        private readonly TextBox[] _sections;
+
         public HeaderFooterDialog(Statement statement, Stylesheet stylesheet) : base("Header and Footer")
         {
             Statement = statement;
+            _sections = new[]
+            {
+                AddField("Footer right", statement.Footer.Right), AddField("Footer center", statement.Footer.Center), AddField("Footer left", statement.Footer.Left),
+                AddField("Header right", statement.Header.Right), AddField("Header center", statement.Header.Center), AddField("Header left", statement.Header.Left),
+            };
         }
 
         public Statement Statement { get; }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK)
+            {
+                Statement.Footer.Right = _sections[0].Text;
+                Statement.Footer.Center = _sections[1].Text;
+                Statement.Footer.Left = _sections[2].Text;
+                Statement.Header.Right = _sections[3].Text;
+                Statement.Header.Center = _sections[4].Text;
+                Statement.Header.Left = _sections[5].Text;
+            }
+            base.OnFormClosed(e);
+        }
     }
 
     /// <summary>Shows the company's details the statement book holds.</summary>
@@ -229,6 +251,8 @@ namespace Fsd.UI
             ContinuousPageNumbering = continuousPageNumbering;
             StartPageNumberingIndex = startPageNumberingIndex;
             _pdf = AddField("PDF file", Path.Combine(statementFolder ?? string.Empty, "Statement.pdf"));
+            // the print command goes ahead on Yes
+            ((Button)AcceptButton).DialogResult = DialogResult.Yes;
             Controls.Add(_display);
             Controls.Add(_save);
         }

@@ -118,6 +118,15 @@ namespace Fsd.UI
         {
             Text = templateTypes == TemplateTypes.DocumentTemplates ? "Add Document" : "Add Statement";
             Preset(basis, classFilter, dateRange);
+            if (templateTypes == TemplateTypes.DocumentTemplates && Directory.Exists(FilePath.DefaultTemplateFolder))
+            {
+                // the Word templates of the template folder, added as documents
+                TemplateBox.Items.Clear();
+                TemplateBox.Items.AddRange(Directory.GetFiles(FilePath.DefaultTemplateFolder).Where(FileTypeHelper.IsFileWordTemplate).Select(Path.GetFileName).Cast<object>().ToArray());
+                TypeBox.Items.Clear();
+                TypeBox.Items.Add(StatementTypes.DocumentTemplates);
+                TypeBox.SelectedIndex = 0;
+            }
         }
     }
 
@@ -153,14 +162,88 @@ namespace Fsd.UI
         }
     }
 
-    /// <summary>The task pane beside the workbook: it tells the user while the company data is being read.</summary>
+    /// <summary>The statement book's task pane: its report basis, date range, class filter and divide-by, shown when a
+    /// statement sheet is selected and handed to the workbook on Apply (the statements then wait for a refresh).</summary>
     public class ActionsPaneControl : UserControl
     {
         private readonly Label _message = new Label { Dock = DockStyle.Top, AutoSize = true };
+        private readonly ComboBox BasisBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top };
+        private readonly DateTimePicker FromBox = new DateTimePicker { Dock = DockStyle.Top };
+        private readonly DateTimePicker ToBox = new DateTimePicker { Dock = DockStyle.Top };
+        private readonly CheckedListBox ClassBox = new CheckedListBox { Dock = DockStyle.Top };
+        private readonly TextBox DivideByBox = new TextBox { Dock = DockStyle.Top };
+        private readonly Button ApplyButton = new Button { Text = "Apply", Dock = DockStyle.Top };
+        private IWorkbook _workbook;
 
         public ActionsPaneControl()
         {
-            Controls.Add(_message);
+            BasisBox.Items.AddRange(new object[] { Basis.Accrual, Basis.Cash });
+            ApplyButton.Click += (sender, e) => ApplySettings();
+            foreach (Control c in new Control[] { ApplyButton, DivideByBox, ClassBox, ToBox, FromBox, BasisBox, _message })
+            {
+                Controls.Add(c);
+            }
+        }
+
+        /// <summary>The workbook whose statement book the pane shows and sets.</summary>
+        public IWorkbook Workbook
+        {
+            get { return _workbook; }
+            set
+            {
+                _workbook = value;
+                _workbook.SelectedSheetChanged += (sender, e) => ShowSettings();
+            }
+        }
+
+        /// <summary>Shows the book's settings, the company's classes ticked as the book's filter.</summary>
+        public void ShowSettings()
+        {
+            StatementBook book = _workbook == null ? null : _workbook.StatementBook;
+            if (book == null)
+            {
+                return;
+            }
+            BasisBox.SelectedItem = book.ReportBasis;
+            if (book.ReportDateRange != null)
+            {
+                FromBox.Value = book.ReportDateRange.FromDate;
+                ToBox.Value = book.ReportDateRange.ToDate;
+            }
+            ClassBox.Items.Clear();
+            foreach (string name in QBDataAccess.GetClassNames())
+            {
+                ClassBox.Items.Add(name, book.ClassFilter != null && book.ClassFilter.Contains(name));
+            }
+            DivideByBox.Text = book.DivideBy.ToString();
+        }
+
+        /// <summary>Hands the settings the user changed to the workbook.</summary>
+        private void ApplySettings()
+        {
+            StatementBook book = _workbook.StatementBook;
+            if (BasisBox.SelectedItem != null && (Basis)BasisBox.SelectedItem != book.ReportBasis)
+            {
+                _workbook.SetStatementBasis((Basis)BasisBox.SelectedItem);
+            }
+            var range = new DateRange(FromBox.Value.Date, ToBox.Value.Date);
+            if (book.ReportDateRange == null || range.FromDate != book.ReportDateRange.FromDate || range.ToDate.Date != book.ReportDateRange.ToDate.Date)
+            {
+                _workbook.SetStatementDateRange(range);
+            }
+            var classes = new FilterNamesCollection();
+            foreach (string name in ClassBox.CheckedItems)
+            {
+                classes.Add(name);
+            }
+            if (!classes.Equals(book.ClassFilter ?? new FilterNamesCollection()))
+            {
+                _workbook.SetStatementClassFilter(classes);
+            }
+            if (DivideByBox.Text != book.DivideBy.ToString())
+            {
+                _workbook.SetDivideBy(DivideByBox.Text);
+            }
         }
 
         public void DisplayOpeningRefreshMessage()

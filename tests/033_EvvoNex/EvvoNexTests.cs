@@ -26,6 +26,8 @@ namespace Tests.EvvoNexPart
         public string NewStatementTemplate;
         public StatementTypes NewStatementType = StatementTypes.IncomeStatement;
         public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+        /// <summary>The user's answer to a dialog of a command; true when it answered the form.</summary>
+        public Func<System.Windows.Forms.Form, bool> Answer;
 
         public StatementWorkbook(string preferences = "")
         {
@@ -39,6 +41,9 @@ namespace Tests.EvvoNexPart
             appearance.Styles.Add(new Fsd.Common.Style("FSD Amounts") { NumberFormat = "_(* #,##0.00_);_(* (#,##0.00);_(* \"-\"??_)" });
             appearance.Styles.Add(new Fsd.Common.Style("FSD Amounts C") { NumberFormat = "_($* #,##0.00_);_($* (#,##0.00);_($* \"-\"??_)" });
             appearance.Styles.Add(new Fsd.Common.Style("FSD Account Label") { IndentLevel = 1 });
+            // the add-in's own style names (Resources): the amounts its number formats change, the header's first line
+            appearance.Styles.Add(new Fsd.Common.Style("Regular Row") { NumberFormat = "_(* #,##0.00_);_(* (#,##0.00);_(* \"-\"??_)" });
+            appearance.Styles.Add(new Fsd.Common.Style("Primary Caption") { Font = new StyleFont { Name = "Arial", Size = 12, Bold = true } });
             string appearanceFile = Path.Combine(templates, "Appearances", "Default.xml");
             appearance.Save(appearanceFile);
             File.WriteAllText(Path.Combine(Folder, "Preferences.ini"), "[Version1]\nTemplateFolder=" + templates + "\nDocumentsFolder=" + Path.Combine(Folder, "Documents")
@@ -63,6 +68,10 @@ namespace Tests.EvvoNexPart
             foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
             {
                 var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                if (Answer != null && Answer(form))
+                {
+                    continue;
+                }
                 if (form is Fsd.UI.NewMultiStatementForm)
                 {
                     if (NewStatementTemplate == null)
@@ -86,7 +95,21 @@ namespace Tests.EvvoNexPart
             }
         }
 
+        /// <summary>A control of a form or pane, as the user sees it.</summary>
+        public static T Control<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new ArgumentException(name);
+        }
+
         public ThisWorkbook Workbook { get { return (ThisWorkbook)Items[0]; } }
+
+        /// <summary>The company's data the request processor stand-in answers from.</summary>
+        public string CompanyData { get { return Path.Combine(_company.Folder, "Books.QBW.qbxmlrp.xml"); } }
 
         public object Named(string name)
         {

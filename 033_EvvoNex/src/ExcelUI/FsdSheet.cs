@@ -171,15 +171,31 @@ namespace EvvoNex.ExcelUI
         public void UpdateHeader(Stylesheet stylesheet)
         {
             _sheet.PageSetup.LeftHeader = _statement.Header.FormattedLeftText;
-            _sheet.PageSetup.CenterHeader = _statement.Header.FormattedCenterText;
+            _sheet.PageSetup.CenterHeader = LineFonts(_statement.Header.FormattedCenterText, stylesheet, EvvoNex.Properties.Resources.StyleHeader1,
+                EvvoNex.Properties.Resources.StyleHeader2, EvvoNex.Properties.Resources.StyleHeader3, EvvoNex.Properties.Resources.StyleHeader4);
             _sheet.PageSetup.RightHeader = _statement.Header.FormattedRightText;
         }
 
         public void UpdateFooter(Stylesheet stylesheet)
         {
             _sheet.PageSetup.LeftFooter = _statement.Footer.FormattedLeftText;
-            _sheet.PageSetup.CenterFooter = _statement.Footer.FormattedCenterText;
+            _sheet.PageSetup.CenterFooter = LineFonts(_statement.Footer.FormattedCenterText, stylesheet, EvvoNex.Properties.Resources.StyleFooter1,
+                EvvoNex.Properties.Resources.StyleFooter2, EvvoNex.Properties.Resources.StyleFooter3);
             _sheet.PageSetup.RightFooter = _statement.Footer.FormattedRightText;
+        }
+
+        /// <summary>The center section's line placeholders ({LineN} and the delimiter after it) as Excel font codes of the
+        /// line's style in the stylesheet; nothing for a style the stylesheet lacks.</summary>
+        private static string LineFonts(string text, Stylesheet stylesheet, params string[] lineStyles)
+        {
+            for (int line = 0; line < lineStyles.Length; line++)
+            {
+                Fsd.Common.Style style = stylesheet == null ? null : stylesheet.Styles.FirstOrDefault(s => s.Name == lineStyles[line]);
+                string code = style == null ? string.Empty : string.Format(CultureInfo.InvariantCulture, "&\"{0},{1}\"&{2} ", style.Font.Name,
+                    style.Font.Bold ? (style.Font.Italic ? "Bold Italic" : "Bold") : (style.Font.Italic ? "Italic" : "Regular"), (int)style.Font.Size);
+                text = text.Replace("{Line" + (line + 1) + "}&", code);
+            }
+            return text;
         }
 
         public int GetHeaderLength(Header header, Stylesheet stylesheet)

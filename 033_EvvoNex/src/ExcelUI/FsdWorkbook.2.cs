@@ -14,7 +14,7 @@ namespace EvvoNex.ExcelUI
          _workbook = workbook;
          _sheets = new List<FsdSheet>();
 
-         _actionPane = new ActionsPaneControl();
+         _actionPane = new ActionsPaneControl { Workbook = this };
          _workbook.ActionsPane.Controls.Add(_actionPane);
 
          _workbook.WindowActivate += WorkbookWindowActivate;

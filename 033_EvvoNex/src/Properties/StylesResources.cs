@@ -1,6 +1,6 @@
 // The texts, button pictures (blank placeholders) and example sheet of the appearance editor (the first commit lacks
 // their resource). The example sheet is a data set of three grids (header 3 columns, body 5, footer 3), each with a
-// table of the same shape naming the style of every cell.
+// table of the same shape naming the style of every cell (the style names of Resources).
 using System.Drawing;
 
 namespace EvvoNex.Properties
@@ -34,16 +34,16 @@ namespace EvvoNex.Properties
         internal const string StylesheetUI_DataSet = @"<FSDExampleSheet>
   <Header><A></A><B>Company Name</B><C></C></Header>
   <Header><A></A><B>Balance Sheet</B><C></C></Header>
-  <Header_x0020_Styles><A>ISW.Header1</A><B>ISW.Header1</B><C>ISW.Header1</C></Header_x0020_Styles>
-  <Header_x0020_Styles><A>ISW.Header2</A><B>ISW.Header2</B><C>ISW.Header2</C></Header_x0020_Styles>
+  <Header_x0020_Styles><A>Primary Caption</A><B>Primary Caption</B><C>Primary Caption</C></Header_x0020_Styles>
+  <Header_x0020_Styles><A>Secondary Caption</A><B>Secondary Caption</B><C>Secondary Caption</C></Header_x0020_Styles>
   <Body><A></A><B>ASSETS</B><C></C><D></D><E></E></Body>
   <Body><A>1000</A><B>Checking</B><C>1,234.56</C><D>12.3%</D><E></E></Body>
   <Body><A></A><B>Total Assets</B><C>1,234.56</C><D>12.3%</D><E></E></Body>
-  <Body_x0020_Styles><A>ISW.Section Header</A><B>ISW.Section Header</B><C>ISW.Section Header</C><D>ISW.Section Header</D><E>ISW.Section Header</E></Body_x0020_Styles>
-  <Body_x0020_Styles><A>ISW.Account Number</A><B>ISW.Account Description</B><C>ISW.Amounts</C><D>ISW.Percent</D><E>ISW.Amounts</E></Body_x0020_Styles>
-  <Body_x0020_Styles><A>ISW.Total Description</A><B>ISW.Total Description</B><C>ISW.Total Amounts</C><D>ISW.Total Percent</D><E>ISW.Total Amounts</E></Body_x0020_Styles>
+  <Body_x0020_Styles><A>Section Heading</A><B>Section Heading</B><C>Section Heading</C><D>Section Heading</D><E>Section Heading</E></Body_x0020_Styles>
+  <Body_x0020_Styles><A>Account Row</A><B>Account Row</B><C>Regular Row</C><D>Percent Row Under</D><E>Regular Row</E></Body_x0020_Styles>
+  <Body_x0020_Styles><A>Total Row</A><B>Total Row</B><C>Total Row</C><D>Total Row</D><E>Total Row</E></Body_x0020_Styles>
   <Footer><A>Prepared by</A><B></B><C>Page 1</C></Footer>
-  <Footer_x0020_Styles><A>ISW.Footer</A><B>ISW.Footer</B><C>ISW.Footer</C></Footer_x0020_Styles>
+  <Footer_x0020_Styles><A>Footer Line 1 Style</A><B>Footer Line 1 Style</B><C>Footer Line 1 Style</C></Footer_x0020_Styles>
 </FSDExampleSheet>";
     }
 }
