@@ -637,7 +637,7 @@ internal struct IQBIIFImport
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 [NativeCppClass]
-internal struct IUSHelper
+internal partial struct IUSHelper
 {
 }
 

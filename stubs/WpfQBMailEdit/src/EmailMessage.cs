@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace WpfQBMailEdit
 {
-    public class EmailMessage : INotifyPropertyChanged
+    public partial class EmailMessage : INotifyPropertyChanged
     {
         // What the send time is estimated with: a fixed time per transaction and an upload rate.
         private const double SecondsPerTransaction = 2.0;

@@ -1,0 +1,16 @@
+// Stands in for the merge vendors screen (MergeVendors) (namespace MergeVendors.DataAccess): a plain stand-in for the product's screen/service assembly
+// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MergeVendors.DataAccess
+{
+    public class MergeVendorsEntityFactory
+    {
+    }
+
+    public class MergeVendorsEntityData
+    {
+    }
+}

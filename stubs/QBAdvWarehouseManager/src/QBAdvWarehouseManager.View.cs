@@ -1,0 +1,20 @@
+// Stands in for the advanced warehouse manager screens (QBAdvWarehouseManager) (namespace QBAdvWarehouseManager.View): a plain stand-in for the product's screen/service assembly
+// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace QBAdvWarehouseManager.View
+{
+    public class EnhancedSOFWCtrl : UserControl
+    {
+    }
+
+    public class ActivityLogView : UserControl
+    {
+    }
+
+    public class EnhancedPOCtrl : UserControl
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for the company file optimizer (QBCFOptimizer) (namespace QBCFOptimizer): a plain stand-in for the product's screen/service assembly
+// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace QBCFOptimizer
+{
+    public static class LaunchQBCFOptimizerWindow
+    {
+    }
+}

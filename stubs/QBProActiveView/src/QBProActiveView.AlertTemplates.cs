@@ -1,0 +1,20 @@
+// Stands in for the proactive alerts and diagnostics dashboard (QBProActiveView) (namespace QBProActiveView.AlertTemplates): a plain stand-in for the product's screen/service assembly
+// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace QBProActiveView.AlertTemplates
+{
+    public class QBProactive
+    {
+    }
+
+    public class QBProactiveAlert
+    {
+    }
+
+    public static class AlertReaderFactory
+    {
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for the to-do center (ToDoCenter) (namespace ToDoCenter): a plain stand-in for the product's screen/service assembly
+// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ToDoCenter
+{
+    public interface IToDoRequest
+    {
+    }
+
+    public static class ToDoCenterFactory
+    {
+    }
+}
