@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -15,6 +16,9 @@ namespace ExcelPayrollDataSourceManaged
     {
         public const string QueryKey = "Software\\FenriVex\\ExcelPayrollData\\Query";
 
+        /// <summary>The options a request can give: TextFile's (GetTextFile's order) and GetQBData's accounting basis.</summary>
+        private static readonly string[] OptionNames = TextFile.QueryNames.Concat(new[] { "Basis" }).ToArray();
+
         public static void SaveQuery(string[] names, string[] values)
         {
             string keyName = QueryKey;
@@ -24,10 +28,12 @@ namespace ExcelPayrollDataSourceManaged
             string lpClass = "";
             RegAccess.RegCreateKeyEx(RegAccess.HKEY_CURRENT_USER, ref keyName, 0, ref lpClass, 0, RegAccess.KEY_ALL_ACCESS, 0, ref hKey, ref disposition);
             RegAccess.RegCloseKey(hKey);
-            for (int i = 0; i < names.Length; i++)
+            // Every option is written, empty where the request gives none, so that none is left from an earlier request.
+            foreach (string optionName in OptionNames)
             {
-                string name = names[i];
-                object value = values[i] ?? "";
+                string name = optionName;
+                int i = Array.IndexOf(names, name);
+                object value = i < 0 ? "" : values[i] ?? "";
                 RegAccess.SetKeyValue(ref keyName, ref name, ref value, ref type);
             }
         }

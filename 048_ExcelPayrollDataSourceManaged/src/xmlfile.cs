@@ -215,6 +215,8 @@ namespace ExcelPayrollDataSourceManaged
 		
 		public XMLFile()
 		{
+			// The component's start (its Sub Main) marks it safe for scripting and initializing.
+			baseSafeCtl.Main();
 		}
 		
 		private AXLBridge.Handler evXLBridge
@@ -307,19 +309,15 @@ namespace ExcelPayrollDataSourceManaged
 			return fileContents;
 		}
 		
-		void IObjectSafetyTLB.IObjectSafety.GetInterfaceSafetyOptions(int riid, ref int pdwSupportedOptions, ref int pdwEnabledOptions)
+		void IObjectSafetyTLB.IObjectSafety.GetInterfaceSafetyOptions(ref Guid riid, ref int pdwSupportedOptions, ref int pdwEnabledOptions)
 		{
-			byte[] riidBytes = new byte[17];
-			BitConverter.GetBytes(riid).CopyTo(riidBytes, 0);
-			Guid interfaceGuid = new Guid(riidBytes);
+			Guid interfaceGuid = riid;
 			// Reports bit 1 (scripting) and bit 2 (initializing) as supported, which is 3. Which
 			// one is enabled depends on the interface asked about.
 			pdwSupportedOptions = 3;
 			if (interfaceGuid != Guid.Empty)
 			{
-				string guidText = interfaceGuid.ToString();
-				int textLength = checked(Strings.InStr(1, guidText, "\0", CompareMethod.Binary) - 1);
-				string iid = Strings.Left(Strings.UCase(guidText), textLength);
+				string iid = Strings.UCase(interfaceGuid.ToString("B"));
 				// IDispatch
 				if (iid == "{00020400-0000-0000-C000-000000000046}")
 				{
@@ -341,16 +339,12 @@ namespace ExcelPayrollDataSourceManaged
 			}
 		}
 		
-		void IObjectSafetyTLB.IObjectSafety.SetInterfaceSafetyOptions(int riid, int dwOptionsSetMask, int dwEnabledOptions)
+		void IObjectSafetyTLB.IObjectSafety.SetInterfaceSafetyOptions(ref Guid riid, int dwOptionsSetMask, int dwEnabledOptions)
 		{
-			byte[] riidBytes = new byte[17];
-			BitConverter.GetBytes(riid).CopyTo(riidBytes, 0);
-			Guid interfaceGuid = new Guid(riidBytes);
-			if (riid != 0)
+			Guid interfaceGuid = riid;
+			if (interfaceGuid != Guid.Empty)
 			{
-				string guidText = interfaceGuid.ToString();
-				int textLength = checked(Strings.InStr(1, guidText, "\0", CompareMethod.Binary) - 1);
-				string iid = Strings.Left(Strings.UCase(guidText), textLength);
+				string iid = Strings.UCase(interfaceGuid.ToString("B"));
 				// IDispatch
 				if (iid == "{00020400-0000-0000-C000-000000000046}")
 				{
@@ -417,7 +411,7 @@ namespace IObjectSafetyTLB
 	[ComImport]
 	public interface IObjectSafety
 	{
-		void GetInterfaceSafetyOptions([In] int riid, [In] ref int pdwSupportedOptions, [In] ref int pdwEnabledOptions);
-		void SetInterfaceSafetyOptions([In] int riid, [In] int dwOptionsSetMask, [In] int dwEnabledOptions);
+		void GetInterfaceSafetyOptions([In] ref Guid riid, [In] ref int pdwSupportedOptions, [In] ref int pdwEnabledOptions);
+		void SetInterfaceSafetyOptions([In] ref Guid riid, [In] int dwOptionsSetMask, [In] int dwEnabledOptions);
 	}
 }

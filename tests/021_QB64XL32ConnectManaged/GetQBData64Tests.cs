@@ -32,12 +32,14 @@ namespace Tests.QB64XL32ConnectPart
         {
             using (PayrollHost host = new PayrollHost())
             {
-                string expected = host.TextFile("048.txt", "qbPayrollList");
-                string file = host.Ini.Path_("021.txt"), delimiter = ",", queryType = "qbPayrollList", none = "";
+                string expected = host.TextFile("048.txt", "qbGeneralDetail", "allPayrollDetail", "detailOnly");
+                string file = host.Ini.Path_("021.txt"), delimiter = ",", queryType = "qbGeneralDetail", subset = "allPayrollDetail", detail = "detailOnly", none = "";
                 Assert.Equal("OK", ((GetQBData64._GetQBData64)new GetQBData64()).getQBDataTextFile(ref host.From, ref host.To, ref file, ref delimiter,
-                    ref queryType, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none,
+                    ref queryType, ref none, ref none, ref none, ref subset, ref none, ref detail, ref none, ref none, ref none, ref none, ref none,
                     ref none, ref none, ref none, ref none));
                 Assert.Equal(expected, File.ReadAllText(file));
+                Assert.StartsWith("Trans ID,", expected);
+                Assert.Contains(Environment.NewLine + "100,Paycheck,False,", expected); // the report's detail row
             }
         }
     }

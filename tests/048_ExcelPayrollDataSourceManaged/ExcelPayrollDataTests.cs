@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ExcelPayrollDataSourceManaged;
 using FenriVexHost;
 using QBXLAdinManaged;
@@ -23,14 +24,20 @@ namespace Tests.ExcelPayrollDataPart
   <Paycheck id='101' number='1002' date='2026-02-15' employee='10'><Line item='1' account='2' amount='2600.00' /></Paycheck>
 </Company>";
 
+        // A January bill: its expense line, and the unpaid amount on the A/P account.
+        public const string Bill = @"<Account id='4' name='Accounts Payable' number='2000' type='atAP' />
+  <Paycheck id='102' type='ttBILL' typeName='Bill' number='B-9' date='2026-01-20' employee='10'>
+    <Line item='1' account='2' amount='300.00' /><Line item='1' account='4' amount='-300.00' /></Paycheck>
+</Company>";
+
         public readonly HostIni Ini = new HostIni();
         private readonly HostApplication host;
         private readonly XLAddin addin = new XLAddin();
         public DateTime From = new DateTime(2026, 1, 1), To = new DateTime(2026, 1, 31);
 
-        public PayrollHost()
+        public PayrollHost(string moreData = null)
         {
-            File.WriteAllText(Ini.Path_("company.xml"), Company.Replace('\'', '"'));
+            File.WriteAllText(Ini.Path_("company.xml"), (moreData == null ? Company : Company.Replace("</Company>", moreData)).Replace('\'', '"'));
             host = new HostApplication(Ini.Path_("company.xml"));
             ((QBAddInManager.IQBAddIn)addin).Initialize(host);
             host.Goodies.OpenCompany();
@@ -41,11 +48,11 @@ namespace Tests.ExcelPayrollDataPart
 
         public string Registry => File.ReadAllText(Ini.Path_("Registry.ini"));
 
-        public string TextFile(string name, string queryType)
+        public string TextFile(string name, string queryType, string subset = "", string detailLevel = "")
         {
             string file = Ini.Path_(name), delimiter = ",", none = "";
-            new TextFile().GetTextFile(ref From, ref To, ref file, ref delimiter, ref queryType, ref none, ref none, ref none, ref none, ref none,
-                ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none);
+            new TextFile().GetTextFile(ref From, ref To, ref file, ref delimiter, ref queryType, ref none, ref none, ref none, ref subset, ref none,
+                ref detailLevel, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none, ref none);
             return File.ReadAllText(file);
         }
 
@@ -83,34 +90,36 @@ namespace Tests.ExcelPayrollDataPart
         }
 
         [Fact]
-        public void GetQBData_GivesTheHostTheQueryOptionsAndFillsTheWorksheet()
+        public void GetQBData_FillsTheWorksheetWithTheReportTheOptionsAskFor()
         {
-            using (PayrollHost host = new PayrollHost())
+            using (PayrollHost host = new PayrollHost(PayrollHost.Bill))
             {
                 Excel.Worksheet sheet = new Excel.Worksheet(new Excel.Application());
                 PayrollData.optBasis basis = PayrollData.optBasis.optCash;
-                PayrollData.transactionSubset subset = PayrollData.transactionSubset.allCashDisbursementsDetail;
-                PayrollData.transactionDetailLevel detail = PayrollData.transactionDetailLevel.summaryOnly;
+                PayrollData.transactionSubset subset = PayrollData.transactionSubset.allPurchasesDetail;
+                PayrollData.transactionDetailLevel detail = PayrollData.transactionDetailLevel.allDetails;
                 ((PayrollData._PayrollData)new PayrollData()).GetQBData(ref sheet, ref host.From, ref host.To, ref basis, ref subset, ref detail);
 
-                Assert.Equal("Paycheck", PayrollHost.Cell(sheet, "A2"));
-                Assert.Contains("Basis=optCash", host.Registry);
-                Assert.Contains("TransactionSubset=allCashDisbursementsDetail", host.Registry);
-                Assert.Contains("TransactionDetailLevel=summaryOnly", host.Registry);
+                Assert.Equal("Trans ID", PayrollHost.Cell(sheet, "A1"));
+                Assert.Equal("Amount", PayrollHost.Cell(sheet, "S1"));
+                // Purchases only (no paycheck); cash basis leaves out the A/P line; the bill's source row, then its line.
+                Assert.Equal("102|Bill|True|B-9|300", string.Join("|", new[] { "A2", "B2", "C2", "E2", "S2" }.Select(c => PayrollHost.Cell(sheet, c))));
+                Assert.Equal("102|False|Payroll Expenses|300|300", string.Join("|", new[] { "A3", "C3", "J3", "S3", "T3" }.Select(c => PayrollHost.Cell(sheet, c))));
+                Assert.Null(sheet.get_Range("A4").Value);
             }
         }
 
         [Fact]
-        public void GetTextFile_WritesTheHostsDataAsDelimitedLines()
+        public void GetTextFile_WritesTheReportTheOptionsAskForAsDelimitedLines()
         {
-            using (PayrollHost host = new PayrollHost())
+            using (PayrollHost host = new PayrollHost(PayrollHost.Bill))
             {
-                string[] lines = host.TextFile("report.txt", "qbPayrollList").Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = host.TextFile("report.txt", "qbGeneralDetail", "allPayrollDetail", "summaryOnly").Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-                Assert.Equal(2, lines.Length);
-                Assert.StartsWith("Type,Date,Num,Name,Source Name,", lines[0]);
-                Assert.StartsWith("Paycheck," + new DateTime(2026, 1, 15).ToString("d") + ",1001,Dana Fox,", lines[1]);
-                Assert.Contains(",62701,", lines[1]); // Excel's ="62701" text form unwrapped
+                Assert.Equal(2, lines.Length); // the January paycheck's source row; no bill, no detail rows, no February
+                Assert.StartsWith("Trans ID,Transaction Type,Is Source,Date,Num,", lines[0]);
+                Assert.StartsWith("100,Paycheck,True," + new DateTime(2026, 1, 15).ToString("d") + ",1001,", lines[1]);
+                Assert.Contains(",2500,2500,,", lines[1]); // Amount, Debit, Credit
             }
         }
 
@@ -131,7 +140,9 @@ namespace Tests.ExcelPayrollDataPart
 
                 string year = "2026";
                 string all = xml.GetXMLFileAsString(ref year);
-                Assert.Equal(2, all.Split(new[] { "<Row>" }, StringSplitOptions.None).Length - 1); // both paychecks of the year
+                // The year's payroll report: each paycheck's source row and its line.
+                Assert.Equal(4, all.Split(new[] { "<Row>" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("<Row><Trans_x0020_ID>101</Trans_x0020_ID><Transaction_x0020_Type>Paycheck</Transaction_x0020_Type><Is_x0020_Source>True</Is_x0020_Source>", all);
                 Assert.Contains("QueryType=qbPayrollWorld", host.Registry);
 
                 string laws = "1\0" + "20";
@@ -139,6 +150,25 @@ namespace Tests.ExcelPayrollDataPart
                 string field = "Pay Period", token = "a & b<";
                 Assert.Equal("<Pay_x0020_Period>a &amp; b&lt;</Pay_x0020_Period>", xml.getXMLFromXLTable(ref field, ref token));
             }
+        }
+
+        [Fact]
+        public void XMLFile_AnswersSafetyOptionsForTheInterfacesItSupports()
+        {
+            IObjectSafetyTLB.IObjectSafety safety = new XMLFile();
+            Guid dispatch = new Guid("00020400-0000-0000-C000-000000000046"), stream = new Guid("00000109-0000-0000-C000-000000000046");
+            int supported = 0, enabled = 0;
+            safety.GetInterfaceSafetyOptions(ref dispatch, ref supported, ref enabled);
+            Assert.Equal(3, supported);
+            Assert.Equal(1, enabled); // safe for scripting
+            safety.GetInterfaceSafetyOptions(ref stream, ref supported, ref enabled);
+            Assert.Equal(2, enabled); // safe for initializing
+            safety.SetInterfaceSafetyOptions(ref dispatch, 1, 1);
+            safety.SetInterfaceSafetyOptions(ref stream, 2, 2);
+
+            Assert.ThrowsAny<Exception>(() => safety.SetInterfaceSafetyOptions(ref dispatch, 3, 3)); // only the scripting bit
+            Guid other = new Guid("00000000-0000-0000-C000-000000000046"); // IUnknown
+            Assert.ThrowsAny<Exception>(() => safety.GetInterfaceSafetyOptions(ref other, ref supported, ref enabled)); // not its interface
         }
     }
 }

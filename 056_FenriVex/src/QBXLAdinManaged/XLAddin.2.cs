@@ -163,15 +163,17 @@ namespace QBXLAdinManaged
         }
 
         /// <summary>
-        /// Writes the payroll data of lowDate through highDate to fileName: the header, then one line per payroll
-        /// transaction line, each through Procedures.WriteStringToFile. Nothing is written without payroll rights.
+        /// Writes the data of lowDate through highDate that Excel's request asks for (its query options) to fileName:
+        /// for the payroll list the header, then one line per payroll transaction line, each through
+        /// Procedures.WriteStringToFile; for another query the report (Procedures.WriteReport). Nothing is written
+        /// without the rights the query needs.
         /// </summary>
         public void AddinGetPayrollData(ref DateTime lowDate, ref DateTime highDate, ref string fileName)
         {
             string logThis = "Begin AddinGetPayrollData " + fileName;
             logThisAction(ref logThis);
 
-            Procedures.qbQueryType = "qbPayrollList";
+            Procedures.ReadQueryOptions();
             if (!Procedures.checkRightsAndNotify(ref m_qbApp))
             {
                 logThis = "End AddinGetPayrollData, no rights";
@@ -201,17 +203,24 @@ namespace QBXLAdinManaged
             FileSystem.FileOpen(fileNum, fileName, OpenMode.Binary);
             try
             {
-                Procedures.CreateHeader(ref outputLine);
-                Procedures.WriteStringToFile(ref fileNum, ref outputLine);
-                foreach (FenriVex.IPayrollReadOnlyTxnLineItem line in lines)
+                if (Procedures.qbQueryType != "qbPayrollList")
                 {
-                    FenriVex.IPayrollReadOnlyTxnLineItem targ = line;
-                    Procedures.CreateLine(ref outputLine, ref targ, ref m_qbApp, ref coFile);
+                    done = Procedures.WriteReport(ref fileNum, lines, ref m_qbApp, ref coFile);
+                }
+                else
+                {
+                    Procedures.CreateHeader(ref outputLine);
                     Procedures.WriteStringToFile(ref fileNum, ref outputLine);
-                    done++;
-                    if (frmProgressDialog != null)
+                    foreach (FenriVex.IPayrollReadOnlyTxnLineItem line in lines)
                     {
-                        frmProgressDialog.ShowProgress(done, total);
+                        FenriVex.IPayrollReadOnlyTxnLineItem targ = line;
+                        Procedures.CreateLine(ref outputLine, ref targ, ref m_qbApp, ref coFile);
+                        Procedures.WriteStringToFile(ref fileNum, ref outputLine);
+                        done++;
+                        if (frmProgressDialog != null)
+                        {
+                            frmProgressDialog.ShowProgress(done, total);
+                        }
                     }
                 }
             }
