@@ -147,5 +147,16 @@ namespace Tests.SQLAnywhere
                 Assert.Equal(-101, closed.NativeError);
             }
         }
+
+        [Fact]
+        public void ListWithoutDelimiterAndTransactSqlIfWithoutElse()
+        {
+            using (SAConnection conn = Open("QB_test"))
+            {
+                // LIST's default delimiter is a comma; an IF ... BEGIN ... END batch without ELSE leaves the table empty
+                Assert.Equal("1,2", new SACommand("SELECT LIST(DISTINCT x) FROM (VALUES (2), (1), (2)) AS v (x)", conn).ExecuteScalar());
+                Assert.Equal(0L, new SACommand("CREATE TABLE #t (n int) IF 1 = 0 BEGIN INSERT INTO #t VALUES (1) END SELECT count(*) FROM #t", conn).ExecuteScalar());
+            }
+        }
     }
 }

@@ -1,8 +1,8 @@
 // Stands in for SQL Anywhere's SADataReader. SQL Anywhere keeps several readers open on one
 // connection (014 leaves its readers open and runs the next query); a PostgreSQL connection runs
 // one statement at a time, so the reader takes in every row of the Npgsql result when the command
-// runs and then reads them from memory. Like SQL Anywhere's, GetInt32 converts the column's value
-// (connection_property() answers strings).
+// runs and then reads them from memory. Like SQL Anywhere's, GetInt32 and GetString convert the
+// column's value (connection_property() answers strings; 052 reads an int column as a string).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -144,9 +144,10 @@ namespace Sap.Data.SQLAnywhere
             table.Columns.Add("ColumnName", typeof(string));
             table.Columns.Add("ColumnOrdinal", typeof(int));
             table.Columns.Add("DataType", typeof(Type));
+            table.Columns.Add("ColumnSize", typeof(int));   // DataTable.Load reads it for string columns; -1: no limit
             for (int i = 0; i < FieldCount; i++)
             {
-                table.Rows.Add(Current.Names[i], i, Current.Types[i]);
+                table.Rows.Add(Current.Names[i], i, Current.Types[i], -1);
             }
             return table;
         }
@@ -172,7 +173,11 @@ namespace Sap.Data.SQLAnywhere
         public override Guid GetGuid(int ordinal) { return (Guid)GetValue(ordinal); }
         public override short GetInt16(int ordinal) { return (short)GetValue(ordinal); }
         public override long GetInt64(int ordinal) { return (long)GetValue(ordinal); }
-        public override string GetString(int ordinal) { return (string)GetValue(ordinal); }
+        public override string GetString(int ordinal)
+        {
+            object value = GetValue(ordinal);
+            return value is string || value is DBNull ? (string)value : Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
         public override bool IsDBNull(int ordinal) { return GetValue(ordinal) == DBNull.Value; }
         public override void Close() { closed = true; }
     }

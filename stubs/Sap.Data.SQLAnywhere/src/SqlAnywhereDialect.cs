@@ -8,6 +8,10 @@
 // - IF condition THEN statements END IF: the same IF in a PL/pgSQL DO block; a GRANT ... FROM
 //   grantor in it loses the grantor clause (the connection's role grants).
 // - ? parameters: numbered Npgsql parameters, taken from the command's parameters in order.
+// - LIST(x [, delimiter [ORDER BY ...]]): string_agg of x as text (',' without a delimiter);
+//   CURRENT DATE/TIME/TIMESTAMP: current_date, ...; the table hint WITH (FASTFIRSTROW) is dropped.
+// - Transact-SQL batches: #t is the temporary table pg_temp.t; IF condition BEGIN statement END
+//   [ELSE BEGIN statement END] (no THEN) runs in a DO block between the batch's other statements.
 // sa_conn_info(), connection_property() and systable are PostgreSQL objects made by schema.sql.
 using System.Data;
 using System.Linq;
@@ -24,6 +28,11 @@ namespace Sap.Data.SQLAnywhere
         private static readonly Regex InsertOnExisting = new Regex(@"^\s*INSERT\s+INTO\s+([\w.""]+)\s*\(([^)]*)\)\s*ON\s+EXISTING\s+UPDATE\s+(VALUES\s*\(.*?)\s*;?\s*$", Options);
         private static readonly Regex IfBlock = new Regex(@"^\s*IF\b.*\bEND\s+IF\s*;?\s*$", Options);
         private static readonly Regex GrantFrom = new Regex(@"(\bGRANT\s[^;]*?)\s+FROM\s+\w+(?=\s*;)", Options);
+        private static readonly Regex List = new Regex(@"\bLIST\s*\(\s*(DISTINCT\s+)?([\w.""]+)\s*([,)])", Options);
+        private static readonly Regex CurrentDate = new Regex(@"\bCURRENT\s+(DATE|TIME|TIMESTAMP)\b", Options);
+        private static readonly Regex FastFirstRow = new Regex(@"\s+WITH\s*\(\s*FASTFIRSTROW\s*\)", Options);
+        private static readonly Regex TempTable = new Regex(@"(?<![\w'""#])#(?=[A-Za-z_])", Options);
+        private static readonly Regex TsqlIf = new Regex(@"\bIF\s+((?:(?!\bTHEN\b).)+?)\s+BEGIN\s+(.+?)\s+END(?:\s+ELSE\s+BEGIN\s+(.+?)\s+END)?\b", Options);
         // SQL Anywhere string literals: '' is a quote, \\ a backslash
         private static readonly Regex LiteralEscape = new Regex(@"''|\\\\");
 
@@ -59,6 +68,13 @@ namespace Sap.Data.SQLAnywhere
             else if (IfBlock.IsMatch(sql))
             {
                 sql = "DO $sa$ BEGIN " + GrantFrom.Replace(sql.Trim().TrimEnd(';'), "$1") + "; END $sa$";
+            }
+            else if (type == CommandType.Text)
+            {
+                sql = List.Replace(sql, e => "string_agg(" + e.Groups[1].Value + "(" + e.Groups[2].Value + ")::text" + (e.Groups[3].Value == ")" ? ", ',')" : ","));
+                sql = FastFirstRow.Replace(CurrentDate.Replace(sql, "current_$1"), string.Empty);
+                sql = TsqlIf.Replace(TempTable.Replace(sql, "pg_temp."), e => "; DO $sa$ BEGIN IF " + e.Groups[1].Value + " THEN " + e.Groups[2].Value +
+                                     "; ELSE " + (e.Groups[3].Success ? e.Groups[3].Value : "NULL") + "; END IF; END $sa$; ").Trim().Trim(';');
             }
 
             // ? outside quotes becomes @p1, @p2, ...
