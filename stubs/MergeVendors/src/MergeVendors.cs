@@ -1,5 +1,5 @@
 // Stands in for the merge vendors screen (MergeVendors) (namespace MergeVendors): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,5 +12,12 @@ namespace MergeVendors
 
     public static class LaunchMergeVendorsWindow
     {
+        /// <summary>Opens the merge vendors wizard in a window of its own.</summary>
+        public static void LaunchWindow()
+        {
+            Window window = new Window();
+            window.Content = new MergeVendorsUIWizard();
+            window.Show();
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the expense tracker screens (QBExpenseTracker) (namespace QBExpenseTracker): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives. 040 only shows the view (through QB2WPFBridge) and calls none of its members.
 using System;
 using System.Windows;
 using System.Windows.Controls;
