@@ -1,16 +1,5 @@
-// The task queue's manager and its model/view-model namespaces that the features bridge (040) drives and this
-// assembly lacks. Declarations only so far; the members 040 calls come next.
-namespace TaskQueue
-{
-    public class PTQManager
-    {
-    }
-
-    public static class TQAPI
-    {
-    }
-}
-
+// The task queue's model/view-model namespaces that the features bridge (040) imports and calls nothing in; these
+// markers keep the namespaces in the assembly.
 namespace TaskQueue.Model
 {
     internal static class NamespaceMarker

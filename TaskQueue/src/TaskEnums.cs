@@ -5,6 +5,12 @@ namespace TaskQueue
     {
         NONE = 0,
         EMV_PARAMETER_UPDATE = 1,
+        /// <summary>Downloads the company's payments activity (a payments task).</summary>
+        DOWNLOAD = 2,
+        /// <summary>Checks the company's eligibility for rebilling (a payments task).</summary>
+        REBILL_ELIGIBILITY = 3,
+        /// <summary>Instant funding of payments deposits (a payments task).</summary>
+        INSTANT_FUNDING = 4,
     }
 
     /// <summary>Whom a task belongs to: the company file, a user, or one machine.</summary>
