@@ -25,6 +25,35 @@ namespace BrareTro.Deprecated
             _instance = null;
         }
 
+        /// <summary>
+        /// The host tells whether the payments sign-in kept with the company is still there; when it is gone the
+        /// cached ticket is forgotten everywhere, so the next call signs in again.
+        /// </summary>
+        public void UpdatePaymentDBCache(bool bState)
+        {
+            if (!bState)
+            {
+                BrareTroSignInAdapter.Instance.InitalizePaymentCache();
+                TaskQueue.QBProxy.Instance.InitalizePaymentAuthCache();
+            }
+        }
+
+        /// <summary>
+        /// Moves the e-invoice calls from the shared payments ticket to the payments identity's OAuth2 sign-in: done
+        /// (true) when the payments user is signed in there; the ticket caches are then dropped so the next headers
+        /// are taken anew. False while there is no such sign-in.
+        /// </summary>
+        public bool MigrateFromEInvoiceTokensToOAuth2()
+        {
+            if (PaymentsIdentity.PaymentsIdentitySignIn.Instance.LoginState(true) != PaymentsIdentity.PaymentsLoginState.SIGNIN)
+            {
+                return false;
+            }
+            BrareTroSignInAdapter.Instance.InitalizePaymentCache();
+            TaskQueue.QBProxy.Instance.InitalizePaymentAuthCache();
+            return true;
+        }
+
         /// <summary>Time left on the shared token; zero without one or when it has expired.</summary>
         public TimeSpan GetSharedTokenExpiryTimeSpan()
         {

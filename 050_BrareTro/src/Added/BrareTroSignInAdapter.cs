@@ -40,6 +40,21 @@ namespace BrareTro
             ticket = null;
         }
 
+        /// <summary>True while the host's payments ticket is cached here (read by the last headers).</summary>
+        public bool IsPaymentTokenCached()
+        {
+            return !string.IsNullOrEmpty(ticket);
+        }
+
+        /// <summary>
+        /// Signs in to payments through the payments identity (showLoginPrompt: show its windows when not signed in;
+        /// mainThread: the caller is the host's main thread, whose sign-in also takes the headers anew).
+        /// </summary>
+        public bool SignIn(bool showLoginPrompt, bool mainThread)
+        {
+            return PaymentsIdentity.PaymentsIdentityManager.Instance.SignIn(showLoginPrompt, mainThread);
+        }
+
         /// <summary>Chooses how the next headers are signed for a caller; here always the host's payments ticket.</summary>
         public void determineMethodToUse(string caller)
         {

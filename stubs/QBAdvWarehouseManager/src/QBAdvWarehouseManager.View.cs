@@ -1,5 +1,5 @@
 // Stands in for the advanced warehouse manager screens (QBAdvWarehouseManager) (namespace QBAdvWarehouseManager.View): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives. Empty WPF controls; the activity log keeps the transaction and task it shows.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,6 +12,16 @@ namespace QBAdvWarehouseManager.View
 
     public class ActivityLogView : UserControl
     {
+        /// <summary>The activity log of the transaction and task given.</summary>
+        public ActivityLogView(int txnId, int taskId)
+        {
+            TxnId = txnId;
+            TaskId = taskId;
+        }
+
+        public int TxnId { get; private set; }
+
+        public int TaskId { get; private set; }
     }
 
     public class EnhancedPOCtrl : UserControl

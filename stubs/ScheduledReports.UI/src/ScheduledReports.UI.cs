@@ -1,5 +1,5 @@
 // Stands in for the scheduled reports screens (ScheduledReports.UI) (namespace ScheduledReports.UI): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives. No window opens: the scheduler window's launch is recorded in ScreenCalls.log.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,5 +8,9 @@ namespace ScheduledReports.UI
 {
     public static class LaunchSchedulerWindow
     {
+        public static void LaunchWindow()
+        {
+            ScreenCalls.Record("LaunchSchedulerWindow.LaunchWindow");
+        }
     }
 }

@@ -14,6 +14,9 @@ namespace WpfQBMailEdit
             File
         }
 
+        /// <summary>Raised when the editor asks the host to run an e-mail command (send, cancel).</summary>
+        public static event System.EventHandler<QBEMailCmdArgs> QBEmailCmd;
+
         private static readonly EmailMessage message = new EmailMessage();
 
         /// <summary>The message the editor shows; one for the process.</summary>

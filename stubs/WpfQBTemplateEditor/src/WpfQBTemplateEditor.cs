@@ -1,5 +1,5 @@
 // Stands in for the form template editor (WpfQBTemplateEditor) (namespace WpfQBTemplateEditor): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives: the editor's static command event the bridge listens to.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,5 +16,7 @@ namespace WpfQBTemplateEditor
 
     public class QBTemplateEditor : UserControl
     {
+        /// <summary>Raised when the template editor asks the host to run one of its commands.</summary>
+        public static event EventHandler<QBETemplateCmdArgs> QBTemplateCmd;
     }
 }
