@@ -2,7 +2,8 @@
 // The sign-in service is not here: the signed-in user and OAuth tokens come from the token file named by the
 // environment variable QBIDENTITY_TOKEN_FILE, re-read on every call, one "Name=Value" per line:
 //   User, ConsumerKey, ConsumerKeySecret, AccessKey, AccessKeySecret
-// No file (or no AccessKey in it) means nobody is signed in.
+// No file (or no AccessKey in it) means nobody is signed in. No sign-in page can be shown here: Login succeeds when
+// the file holds a signed-in user's tokens; removing the user's identity removes the file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +44,27 @@ namespace SetUp.QIM
         public string GetCurrentIAMUser()
         {
             return Value(ReadTokenFile(), "User");
+        }
+
+        /// <summary>Signs in: no sign-in page here, so true when the token file holds a signed-in user's tokens.</summary>
+        public bool Login(bool forceLogin, bool silentLogin, string callingContext, bool showCancel, string offeringContext)
+        {
+            return GetOauthTokens() != null;
+        }
+
+        /// <summary>Signs the user out of this machine: the token file goes.</summary>
+        public void RemoveUserIdentityInformation()
+        {
+            string path = Environment.GetEnvironmentVariable(TokenFileVariable);
+            if (!string.IsNullOrEmpty(path) && File.Exists(path))
+            {
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>Loads the signed-in user: the token file is read on every call, so nothing is held to load.</summary>
+        public void LoadUserInfoFromDB()
+        {
         }
 
         private static string Value(Dictionary<string, string> values, string name)
