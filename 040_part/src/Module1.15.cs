@@ -793,7 +793,7 @@ internal partial class Module1
     {
         // Unlike GetObjectConstructedText, this does not check for a zero slot, so it must only be
         // called while a handle is stored.
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).IsValidStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).IsValidStr);
     }
 
     internal static unsafe sbyte* GetObjectConstructedText(QBTransaction* _this)
@@ -803,9 +803,9 @@ internal partial class Module1
         ulong v1 = ((ulong)(*((long*)_this)));
         if ((v1 == 0))
         {
-            return ToNativeString("FALSE");
+            return ConvertManagedStringToUnManaged("FALSE");
         }
-        return ToNativeString(ResolveTransaction((TransactionHandle*)v1).ObjectConstructedStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)v1).ObjectConstructedStr);
     }
 
     internal static unsafe void SetTxnTypeText(QBTransaction* _this, sbyte* value)
@@ -818,7 +818,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetTxnTypeText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).TxnTypeStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).TxnTypeStr);
     }
 
     internal static unsafe void SetUniqueIdText(QBTransaction* _this, sbyte* value)
@@ -829,7 +829,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetUniqueIdText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).QBUniqueID);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).QBUniqueID);
     }
 
     internal static unsafe void SetReferenceNumberText(QBTransaction* _this, sbyte* value)
@@ -840,7 +840,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetReferenceNumberText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).ReferenceNumber);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).ReferenceNumber);
     }
 
     internal static unsafe void SetFullNameText(QBTransaction* _this, sbyte* value)
@@ -851,7 +851,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetFullNameText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).FullName);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).FullName);
     }
 
     internal static unsafe void SetNotesText(QBTransaction* _this, sbyte* value)
@@ -862,7 +862,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetNotesText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Notes);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Notes);
     }
 
     internal static unsafe void SetAmountText(QBTransaction* _this, sbyte* value)
@@ -873,7 +873,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetAmountText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Amount);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Amount);
     }
 
     internal static unsafe void SetBalanceRemainingText(QBTransaction* _this, sbyte* value)
@@ -884,7 +884,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetBalanceRemainingText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).BalanceRemaining);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).BalanceRemaining);
     }
 
     internal static unsafe void SetContactText(QBTransaction* _this, sbyte* value)
@@ -895,7 +895,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetContactText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Contact);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).Contact);
     }
 
     internal static unsafe void SetTxnDateText(QBTransaction* _this, sbyte* value)
@@ -906,7 +906,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetTxnDateText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).TxnDateStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).TxnDateStr);
     }
 
     internal static unsafe void SetDueDateText(QBTransaction* _this, sbyte* value)
@@ -917,7 +917,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetDueDateText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).DueDateStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).DueDateStr);
     }
 
     internal static unsafe void SetPaidText(QBTransaction* _this, sbyte* value)
@@ -928,7 +928,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetPaidText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).PaidStr);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).PaidStr);
     }
 
     internal static unsafe void SetMemoText(QBTransaction* _this, sbyte* value)
@@ -939,7 +939,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetMemoText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).MemoString);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).MemoString);
     }
 
     internal static unsafe void SetQtyBuiltText(QBTransaction* _this, sbyte* value)
@@ -950,7 +950,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetQtyBuiltText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).QtyBuiltString);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).QtyBuiltString);
     }
 
     internal static unsafe void SetAccountNameText(QBTransaction* _this, sbyte* value)
@@ -961,7 +961,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetAccountNameText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).AccountName);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).AccountName);
     }
 
     internal static unsafe void SetAccountToText(QBTransaction* _this, sbyte* value)
@@ -972,7 +972,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetAccountToText(QBTransaction* _this)
     {
-        return ToNativeString(ResolveTransaction((TransactionHandle*)(*((long*)_this))).AccountTo);
+        return ConvertManagedStringToUnManaged(ResolveTransaction((TransactionHandle*)(*((long*)_this))).AccountTo);
     }
 
     /// <summary>

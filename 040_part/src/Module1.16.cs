@@ -36,13 +36,13 @@ IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
 return self;
 }
 [SecuritySafeCritical]
-internal static unsafe QBBankAccount GetBankAccountFromHandle(BankAccountHandle* self) {
+internal static unsafe ReceivePaymentActPaaf.Model.QBBankAccount GetBankAccountFromHandle(BankAccountHandle* self) {
 // The slot holds the raw GCHandle bits as a 64-bit value. If the slot was freed and zeroed, this
 // conversion fails rather than returning null.
 IntPtr handlePtr = new IntPtr(*(long*)self);
 GCHandle handle = (GCHandle)handlePtr;
 // The cast throws InvalidCastException if the handle was retargeted to an object of another type.
-return (QBBankAccount)handle.Target;
+return (ReceivePaymentActPaaf.Model.QBBankAccount)handle.Target;
 }
 /// <summary>
 /// Follows the native scalar-deleting-destructor contract. Bit 0 of flags asks for the storage to

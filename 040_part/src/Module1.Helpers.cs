@@ -48,7 +48,7 @@ internal partial class Module1
     }
 
     /// <summary>count elements of size bytes from the C runtime's heap; null for none; too many throws.</summary>
-    internal static unsafe void* gpd(ulong count, ulong size, bool reserveOverhead)
+    internal static unsafe void* gpd(ulong count, ulong size, bool useScalarNew)
     {
         if (count == 0)
         {

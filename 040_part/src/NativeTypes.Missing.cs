@@ -58,7 +58,17 @@ namespace std
     }
 }
 
-// The window messages Module1.12's window procedure switches on (values come with it).
+// The window messages Module1.12's window procedures switch on (the Win32 values).
 internal enum WinMsgs
 {
+    WM_DESTROY = 0x0002,
+    WM_ACTIVATE = 0x0006,
+    WM_SETFOCUS = 0x0007,
+    WM_KILLFOCUS = 0x0008,
+    WM_SHOWWINDOW = 0x0018,
+    WM_ACTIVATEAPP = 0x001C,
+    WM_CHILDACTIVATE = 0x0022,
+    WM_NCACTIVATE = 0x0086,
+    WM_KEYDOWN = 0x0100,
+    WM_SYSCHAR = 0x0106,
 }

@@ -6,7 +6,7 @@ using TaskQueue.DataAccess;
 namespace TaskQueue
 {
     /// <summary>Adds tasks to the company file's task queue (table tq_task_queue).</summary>
-    public static class AddTask
+    public class AddTask
     {
         /// <summary>This machine's id, the owner value of machine-specific tasks.</summary>
         public static string GetMachineID()
