@@ -6,7 +6,7 @@ using TaskQueue.DataAccess;
 namespace TaskQueue
 {
     /// <summary>Adds tasks to the company file's task queue (table tq_task_queue).</summary>
-    public static class AddTask
+    public class AddTask
     {
         /// <summary>Tries of a payments task before it leaves the queue.</summary>
         public const int PAYMENTS_TASK_RETRY_COUNT = 3;
