@@ -1,6 +1,6 @@
 namespace ManagedCommon.Utils
 {
-    public static class Helper
+    public static partial class Helper
     {
         /// <summary>True for null or empty.</summary>
         public static bool IsNullOrEmpty(string value)

@@ -1,12 +1,27 @@
 // Stands in for the proactive alerts and diagnostics dashboard (QBProActiveView) (namespace QBProActiveView.DashBoard.ViewModel): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives: the dashboard's view model over the visible alerts; a dismiss click is
+// forwarded by the bridge to the host.
 using System;
-using System.Windows;
-using System.Windows.Controls;
+using System.Collections.Generic;
+using QBProActiveView.AlertsEngine;
 
 namespace QBProActiveView.DashBoard.ViewModel
 {
     public class DashboardViewModel
     {
+        public DashboardViewModel(List<string> alertIDs)
+        {
+            AlertIDs = new List<string>(alertIDs ?? new List<string>());
+        }
+
+        public List<string> AlertIDs { get; private set; }
+
+        public event EventHandler<AlertEventArgs> DismissAlertClicked;
+
+        public void DismissAlert(string alertID)
+        {
+            AlertIDs.Remove(alertID);
+            DismissAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
+        }
     }
 }

@@ -11,7 +11,7 @@ using ROAHelper.Model;
 
 namespace ROAHelper.Utils
 {
-    public static class IUSHelper
+    public static partial class IUSHelper
     {
         public delegate IUSStatusCode DelegateLoginSuccessful(object sender, OAuthCredentials creds);
 

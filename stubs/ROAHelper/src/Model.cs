@@ -50,6 +50,7 @@ namespace ROAHelper.Model
     public class OAuthCredentials
     {
         public string Email { get; set; }
+        public string AuthId { get; set; }
         public string UserId { get; set; }
         public string Ticket { get; set; }
         public DateTime ExpiresUtc { get; set; }

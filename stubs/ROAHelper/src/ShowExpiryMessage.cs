@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace ROAHelper.Utils
 {
-    public static class ShowExpiryMessage
+    public static partial class ShowExpiryMessage
     {
         [DllImport("WININET")]
         private static extern bool InternetGetConnectedState(ref int flags, int reserved);

@@ -1,8 +1,15 @@
-// Stands in for RealmMgmtManaged's helper (RealmMgmtManaged.Helper), which the features bridge (040) calls.
-// Declaration only so far; the members 040 calls come next.
+// Stands in for RealmMgmtManaged's helper (RealmMgmtManaged.Helper), which the features bridge (040) calls: the
+// realm management configuration's flags (RealmMgmtManaged.cfg), here section [RealmMgmt] Flags of the host settings
+// ($QBHOST_INI), one character per flag.
+using ManagedCommon.Utils;
+
 namespace RealmMgmtManaged
 {
     public static class Helper
     {
+        public static int GetFlagCharacterCount()
+        {
+            return (HostSettings.Read("RealmMgmt", "Flags") ?? string.Empty).Length;
+        }
     }
 }
