@@ -1069,8 +1069,8 @@ internal partial class Module1
         IntPtr windowHandle = new IntPtr((void*)parent);
         // The second argument is passed as the literal text "false", not as a boolean.
         ESIMainUserControl window = new ESIMainUserControl(windowHandle, @"false");
-        window.Top = x;
-        window.Left = y;
+        window.Left = x;
+        window.Top = y;
         window.Width = width;
         window.Height = height;
         WindowInteropHelper helper = new WindowInteropHelper(window);

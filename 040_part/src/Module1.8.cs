@@ -408,16 +408,16 @@ internal static partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe QBTransaction ResolveQBTransaction(QBTransactionHandle* self)
+	internal static unsafe LeftNavigationPane.AlertsAndNotifications.Model.QBTransaction ResolveQBTransaction(QBTransactionHandle* self)
 	{
 		nint num = new IntPtr(*(long*)self);
 		GCHandle gCHandle = (GCHandle)num;
-		return (QBTransaction)gCHandle.Target;
+		return (LeftNavigationPane.AlertsAndNotifications.Model.QBTransaction)gCHandle.Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe QBTransactionHandle* SetQBTransactionTarget(QBTransactionHandle* self, QBTransaction t)
+	internal static unsafe QBTransactionHandle* SetQBTransactionTarget(QBTransactionHandle* self, LeftNavigationPane.AlertsAndNotifications.Model.QBTransaction t)
 	{
 		nint num = new IntPtr(*(long*)self);
 		GCHandle gCHandle = (GCHandle)num;
@@ -854,7 +854,7 @@ internal static partial class Module1
 	/// </summary>
 	internal static unsafe void AddFavoriteReport(LeftNavPaneViewModel* self, char* reportId, int reportType, char* reportTitle)
 	{
-		ReportItem reportItem = new ReportItem();
+		LeftNavigationPane.Reports.Model.ReportItem reportItem = new LeftNavigationPane.Reports.Model.ReportItem();
 		reportItem.ReportId = new string(reportId);
 		switch (reportType)
 		{

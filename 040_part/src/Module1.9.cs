@@ -23,7 +23,7 @@ using System.Windows.Interop;
 internal partial class Module1
 {
   [System.Security.SecuritySafeCritical]
-  internal unsafe static QBTransaction GetTransactionFromHandle(
+  internal unsafe static LeftNavigationPane.AlertsAndNotifications.Model.QBTransaction GetTransactionFromHandle(
     QBTransactionHandle* pManagedObject)
   {
     // The slot holds a 64-bit GCHandle value written by an Alloc call. A zero slot cannot be cast
@@ -31,7 +31,7 @@ internal partial class Module1
     GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) pManagedObject);
     // The cast requires the handle's target to be a QBTransaction. A null target comes back as
     // null rather than throwing.
-    return (QBTransaction) gcHandle.Target;
+    return (LeftNavigationPane.AlertsAndNotifications.Model.QBTransaction) gcHandle.Target;
   }
 
   internal unsafe static HWND__* GetLeftNavPaneWindowHandle(

@@ -10,7 +10,7 @@ partial class QBTransactionLeftPaneEvent
         TransactionLeftPane.TransactionLeftPaneUserControl.ExecuteCommand += OnCommandExecuted;
 
         // The invoice load event comes from the shared view model instance.
-        var viewModel = TransactionLeftPaneViewModel.Instance;
+        var viewModel = TransactionLeftPane.ViewModel.TransactionLeftPaneViewModel.Instance;
         viewModel.LoadInvoiceDataExecuted += new System.Windows.RoutedEventHandler(OnLoadInvoiceData);
     }
 };

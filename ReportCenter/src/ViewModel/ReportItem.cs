@@ -37,14 +37,5 @@ namespace ReportCenter.ViewModel
 
         /// <summary>A report of the company's industry list.</summary>
         public bool IsIndustry { get; set; }
-
-        /// <summary>The host's id of a favorite report (the left pane's list), whatever its kind.</summary>
-        public string ReportId { get; set; }
-
-        /// <summary>A favorite that is a memorized report.</summary>
-        public bool IsMemorized { get; set; }
-
-        /// <summary>A favorite that is a standard report.</summary>
-        public bool IsStandard { get; set; }
     }
 }
