@@ -160,8 +160,8 @@ namespace Tests.FenriVexFileManager
                     Assert.StartsWith("Acme: the file is in use", QBUpgradeHelper.CheckIfQbwFileIsLockedForBatchUpdate(held, "Acme"));
                 }
                 Assert.Equal(string.Empty, QBUpgradeHelper.CheckIfQbwFileIsLockedForBatchUpdate(held, "Acme"));
-                Assert.NotEmpty(QBUpgrader.Instance.DetermineUnsupportedDriveMessage(@"\\server\books\Net.QBW", "Acme", false));
-                Assert.Empty(QBUpgrader.Instance.DetermineUnsupportedDriveMessage(@"\\server\books\Net.QBW", "Acme", true));
+                Assert.NotEmpty(QfmController.QBUpgrader.Instance.DetermineUnsupportedDriveMessage(@"\\server\books\Net.QBW", "Acme", false));
+                Assert.Empty(QfmController.QBUpgrader.Instance.DetermineUnsupportedDriveMessage(@"\\server\books\Net.QBW", "Acme", true));
 
                 var log = File.ReadAllLines(QfmFileUtilities.BatchUpgradeSummaryLogFile);
                 Assert.Equal(new[] { missing, held, @"\\server\books\Net.QBW" }, log.Select(l => l.Split('\t')[1]));
