@@ -1,0 +1,18 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+var m = Assembly.LoadFrom("FeaturesInterop.dll").GetType("Module1");
+Func<string, object[], object> call = (n, a) => m.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).First(f => f.Name == n && f.GetParameters().Length == a.Length).Invoke(null, a);
+Func<object, string> text = r => Marshal.PtrToStringUni((IntPtr)typeof(Pointer).GetMethod("GetPointerValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(r, null));
+Func<string, IntPtr> w = s => Marshal.StringToHGlobalUni(s);
+call("ConnectEmvUsb", new object[0]);
+call("CheckEmvDeviceHere", new object[0]);
+Console.WriteLine(call("IsEmvDeviceConnected", new object[0]));
+call("InitializeEmvSession", new object[0]);
+call("StartEmvTransaction", new object[] { w("12.34") });
+Console.WriteLine(text(call("GetEmvWorkflowState", new object[0])));
+call("ShowEmvFinalConfirmation", new object[0]);
+Console.WriteLine(text(call("GetEmvCardParameters", new object[0])));
+call("SendEmvOnlineResult", new object[] { w("8A023030") });
+Console.WriteLine(text(call("GetEmvBatchData", new object[0])));
+Console.WriteLine(text(call("GetEmvWorkflowState", new object[0])));
+call("DisconnectEmvUsb", new object[0]);
