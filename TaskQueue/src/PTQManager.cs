@@ -155,17 +155,7 @@ namespace TaskQueue
                 {
                     while (reader.Read() && due.Count < recordsToFetch)
                     {
-                        due.Add(new PTQModel.tq_task_queue
-                        {
-                            task_id = Convert.ToInt64(reader[0]),
-                            task_type = reader[1] as string,
-                            task_data = reader[2] as string,
-                            task_owner_type = reader[3] as string,
-                            task_owner_value = reader[4] as string,
-                            retry_count = Convert.ToInt32(reader[5]),
-                            start_date = Convert.ToDateTime(reader[6]),
-                            expiry_date = Convert.ToDateTime(reader[7]),
-                        });
+                        due.Add(PTQModel.tq_task_queue.Read(reader));
                     }
                 }
             }

@@ -9,6 +9,22 @@ namespace PTQModel
     /// <summary>A row of the task table tq_task_queue.</summary>
     public class tq_task_queue
     {
+        /// <summary>The row at the reader, its columns in the table's order (task_id ... expiry_date).</summary>
+        internal static tq_task_queue Read(System.Data.IDataRecord reader)
+        {
+            return new tq_task_queue
+            {
+                task_id = Convert.ToInt64(reader[0]),
+                task_type = reader[1] as string,
+                task_data = reader[2] as string,
+                task_owner_type = reader[3] as string,
+                task_owner_value = reader[4] as string,
+                retry_count = Convert.ToInt32(reader[5]),
+                start_date = Convert.ToDateTime(reader[6]),
+                expiry_date = Convert.ToDateTime(reader[7]),
+            };
+        }
+
         public long task_id { get; set; }
         public string task_type { get; set; }
         public string task_data { get; set; }
@@ -44,17 +60,7 @@ namespace PTQModel
                 {
                     while (reader.Read())
                     {
-                        rows.Add(new tq_task_queue
-                        {
-                            task_id = Convert.ToInt64(reader[0]),
-                            task_type = reader[1] as string,
-                            task_data = reader[2] as string,
-                            task_owner_type = reader[3] as string,
-                            task_owner_value = reader[4] as string,
-                            retry_count = Convert.ToInt32(reader[5]),
-                            start_date = Convert.ToDateTime(reader[6]),
-                            expiry_date = Convert.ToDateTime(reader[7]),
-                        });
+                        rows.Add(PTQModel.tq_task_queue.Read(reader));
                     }
                 }
                 return rows.AsQueryable();
