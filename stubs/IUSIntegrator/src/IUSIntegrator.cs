@@ -1,4 +1,4 @@
-// Stands in for the Intuit user service integrator COM library (IUSIntegrator) (namespace IUSIntegrator): a plain stand-in for the product's screen/service assembly
+// Stands in for the user service integrator COM library (IUSIntegrator) (namespace IUSIntegrator): a plain stand-in for the product's screen/service assembly
 // that the features bridge (040) drives: the signed-in user's standing in a company realm. The identity service is not
 // here: the answers come from section [IUS] of the host settings ($QBHOST_INI): User (signed in), RealmIds (the realms
 // the user holds a grant in) and RealmRole (MMA, CA or another role).

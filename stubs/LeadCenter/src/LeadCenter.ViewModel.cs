@@ -69,20 +69,5 @@ namespace LeadCenter.ViewModel
         {
             return HapID;
         }
-
-        /// <summary>
-        /// Asks the host to make a customer of the lead. When the host made it (no error type), the conversion is kept in
-        /// the repository. The arguments carry the host's answer.
-        /// </summary>
-        public ConvertCustomerCommandEventArgs ConvertToCustomer(ConvertedLeadModel lead)
-        {
-            var args = new ConvertCustomerCommandEventArgs(lead);
-            ConvertCustomerCommandExecuted?.Invoke(this, args);
-            if (args.ErrorType == 0 && args.CustomerRecNum > 0)
-            {
-                LeadRepository.Instance.ConvertedLeads[args.CustomerRecNum] = lead.LeadId;
-            }
-            return args;
-        }
     }
 }

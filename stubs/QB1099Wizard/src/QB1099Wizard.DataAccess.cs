@@ -40,12 +40,6 @@ namespace QB1099Wizard.DataAccess
             EntityLoadCommand?.Invoke(this, new EntityCommandEventArgs<T>(Entities));
         }
 
-        /// <summary>Asks the host to save the given entities.</summary>
-        public void UpdateEntities(List<T> entities)
-        {
-            EntityUpdateCommand?.Invoke(this, new EntityCommandEventArgs<T>(entities));
-        }
-
         protected void RemoveAll(Predicate<T> match)
         {
             Entities.RemoveAll(match);

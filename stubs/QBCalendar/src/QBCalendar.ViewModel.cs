@@ -81,29 +81,6 @@ namespace QBCalendar.ViewModel
         /// <summary>The help topic of the view shown, set by the screen; the host asks for it by its help message.</summary>
         public string HapID { get; set; }
 
-        public void OpenTransaction(QBTransaction transaction)
-        {
-            QBTxnOpenCommandExecuted?.Invoke(this, new ExecutedCalendarCommandEventArgs(transaction));
-        }
-
-        public void LoadCalendarData(DateTime fromMonth, DateTime toMonth)
-        {
-            enteredTransactions.Clear();
-            dueTransactions.Clear();
-            LoadedMonths.Clear();
-            LoadCalendarDataExecuted?.Invoke(this, new FromToMonthEventArgs(FirstDay(fromMonth), FirstDay(toMonth)));
-        }
-
-        public void LoadCalendarDataForMonth(DateTime month)
-        {
-            LoadCalendarDataForMonthDuringNavigateExecuted?.Invoke(this, new MonthEventArgs(FirstDay(month)));
-        }
-
-        public void LoadCalendarDataForMonths(DateTime fromMonth, DateTime toMonth)
-        {
-            LoadCalendarDataForMonthsDuringNavigateExecuted?.Invoke(this, new FromToMonthEventArgs(FirstDay(fromMonth), FirstDay(toMonth)));
-        }
-
         public bool AddEnteredTxn(QBTransaction txn)
         {
             if (txn == null)

@@ -14,21 +14,6 @@ namespace QBProActiveView.Alerts.ViewModel
         public event EventHandler<AlertEventArgs> IgnoreAlertClicked;
 
         public event EventHandler<AlertEventArgs> RemindAlertLaterClicked;
-
-        public void DismissAlert(string alertID)
-        {
-            DismissAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
-
-        public void IgnoreAlert(string alertID)
-        {
-            IgnoreAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
-
-        public void RemindAlertLater(string alertID)
-        {
-            RemindAlertLaterClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
     }
 
     public class ComplianceAlertsViewModel
@@ -38,20 +23,5 @@ namespace QBProActiveView.Alerts.ViewModel
         public event EventHandler<AlertEventArgs> IgnoreAlertClicked;
 
         public event EventHandler<AlertEventArgs> RemindAlertLaterClicked;
-
-        public void DismissAlert(string alertID)
-        {
-            DismissAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
-
-        public void IgnoreAlert(string alertID)
-        {
-            IgnoreAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
-
-        public void RemindAlertLater(string alertID)
-        {
-            RemindAlertLaterClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
     }
 }

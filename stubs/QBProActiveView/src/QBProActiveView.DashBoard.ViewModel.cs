@@ -17,11 +17,5 @@ namespace QBProActiveView.DashBoard.ViewModel
         public List<string> AlertIDs { get; private set; }
 
         public event EventHandler<AlertEventArgs> DismissAlertClicked;
-
-        public void DismissAlert(string alertID)
-        {
-            AlertIDs.Remove(alertID);
-            DismissAlertClicked?.Invoke(this, new AlertEventArgs(alertID));
-        }
     }
 }

@@ -43,12 +43,8 @@ namespace SetUp.ViewModel
             get { return instance; }
         }
 
-        /// <summary>The campaign code of the last launch, null when none (or after a reset).</summary>
-        public string LaunchUtmCode { get; private set; }
-
         public void startCRM(string utmCode)
         {
-            LaunchUtmCode = utmCode;
         }
 
         /// <summary>Configured means subscribed: the subscription service answers unpaid.</summary>
@@ -64,7 +60,6 @@ namespace SetUp.ViewModel
 
         public void resetCRMStatus()
         {
-            LaunchUtmCode = null;
         }
     }
 
@@ -77,15 +72,11 @@ namespace SetUp.ViewModel
             get { return instance; }
         }
 
-        /// <summary>The campaign code of the last launch, null when none.</summary>
-        public string LaunchUtmCode { get; private set; }
-
         /// <summary>The subscription's state as last revalidated: the subscription service answers unpaid.</summary>
         public static bool IsSubscriptionActive { get; private set; }
 
         public void startECommerce(string utmCode)
         {
-            LaunchUtmCode = utmCode;
         }
 
         public bool IsECommerceConfigured()
@@ -208,14 +199,6 @@ namespace SetUp.ViewModel
         public void LoadData()
         {
             LoadDataExecuted?.Invoke(this, new RoutedEventArgs());
-        }
-
-        /// <summary>Asks the host to carry out a task; the arguments carry its answer.</summary>
-        public SetUpTaskCommandEventArgs ExecuteTask(string taskName, string data)
-        {
-            var args = new SetUpTaskCommandEventArgs(taskName, data);
-            SetUpTaskCommandExecuted?.Invoke(this, args);
-            return args;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the shipping manager wrapper (ShippingMgrWrapper): the managed side of the ShipRush shipping calls the
+// Stands in for the shipping manager wrapper (ShippingMgrWrapper): the managed side of the shipping calls the
 // features bridge (040) makes. Each call goes to the 64-bit shim (044's Shim64.ShimDllImplementation), which passes it
 // on to the 32-bit shipping DLL; one shim for the process.
 using Shim64;
