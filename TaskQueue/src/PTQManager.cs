@@ -41,15 +41,6 @@ namespace TaskQueue
         /// <summary>The delay of a queued download task, as the host set it.</summary>
         public int DownloadTaskDelayInSeconds { get; private set; }
 
-        /// <summary>Sets who runs the tasks of a type: the handler returns true when the task is done.</summary>
-        public void RegisterTaskHandler(TASK_TYPE taskType, Func<ITask, bool> handler)
-        {
-            lock (sync)
-            {
-                handlers[taskType] = handler;
-            }
-        }
-
         /// <summary>
         /// Takes the host's queue settings and starts the queue manager thread (once). A stop flag other than 0 keeps
         /// the tasks of that type (download, rebill eligibility, instant funding) waiting in the queue.

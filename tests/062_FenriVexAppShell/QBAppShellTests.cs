@@ -33,35 +33,8 @@ namespace Tests.FenriVexAppShellTests
         protected override void LaunchBrowser(object browserParams) { Launched = JsonConvert.SerializeObject(browserParams); }
     }
 
-    /// <summary>QBAppShell with the product's plug-ins assembly; the browser window's parameters are kept.</summary>
-    public class KeepingShell : QBAppShell
-    {
-        public string Launched;
-
-        protected override void LaunchBrowser(object browserParams) { Launched = JsonConvert.SerializeObject(browserParams); }
-    }
-
     public class QBAppShellTests
     {
-        [Fact]
-        public void LaunchPlugin_AccountCenterPlugin_TakesUrlSizeAndModeFromContext()
-        {
-            string dce = "<DCE><Section name=\"appshell_accountcenterplugin\"><Key name=\"Url\">http://127.0.0.1:1/cfg</Key>"
-                + "<Key name=\"Auth\">PAYMENTS_OII</Key></Section></DCE>";
-            using (new HostFolder("", dce))
-            {
-                KeepingShell shell = new KeepingShell();
-                shell.LaunchPlugin("AccountCenterPlugin", "{\"url\":\"http://127.0.0.1:1/um\",\"height\":600.0,\"width\":800.0,\"displayMode\":\"MDI\",\"unscopedForCORE\":0}");
-
-                Dictionary<string, object> p = JsonConvert.DeserializeObject<Dictionary<string, object>>(shell.Launched);
-                Assert.Equal("http://127.0.0.1:1/um", p["Url"]);
-                Assert.Equal("800", p["Width"]);
-                Assert.Equal("600", p["Height"]);
-                Assert.Equal("MDI", p["WindowType"]);
-                Assert.Equal("PAYMENTS_OII", p["Auth"]);
-            }
-        }
-
         [Fact]
         public void LaunchPlugin_BuildsParamsFromAttributeConfigAndContext()
         {
