@@ -10,7 +10,7 @@ namespace TaskQueue
     /// <summary>
     /// The persistent task queue's manager: its queue manager thread (QMT) wakes every QMTSleepTimeInMinutes, or when
     /// woken, and runs the due tasks of the company file and of this machine (at most recs_to_Fetch a round) through the
-    /// handlers registered for their types. A task that succeeds leaves the queue; one that fails is tried again
+    /// handlers of their types (none here: the tree names no runner for a task type, so due tasks wait). A task that succeeds leaves the queue; one that fails is tried again
     /// taskRescheduleTimeInSeconds later until its retries are used up. Tasks expired for cleanupspanindays are removed.
     /// </summary>
     public class PTQManager
