@@ -124,5 +124,18 @@ namespace Tests.FenriVexBrowserTests
                 BrowserPlatform.Instance.Shutdown();
             }
         }
+
+        /// <summary>A plug-in the config engine does not name keeps its own hydrator type (the message names none).</summary>
+        [Fact]
+        public void HydrationKeepsThePluginsOwnTypeWhenTheDceNamesNone()
+        {
+            using (new HostFolder(""))
+            {
+                BrowserCoreControl target = NewControl("k1", "https://app.vendor.example/page", "QBDT_OII_FULL");
+                Assert.True(QBBrowser.Instance.doQBDTODHydration("k1", "k1", MessageType.HYDRATE_ONE_WITHPROVIDEDURL, "{'targetHydratedURL':'https://id.vendor.example/h?t=7'}"));
+                Assert.Contains("https://id.vendor.example/h?t=7", target.Scripts[0]);
+                BrowserPlatform.Instance.Shutdown();
+            }
+        }
     }
 }

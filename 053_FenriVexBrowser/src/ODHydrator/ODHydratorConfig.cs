@@ -297,11 +297,11 @@ namespace FenriVex.Browser.ODHydrator
             AuthType authType = AuthType.NONE;
             if (hydratorType != HydratorType.NONE)
             {
-                if (isPaymentsHydrator())
+                if (hydratorType == HydratorType.PAYMENTS_OII_FULL || hydratorType == HydratorType.PAYMENTS_OII_NOFIFY || hydratorType == HydratorType.PAYMENTS_OII_PARTIAL)
                 {
                     authType = AuthType.PAYMENTS_OII;
                 }
-                if (isQBDTOIIHydrator())
+                if (hydratorType == HydratorType.QBDT_OII_FULL || hydratorType == HydratorType.QBDT_OII_NOTIFY || hydratorType == HydratorType.QBDT_OII_PARTIAL)
                 {
                     authType = AuthType.QBDT_OII;
                 }

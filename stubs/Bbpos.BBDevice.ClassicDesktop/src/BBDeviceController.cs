@@ -6,7 +6,8 @@
 //   CardTlv=<hex TLV>              the chip's data (insert); MaskedPAN, ExpiryDate, CardholderName, ServiceCode (swipe)
 //   Applications=AID label,...     the card's applications (more than one asks for a selection)
 //   CAPK=rid:index;...             the keys the reader holds at start, slot by slot
-// Callbacks come back on the caller's thread, in the order the reader sends them.
+// Callbacks come back on the caller's thread, in the order the reader sends them. With no reader, or no
+// session, a card call answers onError.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -140,14 +141,19 @@ namespace Bbpos.BBDevice.ClassicDesktop
             return connected;
         }
 
-        public void startEmv(Dictionary<string, object> config)
+        private bool InSession()
         {
-            if (!Ready()) return;
+            if (!Ready()) return false;
             if (!sessionInitialized)
             {
                 listener.onError(Error.CMD_NOT_AVAILABLE, "Session not initialized");
-                return;
             }
+            return sessionInitialized;
+        }
+
+        public void startEmv(Dictionary<string, object> config)
+        {
+            if (!InSession()) return;
             CheckCardMode mode = config.ContainsKey("checkCardMode") ? (CheckCardMode)config["checkCardMode"] : CheckCardMode.SWIPE_INSERT_ONLY;
             if (mode == CheckCardMode.SWIPE_INSERT_TAP && Setting("NfcSupported", "0") != "1")
             {
@@ -176,6 +182,7 @@ namespace Bbpos.BBDevice.ClassicDesktop
 
         public void setAmount(Dictionary<string, object> config)
         {
+            if (!InSession()) return;
             amount = Convert.ToString(config["amount"], CultureInfo.InvariantCulture);
             applications = Setting("Applications").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(a => a.Trim()).ToList();
             selectedApplication = 0;
@@ -191,6 +198,7 @@ namespace Bbpos.BBDevice.ClassicDesktop
 
         public void selectApplication(int index)
         {
+            if (!InSession()) return;
             if (index < 0 || index >= applications.Count)
             {
                 listener.onError(Error.INPUT_INVALID, "No application " + index);
@@ -202,11 +210,13 @@ namespace Bbpos.BBDevice.ClassicDesktop
 
         public void cancelSelectApplication()
         {
+            if (!InSession()) return;
             listener.onReturnTransactionResult(TransactionResult.CANCEL);
         }
 
         public void sendFinalConfirmResult(bool isConfirmed)
         {
+            if (!InSession()) return;
             if (!isConfirmed)
             {
                 listener.onReturnTransactionResult(TransactionResult.TRANSACTION_TERMINATED);
@@ -232,6 +242,7 @@ namespace Bbpos.BBDevice.ClassicDesktop
         /// <summary>The host's answer: authorisation response code 8A "00" (hex 3030) approves.</summary>
         public void sendOnlineProcessResult(string tlv)
         {
+            if (!InSession()) return;
             Dictionary<string, string> answer = decodeTlv(tlv);
             string code;
             bool approved = answer.TryGetValue("8A", out code) && code == "3030";

@@ -6,7 +6,7 @@
 // the environment: SHIPRUSH_METHODS names the methods ExecuteShipRushMethod runs (comma-separated; another
 // name fails), SHIPRUSH_CONFIGURED the ShipRush type and carrier pairs that have an account
 // ("type:carrier", comma-separated), for which IsShipRushConfigured answers 1, else 0. Both need ShipRush
-// loaded.
+// loaded (not loaded, IsShipRushConfigured answers 0).
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -67,7 +67,7 @@ namespace GalvoRio.Shiprush.Shim
             }
 
             if (loadedMode == null)
-                return Fail("ShipRush is not loaded: call LoadShipRush first.");
+                return Fail("ShipRush is not loaded: call LoadShipRush first.", function == "IsShipRushConfigured" ? 0 : 1);
 
             switch (function)
             {
@@ -103,12 +103,12 @@ namespace GalvoRio.Shiprush.Shim
                 .Select(v => v.Trim()).ToArray();
         }
 
-        private static int Fail(string text)
+        private static int Fail(string text, int status = 1)
         {
             lastError = text;
             if (raiseExceptions)
                 throw new InvalidOperationException(text);
-            return 1;
+            return status;
         }
     }
 }
