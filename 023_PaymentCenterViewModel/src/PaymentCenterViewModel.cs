@@ -113,6 +113,12 @@ namespace PaymentCenter.ViewModel
             _OverdueSelectedItem = null;
             _AlmostOverdueSelectedItem = null;
             _PaymentItems = new ObservableCollection<PaymentItem>();
+            // An item's own change goes on as PaymentItemPropertyChanged while the item is in the list.
+            _PaymentItems.CollectionChanged += (sender, e) =>
+            {
+                if (e.OldItems != null) foreach (PaymentItem item in e.OldItems) item.PropertyChanged -= OnPaymentItemPropertyChanged;
+                if (e.NewItems != null) foreach (PaymentItem item in e.NewItems) item.PropertyChanged += OnPaymentItemPropertyChanged;
+            };
             _GroupedPaymentItemsView = new ListCollectionView(_PaymentItems);
             // The main list shows every customer in the active filter; the mass email view also
             // hides customers without an email address.
@@ -1219,6 +1225,11 @@ namespace PaymentCenter.ViewModel
             {
                 PaymentCenterSizeChanged(this, new PaymentCenterSizeChangedEventArgs(newSize));
             }
+        }
+
+        private void OnPaymentItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            RaisePaymentItemPropertyChanged((PaymentItem)sender, e.PropertyName);
         }
 
         internal void RaisePaymentItemPropertyChanged(PaymentItem item, string propName)

@@ -364,7 +364,7 @@ internal partial class Module1
 			strOfferingID = new string(offeringID);
 			strId = new string(id);
 
-			ROAHelper.Utils.IUSHelper.SignOutFromTokens(new ROAHelper.Model.IUSOptions(strId) { OfferingId = (ROAHelper.Model.OfferingID)Enum.Parse(typeof(ROAHelper.Model.OfferingID), strOfferingID) });
+			ROAHelper.Utils.IUSHelper.SignOutFromTokens(strOfferingID, strId);
 		}
 		catch (Exception exp)
 		{

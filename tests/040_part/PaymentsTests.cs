@@ -122,5 +122,21 @@ namespace Tests.FeaturesInteropTests
                 PaymentsIdentitySignIn.Instance.SignOut();
             }
         }
+
+        [Fact]
+        public void SignOutFromTokensThroughTheBridgeDropsTheOfferingsTokens()
+        {
+            using (var host = new HostFolder("[IUS]\nUser=pat@books.example\nTicket=ticket-42\n"))
+            {
+                File.AppendAllText(Path.Combine(host.Dir, "host.ini"), "TokenFolder=" + host.Dir + "\n");
+                var pay = new IUSOptions("pat@books.example") { OfferingId = OfferingID.kPay };
+                IUSHelper.SaveCredentials(pay, IUSHelper.SignIn(pay));
+                fixed (char* offering = "kPay", id = "pat@books.example")
+                {
+                    Bridge.SignOutFromTokens(null, offering, id);
+                }
+                Assert.Null(IUSHelper.GetCredentials(pay));
+            }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // The host's part for NetworkCalls: one 8-byte NetworkCalls block and a zeroed CComBSTR slot for the answer, as the native caller holds them.
-using System; using System.Reflection; using System.Runtime.InteropServices;
+using System.Reflection; using System.Runtime.InteropServices;
 var m1 = Assembly.LoadFrom("FeaturesInterop.dll").GetType("Module1");
 Func<string, MethodInfo> fn = n => m1.GetMethod(n, BindingFlags.Static | BindingFlags.NonPublic);
 Func<string, IntPtr> w = s => Marshal.StringToHGlobalUni(s);

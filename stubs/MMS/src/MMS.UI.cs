@@ -1,5 +1,5 @@
 // Stands in for the merchant services screens (MMS) (namespace MMS.UI): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives. 040 only imports this namespace (Module1.5.cs) and calls nothing in it; the empty marker lets that import compile.
 using System;
 using System.Windows;
 using System.Windows.Controls;

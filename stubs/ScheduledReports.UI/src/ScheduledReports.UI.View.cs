@@ -1,5 +1,6 @@
 // Stands in for the scheduled reports screens (ScheduledReports.UI) (namespace ScheduledReports.UI.View): a plain stand-in for the product's screen/service assembly
-// that the features bridge (040) drives. Declarations only so far; the members 040 calls come next.
+// that the features bridge (040) drives. CreateScheduleReportCenterHost hosts this view in the host's
+// window through QB2WPFBridge; here it is an empty WPF control (the scheduler's launch is in ScheduledReports.UI.cs).
 using System;
 using System.Windows;
 using System.Windows.Controls;
