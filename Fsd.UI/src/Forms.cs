@@ -37,12 +37,19 @@ namespace Fsd.UI
             TypeBox.SelectedIndex = 0;
             FolderBox.Text = FilePath.GetDefaultClientStatementFolder(SafeCompanyName());
             var create = new Button { Text = "Create", DialogResult = DialogResult.Yes, Dock = DockStyle.Bottom };
-            foreach (Control c in new Control[] { ToBox, FromBox, BasisBox, FolderBox, NameBox, TypeBox, TemplateBox })
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
+            var fields = new Control[] { ToBox, FromBox, BasisBox, FolderBox, NameBox, TypeBox, TemplateBox };
+            var labels = new[] { "To date", "From date", "Basis", "Statement folder", "Statement name (blank: the template's)", "Statement type", "Template" };
+            for (int i = 0; i < fields.Length; i++)
             {
-                Controls.Add(c);
+                Controls.Add(fields[i]);
+                Controls.Add(new Label { Text = labels[i], Dock = DockStyle.Top, AutoSize = true });
             }
             Controls.Add(create);
+            Controls.Add(cancel);
             AcceptButton = create;
+            CancelButton = cancel;
+            ClientSize = new System.Drawing.Size(ClientSize.Width, Controls.Cast<Control>().Sum(c => c.Height));
         }
 
         /// <summary>The statement's folder is made when the user creates the statement.</summary>
