@@ -118,6 +118,7 @@ namespace Tests.EvvoNexPart
                 FsdButtonHandler.RecalculateClick(true);
                 Assert.Equal(1000.0, Cell(book, 3, 2).Value2);
                 Assert.Equal(0.0, Cell(book, 4, 2).Value2);   // Consulting is unpaid
+                Assert.Equal("Cash", book.Named("Basis"));
 
                 ((ComboBox)box("BasisBox")).SelectedItem = Basis.Accrual;
                 ((DateTimePicker)box("FromBox")).Value = new DateTime(2025, 12, 1);
@@ -131,6 +132,7 @@ namespace Tests.EvvoNexPart
                 Assert.Equal(30.0, Cell(book, 7, 2).Value2);
                 Assert.Equal(Basis.Accrual, book.Workbook.StatementBook.ReportBasis);
                 Assert.Equal(new DateTime(2025, 12, 1), book.Workbook.StatementBook.ReportDateRange.FromDate);
+                Assert.Equal(new DateTime(2025, 12, 1), DateTime.Parse((string)book.Named("Statement_From_Date")));
                 Assert.Equal(new[] { "East" }, book.Workbook.StatementBook.ClassFilter.ToArray());
             }
         }

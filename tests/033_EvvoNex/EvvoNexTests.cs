@@ -171,16 +171,18 @@ namespace Tests.EvvoNexPart
         [Fact]
         public void DataSheetNamedRangesTakeAccountantClientBasisAndDates()
         {
-            using (var book = new StatementWorkbook("[Accountant]\nFirmName=Ledger & Co\nPostalCode=10001\n").OpenStarter())
+            using (var book = new StatementWorkbook("[Accountant]\nFirmName=Ledger & Co\nPostalCode=10001\n") { NewStatementTemplate = "Income.xml" }.OpenStarter())
             {
+                // the new statement (accrual, January 2026) wrote its basis and dates
+                Assert.Equal("Accrual", book.Named("Basis"));
+                Assert.Equal(new DateTime(2026, 1, 31), DateTime.Parse((string)book.Named("Statement_To_Date")));
+                Assert.Equal(new DateTime(2026, 1, 1), DateTime.Parse((string)book.Named("Statement_From_Date")));
                 var client = new ClientInfo { CompanyName = "Rock Castle", FederalEin = "12-3456789", SSN = "078-05-1120" };
                 client.Address.City = "Middlefield";
                 client.LegalAddress.PostalCode = "94482";
 
                 QuatalorDataSheetHelper.UpdateAccountantInfo();
                 QuatalorDataSheetHelper.UpdateClientInfo(client);
-                QuatalorDataSheetHelper.UpdateBasis(Basis.Cash, 0);
-                QuatalorDataSheetHelper.UpdateDates(new DateRange(new DateTime(2026, 1, 1), new DateTime(2026, 1, 31)));
 
                 Assert.Equal("Ledger & Co", book.Named("Accountant_Firm_Name"));
                 // NameCell gives the regional variants their own cells, filled from the same value
@@ -191,27 +193,28 @@ namespace Tests.EvvoNexPart
                 Assert.Equal("078-05-1120", book.Named("Client_NI_No"));
                 Assert.Equal("Middlefield", book.Named("Client_City"));
                 Assert.Equal("94482", book.Named("Client_Legal_Postcode"));
-                Assert.Equal("Cash", book.Named("Basis"));
-                Assert.Equal(new DateTime(2026, 1, 31).ToShortDateString(), book.Named("Statement_To_Date"));
-                Assert.Equal(new DateTime(2026, 1, 1).ToShortDateString(), book.Named("Statement_From_Date"));
                 Assert.False(QuatalorDataSheetHelper.HasCompanyNameChanged(client));
             }
         }
 
         [Fact]
-        public void SavedWorkbookCarriesTheStatementBookInItsCacheAndDataSheet()
+        public void SavedWorkbookCarriesTheStatementBookItsDataSheetAndThePanesDivideBy()
         {
-            using (var book = new StatementWorkbook().OpenStarter())
+            using (var book = new StatementWorkbook { NewStatementTemplate = "Income.xml" }.OpenStarter())
             {
-                book.Workbook.StatementBook = new StatementBook { StatementName = "Year End" };
-                QuatalorDataSheetHelper.UpdateBasis(Basis.Accrual, 0);
-                string saved = Path.Combine(book.Folder, "Year End.xml");
-                book.Workbook.SaveAs(saved);
+                var pane = (Fsd.UI.ActionsPaneControl)book.Workbook.ActionsPane.Controls[0];
+                ((Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet).Activate();   // the user selects the statement's sheet
+                StatementWorkbook.Control<System.Windows.Forms.TextBox>(pane, "DivideByBox").Text = "10";
+                StatementWorkbook.Control<System.Windows.Forms.Button>(pane, "ApplyButton").PerformClick();
+                Fsd.UI.FsdButtonHandler.SaveReportClick();
 
-                book.Open(saved);
+                book.Open(book.Excel.ActiveWorkbook.FullName);
 
-                Assert.Equal("Year End", book.Workbook.StatementBook.StatementName);
+                Assert.Equal("Income", book.Workbook.StatementBook.StatementName);
                 Assert.Equal("Accrual", book.Named("Basis"));
+                // reopened with divide-by 10 (what the Report Preferences dialog shows): Sales 1000 reads 100
+                Assert.Equal(10, book.Workbook.StatementBook.ReportSpecificPreferences.DivideBy);
+                Assert.Equal(100.0, ((Excel.Range)((Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet).Cells[3, 2]).Value2);
             }
         }
 

@@ -532,8 +532,10 @@ namespace EvvoNex.ExcelUI
                // Get the data from fenrivex.
                _workbook.StatementBook.ReloadQBData();
 
-               // Set the client info for all other Excel files to use.
+               // Set the client info, basis and dates for all other Excel files to use.
                FsdDataSheetHelper.UpdateClientInfo(_workbook.StatementBook.ClientInfo);
+               FsdDataSheetHelper.UpdateBasis(_workbook.StatementBook.ReportBasis, 0);
+               FsdDataSheetHelper.UpdateDates(_workbook.StatementBook.ReportDateRange);
 
                // Make sure we update the client info if set from within a FenriVex report.
                _workbook.StatementBook.ClientInfoChanged += StatementBookClientInfoChanged;
@@ -2856,6 +2858,9 @@ namespace EvvoNex.ExcelUI
          if (_workbook != null && _workbook.StatementBook != null)
          {
             _workbook.StatementBook.DivideBy = _divideBy;
+            // The report's own preferences are what the book saves and reads back on open.
+            _reportSpecificPreferences.DivideBy = _divideBy;
+            _workbook.StatementBook.ReportSpecificPreferences = _reportSpecificPreferences;
          }
       }
 
@@ -2866,6 +2871,7 @@ namespace EvvoNex.ExcelUI
       public void SetStatementBasis(Basis basis)
       {
          Dictionary<StatementTypes, string> messages = _workbook.StatementBook.UpdateBasis(basis);
+         FsdDataSheetHelper.UpdateBasis(basis, 0);
 
          // Display a message for each statement type that didn't update
          foreach (string message in messages.Values)
@@ -2890,6 +2896,7 @@ namespace EvvoNex.ExcelUI
       public void SetStatementDateRange(DateRange dateRange)
       {
          _workbook.StatementBook.UpdateDateRange(dateRange);
+         FsdDataSheetHelper.UpdateDates(dateRange);
       }
 
       /// <summary>
