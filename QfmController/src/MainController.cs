@@ -85,9 +85,9 @@ namespace QfmController
         public bool RestoreBackup(string backupFile, string userName, string password)
         {
             XElement content;
-            var bytes = File.ReadAllBytes(backupFile);
             try
             {
+                var bytes = File.ReadAllBytes(backupFile);
                 var salt = bytes.Take(16).ToArray();
                 using (var aes = CreateCipher(userName, password, salt))
                 {
@@ -106,6 +106,10 @@ namespace QfmController
             catch (System.Xml.XmlException ex)
             {
                 throw new QfmCryptoException("The backup cannot be opened with this name and key.", ex);
+            }
+            catch (IOException ex)
+            {
+                throw new QfmException(ex.Message, ex);
             }
             _clients = LoadClients(content.Element("Clients"));
             SaveClients();

@@ -147,6 +147,16 @@ namespace Tests.FenriVexFileManager
         }
 
         [Fact]
+        public void RestoreFromAMissingBackupFileGivesTheProgramsError()
+        {
+            using (var f = new QfmFixture())
+            {
+                var missing = Path.Combine(f.Root, "nowhere", "qfm.QBFM");
+                Assert.IsType<QfmException>(Record.Exception(() => new MainController().RestoreBackup(missing, "ann", "Backup1key")));
+            }
+        }
+
+        [Fact]
         public void BatchUpgradeUpgradesOldCompanyFilesAndLogsEachResult()
         {
             using (var f = new QfmFixture())

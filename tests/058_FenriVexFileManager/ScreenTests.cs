@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using FenriVexFileManager;
 using FenriVexFileManager.Forms;
+using FenriVexFileManager.UIComponents;
 using QfmCommon.Utilities;
 using QfmController;
 using QfmController.ControllerInterface;
@@ -56,6 +57,24 @@ namespace Tests.FenriVexFileManager
                     controller.AddClient(form.Client.Trim(), form.Files);
                 }
                 Assert.Equal(new[] { "Acme", "AcmeRetail" }, controller.Clients["Acme"].ClientFiles.Select(c => c.Name).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void AddClientByFileNamesKeepsOkOffWithoutAName()
+        {
+            using (var f = new QfmFixture())
+            using (var form = new AddNewClientForm())
+            {
+                form.Show();
+                var ok = Find<Button>(form, "ButtonOK");
+                Assert.False(ok.Enabled);
+                // a name of spaces, then a file added and removed from the list again
+                form.Client = "   ";
+                new ClientDialogController().AddSources(new[] { Path.Combine(f.CompanyFolder("Acme", "Acme.QBW|Version=31.0"), "Acme.QBW") },
+                    Find<AddNewClientControl>(form, "ClientControl").Files);
+                Find<DataGridView>(form, "ClientSourceGridView").Rows.RemoveAt(0);
+                Assert.False(ok.Enabled);
             }
         }
 

@@ -98,7 +98,7 @@ namespace FenriVexFileManager.Forms
     {
       // Only the client name decides whether OK is enabled; changes to the file list just re-run
       // the check.
-      this.ButtonOK.Enabled = !String.IsNullOrEmpty( this.ClientNameTextBox.Text);
+      this.ButtonOK.Enabled = !String.IsNullOrEmpty( this.ClientNameTextBox.Text.Trim());
     }
 
     private void ClientNameTextBox_TextChanged( object sender, EventArgs e )
