@@ -2344,10 +2344,10 @@ namespace QBFD
                 if ((m_fversion != null) && (m_fversion.Length > 0) &&
                     (m_fversion.StartsWith("FenriVex ")))
                 {
-                    // The prefix "FenriVex " is 11 characters long, so the year follows it, and
+                    // The prefix "FenriVex " is 9 characters long, so the year follows it, and
                     // 1990 is subtracted. For example, "FenriVex 2014" gives 24. Non-numeric
                     // text throws and is swallowed, leaving the tracker value unset.
-                    m_tracker.FileMajorVersion = int.Parse(m_fversion.Substring(11)) - 1990;
+                    m_tracker.FileMajorVersion = int.Parse(m_fversion.Substring(9)) - 1990;
                 }
                 if ((m_rnumber != null) && (m_rnumber.Length > 0) &&
                     (m_rnumber.StartsWith("R")))

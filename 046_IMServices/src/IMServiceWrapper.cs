@@ -651,6 +651,7 @@ namespace IMServices
 
                     StreamReader reader = new StreamReader(request.GetResponse().GetResponseStream());
                     string val = reader.ReadToEnd();
+                    reader.Close();
 
                     //Get the order summary result into a C# object
                     var jsdeserialize = new JavaScriptSerializer();
@@ -868,6 +869,7 @@ namespace IMServices
                 WebResponse webresponse = request.GetResponse();
                 Console.WriteLine(((HttpWebResponse)webresponse).StatusDescription);
                 string result = new StreamReader(webresponse.GetResponseStream()).ReadToEnd();
+                webresponse.Close();
 
                 //Get the token number from the response.
                 cc.TokenizedCreditCardNumber = result.Split('|')[1];

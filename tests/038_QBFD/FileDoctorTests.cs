@@ -146,8 +146,10 @@ namespace Tests.FileDoctor
         {
             MakeCompanyFile("Sound.qbw", true, new[] { 1, 2 }, new[] { 1, 2, 2 });
             Controller sound = NewController(ReqTest.QFD);
+            sound.TrackingOptOn = true;
             sound.FileSelected(Path.Combine(_dir, "co", "Sound.qbw"));
             Assert.DoesNotContain("ProblemFixed", WaitFor(Screen.NoProblem));
+            sound.DoClose();
 
             string guid = MakeCompanyFile("Damaged.qbw", false, new[] { 1 }, new[] { 1, 7, 9 });
             Controller damaged = NewController(ReqTest.QFD);
@@ -161,6 +163,7 @@ namespace Tests.FileDoctor
 
             damaged.DoClose();
             string tracking = File.ReadAllText(CleanSheetTracker.TrackingFile);
+            Assert.Contains("FileMajorVersion=24", tracking);
             Assert.Contains("ProblemFound=1", tracking);
             Assert.Contains("ProblemFixed=1", tracking);
             Assert.Contains("FixAttempted=1", tracking);

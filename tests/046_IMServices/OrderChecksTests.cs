@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using HBServiceEngine;
 using IMServices;
 using Tests.HostStandIns;
@@ -188,6 +193,59 @@ namespace Tests.IMServices_046
                 service.TryAgain();                                                          // placed: no second order
                 Assert.Contains(HostCalls(host), l => l.EndsWith("Event=PlaceOrder"));
             }
+        }
+
+        // An HTTP/1.0 server (it closes each connection after its reply): a reply the plug-in left open would keep one of
+        // the two connections to it, and the third request would wait 100 s.
+        [Fact]
+        public void TwoCardsThenOrdersDoNotWaitForAConnection()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            int port = ((IPEndPoint)server.LocalEndpoint).Port, orders = 0;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = server.AcceptTcpClient())
+                        {
+                            StreamReader r = new StreamReader(client.GetStream());
+                            string path = r.ReadLine().Split(' ')[1], line;
+                            int length = 0;
+                            while ((line = r.ReadLine()) != "") if (line.StartsWith("Content-Length:")) length = int.Parse(line.Substring(15));
+                            for (char[] body = new char[length]; length > 0; ) length -= r.Read(body, 0, length);
+                            if (path.Contains("OrderSubmitHandler")) orders++;
+                            string text = path.Contains("token-post-adapter") ? "ok|TOK-1" : "{\"NewUser\":true}";
+                            byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + text.Length + "\r\n\r\n" + text);
+                            client.GetStream().Write(reply, 0, reply.Length);
+                        }
+                    }
+                }
+                catch (SocketException) { }
+            }) { IsBackground = true }.Start();
+            using (new HostIni("[BaseURLs]", "OrderChecks=http://127.0.0.1:" + port, "OrderChecks_Tokenization=http://127.0.0.1:" + port + "/token-post-adapter"))
+            {
+                var service = new OrderChecksHost();
+                ReachesItsWindow(() => service.Execute("SecurePlusCheck"));
+                ReachesItsWindow(() => service.AppCardProceed("IntuitMarket:SecurePlusCheck", "shopperid:S-77|sessionid:X-9|imprintid:IMP-3",
+                    "Harbour Bank|021000021|000123456789|ann@example.com|CHECK-11"));
+                Assert.True(Task.Run(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        NewCreditCardViewModel dialog = service.Billing.CreateNewCreditCardViewModel();
+                        dialog.LocalValidateCreditCard += (s, e) => e.ValidationStatus = true;
+                        dialog.NewCreditCard.CardNumber = "4111111111111111";
+                        dialog.AddNewCreditCardCommand.Execute(null);
+                    }
+                    for (int i = 0; i < 3; i++) ReachesItsWindow(service.PlaceOrder);    // no order id: placed again as after Try Again
+                }).Wait(30000), "a request waited");
+                Assert.Equal(2, service.Billing.BillingDetails.CreditCards.Count);
+                Assert.Equal(3, orders);
+            }
+            server.Stop();
         }
 
         [Fact]
