@@ -114,7 +114,7 @@ namespace FENRIZA.Selrirex.Telemetry
             {
                 return new DriveInfo(path1.Substring(0, 1));
             }
-            // Under Mono a local final path has no drive letter ("/data/x"): its DriveInfo is the mount it lies on.
+            // Under Mono a local final path has no drive letter ("/data/x"): Mono resolves its DriveInfo to "/".
             if (!string.IsNullOrEmpty(path1) && path1.StartsWith("/"))
             {
                 return new DriveInfo(path1);
