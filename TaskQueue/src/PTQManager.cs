@@ -10,7 +10,8 @@ namespace TaskQueue
     /// <summary>
     /// The persistent task queue's manager: its queue manager thread (QMT) wakes every QMTSleepTimeInMinutes, or when
     /// woken, and runs the due tasks of the company file and of this machine (at most recs_to_Fetch a round) through the
-    /// handlers of their types (none here: the tree names no runner for a task type, so due tasks wait). A task that succeeds leaves the queue; one that fails is tried again
+    /// handlers of their types: the EMV parameter update through 050's PTQTask.DownloadAndApplyUpdates; tasks of the other
+    /// types have none here and wait. A task that succeeds leaves the queue; one that fails is tried again
     /// taskRescheduleTimeInSeconds later until its retries are used up. Tasks expired for cleanupspanindays are removed.
     /// </summary>
     public class PTQManager
@@ -19,7 +20,10 @@ namespace TaskQueue
 
         private readonly object sync = new object();
         private readonly AutoResetEvent wakeUp = new AutoResetEvent(false);
-        private readonly Dictionary<TASK_TYPE, Func<ITask, bool>> handlers = new Dictionary<TASK_TYPE, Func<ITask, bool>>();
+        private readonly Dictionary<TASK_TYPE, Func<ITask, bool>> handlers = new Dictionary<TASK_TYPE, Func<ITask, bool>>
+        {
+            { TASK_TYPE.EMV_PARAMETER_UPDATE, RunEmvParameterUpdate },
+        };
         private readonly HashSet<TASK_TYPE> stoppedTypes = new HashSet<TASK_TYPE>();
         private Thread qmt;
         private volatile bool closing;
@@ -120,6 +124,17 @@ namespace TaskQueue
         private static bool IsPaymentsTask(TASK_TYPE taskType)
         {
             return taskType == TASK_TYPE.DOWNLOAD || taskType == TASK_TYPE.REBILL_ELIGIBILITY || taskType == TASK_TYPE.INSTANT_FUNDING;
+        }
+
+        /// <summary>
+        /// 050's PTQTask, reached by name (BrareTro references this assembly): done when the reader took the downloaded
+        /// file or the server had no newer one.
+        /// </summary>
+        private static bool RunEmvParameterUpdate(ITask task)
+        {
+            Type type = Type.GetType("BrareTro.EMVParameterDownload.PTQTask, BrareTro", true);
+            string status = type.GetMethod("DownloadAndApplyUpdates").Invoke(Activator.CreateInstance(type), new object[] { task }).ToString();
+            return status == "UPDATE_SUCCEEDED" || status == "FILE_NOT_MODIFIED";
         }
 
         private static SAConnection OpenConnection()

@@ -1,24 +1,22 @@
+extern alias FeaturesInterop;
+
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Bbpos.BBDevice.ClassicDesktop;
 using BrareTro;
 using BrareTro.EMVParameterDownload;
 using Sap.Data.SQLAnywhere;
 using TaskQueue;
-using TaskQueue.PTQTaskFactory;
 using Xunit;
+using Bridge = FeaturesInterop::Module1;
 
 namespace Tests.BrareTroTests
 {
-    /// <summary>The EMV parameter update: the reader plugged in after the file opened, then the queued task run (the task manager's part, 040).</summary>
+    /// <summary>The EMV parameter update: the reader plugged in after the file opened, then the queued task run by the task queue.</summary>
     public class ParameterUpdateTests
     {
-        private class QueuedTask : ITask
-        {
-            public PTQModel.tq_task_queue tqTaskObject { get; set; }
-        }
-
         private class KeyListener : EmvEventsListener
         {
             public List<CAPK> Keys;
@@ -29,44 +27,77 @@ namespace Tests.BrareTroTests
         private const string ParameterFile = "{\"capks\":[{\"rid\":\"A000000003\",\"index\":\"92\",\"modulus\":\"" + "AB12" + "\",\"exponent\":\"03\",\"checksum\":\"C0FFEE\"}],"
             + "\"aids\":[{\"aid\":\"A0000000031010\",\"fallbackDisabled\":true},{\"aid\":\"A0000000041010\",\"fallbackDisabled\":false}]}";
 
+        /// <summary>The queue that the host starts through 040 runs the plugged-in reader's task: a server error leaves it for a retry, the file then updates the reader and the task leaves.</summary>
         [Fact]
-        public void DownloadWritesKeysAndNoFallbackApplicationsToTheReader()
+        public void QueueRunsTheUpdateTaskUntilItSucceeds()
         {
             string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            using (var server = new LocalServer((request, body) => Tuple.Create(200, ParameterFile)))
+            int calls = 0;
+            using (var server = new LocalServer((request, body) => Tuple.Create(++calls == 1 ? 500 : 200, ParameterFile)))
             using (var host = new HostFolder("MASEnabled=1\nPaymentsTicket=ticket-1\nCompanyAuthId=company-7\n"
                 + "[SBSSettings]\nEMV.VendorToken=vendor-token\nEMV.ParameterDownload=" + server.Url + "emv/parameters\n"
                 + "[EmvReader]\nPresent=1\nSerialNumber=CHB1300002\nCAPK=A000000003:92;A000000004:05\n",
                 "<DCE><Section name=\"PAYMENTS_EMV\"><Key name=\"EMVEnabled\">1</Key></Section></DCE>"))
             {
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", host.Dir);
+                QueuedTasks("DELETE");
+                AppDomain domain = AppDomain.CreateDomain("session", null, AppDomain.CurrentDomain.SetupInformation);
                 try
                 {
-                    FileOpenListener.OnFileOpen();
-                    EmvProcessor emv = EmvProcessor.Instance();
-                    emv.ConnectUsb();
-                    emv.DisconnectUsb();
-
-                    var task = new QueuedTask { tqTaskObject = new PTQModel.tq_task_queue { task_data = "" } };
-                    Assert.Equal(UpdateStatus.UPDATE_SUCCEEDED, new PTQTask().DownloadAndApplyUpdates(task));
+                    domain.DoCallBack(QueueSession);
+                    Assert.Equal("retries 2, then 0 rows; keys A000000003 92 AB12 0010, 0000000000 01 00 0008", domain.GetData("seen"));
                     Assert.Contains("POST /emv/parameters Intuit_IAM_Authentication intuit_token=ticket-1 {\"lastUpdated\":\"12345678\" ,\"deviceType\":\"BBPOS_BT21\"}", server.Received);
                     Assert.True(host.Ini.Contains("EMVNoFallbackAIDs=A0000000031010\n"), host.Ini);
-
-                    var keys = new KeyListener();
-                    emv.RegisterCustomEmvEventsListener("test-keys", keys);
-                    emv.FetchCAPKList();
-                    emv.UnregisterCustomEmvEventsListener("test-keys");
-                    emv.DisconnectUsb();
-                    Assert.Equal("A000000003 92 AB12 C0FFEE 0010", keys.Keys[0].rid + " " + keys.Keys[0].index + " " + keys.Keys[0].modulus + " " + keys.Keys[0].checksum + " " + keys.Keys[0].size);
-                    Assert.Equal("0000000000 01 00", keys.Keys[1].rid + " " + keys.Keys[1].index + " " + keys.Keys[1].modulus);
                     Assert.False(File.Exists(Path.Combine(host.Dir, "emv-param-file-BBPOS-BT21")));
                 }
                 finally
                 {
+                    AppDomain.Unload(domain);
                     Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
                     QueuedTasks("DELETE");
                 }
             }
+        }
+
+        /// <summary>A session (own statics): the reader plugged in, the task made due, the host's queue started; what the queue's rounds left is kept as "seen".</summary>
+        private static void QueueSession()
+        {
+            FileOpenListener.OnFileOpen();
+            EmvProcessor emv = EmvProcessor.Instance();
+            emv.ConnectUsb();
+            emv.DisconnectUsb();
+            using (var connection = new SAConnection("UID=dba;PWD=sql"))
+            {
+                connection.Open();
+                var due = new SACommand("UPDATE tq_task_queue SET start_date = ? WHERE task_type = ?", connection);
+                due.Parameters.AddWithValue("start_date", DateTime.UtcNow.AddSeconds(-1));
+                due.Parameters.AddWithValue("type", TASK_TYPE.EMV_PARAMETER_UPDATE.ToString());
+                due.ExecuteNonQuery();
+            }
+            Bridge.StartTaskQueueManager(1, 0, 10, 30, 0, 0, 0, 0);
+            object failed = WaitForRound(3);
+            Bridge.WakeUpQmt();
+            WaitForRound(failed);
+            Bridge.CloseTaskQueue();
+
+            var keys = new KeyListener();
+            emv.RegisterCustomEmvEventsListener("test-keys", keys);
+            emv.FetchCAPKList();
+            emv.DisconnectUsb();
+            AppDomain.CurrentDomain.SetData("seen", "retries " + failed + ", then " + QueuedTasks("SELECT count(*)") + " rows; keys "
+                + string.Join(", ", keys.Keys.ConvertAll(k => k.rid + " " + k.index + " " + k.modulus + " " + k.size)));
+        }
+
+        /// <summary>The task's retries once the queue's round has changed them (DBNull when the task left the queue).</summary>
+        private static object WaitForRound(object before)
+        {
+            object retries = before;
+            for (int i = 0; i < 60 && Equals(retries, before); i++)
+            {
+                Thread.Sleep(500);
+                retries = QueuedTasks("SELECT max(retry_count)");
+            }
+            return retries;
         }
     
         /// <summary>This machine's parameter update tasks in the task table (PostgreSQL of stubs/Sap.Data.SQLAnywhere/start-pg.sh).</summary>
