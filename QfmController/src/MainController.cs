@@ -107,7 +107,7 @@ namespace QfmController
             {
                 throw new QfmCryptoException("The backup cannot be opened with this name and key.", ex);
             }
-            catch (IOException ex)
+            catch (System.Exception ex) when (ex is IOException || ex is System.ArgumentException || ex is System.UnauthorizedAccessException)
             {
                 throw new QfmException(ex.Message, ex);
             }

@@ -135,7 +135,12 @@ namespace Tests.EvvoNexPart
         [Fact]
         public void NewStatementFromATemplateIsWrittenIntoTheWorksheet()
         {
-            using (var book = new StatementWorkbook { NewStatementTemplate = "Income.xml" }.OpenStarter())
+            var workbook = new StatementWorkbook { NewStatementTemplate = "Income.xml" };
+            // the company's name is the one its data holds, not the company file's (063 takes the file's)
+            var data = System.Xml.Linq.XElement.Load(workbook.CompanyData);
+            data.Element("CompanyInfo").AddFirst(new System.Xml.Linq.XElement("CompanyName", "Pine Hill Books"));
+            data.Save(workbook.CompanyData);
+            using (var book = workbook.OpenStarter())
             {
                 var sheet = (Excel.Worksheet)book.Excel.ActiveWorkbook.Worksheets.get_Item(1);
                 Func<int, int, Excel.Range> cell = (r, c) => (Excel.Range)sheet.Cells[r, c];
@@ -151,7 +156,7 @@ namespace Tests.EvvoNexPart
                 // the new book is saved in the company's statement folder, its statement book cached in it
                 Assert.True(File.Exists(book.Excel.ActiveWorkbook.FullName));
                 Assert.Equal("Income", book.Workbook.StatementBook.StatementName);
-                Assert.Equal("Books", book.Named("Client_Company_Name"));
+                Assert.Equal("Pine Hill Books", book.Named("Client_Company_Name"));
                 Assert.Equal("Books Ltd", book.Named("Client_Legal_Company_Name"));
                 Assert.Empty(book.Messages);
             }

@@ -147,12 +147,14 @@ namespace Tests.FenriVexFileManager
         }
 
         [Fact]
-        public void RestoreFromAMissingBackupFileGivesTheProgramsError()
+        public void RestoreFromAMissingEmptyOrFolderBackupPathGivesTheProgramsError()
         {
             using (var f = new QfmFixture())
             {
-                var missing = Path.Combine(f.Root, "nowhere", "qfm.QBFM");
-                Assert.IsType<QfmException>(Record.Exception(() => new MainController().RestoreBackup(missing, "ann", "Backup1key")));
+                foreach (var path in new[] { Path.Combine(f.Root, "nowhere", "qfm.QBFM"), "", f.Root })
+                {
+                    Assert.IsType<QfmException>(Record.Exception(() => new MainController().RestoreBackup(path, "ann", "Backup1key")));
+                }
             }
         }
 

@@ -1,9 +1,9 @@
 // Stand-in for the company data the host keeps in a company file, as far as the qbXML requests of the callers reach
 // it: data extension definitions (DataExtDefAdd, DataExtDefQuery), data extension values (DataExtAdd, DataExtMod,
-// and for the Company object CompanyQuery with OwnerID) and the company itself (CompanyQuery: its name is the company
-// file's name). They are kept in "<company file>.qbxmlrp.xml", read for every request, so every processor and every
-// process on the same file sees the same data. Responses are plain qbXML: one ...Rs per request, carrying its
-// requestID, statusCode, statusSeverity and statusMessage ("Status OK" on success).
+// and for the Company object CompanyQuery with OwnerID) and the company itself (CompanyQuery: its stored CompanyInfo,
+// named by the company file where that holds no CompanyName). They are kept in "<company file>.qbxmlrp.xml", read for
+// every request, so every processor and every process on the same file sees the same data. Responses are plain qbXML:
+// one ...Rs per request, carrying its requestID, statusCode, statusSeverity and statusMessage ("Status OK" on success).
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -130,8 +130,8 @@ namespace Interop.QBXMLRP2
         {
             var owners = rq.Elements("OwnerID").Select(o => o.Value).ToList();
             // the company's other fields (FirstMonthFiscalYear, LegalCompanyName ...) are the stored CompanyInfo ones
-            var company = new XElement("CompanyRet", new XElement("CompanyName", Path.GetFileNameWithoutExtension(companyFile)),
-                store.Elements("CompanyInfo").Elements(),
+            var company = new XElement("CompanyRet", new XElement("CompanyName", (string)store.Elements("CompanyInfo").Elements("CompanyName").FirstOrDefault() ?? Path.GetFileNameWithoutExtension(companyFile)),
+                store.Elements("CompanyInfo").Elements().Where(e => e.Name != "CompanyName"),
                 store.Elements("DataExt").Where(r => (string)r.Element("OtherDataExtType") == "Company" && owners.Contains((string)r.Element("OwnerID"))).Select(Ret));
             return Rs("CompanyQueryRs", 0, "Status OK", company);
         }
