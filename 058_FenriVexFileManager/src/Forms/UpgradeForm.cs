@@ -370,7 +370,7 @@ namespace FenriVexFileManager.Forms
                 // progress label.
                 int checkedCount = GetCheckedCount();
                 // processIndex is reported before and after each file. With two checked files the
-                // reported values are 1, 2, 2, 3, each against a total of 2.
+                // reported values are 1, 1, 2, 2, each against a total of 2.
                 int processIndex = 1;
                 _failedUpgradeCount = 0;
                 // Makes sure the batch title goes to the log once per run, before the first
