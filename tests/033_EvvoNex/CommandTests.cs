@@ -86,6 +86,29 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void UnderExcel2003TheStarterBuildsTheMenuAndItsButtonsRunTheirCommands()
+        {
+            string version = Environment.GetEnvironmentVariable("EXCEL_VERSION");
+            Environment.SetEnvironmentVariable("EXCEL_VERSION", "11.0");
+            try
+            {
+                using (var book = NewIncomeStatement())
+                {
+                    var menu = FsdCustomMenu.CustomMenuCommandBarPopup;
+                    Assert.Same(menu, book.Excel.CommandBars.ActiveMenuBar.Controls[0]);
+                    var rows = menu.Controls.OfType<Microsoft.Office.Core.CommandBarPopup>().Single(popup => popup.Caption == "Insert Rows");
+                    Sheet(book).SelectCell(3, 1);
+                    rows.Controls.Single(button => button.Caption == "Insert Account Rows").Execute();
+                    Assert.Equal("Consulting", Cell(book, 5, 1).Value2);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXCEL_VERSION", version);
+            }
+        }
+
+        [Fact]
         public void CombinedAccountsShareOneRowUntilSeparated()
         {
             using (var book = NewIncomeStatement())
