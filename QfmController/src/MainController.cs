@@ -69,16 +69,23 @@ namespace QfmController
             var content = new XElement("QfmBackup", ClientsXml(), Vault.Load().ToXml());
             var salt = new byte[16];
             using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(salt);
-            using (var aes = CreateCipher(userName, password, salt))
-            using (var output = File.Create(backupFile))
+            try
             {
-                output.Write(salt, 0, salt.Length);
-                output.Write(aes.IV, 0, aes.IV.Length);
-                using (var crypto = new CryptoStream(output, aes.CreateEncryptor(), CryptoStreamMode.Write))
+                using (var aes = CreateCipher(userName, password, salt))
+                using (var output = File.Create(backupFile))
                 {
-                    var data = Encoding.UTF8.GetBytes(content.ToString());
-                    crypto.Write(data, 0, data.Length);
+                    output.Write(salt, 0, salt.Length);
+                    output.Write(aes.IV, 0, aes.IV.Length);
+                    using (var crypto = new CryptoStream(output, aes.CreateEncryptor(), CryptoStreamMode.Write))
+                    {
+                        var data = Encoding.UTF8.GetBytes(content.ToString());
+                        crypto.Write(data, 0, data.Length);
+                    }
                 }
+            }
+            catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException)
+            {
+                throw new QfmException(ex.Message, ex);
             }
         }
 

@@ -136,6 +136,8 @@ namespace Tests.FenriVexFileManager
                 new LoginController().UpdateVaultLogin("ann", "First1pass", null);
                 var backup = Path.Combine(f.Root, "qfm.QBFM");
                 new MainController().CreateBackup(backup, "ann", "Backup1key");
+                // a folder that does not exist is the program's error, which the backup command reports
+                Assert.IsType<QfmException>(Record.Exception(() => new MainController().CreateBackup(Path.Combine(f.Root, "nowhere", "qfm.QBFM"), "ann", "Backup1key")));
 
                 f.UseDataFolder("other");
                 Assert.Empty(new MainController().Clients);
