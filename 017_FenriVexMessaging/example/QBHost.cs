@@ -28,6 +28,7 @@ namespace QBHost
         private const string MajorVersion = "34";
         private static readonly object s_gate = new object();
         private static Block s_memory;
+        private static Form s_messenger;
 
         [STAThread]
         static void Main(string[] args)
@@ -68,6 +69,7 @@ namespace QBHost
         private static void ReadCommands()
         {
             uint messageId = RegisterWindowMessage("QBInstantMessengerMsg" + MajorVersion);
+            MessengerWindow(); // found while the form is still listed
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -130,12 +132,15 @@ namespace QBHost
             }
         }
 
+        /// <summary>
+        /// The form is kept once found: changing its ShowInTaskbar (as hiding it does) makes a new window and takes the
+        /// form out of Application.OpenForms, so the current handle is read from the form itself.
+        /// </summary>
         private static IntPtr MessengerWindow()
         {
-            Form form;
-            while ((form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is FenriVexMessaging.MainForm)) == null)
+            while (s_messenger == null && (s_messenger = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is FenriVexMessaging.MainForm)) == null)
                 Thread.Sleep(100);
-            return (IntPtr)form.Invoke(new Func<IntPtr>(() => form.Handle));
+            return (IntPtr)s_messenger.Invoke(new Func<IntPtr>(() => s_messenger.Handle));
         }
 
         [StructLayout(LayoutKind.Sequential)]
