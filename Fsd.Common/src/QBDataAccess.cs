@@ -155,14 +155,23 @@ namespace Fsd.Common.QBAccess
             return Enum.TryParse(text, true, out value) ? value : fallback;
         }
 
-        // Sends one request in a session of its own; a failed request raises FsdException with the host's message.
+        // Sends one request in a session of its own; a failed request raises FsdException with the host's message, a failed
+        // connection or session (the request processor's COMException) FsdSdkException, which the add-in treats as fatal.
         private static XElement Query(XElement rq)
         {
             var processor = new RequestProcessor2();
             processor.OpenConnection(string.Empty, AppName);
             try
             {
-                string ticket = processor.BeginSession(string.Empty, QBFileMode.qbFileOpenDoNotCare);
+                string ticket;
+                try
+                {
+                    ticket = processor.BeginSession(string.Empty, QBFileMode.qbFileOpenDoNotCare);
+                }
+                catch (System.Runtime.InteropServices.COMException ex)
+                {
+                    throw new FsdSdkException(ex.Message, ex);
+                }
                 try
                 {
                     rq.SetAttributeValue("requestID", "1");

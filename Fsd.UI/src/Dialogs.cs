@@ -40,13 +40,15 @@ namespace Fsd.UI
     public class AccountantInfoForm : PlainDialog
     {
         private static readonly string[] Keys = { "FirmName", "Name", "Initials", "Address1", "Address2", "City", "State", "PostalCode", "Phone", "Fax", "Email", "Website", "FederalEin" };
+        // the field names the user reads (as the Insert Accountant Information list shows them)
+        private static readonly string[] Labels = { "Firm Name", "Name", "Initials", "Address1", "Address2", "City", "State", "Zip", "Phone", "Fax", "Email", "Website", "Federal EIN" };
         private readonly Dictionary<string, TextBox> _boxes = new Dictionary<string, TextBox>();
 
         public AccountantInfoForm() : base("Accountant Information")
         {
-            foreach (string key in Keys.Reverse())
+            for (int i = Keys.Length - 1; i >= 0; i--)
             {
-                _boxes[key] = AddField(key, Preferences.ReadString(AccountantInfo.Section, key, string.Empty));
+                _boxes[Keys[i]] = AddField(Labels[i], Preferences.ReadString(AccountantInfo.Section, Keys[i], string.Empty));
             }
         }
 

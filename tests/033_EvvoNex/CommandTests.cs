@@ -60,6 +60,18 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void RefreshWithTheCompanyFileGoneEndsWithTheHostsMessage()
+        {
+            using (var book = NewIncomeStatement())
+            {
+                File.Delete(book.CompanyData.Substring(0, book.CompanyData.Length - ".qbxmlrp.xml".Length));
+                FsdButtonHandler.RecalculateClick(false);
+                Assert.True(book.Excel.HasQuit);
+                Assert.Contains(book.Messages, m => m.Contains("Could not open the company file"));
+            }
+        }
+
+        [Fact]
         public void RowAndColumnCommandsChangeTheStatementOnTheSheet()
         {
             using (var book = NewIncomeStatement())

@@ -1,10 +1,11 @@
+using System.Linq;
 using System.Windows.Forms;
 using Fsd.UI;
 using Xunit;
 
 namespace Tests.EvvoNexPart
 {
-    // The user's way out of the new-statement form, and a message text as the user reads it.
+    // The user's way out of the new-statement form, and the texts of a form and a message as the user reads them.
     public class EvvoNexFormAndTextTests
     {
         [Fact]
@@ -25,6 +26,26 @@ namespace Tests.EvvoNexPart
                 Assert.Equal("Cancel", clicked);
                 Assert.True(book.Excel.HasQuit);
                 Assert.Null(book.Workbook.StatementBook);
+            }
+        }
+
+        [Fact]
+        public void AccountantInformationFieldsAreLabelledInPlainText()
+        {
+            using (var book = new StatementWorkbook { NewStatementTemplate = "Income.xml" }.OpenStarter())
+            {
+                string[] labels = null;
+                book.Answer = form =>
+                {
+                    if (!(form is AccountantInfoForm)) return false;
+                    labels = form.Controls.OfType<Label>().Select(l => l.Text).ToArray();
+                    form.DialogResult = DialogResult.Cancel;
+                    return true;
+                };
+                FsdButtonHandler.AccountantInformationClick();
+                Assert.Contains("Firm Name", labels);
+                Assert.Contains("Federal EIN", labels);
+                Assert.DoesNotContain("PostalCode", labels);
             }
         }
 
