@@ -5,7 +5,7 @@ using ManagedCommon.Utils;
 namespace QBFD
 {
     /// <summary>
-    /// Starts File Doctor: the wizard data with the installed program's path ([QBFD] InstallPath of the host settings),
+    /// Starts File Doctor: the wizard data with the installed program's path ([QBFD] InstallPath of the host settings) and no file chosen yet,
     /// the controller, the skinned form, and the tracking consent page (Window1) in it, which opens the wizard.
     /// </summary>
     static class Program
@@ -15,6 +15,7 @@ namespace QBFD
         {
             WizardData data = new WizardData();
             data.QBInstallPath = HostSettings.Read("QBFD", "InstallPath");
+            data.FileNameSelected = string.Empty;
             Controller controller = new Controller(data.QBInstallPath, ReqTest.QFD);
             data.wizController(ref controller);
             data.frm1 = new Form1(ref data);
