@@ -36,7 +36,9 @@ namespace Fsd.UI
             BasisBox.SelectedIndex = 0;
             TypeBox.SelectedIndex = 0;
             FolderBox.Text = FilePath.GetDefaultClientStatementFolder(SafeCompanyName());
-            var create = new Button { Text = "Create", DialogResult = DialogResult.Yes, Dock = DockStyle.Bottom };
+            // Create waits for a template: without one there is no statement to make
+            var create = new Button { Text = "Create", DialogResult = DialogResult.Yes, Dock = DockStyle.Bottom, Enabled = false };
+            TemplateBox.SelectedIndexChanged += (sender, e) => create.Enabled = TemplateBox.SelectedItem != null;
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
             var fields = new Control[] { ToBox, FromBox, BasisBox, FolderBox, NameBox, TypeBox, TemplateBox };
             var labels = new[] { "To date", "From date", "Basis", "Statement folder", "Statement name (blank: the template's)", "Statement type", "Template" };
@@ -98,7 +100,7 @@ namespace Fsd.UI
                 var range = new DateRange(FromBox.Value.Date, ToBox.Value.Date);
                 var data = new NewMultiStatementData
                 {
-                    StatementName = string.IsNullOrEmpty(NameBox.Text) ? Path.GetFileNameWithoutExtension((string)TemplateBox.SelectedItem) : NameBox.Text,
+                    StatementName = string.IsNullOrWhiteSpace(NameBox.Text) ? Path.GetFileNameWithoutExtension((string)TemplateBox.SelectedItem) : NameBox.Text.Trim(),
                     StatementFileLocation = FolderBox.Text,
                     StatementBasis = (Basis)BasisBox.SelectedItem,
                     StatementClassFilter = _classFilter,

@@ -18,6 +18,8 @@ namespace Tests.EvvoNexPart
                 {
                     var cancel = form.CancelButton as Button;
                     if (!(form is NewMultiStatementForm) || cancel == null) return false;
+                    // Create waits for a template
+                    Assert.False(((Button)form.AcceptButton).Enabled);
                     clicked = cancel.Text;
                     cancel.PerformClick();
                     return true;
