@@ -76,7 +76,12 @@ namespace QBHost
                 string[] words = line.Trim().Split(new[] { ' ' }, 2);
                 if (words[0].Length == 0)
                     continue;
-                var action = (QBInterAppCmds.ActionsFromQB)Enum.Parse(typeof(QBInterAppCmds.ActionsFromQB), words[0]);
+                QBInterAppCmds.ActionsFromQB action;
+                if (!Enum.TryParse(words[0], out action))
+                {
+                    Console.WriteLine("host: unknown command " + words[0]);
+                    continue;
+                }
                 string data = (words.Length > 1) ? words[1] : string.Empty;
                 if (action == QBInterAppCmds.ActionsFromQB.QBMsgOpenMessagingUI)
                 {
