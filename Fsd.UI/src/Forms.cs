@@ -220,9 +220,18 @@ namespace Fsd.UI
                 ToBox.Value = book.ReportDateRange.ToDate;
             }
             ClassBox.Items.Clear();
-            foreach (string name in QBDataAccess.GetClassNames())
+            try
             {
-                ClassBox.Items.Add(name, book.ClassFilter != null && book.ClassFilter.Contains(name));
+                foreach (string name in QBDataAccess.GetClassNames())
+                {
+                    ClassBox.Items.Add(name, book.ClassFilter != null && book.ClassFilter.Contains(name));
+                }
+            }
+            catch (FsdSdkException ex)
+            {
+                // as the commands do: the company cannot be reached, so Excel quits with the host's message
+                _workbook.Quit();
+                OpsManager.FatalError(ex.Message);
             }
             DivideByBox.Text = book.DivideBy.ToString();
         }

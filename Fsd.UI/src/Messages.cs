@@ -78,6 +78,9 @@ namespace Fsd.UI
     /// <summary>The progress window shown while a statement is created or opened.</summary>
     public class LoadingForm : Form
     {
+        // The thread that makes and shows the form (its callers' progress thread).
+        private readonly System.Threading.Thread _thread = System.Threading.Thread.CurrentThread;
+
         public LoadingForm(string text)
         {
             Text = ProductInfo.ProductNameWithoutIntuit;
@@ -85,10 +88,29 @@ namespace Fsd.UI
             Size = new Size(300, 100);
         }
 
-        /// <summary>Closes the form from any thread.</summary>
+        /// <summary>Shows the form until it is closed or its thread is aborted; its window goes either way (under Mono
+        /// no other thread can take it down).</summary>
+        public new DialogResult ShowDialog()
+        {
+            try
+            {
+                return base.ShowDialog();
+            }
+            finally
+            {
+                Dispose();
+            }
+        }
+
+        /// <summary>Closes the form from any thread: a thread that still pumps closes it; an aborted one is waited
+        /// for, having taken the form down as it ended.</summary>
         public void SignalClose()
         {
-            if (IsHandleCreated)
+            if ((_thread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0 || !_thread.IsAlive)
+            {
+                _thread.Join();
+            }
+            else if (IsHandleCreated)
             {
                 BeginInvoke(new MethodInvoker(Close));
             }

@@ -72,6 +72,18 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void TaskPaneWithTheCompanyFileGoneEndsAsTheCommandsDo()
+        {
+            using (var book = NewIncomeStatement())
+            {
+                File.Delete(book.CompanyData.Substring(0, book.CompanyData.Length - ".qbxmlrp.xml".Length));
+                ((Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet).Activate();   // the user selects the statement's sheet
+                Assert.True(book.Excel.HasQuit);
+                Assert.Contains(book.Messages, m => m.Contains("Could not open the company file"));
+            }
+        }
+
+        [Fact]
         public void RowAndColumnCommandsChangeTheStatementOnTheSheet()
         {
             using (var book = NewIncomeStatement())

@@ -223,6 +223,19 @@ namespace Tests.EvvoNexPart
             }
         }
 
+        [Fact]
+        public void NoProgressWindowIsLeftAfterANewOrOpenedStatement()
+        {
+            using (var book = new StatementWorkbook { NewStatementTemplate = "Income.xml" }.OpenStarter())
+            {
+                Func<bool> progressShown = () => System.Windows.Forms.Application.OpenForms.OfType<Fsd.UI.LoadingForm>().Any();
+                Assert.False(progressShown());
+                Fsd.UI.FsdButtonHandler.SaveReportClick();
+                book.Open(book.Excel.ActiveWorkbook.FullName);
+                Assert.False(progressShown());
+            }
+        }
+
         [Theory]
         [InlineData(new[] { "Name" }, "=Accountant_Name")]
         [InlineData(new[] { "Firm Name", "City" }, "=Accountant_Firm_Name&\", \"&Accountant_City")]
