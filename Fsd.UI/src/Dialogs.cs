@@ -159,12 +159,15 @@ namespace Fsd.UI
         }
     }
 
-    /// <summary>Shows the company's details the statement book holds.</summary>
-    public class InsertClientInfoDialog : PlainDialog
+    /// <summary>Lets the user pick the client's fields and inserts them into the selected cell as a name formula, as
+    /// Insert Accountant Info does; shown modeless, OK inserts and the dialog stays open for the next cell.</summary>
+    public class InsertClientInfoDialog : FieldPickerDialog
     {
-        public InsertClientInfoDialog(ClientInfo clientInfo) : base("Client Information")
+        public InsertClientInfoDialog(ClientInfo clientInfo) : base("Client Information", new[] { "Company Name", "Legal Company Name", "Company Type",
+            "Address1", "Address2", "Address3", "Address4", "City", "State", "Zip", "Country", "Legal Address1", "Legal Address2", "Legal Address3",
+            "Legal Address4", "Legal City", "Legal State", "Legal Zip", "Legal Country", "Phone", "Fax", "Email", "Website", "Federal EIN", "SSN" })
         {
-            AddField("Company", clientInfo == null ? string.Empty : clientInfo.CompanyName).ReadOnly = true;
+            ((Button)AcceptButton).Click += delegate { FsdButtonHandler.ButtonResponse.InsertClientInfo(SelectedFields); };
         }
     }
 

@@ -100,24 +100,81 @@ namespace Tests.EvvoNexPart
         [Fact]
         public void UnderExcel2003TheStarterBuildsTheMenuAndItsButtonsRunTheirCommands()
         {
+            Excel2003(new StatementWorkbook { NewStatementTemplate = "Income.xml" }, book =>
+            {
+                var menu = FsdCustomMenu.CustomMenuCommandBarPopup;
+                Assert.Same(menu, book.Excel.CommandBars.ActiveMenuBar.Controls[0]);
+                var rows = menu.Controls.OfType<Microsoft.Office.Core.CommandBarPopup>().Single(popup => popup.Caption == "Insert Rows");
+                Sheet(book).SelectCell(3, 1);
+                rows.Controls.Single(button => button.Caption == "Insert Account Rows").Execute();
+                Assert.Equal("Consulting", Cell(book, 5, 1).Value2);
+            });
+        }
+
+        private static void Excel2003(StatementWorkbook workbook, Action<StatementWorkbook> run)
+        {
             string version = Environment.GetEnvironmentVariable("EXCEL_VERSION");
             Environment.SetEnvironmentVariable("EXCEL_VERSION", "11.0");
             try
             {
-                using (var book = NewIncomeStatement())
-                {
-                    var menu = FsdCustomMenu.CustomMenuCommandBarPopup;
-                    Assert.Same(menu, book.Excel.CommandBars.ActiveMenuBar.Controls[0]);
-                    var rows = menu.Controls.OfType<Microsoft.Office.Core.CommandBarPopup>().Single(popup => popup.Caption == "Insert Rows");
-                    Sheet(book).SelectCell(3, 1);
-                    rows.Controls.Single(button => button.Caption == "Insert Account Rows").Execute();
-                    Assert.Equal("Consulting", Cell(book, 5, 1).Value2);
-                }
+                using (var book = workbook.OpenStarter()) run(book);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("EXCEL_VERSION", version);
             }
+        }
+
+        [Fact]
+        public void UnderExcel2003TheMenusInsertItemsPutFormulasOfTheDataSheetsFieldsIntoTheSelectedCell()
+        {
+            Excel2003(new StatementWorkbook("[Accountant]\nFirmName=Ledger & Co\n") { NewStatementTemplate = "Income.xml" }, book =>
+            {
+                var menu = FsdCustomMenu.CustomMenuCommandBarPopup;
+                Action<Form> pick = form =>
+                {
+                    var fields = StatementWorkbook.Control<CheckedListBox>(form, "_fields");
+                    fields.SetItemChecked(0, true);                                  // Firm Name; the client's Company Name
+                    fields.SetItemChecked(1, form is InsertClientInfoDialog);         // and Legal Company Name
+                    Ok(form);
+                };
+                book.Answer = form => { if (form is FieldPickerDialog) pick(form); else if (form is FormatDateDialog) Ok(form); else return false; return true; };
+                menu.Controls.Single(c => c.Caption == "Format Statement Date").Execute();
+                for (int i = 0; i < 7; i++) { Sheet(book).SelectCell(0, 0); FsdButtonHandler.InsertBlankRows(); }
+
+                var insert = (Microsoft.Office.Core.CommandBarPopup)menu.Controls.Single(c => c.Caption == "Insert");
+                string[] values = insert.Controls.Select((item, row) =>
+                {
+                    Sheet(book).SelectCell(row, 0);
+                    item.Execute();
+                    foreach (var dialog in Application.OpenForms.OfType<InsertClientInfoDialog>().ToArray()) { pick(dialog); dialog.Close(); }   // modeless
+                    // the cell's formula, each name read from the book as Excel does
+                    return System.Text.RegularExpressions.Regex.Replace(((string)Cell(book, row + 1, 1).Formula).Substring(1).Replace("&\", \"&", ", "), "[A-Za-z_]+", name => (string)book.Named(name.Value));
+                }).ToArray();
+                Assert.Equal(new[] { "Ledger & Co", "Books, Books Ltd", "Accrual", "January 31, 2026" }, values.Where((value, row) => row < 3 || row == 6));
+                Assert.Equal(new[] { new DateTime(2026, 1, 31), new DateTime(2026, 1, 1), new DateTime(2026, 1, 31) }, values.Skip(3).Take(3).Select(DateTime.Parse));
+            });
+        }
+
+        [Fact]
+        public void UnderExcel2003TheMenuShowsAndHidesTheActionPaneAndTheToolbarSavesAsTemplate()
+        {
+            Excel2003(new StatementWorkbook { NewStatementTemplate = "Income.xml" }, book =>
+            {
+                var menu = FsdCustomMenu.CustomMenuCommandBarPopup;
+                menu.Controls.Single(c => c.Caption == "Hide Action Pane").Execute();
+                Assert.False(book.Excel.DisplayDocumentActionTaskPane);
+                menu.Controls.Single(c => c.Caption == "Action Pane").Execute();
+                Assert.True(book.Excel.DisplayDocumentActionTaskPane);
+
+                book.Answer = Answer<TemplateGroupNameDialog>(dialog =>
+                {
+                    StatementWorkbook.Control<TextBox>(dialog, "_name").Text = "Monthly";
+                    Ok(dialog);
+                });
+                book.Excel.CommandBars["Statement Writer"].Controls.Single(c => c.TooltipText == "Save As Template").Execute();
+                Assert.True(File.Exists(Path.Combine(FilePath.CustomTemplateFolderLocation(false), "Monthly", "Monthly Income Statement.qsm")));
+            });
         }
 
         [Fact]

@@ -44,6 +44,14 @@ namespace EvvoNex.ExcelUI
 			_customMenuButtonInsertPercentBudgetColumns = AddMenuButton(_insertColumnsMenu, CommandButtonResource.CustomMenuCaptionInsertPercentBudgetColumns, CustomMenuButtonInsertPercentBudgetColumns_Click);
 			_customMenuButtonInsertSummaryTotalColumns = AddMenuButton(_insertColumnsMenu, CommandButtonResource.CustomMenuCaptionInsertRowTotalColumns, CustomMenuButtonInsertSummaryTotalColumns_Click);
 			_customMenuButtonInsertGrandTotalColumns = AddMenuButton(_insertColumnsMenu, CommandButtonResource.CustomMenuCaptionInsertTotalColumns, CustomMenuButtonInsertGrandTotalColumns_Click);
+			CommandBarPopup insertMenu = AddMenuGroup(_customMenu, CommandButtonResource.CustomMenuCaptionInsert);
+			AddMenuButton(insertMenu, DataSheetResource.InsertAccountantInfoMenuText, CustomMenuButtonInsertAccountantInfo_Click);
+			AddMenuButton(insertMenu, DataSheetResource.InsertClientInfoMenuText, CustomMenuButtonInsertClientInfo_Click);
+			AddMenuButton(insertMenu, Resources.Basis, CustomMenuButtonInsertBasis_Click);
+			AddMenuButton(insertMenu, DataSheetResource.InsertStatementDateMenuText, CustomMenuButtonInsertStatementDate_Click);
+			AddMenuButton(insertMenu, DataSheetResource.InsertStatementFromDateMenuText, CustomMenuButtonInsertStatementFromDate_Click);
+			AddMenuButton(insertMenu, DataSheetResource.InsertStatementToDateMenuText, CustomMenuButtonInsertStatementToDate_Click);
+			AddMenuButton(insertMenu, DataSheetResource.InsertFormattedStatementDateMenuText, CustomMenuButtonInsertFormattedStatementDate_Click);
 			_deleteMenu = AddMenuGroup(_customMenu, CommandButtonResource.CustomMenuCaptionDelete);
 			_customMenuButtonDeleteRows = AddMenuButton(_deleteMenu, CommandButtonResource.CustomMenuCaptionDeleteRows, CustomMenuButtonDeleteRows_Click);
 			_customMenuButtonDeleteColumns = AddMenuButton(_deleteMenu, CommandButtonResource.CustomMenuCaptionDeleteColumns, CustomMenuButtonDeleteColumns_Click);
@@ -52,6 +60,8 @@ namespace EvvoNex.ExcelUI
 			_customMenuButtonSeparateAccounts = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionSeparateAccounts, CustomMenuButtonSeparateAccounts_Click);
 			_customMenuButtonQuickZoom = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionQuickZoom, CustomMenuButtonQuickZoom_Click);
 			_customMenuButtonShowAllAccounts = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionShowAllAccounts, CustomMenuButtonShowAllAccounts_Click);
+			AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionActionPane, CustomMenuButtonActionPane_Click);
+			AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionHideActionPane, CustomMenuButtonHideActionPane_Click);
 			_customMenuButtonFormatStatementDate = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionFormatStatementDate, CustomMenuButtonFormatStatementDate_Click);
 			_customMenuButtonEditHeaderAndFooter = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionEditHeaderAndFooter, CustomMenuButtonModifyHeaderAndFooter_Click);
 			_customMenuButtonPrintToPDF = AddMenuButton(_customMenu, CommandButtonResource.CustomMenuCaptionPrintToPDF, CustomMenuButtonPrintToPDF_Click);

@@ -8,6 +8,7 @@ namespace EvvoNex.ExcelUI
 		{
 			_toolbarButtonInsertWorksheets = ToolbarButtonCreator(Properties.CommandButtonResource.ToolTipInsertStatement, Properties.CommandButtonResource.ToolbarButtonImageInsertStatementWorksheets);
 			_toolbarButtonInsertWorksheets.Click += ToolbarButtonInsertWorksheets_Click;
+			ToolbarButtonCreator(Properties.CommandButtonResource.ToolTipSaveAsTemplate, Properties.CommandButtonResource.ToolbarButtonImageSaveAsTemplate).Click += ToolbarButtonSaveAsTemplate_Click;
 			_toolbarButtonRecalculate = ToolbarButtonCreator(Properties.CommandButtonResource.ToolTipRecalculate, Properties.CommandButtonResource.ToolbarButtonImageRecalculate);
 			_toolbarButtonRecalculate.Click += ToolbarButtonRecalculate_Click;
 			_toolbarButtonRollup = ToolbarButtonCreator(Properties.CommandButtonResource.ToolTipRollUp, Properties.CommandButtonResource.ToolbarButtonImageRollup);

@@ -488,7 +488,7 @@ namespace EvvoNex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;From&apos; Date.
+        ///   Looks up a localized string similar to Statement From Date.
         /// </summary>
         internal static string StatementFromDateFieldName {
             get {
@@ -497,7 +497,7 @@ namespace EvvoNex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;To&apos; Date.
+        ///   Looks up a localized string similar to Statement To Date.
         /// </summary>
         internal static string StatementToDateFieldName {
             get {
