@@ -9,9 +9,11 @@ namespace Fsd.Common
 
     public enum StatementTypes
     {
-        None, BalanceSheet, IncomeStatement, CashFlow, CashFlowStmt, RetainedEarnings, RetainedEarningsSchedule, ProfitAndLossActualVsBudget,
-        Budget, Balance, ClassSummary, CashFlowAnalysis, FinancialRatios, CoverPage, Report, Regular, OutOfBalanceRows, DocumentTemplates,
-        WorksheetTemplates, OtherDocument
+        // CashFlowAnalysis and RetainedEarningsSchedule (StatementTypeHelper's names) are CashFlow and RetainedEarnings (the
+        // templates'); laid out so that XmlSerializer and Mono's ToString give the templates' names (the resource keys)
+        None, BalanceSheet, IncomeStatement, CashFlow, CashFlowStmt, RetainedEarnings, RetainedEarningsSchedule = RetainedEarnings, ProfitAndLossActualVsBudget,
+        Budget, Balance, ClassSummary, FinancialRatios, CoverPage, Report, Regular, OutOfBalanceRows, DocumentTemplates,
+        WorksheetTemplates, OtherDocument, CashFlowAnalysis = CashFlow
     }
 
     public enum TemplateTypes { DocumentTemplates, WorksheetTemplates }

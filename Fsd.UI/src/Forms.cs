@@ -39,6 +39,15 @@ namespace Fsd.UI
             // Create waits for a template: without one there is no statement to make
             var create = new Button { Text = "Create", DialogResult = DialogResult.Yes, Dock = DockStyle.Bottom, Enabled = false };
             TemplateBox.SelectedIndexChanged += (sender, e) => create.Enabled = TemplateBox.SelectedItem != null;
+            // the type follows the chosen template, which names its own (063 reads the template by the type handed on)
+            TemplateBox.SelectedIndexChanged += (sender, e) =>
+            {
+                if (TemplateBox.SelectedItem != null && !FileTypeHelper.IsFileWordTemplate((string)TemplateBox.SelectedItem))
+                {
+                    string file = Path.Combine(FilePath.DefaultTemplateFolder, (string)TemplateBox.SelectedItem);
+                    TypeBox.SelectedItem = Enum.Parse(typeof(StatementTypes), (string)System.Xml.Linq.XElement.Load(file).Element("StatementTypes"));
+                }
+            };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
             var fields = new Control[] { ToBox, FromBox, BasisBox, FolderBox, NameBox, TypeBox, TemplateBox };
             var labels = new[] { "To date", "From date", "Basis", "Statement folder", "Statement name (blank: the template's)", "Statement type", "Template" };

@@ -24,7 +24,6 @@ namespace Tests.EvvoNexPart
         public readonly Excel.Application Excel = new Excel.Application();
         public HostItem[] Items;
         public string NewStatementTemplate;
-        public StatementTypes NewStatementType = StatementTypes.IncomeStatement;
         public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
         /// <summary>The user's answer to a dialog of a command; true when it answered the form.</summary>
         public Func<System.Windows.Forms.Form, bool> Answer;
@@ -81,7 +80,7 @@ namespace Tests.EvvoNexPart
                     }
                     Func<string, object> box = name => typeof(Fsd.UI.NewMultiStatementForm).GetField(name, flags).GetValue(form);
                     ((System.Windows.Forms.ComboBox)box("TemplateBox")).SelectedItem = NewStatementTemplate;
-                    ((System.Windows.Forms.ComboBox)box("TypeBox")).SelectedItem = NewStatementType;
+                    // the form's type is left as the template sets it
                     ((System.Windows.Forms.DateTimePicker)box("FromBox")).Value = new DateTime(2026, 1, 1);
                     ((System.Windows.Forms.DateTimePicker)box("ToBox")).Value = new DateTime(2026, 1, 31);
                     form.DialogResult = System.Windows.Forms.DialogResult.Yes;
@@ -159,6 +158,32 @@ namespace Tests.EvvoNexPart
                 Assert.Equal("Pine Hill Books", book.Named("Client_Company_Name"));
                 Assert.Equal("Books Ltd", book.Named("Client_Legal_Company_Name"));
                 Assert.Empty(book.Messages);
+            }
+        }
+
+        [Theory]
+        [InlineData("Income.xml", "Income Statement", 3, 1000.0)]
+        [InlineData("CashFlow.xml", "Cash Flow", 2, 1500.0)]
+        [InlineData("RetainedEarnings.xml", "Retained Earnings", 2, 1000.0)]
+        public void EachTemplateIsDrawnAtTheStartAndByAddNewStatementWithTheFormsTypeUntouched(string template, string name, int row, double amount)
+        {
+            using (var book = new StatementWorkbook { NewStatementTemplate = template }.OpenStarter())
+            {
+                // Add New Statement: the same template, the form's type left as it comes
+                book.Answer = form =>
+                {
+                    if (!(form is Fsd.UI.AddTemplateForm)) return false;
+                    StatementWorkbook.Control<System.Windows.Forms.ComboBox>(form, "TemplateBox").SelectedItem = template;
+                    ((System.Windows.Forms.IButtonControl)form.AcceptButton).PerformClick();
+                    return true;
+                };
+                Fsd.UI.FsdButtonHandler.AddNewStatementClick();
+
+                foreach (string sheetName in new[] { name, name + "1" })
+                {
+                    var sheet = (Excel.Worksheet)book.Excel.ActiveWorkbook.Worksheets.get_Item(sheetName);
+                    Assert.Equal(amount, ((Excel.Range)sheet.Cells[row, 2]).Value2);
+                }
             }
         }
 
