@@ -105,6 +105,19 @@ namespace Tests.EvvoNexPart
             throw new ArgumentException(name);
         }
 
+        /// <summary>Add New Statement: the template chosen, the form's type left as it comes.</summary>
+        public void AddNewStatement(string template)
+        {
+            Answer = form =>
+            {
+                if (!(form is Fsd.UI.AddTemplateForm)) return false;
+                Control<System.Windows.Forms.ComboBox>(form, "TemplateBox").SelectedItem = template;
+                ((System.Windows.Forms.IButtonControl)form.AcceptButton).PerformClick();
+                return true;
+            };
+            Fsd.UI.FsdButtonHandler.AddNewStatementClick();
+        }
+
         public ThisWorkbook Workbook { get { return (ThisWorkbook)Items[0]; } }
 
         /// <summary>The company's data the request processor stand-in answers from.</summary>
@@ -169,15 +182,7 @@ namespace Tests.EvvoNexPart
         {
             using (var book = new StatementWorkbook { NewStatementTemplate = template }.OpenStarter())
             {
-                // Add New Statement: the same template, the form's type left as it comes
-                book.Answer = form =>
-                {
-                    if (!(form is Fsd.UI.AddTemplateForm)) return false;
-                    StatementWorkbook.Control<System.Windows.Forms.ComboBox>(form, "TemplateBox").SelectedItem = template;
-                    ((System.Windows.Forms.IButtonControl)form.AcceptButton).PerformClick();
-                    return true;
-                };
-                Fsd.UI.FsdButtonHandler.AddNewStatementClick();
+                book.AddNewStatement(template);
 
                 foreach (string sheetName in new[] { name, name + "1" })
                 {
@@ -244,7 +249,13 @@ namespace Tests.EvvoNexPart
                 Assert.Equal("Accrual", book.Named("Basis"));
                 // reopened with divide-by 10 (what the Report Preferences dialog shows): Sales 1000 reads 100
                 Assert.Equal(10, book.Workbook.StatementBook.ReportSpecificPreferences.DivideBy);
-                Assert.Equal(100.0, ((Excel.Range)((Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet).Cells[3, 2]).Value2);
+                var sheet = (Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet;
+                Assert.Equal(100.0, ((Excel.Range)sheet.Cells[3, 2]).Value2);
+                Assert.Equal(Excel.XlSheetVisibility.xlSheetVisible, sheet.Visible);
+
+                // Add New Statement on the reopened book draws on a free sheet of its own
+                book.AddNewStatement("Income.xml");
+                Assert.Equal(100.0, ((Excel.Range)((Excel.Worksheet)book.Excel.ActiveWorkbook.Worksheets.get_Item("Income Statement1")).Cells[3, 2]).Value2);
             }
         }
 

@@ -1,6 +1,6 @@
 // The constructor and Excel event wiring of FsdWorkbook (the first commit lacks them): the workbook takes the VSTO
-// workbook, hooks its window, activation, save and sheet events, pools the statement sheets, reads the settings and
-// then opens the statement cached in the document, or asks for a new one when the document holds none.
+// workbook, hooks its window, activation, save and sheet events, reads the settings, then opens the statement cached in
+// the document and pools the sheets it leaves free, or pools the sheets and asks for a new one when the document holds none.
 using System.Collections.Generic;
 using EvvoNex.Properties;
 using Fsd.UI;
@@ -24,15 +24,16 @@ namespace EvvoNex.ExcelUI
          _workbook.SheetActivate += SheetActivate;
          _workbook.SheetDeactivate += SheetDeactivate;
 
-         InitializeAvailableSheets();
          ReadFormattingSettings();
 
          if (_workbook.StatementBook != null && _workbook.StatementBook.Statements.Count > 0)
          {
             LoadCachedStatement();
+            InitializeAvailableSheets();
          }
          else
          {
+            InitializeAvailableSheets();
             DisplayNewStatementForm();
          }
       }
