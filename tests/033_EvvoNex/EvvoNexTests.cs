@@ -256,6 +256,12 @@ namespace Tests.EvvoNexPart
                 // Add New Statement on the reopened book draws on a free sheet of its own
                 book.AddNewStatement("Income.xml");
                 Assert.Equal(100.0, ((Excel.Range)((Excel.Worksheet)book.Excel.ActiveWorkbook.Worksheets.get_Item("Income Statement1")).Cells[3, 2]).Value2);
+                // Insert Basis there names that sheet's field (Basis_3), which holds the book's basis as Basis does
+                ((EvvoNex.ExcelUI.FsdSheet)book.Workbook.FsdWorkbook.ActiveSheet).SelectCell(1, 0);
+                Fsd.UI.FsdButtonHandler.InsertBasisFieldClick();
+                string formula = (string)((Excel.Range)((Excel.Worksheet)book.Excel.ActiveWorkbook.ActiveSheet).Cells[2, 1]).Formula;
+                Assert.Equal("=Basis_3", formula);
+                Assert.Equal("Accrual", book.Named("Basis_3"));
             }
         }
 

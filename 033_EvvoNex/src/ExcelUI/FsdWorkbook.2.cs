@@ -9,6 +9,9 @@ namespace EvvoNex.ExcelUI
 {
    public partial class FsdWorkbook
    {
+      // The data sheet's basis fields, one per statement sheet: Basis, then Basis_3 … Basis_17 on the rows below it.
+      private const int BasisFieldCount = 16;
+
       public FsdWorkbook(ThisWorkbook workbook)
       {
          _workbook = workbook;

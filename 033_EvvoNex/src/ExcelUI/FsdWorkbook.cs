@@ -534,7 +534,8 @@ namespace EvvoNex.ExcelUI
 
                // Set the client info, basis and dates for all other Excel files to use.
                FsdDataSheetHelper.UpdateClientInfo(_workbook.StatementBook.ClientInfo);
-               FsdDataSheetHelper.UpdateBasis(_workbook.StatementBook.ReportBasis, 0);
+               // every statement sheet's basis field (Basis, then Basis_3 … Basis_17) holds the book's basis
+               for (int offset = 0; offset < BasisFieldCount; offset++) FsdDataSheetHelper.UpdateBasis(_workbook.StatementBook.ReportBasis, offset);
                FsdDataSheetHelper.UpdateDates(_workbook.StatementBook.ReportDateRange);
 
                // Make sure we update the client info if set from within a FenriVex report.
@@ -2871,7 +2872,7 @@ namespace EvvoNex.ExcelUI
       public void SetStatementBasis(Basis basis)
       {
          Dictionary<StatementTypes, string> messages = _workbook.StatementBook.UpdateBasis(basis);
-         FsdDataSheetHelper.UpdateBasis(basis, 0);
+         for (int offset = 0; offset < BasisFieldCount; offset++) FsdDataSheetHelper.UpdateBasis(basis, offset);
 
          // Display a message for each statement type that didn't update
          foreach (string message in messages.Values)
