@@ -120,6 +120,10 @@ namespace Tests.EvvoNexPart
                 Sheet(book).SelectCell(3, 1);
                 rows.Controls.Single(button => button.Caption == "Insert Account Rows").Execute();
                 Assert.Equal("Consulting", Cell(book, 5, 1).Value2);
+                var columns = menu.Controls.OfType<Microsoft.Office.Core.CommandBarPopup>().Single(popup => popup.Caption == "Insert Columns");
+                Sheet(book).SelectCell(2, 1);
+                columns.Controls.Single(button => button.Caption == "Insert Row Total Columns").Execute();
+                Assert.Equal("=ROUND(SUM(C3:C3),2)", Cell(book, 3, 2).Formula);   // the total across the row's amounts
             });
         }
 
