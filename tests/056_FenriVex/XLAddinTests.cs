@@ -165,6 +165,25 @@ namespace Tests.FenriVexPart
             }
         }
 
+        [Fact]
+        public void GenerateData_ProgressWindowPaintsItsCountWhileExporting()
+        {
+            using (HostIni ini = new HostIni())
+            {
+                HostApplication host = Host(ini, "view,print");
+                XLAddin addin = Start(host);
+                frmProgress progress = (frmProgress)typeof(XLAddin).GetField("frmProgressDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(addin);
+                Label status = progress.Controls.OfType<Label>().Single();
+                List<string> painted = new List<string>();
+                status.Paint += (s, e) => painted.Add(status.Text);
+
+                new AXLBridge.Handler().RequestData(ini.Path_("pay.dat"), new DateTime(2026, 1, 1), new DateTime(2026, 1, 31));
+                Stop(host, addin);
+
+                Assert.Contains("2 of 2 payroll lines", painted);
+            }
+        }
+
         [Theory]
         [InlineData("view", "pro", "Sensitive Reporting")]
         [InlineData("print", "belpro", "Employees & Payroll and/or Reports")]

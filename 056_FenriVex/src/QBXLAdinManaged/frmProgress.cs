@@ -41,6 +41,8 @@ namespace QBXLAdinManaged
             progressBar.Value = 0;
             Show();
             Refresh();
+            // The label is a window of its own: the form's Refresh leaves it unpainted while the export holds the thread.
+            lblStatus.Refresh();
             try
             {
                 addin.AddinGetPayrollData(ref startDate, ref endDate, ref filePath);
@@ -56,6 +58,7 @@ namespace QBXLAdinManaged
             progressBar.Maximum = Math.Max(total, 1);
             progressBar.Value = Math.Min(done, progressBar.Maximum);
             lblStatus.Text = done + " of " + total + " payroll lines";
+            lblStatus.Refresh();
             progressBar.Refresh();
         }
     }
