@@ -320,7 +320,12 @@ namespace StatementModel
             for (int cellIndex = 0; cellIndex < Columns.Count && cellIndex < row.Cells.Count; cellIndex++)
             {
                 Column column = Columns[cellIndex];
-                if (row.IsTotalRow && column.ContainsBalanceInfo && !string.IsNullOrEmpty(row.AmountFormula))
+                if (row.IsTotalRow && column.ColumnType == ColumnType.Total)
+                {
+                    // a total column holds the row's formula over the amount column it totals (its first operand)
+                    GenerateGroupFormula(row, cellIndex, Columns.IndexOf(Columns[column.Operand1Name]));
+                }
+                else if (row.IsTotalRow && column.ContainsBalanceInfo && !string.IsNullOrEmpty(row.AmountFormula))
                 {
                     row.ApplyFormula(row.Cells[cellIndex], ConvertRowOperands(row, column));
                 }

@@ -106,6 +106,9 @@ namespace Tests.EvvoNexPart
                 Sheet(book).SelectCell(3, 2);
                 FsdButtonHandler.InsertPercentOfWholeColumns();
                 Assert.Equal("=IF(B5=0,\"\",ROUND((B3/B5),4))", Cell(book, 3, 3).Formula);
+
+                FsdButtonHandler.InsertTotalColumns();
+                Assert.Equal("=ROUND(SUM(B3:B4),2)", Cell(book, 5, 3).Formula);   // the group's total of the amount column it totals
             }
         }
 
