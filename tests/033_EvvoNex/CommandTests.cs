@@ -194,6 +194,19 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void QuickZoomOnRentsAmountHasTheHostShowItsLedgerLines()
+        {
+            using (var book = NewIncomeStatement())
+            {
+                string log = Path.Combine(book.Folder, "HostCalls.log");
+                File.AppendAllText(Environment.GetEnvironmentVariable("QBHOST_INI"), "LogFolder=" + book.Folder + "\n");
+                Sheet(book).SelectCell(6, 1);   // Rent, January
+                FsdButtonHandler.QuickZoomClick();
+                Assert.EndsWith("QBXMLRP2 DisplayReport GeneralLedger Accrual 2026-01-01 2026-01-31: 2026-01-25 Rent 300", File.ReadAllLines(log).Single());
+            }
+        }
+
+        [Fact]
         public void CombinedAccountsShareOneRowUntilSeparated()
         {
             using (var book = NewIncomeStatement())

@@ -81,7 +81,7 @@ namespace Interop.QBXMLRP2
             appName = null;
         }
 
-        private static string HostSetting(string key)
+        internal static string HostSetting(string key)
         {
             string ini = Environment.GetEnvironmentVariable("QBHOST_INI");
             if (string.IsNullOrEmpty(ini) || !File.Exists(ini))
