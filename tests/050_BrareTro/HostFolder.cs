@@ -43,7 +43,11 @@ namespace Tests.BrareTroTests
         public LocalServer(Func<HttpListenerRequest, string, Tuple<int, string>> handler)
         {
             this.handler = handler;
-            int port = new Random().Next(20000, 60000);
+            // a port the system hands out as free (two random picks in one clock tick were the same port)
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             Url = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Url);
             listener.Start();

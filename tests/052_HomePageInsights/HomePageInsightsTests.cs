@@ -89,7 +89,10 @@ namespace Tests.HomePageInsightsTests
         {
             File.AppendAllText(Path.Combine(dir, "host.ini"), "[ACE]\nCompanyType=Retail\n");
             var listener = new System.Net.HttpListener();
-            int port = new Random().Next(20000, 40000);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);   // a free port
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             try
