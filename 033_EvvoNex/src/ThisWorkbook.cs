@@ -33,6 +33,8 @@ namespace EvvoNex
                 Ribbon = new ExcelRibbonControl();
                 Ribbon.OnLoad();
                 Ribbon.Workbook = FsdWorkbook;
+                // the ribbon lets the workbook go when it is deactivated; it takes it again when the workbook is activated
+                ActivateEvent += () => Ribbon.Workbook = FsdWorkbook;
             }
             else
             {

@@ -60,6 +60,22 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void RibbonTakesTheWorkbookAgainWhenTheUserComesBackToIt()
+        {
+            using (var book = NewIncomeStatement())
+            {
+                var refresh = book.Workbook.Ribbon.RefreshCurrentStatementButton;
+                Assert.True(refresh.Enabled);
+                Excel.Workbook excelBook = book.Excel.ActiveWorkbook;
+                // the user turns to another workbook (Excel raises this one's Deactivate), then back to this one
+                ((Delegate)typeof(Excel.Workbook).GetField("Deactivate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(excelBook)).DynamicInvoke();
+                Assert.False(refresh.Enabled);
+                excelBook.Activate();
+                Assert.True(refresh.Enabled);
+            }
+        }
+
+        [Fact]
         public void RefreshWithTheCompanyFileGoneEndsWithTheHostsMessage()
         {
             using (var book = NewIncomeStatement())
