@@ -179,7 +179,7 @@ namespace Fsd.UI
             var list = new ListBox { Dock = DockStyle.Fill };
             if (Directory.Exists(statementFolder))
             {
-                list.Items.AddRange(Directory.GetFiles(statementFolder).Select(Path.GetFileName).Cast<object>().ToArray());
+                list.Items.AddRange(Directory.GetFiles(statementFolder).Select(Path.GetFileName).Where(statementBook.Documents.Contains).Cast<object>().ToArray());
             }
             Controls.Add(list);
         }
@@ -193,7 +193,7 @@ namespace Fsd.UI
             string folder = FilePath.CustomTemplateFolderLocation(shared);
             if (Directory.Exists(folder))
             {
-                list.Items.AddRange(Directory.GetFiles(folder).Select(Path.GetFileName).Cast<object>().ToArray());
+                list.Items.AddRange(Directory.GetFiles(folder).Where(f => f != FilePath.CustomTemplateXmlFile).Select(Path.GetFileName).Cast<object>().ToArray());
             }
             Controls.Add(list);
         }
@@ -237,7 +237,7 @@ namespace Fsd.UI
 
         public TemplateGroupNameDialog(string groupName, string templateName) : base("Save As Template")
         {
-            _name = AddField("Template group name", string.IsNullOrEmpty(groupName) ? templateName : groupName);
+            _name = AddField("Template group name", string.IsNullOrEmpty(templateName) ? groupName : templateName);
         }
 
         public string NameField { get { return _name.Text; } }

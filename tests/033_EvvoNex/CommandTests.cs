@@ -334,6 +334,32 @@ namespace Tests.EvvoNexPart
         }
 
         [Fact]
+        public void SaveAsTemplateOffersTheStatementsNameAndTheManageFormsListTheTemplatesAndDocuments()
+        {
+            using (var book = NewIncomeStatement())
+            {
+                string[] listed = null;
+                book.Answer = form =>
+                {
+                    if (!(form is TemplateGroupNameDialog || form is AddTemplateForm || form is ManageTemplatesForm || form is ManageDocumentsForm)) return false;
+                    if (form is AddTemplateForm) StatementWorkbook.Control<ComboBox>(form, "TemplateBox").SelectedItem = "Engagement.dot";
+                    listed = form.Controls.OfType<ListBox>().SelectMany(list => list.Items.Cast<string>()).ToArray();
+                    Ok(form);
+                    return true;
+                };
+                FsdButtonHandler.SaveAsTemplateClick();   // OK on the name offered
+                Assert.True(File.Exists(Path.Combine(FilePath.CustomTemplateFolderLocation(false), "Income Statement", "Income Statement Income Statement.qsm")));
+                FsdButtonHandler.ManageTemplates();
+                Assert.Equal(new[] { "Income Statement.xml" }, listed);
+
+                File.WriteAllText(Path.Combine(book.Folder, "Templates", "Engagement.dot"), "Engagement letter.");
+                FsdButtonHandler.AddSupportingDocumentsFromTemplate();
+                FsdButtonHandler.ManageDocuments();
+                Assert.Equal(new[] { "Engagement.dot" }, listed);   // not the statement's own workbook
+            }
+        }
+
+        [Fact]
         public void SupportingDocumentIsMergedAndPrintedToPdfWithTheStatement()
         {
             using (var book = NewIncomeStatement())
