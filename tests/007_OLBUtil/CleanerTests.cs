@@ -22,6 +22,8 @@ namespace Tests.OLBUtil
                 @"ifnot amazon \bmkt\b",
                 @"if coffee \bsq\b",
             });
+            // 006's test may have loaded the shared instance with its own file first: read this one again
+            typeof(Cleaner).GetField("m_bInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Cleaner.GetInstance, false);
             Cleaner.GetInstance.ReadPatternFiles(dir);
             return Cleaner.GetInstance;
         }
