@@ -22,13 +22,7 @@ namespace Fsd.Common.QBAccess
         public static void PerformQuickZoom(GeneralDetailReportType reportType, Filters filters, Collection<string> accountNames)
         {
             var rq = new XElement("GeneralDetailReportQueryRq", new XElement("GeneralDetailReportType", reportType.ToString()), new XElement("DisplayReport", "true"), Period(filters),
-                new XElement("ReportAccountFilter", accountNames.Select(a => new XElement("FullName", a))),
-                filters.JobNames != null && filters.JobNames.Count > 0 ? new XElement("ReportEntityFilter", filters.JobNames.Select(n => new XElement("FullName", n))) : null);
-            if (filters.ClassNames != null && filters.ClassNames.Count > 0)
-            {
-                rq.Add(ClassFilter(filters));
-            }
-            rq.Add(new XElement("ReportBasis", filters.Basis == Basis.Cash ? "Cash" : "Accrual"));
+                new XElement("ReportAccountFilter", accountNames.Select(a => new XElement("FullName", a))), EntityFilter(filters), ClassFilter(filters), ReportBasis(filters));
             Query(rq);
         }
     }

@@ -103,9 +103,20 @@ namespace Fsd.Common.QBAccess
         private static XElement GeneralSummary(string type, Filters filters)
         {
             XElement rq = new XElement("GeneralSummaryReportQueryRq", new XElement("GeneralSummaryReportType", type), Period(filters),
-                new XElement("ReportBasis", filters.Basis == Basis.Cash ? "Cash" : "Accrual"), ClassFilter(filters),
-                filters.JobNames != null && filters.JobNames.Count > 0 ? new XElement("ReportEntityFilter", filters.JobNames.Select(n => new XElement("FullName", n))) : null);
+                ReportBasis(filters), ClassFilter(filters), EntityFilter(filters));
             return Query(rq).Element("ReportRet");
+        }
+
+        private static XElement ReportBasis(Filters filters)
+        {
+            return new XElement("ReportBasis", filters.Basis == Basis.Cash ? "Cash" : "Accrual");
+        }
+
+        private static XElement EntityFilter(Filters filters)
+        {
+            return filters.JobNames != null && filters.JobNames.Count > 0
+                ? new XElement("ReportEntityFilter", filters.JobNames.Select(n => new XElement("FullName", n)))
+                : null;
         }
 
         private static XElement Period(Filters filters)
