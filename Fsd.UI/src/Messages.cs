@@ -80,40 +80,65 @@ namespace Fsd.UI
     {
         // The thread that makes and shows the form (its callers' progress thread).
         private readonly System.Threading.Thread _thread = System.Threading.Thread.CurrentThread;
+        // Ticks on the form's own loop while it is shown, to close it once it is asked to.
+        private readonly Timer _closeTimer = new Timer { Interval = 50 };
+        private volatile bool _closeSignalled;
 
         public LoadingForm(string text)
         {
-            Text = ProductInfo.ProductNameWithoutIntuit;
-            Controls.Add(new Label { Text = text, Dock = DockStyle.Fill });
-            Size = new Size(300, 100);
-        }
-
-        /// <summary>Shows the form until it is closed or its thread is aborted; its window goes either way (under Mono
-        /// no other thread can take it down).</summary>
-        public new DialogResult ShowDialog()
-        {
-            try
-            {
-                return base.ShowDialog();
-            }
+            // The callers abort this thread; the runtime defers an abort while a finally block runs, so it does not land
+            // in the window code.
+            try { }
             finally
             {
-                Dispose();
+                Text = ProductInfo.ProductNameWithoutIntuit;
+                Controls.Add(new Label { Text = text, Dock = DockStyle.Fill });
+                Size = new Size(300, 100);
+                _closeTimer.Tick += CloseTimer_Tick;
             }
         }
 
-        /// <summary>Closes the form from any thread: a thread that still pumps closes it; an aborted one is waited
-        /// for, having taken the form down as it ended.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            _closeTimer.Start();
+        }
+
+        private void CloseTimer_Tick(object sender, EventArgs e)
+        {
+            if (_closeSignalled || (_thread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+            {
+                _closeTimer.Stop();
+                Close();
+            }
+        }
+
+        /// <summary>Shows the form until it is closed, by <see cref="SignalClose"/> or its thread's abort; the abort is
+        /// deferred until then, and the window is taken down on its own thread (under Mono no other thread can).</summary>
+        public new DialogResult ShowDialog()
+        {
+            DialogResult result = DialogResult.None;
+            try { }
+            finally
+            {
+                try
+                {
+                    result = base.ShowDialog();
+                }
+                finally
+                {
+                    _closeTimer.Dispose();
+                    Dispose();
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Closes the form from any thread and waits until its thread has ended.</summary>
         public void SignalClose()
         {
-            if ((_thread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0 || !_thread.IsAlive)
-            {
-                _thread.Join();
-            }
-            else if (IsHandleCreated)
-            {
-                BeginInvoke(new MethodInvoker(Close));
-            }
+            _closeSignalled = true;
+            _thread.Join();
         }
     }
 

@@ -27,6 +27,8 @@ namespace Tests.EvvoNexPart
         public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
         /// <summary>The user's answer to a dialog of a command; true when it answered the form.</summary>
         public Func<System.Windows.Forms.Form, bool> Answer;
+        // Mono raises Idle on every thread's loop, the progress window's too; only this thread's forms are answered.
+        private readonly System.Threading.Thread _thread = System.Threading.Thread.CurrentThread;
 
         public StatementWorkbook(string preferences = "")
         {
@@ -64,6 +66,10 @@ namespace Tests.EvvoNexPart
 
         private void AnswerForms(object sender, EventArgs e)
         {
+            if (System.Threading.Thread.CurrentThread != _thread)
+            {
+                return;
+            }
             foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
             {
                 var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
