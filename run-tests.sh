@@ -3,6 +3,9 @@
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# no X input method: libX11's filter list is not safe while a progress window's thread filters events and the test's
+# thread makes a window (seen: SIGSEGV in XFilterEvent under XCreateIC); the tests type no text through one
+export MONO_WINFORMS_XIM_STYLE=disabled
 # this checkout's own folder for the logs and results (git-ignored), so runs in other checkouts keep theirs
 run=.test-run
 mkdir -p "$run"
