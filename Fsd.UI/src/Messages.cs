@@ -87,7 +87,7 @@ namespace Fsd.UI
         public LoadingForm(string text)
         {
             // The callers abort this thread; the runtime defers an abort while a finally block runs, so it does not land
-            // in the window code.
+            // in the window code (Mono still lets a rare one through where a native call returns).
             try { }
             finally
             {
