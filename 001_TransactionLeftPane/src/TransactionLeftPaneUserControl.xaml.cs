@@ -50,6 +50,7 @@ namespace TransactionLeftPane
         {
             // Raised before the fill so that any handler loading invoices synchronously has filled
             // AllInvoices before the list is built from it.
+            this.DataContext = TransactionLeftPaneViewModel.Instance;
             TransactionLeftPaneViewModel.Instance.RaiseLoadInvoiceData();
 
             // Queued on the dispatcher, so the fill runs after this Loaded handler returns instead
