@@ -34,6 +34,7 @@ namespace WebmailOAuthHelper.View
         /// </summary>
         private AuthorizationState m_AuthorizationState;
         private BackgroundWorker m_primaryBackgroundWorker;
+        private HttpListener m_listener;
         /// <summary>
         /// Set only by ShowAuthroizationCompleteMsg, so that its own Close is not treated as a user
         /// cancel in OnWindowClose.
@@ -90,6 +91,7 @@ namespace WebmailOAuthHelper.View
                 // HttpListener will be initialize to listen on loopback port
                 using (HttpListener listner = new HttpListener())
                 {
+                    m_listener = listner;
                     // The listener must be started before the browser opens so that the redirect
                     // cannot arrive before anything is listening. HttpListener requires the prefix
                     // to end with '/'.
@@ -137,7 +139,7 @@ namespace WebmailOAuthHelper.View
                             // finishes.
                             response.Close();
                             listner.Close();
-                        });
+                        }).Wait();
 
                     // The browser page is sent before the token exchange, so the user sees it even
                     // if the exchange later fails.
@@ -187,6 +189,12 @@ namespace WebmailOAuthHelper.View
             }
             catch (Exception exception)
             {
+                // A listener closed by the user's cancel keeps the cancelled state.
+                if (this.WebmailAuthorizationState == AuthorizationState.UserCancelledAuthorizationWindow)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 // Any other failure, including listener start or browser launch, also ends as
                 // AuthorizationFailed.
                 WebmailAuthorizationState = AuthorizationState.AuthorizationFailed;
@@ -328,6 +336,11 @@ namespace WebmailOAuthHelper.View
             if (m_primaryBackgroundWorker.IsBusy)
             {
                 m_primaryBackgroundWorker.CancelAsync();
+                // Closing the listener ends the wait for the redirect.
+                if (m_listener != null)
+                {
+                    m_listener.Close();
+                }
             }
         }
 
