@@ -71,7 +71,7 @@ namespace HBServiceEngine
             {
                 e.Handled = true;
             }
-            else if (Char.IsNumber(Convert.ToChar(e.Text)))
+            else if (e.Text.Length == 1 && Char.IsNumber(e.Text[0]))
             {
                 e.Handled = false;
             }
@@ -90,7 +90,7 @@ namespace HBServiceEngine
             {
                 e.Handled = true;
             }
-            else if (Char.IsNumber(Convert.ToChar(e.Text)))
+            else if (e.Text.Length == 1 && Char.IsNumber(e.Text[0]))
             {
                 e.Handled = false;
             }
