@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -34,7 +35,7 @@ namespace HBServiceEngine
             
             // Only digits reach the card number box. Unlike the bank account fields, there is no
             // length cap here.
-            if (Char.IsNumber(Convert.ToChar(e.Text)))
+            if (e.Text.Length > 0 && e.Text.All(Char.IsNumber))
             {
                 e.Handled = false;
             }
