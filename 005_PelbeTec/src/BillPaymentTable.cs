@@ -39,7 +39,7 @@ namespace PelbeTec
         /// </summary>
         private bool m_bProcessing;
         /// <summary>
-        /// Set by any change to the row collection and cleared only by LoadData. While set,
+        /// Set by any change to the row collection and cleared by LoadData and after a sort. While set,
         /// CellEndEdit validation is skipped.
         /// </summary>
         private bool m_baseSortProcessing;
@@ -871,7 +871,7 @@ namespace PelbeTec
 
         private void DataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == m_SelectBillColumnIndex)
+            if (e.ColumnIndex == m_SelectBillColumnIndex && e.RowIndex >= 0)
             {
                 // Hack to make the check mark show up right away;  the switch back to the same column
                 // sets the checked state to be shown in the grid.
@@ -944,6 +944,7 @@ namespace PelbeTec
 
         private void m_DataGridView_Sorted(object sender, EventArgs e)
         {
+            m_baseSortProcessing = false;
             UpdateRowsState();
         }
 
@@ -1169,9 +1170,12 @@ namespace PelbeTec
             {
                 case Keys.Left:
                     {
-                        // Assumes the grid has a current cell when an arrow key arrives.
+                        // Listeners are told only when the grid has a current cell.
                         DataGridViewCell curCell = m_DataGridView.CurrentCell;
-                        OnBillPaymentGridArrowKeyDown(false, curCell.RowIndex, curCell.ColumnIndex);
+                        if (null != curCell)
+                        {
+                            OnBillPaymentGridArrowKeyDown(false, curCell.RowIndex, curCell.ColumnIndex);
+                        }
                         // Marked handled so the grid doesn't move the cell itself; listeners
                         // decide where focus goes.
                         e.Handled = true;
@@ -1181,7 +1185,10 @@ namespace PelbeTec
                 case Keys.Right:
                     {
                         DataGridViewCell curCell = m_DataGridView.CurrentCell;
-                        OnBillPaymentGridArrowKeyDown(true, curCell.RowIndex, curCell.ColumnIndex);
+                        if (null != curCell)
+                        {
+                            OnBillPaymentGridArrowKeyDown(true, curCell.RowIndex, curCell.ColumnIndex);
+                        }
                         e.Handled = true;
                     }
                     break;

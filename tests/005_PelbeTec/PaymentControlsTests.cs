@@ -44,6 +44,22 @@ namespace Tests.PelbeTecTests
         }
 
         [Fact]
+        public void BillPaymentArrowKeyBeforeAnyBillIsLoadedIsHandled()
+        {
+            BillPaymentTable bills = new BillPaymentTable();
+            using (Form form = HostData.Host(bills))
+            {
+                int nMoves = 0;
+                bills.BillPaymentGridArrowKeyDown += (bForward, nRow, nCol) => nMoves++;
+                bills.m_DataGridView.Focus();
+                KeyEventArgs left = new KeyEventArgs(Keys.Left);
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(bills.m_DataGridView, new object[] { left });
+                Assert.Equal(0, nMoves);
+            }
+        }
+
+        [Fact]
         public void CCPaymentFieldsAccountsAndClipboardNotifications()
         {
             CCPaymentTransaction cc = new CCPaymentTransaction();
