@@ -407,6 +407,7 @@ namespace PelbeTec
             this.m_TextBoxNumber.TextUnSelected +=new TextUnSelectedHandler(OnTextUnSelected);
             this.m_TextBoxNumber.PastableComponentEnter +=new PastableComponentEnterHandler(OnPastableComponentEnter);
             this.m_TextBoxNumber.TextSelected +=new TextSelectedHandler(OnTextSelected);
+            this.m_TextBoxNumber.TextChanged += new EventHandler(NumberTextBox_TextChanged);
 
             // 
             // Amountlabel
@@ -443,6 +444,7 @@ namespace PelbeTec
             this.m_TextBoxMemo.TextUnSelected +=new TextUnSelectedHandler(OnTextUnSelected);
             this.m_TextBoxMemo.PastableComponentEnter +=new PastableComponentEnterHandler(OnPastableComponentEnter);
             this.m_TextBoxMemo.TextSelected +=new TextSelectedHandler(OnTextSelected);
+            this.m_TextBoxMemo.TextChanged += new EventHandler(MemoTextBox_TextChanged);
 
             // 
             // AccountLabel
