@@ -1131,7 +1131,7 @@ namespace PelbeTec
         {
             GetAccountName();
 
-            ComboBoxQBCell cell = (ComboBoxQBCell)m_DataGridViewExpenses.Rows[0].Cells[Resource.StrAccountGridComboBox];
+            ComboBoxQBCell cell = (m_DataGridViewExpenses.Rows.Count > 0) ? (ComboBoxQBCell)m_DataGridViewExpenses.Rows[0].Cells[Resource.StrAccountGridComboBox] : null;
             
 
             if (cell != null)
@@ -1257,7 +1257,6 @@ namespace PelbeTec
                 ShowDetails();
                 MoveObjectsDown();
             }
-            FillAmountInSplit();
 
             // Get the number of rows in the list
             int nrows = m_DataGridViewExpenses.Rows.Count;
@@ -1312,6 +1311,8 @@ namespace PelbeTec
                     }
                 }
             }
+
+            FillAmountInSplit();
 
             m_bIsDetailsGridViewSet = true;
             this.labelTotalExpense.Visible = true;
