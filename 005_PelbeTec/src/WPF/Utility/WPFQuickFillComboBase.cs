@@ -209,6 +209,11 @@ namespace PelbeTec.WPF.Utility
         }
         private void DoMoveCursorToPosition(int nStartSelection, int nSelectionLength)
         {
+            TextBox editableText = this.GetTemplateChild("PART_EditableTextBox") as TextBox;
+            if (editableText != null)
+            {
+                editableText.Select(nStartSelection, nSelectionLength);
+            }
         }
 
         /// <summary>
@@ -810,13 +815,14 @@ namespace PelbeTec.WPF.Utility
             return (string.Empty);
         }
         /// <summary>
-        /// Rebuilds a DataTable from the DataRowView items of ItemsSource, using DataRowView's
-        /// public properties as the columns, so a row filter can run over the current list. Null
+        /// Rebuilds a DataTable from the DataRowView items of ItemsSource, using the rows' column
+        /// properties as the columns, so a row filter can run over the current list. Null
         /// property values become DBNull.
         /// </summary>
         public System.Data.DataTable ConvertToDataTable(System.Collections.IList data)
         {
-            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(typeof(DataRowView));
+            ITypedList typedList = data as ITypedList;
+            PropertyDescriptorCollection properties = typedList != null ? typedList.GetItemProperties(null) : (data.Count > 0 ? TypeDescriptor.GetProperties(data[0]) : TypeDescriptor.GetProperties(typeof(DataRowView)));
             DataTable table = new DataTable();
             foreach (PropertyDescriptor prop in properties)
             {
@@ -947,6 +953,7 @@ namespace PelbeTec.WPF.Utility
                             int nStart = strTxt.Length + m_nHighlightPositionAdjustment;
                             int nEnd = strTxt.Length;
                             bNeedToDisplay = true;
+                            DoMoveCursorToPosition(nSelection, nSelectionLength);
                         }
                     }
                     else
@@ -967,6 +974,7 @@ namespace PelbeTec.WPF.Utility
                             this.SelectedItem = Text;
                             QuickFillUpdateDropDownState();
                             bNeedToDisplay = true;
+                            DoMoveCursorToPosition(strTxt.Length, Text.Length - strTxt.Length);
                         }
                     }
                     else
@@ -1005,6 +1013,7 @@ namespace PelbeTec.WPF.Utility
                             }
                             QuickFillUpdateDropDownState();
                             bNeedToDisplay = true;
+                            DoMoveCursorToPosition(m_nSelectionStart, m_nSelectionLength);
                         }
                         else
                         {
