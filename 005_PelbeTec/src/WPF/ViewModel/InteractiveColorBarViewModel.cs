@@ -2,6 +2,7 @@ namespace PelbeTec.WPF.ViewModel
 {
     using System;
     using System.ComponentModel;
+    using System.Globalization;
     using System.Windows.Input;
     using ManagedCommon.Commands;
     using Resources;
@@ -292,20 +293,20 @@ namespace PelbeTec.WPF.ViewModel
             // separator "10".
             this.WidthRuleAppld = ((this.TxnCntRuleAppld > 0) && (percentageRuleAppld < BarMinimumPart)) ?
                 MinWidth3 :
-                percentageRuleAppld.ToString() + "*";
+                percentageRuleAppld.ToString(CultureInfo.InvariantCulture) + "*";
             // A zero count never takes the minimum width: its share is 0, so it gets "0*".
             this.WidthUnmatched = ((this.TxnCntUnmatched > 0) && (percentageUnmatched < BarMinimumPart)) ?
                 MinWidth :
-                percentageUnmatched.ToString() + "*";
+                percentageUnmatched.ToString(CultureInfo.InvariantCulture) + "*";
             this.WidthUnmatchedAndRuleAppld = ((txnsCntToReview > 0) && (percentageTotalToBeReviewed < BarMinimumPartTotal)) ?
                 ToReviewWidth :
-                percentageTotalToBeReviewed.ToString() + "*";
+                percentageTotalToBeReviewed.ToString(CultureInfo.InvariantCulture) + "*";
             this.WidthAutoMatchd = ((this.TxnCntAutoMatchd > 0) && (percentageAutoMatchd < BarMinimumPart)) ?
                 MinWidth :
-                percentageAutoMatchd.ToString() + "*";
+                percentageAutoMatchd.ToString(CultureInfo.InvariantCulture) + "*";
             this.WidthManAdded = ((this.TxnCntManAdded > 0) && (percentageManAdded < BarMinimumPart)) ?
                 MinWidth :
-                percentageManAdded.ToString() + "*";
+                percentageManAdded.ToString(CultureInfo.InvariantCulture) + "*";
 
             // The visibility flags are recomputed from the counts on every update, overwriting any
             // value set through their public setters.
