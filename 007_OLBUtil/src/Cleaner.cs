@@ -255,7 +255,7 @@ namespace OLB_Util
 			}
 			catch( Exception ex)
 			{
-				ex.ToString();
+				System.Diagnostics.Trace.TraceError( ex.ToString());
 				m_bInitialized= false;
 			}
 		}
