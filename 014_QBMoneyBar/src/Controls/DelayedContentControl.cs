@@ -230,7 +230,7 @@ namespace QBMoneyBar.Controls
             }
             else
             {
-                if (_cc!=null)
+                if (_cc!=null && IsInView)
                 {
                     _cc.Visibility = Visibility.Visible;
                 }
@@ -385,7 +385,7 @@ namespace QBMoneyBar.Controls
                 newContent.ContentTemplate = ContentTemplate;
 
                 // When this control has no render size yet, the content is measured with an infinite size instead
-                if (!(RenderSize.Height == 0) || !(RenderSize.Width == 0))
+                if (!(RenderSize.Height == 0) && !(RenderSize.Width == 0))
                 {
                     // Calculate the DesiredSize and the RenderSize of the container, in order to participate in the layout like a native control.
                     newContent.Measure(RenderSize);
