@@ -85,10 +85,11 @@ namespace QBMoneyBar.DataAccess
                         // Only the first row and only columns 0 and 1 are read, so the query must
                         // select at least two columns or the index 1 read throws.
                         var dataReader = command.ExecuteReader(CommandBehavior.SingleResult);
-                        dataReader.Read();
-
-                        ret[0] = dataReader[0];
-                        ret[1] = dataReader[1];
+                        if (dataReader.Read())
+                        {
+                            ret[0] = dataReader[0];
+                            ret[1] = dataReader[1];
+                        }
                     }
                 }
                 else
