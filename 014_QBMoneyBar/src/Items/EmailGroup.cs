@@ -322,11 +322,14 @@ namespace QBMoneyBar.Items
             {
                 // Uses a culture-aware string order, not a numeric one. For example, "10" sorts
                 // before "9".
-                if (string.Compare(transactionNumber, MinDocNumber, false, CultureInfo.CurrentCulture) < 0)
+                if (string.IsNullOrEmpty(MinDocNumber) ||
+                    string.Compare(transactionNumber, MinDocNumber, false, CultureInfo.CurrentCulture) < 0)
                 {
                     MinDocNumber = transactionNumber;
-                    // The early returns mean one call updates at most one bound. A value below the
-                    // current min never updates the max.
+                    if (string.IsNullOrEmpty(MaxDocNumber))
+                        MaxDocNumber = transactionNumber;
+                    // Apart from the first value, which sets both bounds, the early returns mean one
+                    // call updates at most one bound. A value below the current min never updates the max.
                     return;
                 }
                 if (string.Compare(MaxDocNumber, transactionNumber, false, CultureInfo.CurrentCulture) < 0)
@@ -339,10 +342,12 @@ namespace QBMoneyBar.Items
 
         public void UpdateMinMaxCreateDate(DateTime createDate)
         {
-            // The min is updated only when the new date is not the new max. Since the min starts
-            // at MinValue, it stays MinValue unless an earlier date arrives.
+            // The first date sets the min; after that the min is updated only when the new date is
+            // not the new max.
             MaxCreateDateAsDate = (new DateTime[] { createDate, MaxCreateDateAsDate }).Max();
-            if (MaxCreateDateAsDate != createDate)
+            if (MinCreateDateAsDate == System.DateTime.MinValue)
+                MinCreateDateAsDate = createDate;
+            else if (MaxCreateDateAsDate != createDate)
                 MinCreateDateAsDate = (new DateTime[] { createDate, MinCreateDateAsDate }).Min();
         }
 
@@ -416,7 +421,11 @@ namespace QBMoneyBar.Items
                         customer = allCustomers.Where((c) => c.RecNum == parentId).FirstOrDefault();
                         parentId = customer.ParentId;
                     }
-                    if (parentId == 0)
+                    if (parentId == 0 &&
+                        string.IsNullOrEmpty(customer.CustomerSalutation) &&
+                        string.IsNullOrEmpty(customer.CustomerFirstName) &&
+                        string.IsNullOrEmpty(customer.CustomerMiName) &&
+                        string.IsNullOrEmpty(customer.CustomerLastName))
                     { // reached the top-level customer
                         return customer.CustomerName;
                     }
