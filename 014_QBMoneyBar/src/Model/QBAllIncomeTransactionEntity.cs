@@ -289,7 +289,7 @@ namespace QBMoneyBar.Model
         {
             get
             {
-                return DateTimeConverterUtil.Convert(_DueDate.Value);
+                return _DueDate.HasValue ? DateTimeConverterUtil.Convert(_DueDate.Value) : String.Empty;
             }
             set
             {
