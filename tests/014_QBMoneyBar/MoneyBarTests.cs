@@ -82,12 +82,12 @@ namespace Tests.QBMoneyBarTests
                    "</AllTxnList></MoneyBar>";
         }
 
-        private static string Customer(int recNum, string name, string email)
+        private static string Customer(int recNum, string name, string email, int parentId = 0, int subLevel = 0)
         {
             return "<AllCustomerName><QBCustomerName>" + name + "</QBCustomerName><QBCustomerFullName>" + name + "</QBCustomerFullName>" +
                    "<QBCustomerSalutation></QBCustomerSalutation><QBCustomerFirstName></QBCustomerFirstName><QBCustomerMiName></QBCustomerMiName>" +
                    "<QBCustomerLastName>" + name + "</QBCustomerLastName><EmailId>" + email + "</EmailId><RecNum>" + recNum + "</RecNum>" +
-                   "<ParentID>0</ParentID><SubLevel>0</SubLevel><PhoneNumber></PhoneNumber></AllCustomerName>";
+                   "<ParentID>" + parentId + "</ParentID><SubLevel>" + subLevel + "</SubLevel><PhoneNumber></PhoneNumber></AllCustomerName>";
         }
 
         /// <summary>Plays the host: answers a load request with the transactions, nothing more to load.</summary>
@@ -192,6 +192,19 @@ namespace Tests.QBMoneyBarTests
             QBMoneyBarViewModal.Instance.AddUpdateDeleteCustomerXml = "<Customers><AllCustomerData>" + Customer(6, "Baker", "b@example.com") + "</AllCustomerData></Customers>";
             QBMoneyBarViewModal.Instance.AddUpdateDeleteCustomerName((int)QBMoneyBarViewModal.CustomerOperation.Delete);
             Assert.Equal(new[] { "All", "Adams" }, QBMoneyBarDataRepository.Instance.QBAllCustomerNameEntityList.Select(c => c.CustomerFullName));
+        }
+
+        [Fact]
+        public void CustomerList_KeepsTheJobsOfAMovedSubCustomer()
+        {
+            QBMoneyBarViewModal.Instance.AllCustomerNameXML = "<Customers><AllCustomerData>" + Customer(5, "Adams", "a@example.com") +
+                Customer(7, "Shop", "s@example.com", 5, 1) + Customer(8, "Roof", "r@example.com", 7, 2) +
+                Customer(6, "Baker", "b@example.com") + "</AllCustomerData></Customers>";
+
+            QBMoneyBarViewModal.Instance.AddUpdateDeleteCustomerXml = "<Customers><AllCustomerData>" + Customer(7, "Shop", "s@example.com", 6, 1) + "</AllCustomerData></Customers>";
+            QBMoneyBarViewModal.Instance.AddUpdateDeleteCustomerName((int)QBMoneyBarViewModal.CustomerOperation.Update);
+
+            Assert.Equal(new[] { "All", "Adams", "Baker", "Shop", "Roof" }, QBMoneyBarDataRepository.Instance.QBAllCustomerNameEntityList.Select(c => c.CustomerName));
         }
 
         [Fact]

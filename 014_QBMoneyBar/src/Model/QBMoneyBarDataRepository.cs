@@ -583,6 +583,8 @@ namespace QBMoneyBar.Model
                 QBAllCustomerNameEntity datas = this._qBAllCustomerNameEntityList[index];
                 datas.Sublevel = data.Sublevel + 1;
                 _qBAllCustomerNameEntityList.RemoveAt(index);
+                if (index < indexRecNum)
+                    indexRecNum--;
                 _qBAllCustomerNameEntityList.Insert(indexRecNum + 1, datas);
                 RefreshCusotmerjob(datas, indexRecNum + 1);
             }
@@ -2247,16 +2249,9 @@ namespace QBMoneyBar.Model
                     }
                     else
                     {
-                        if (Quater >= 11)
+                        if (Quater > DateTime.Today.Month)
                         {
-                            if (DateTime.Today.Month <= 3)
-                            {
-                                _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, Quater, 1);
-                            }
-                            else
-                            {
-                                _Fromdate = new DateTime(DateTime.Today.Year, Quater, 1);
-                            }
+                            _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, Quater, 1);
                         }
                         else
                         {
@@ -2287,16 +2282,9 @@ namespace QBMoneyBar.Model
                     }
                     else
                     {
-                        if (Quater >= 11)
+                        if (Quater > DateTime.Today.Month)
                         {
-                            if (DateTime.Today.Month <= 3)
-                            {
-                                _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, Quater, 1);
-                            }
-                            else
-                            {
-                                _Fromdate = new DateTime(DateTime.Today.Year, Quater, 1);
-                            }
+                            _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, Quater, 1);
                         }
                         else
                         {
@@ -2332,10 +2320,10 @@ namespace QBMoneyBar.Model
                         FiscalQuater = ((12 + DateTime.Today.Month - FiscalMonth) / 3) + 1;
                     }
                     int localQuater;
-                    // After the fourth fiscal quarter comes quarter 1 again. A starting month of
-                    // 13..15 falls in next calendar year. Example: with fiscal month 1 in
-                    // November, quarter 4 wraps to quarter 1, Quater = 1, and the result is
-                    // January of this year.
+                    // After the fourth fiscal quarter comes quarter 1 again. A starting month not
+                    // after the current month falls in next calendar year. Example: with fiscal
+                    // month 1 in November, quarter 4 wraps to quarter 1, Quater = 1, and the
+                    // result is January of next year.
                     if (FiscalQuater == 4)
                     {
                         localQuater = 1;
@@ -2346,7 +2334,7 @@ namespace QBMoneyBar.Model
                     }
 
                     Quater = FiscalMonth + (3 * (localQuater - 1));
-                    if (Quater > 12 && Quater <= 15)
+                    if (Quater > 12 && Quater - 12 <= DateTime.Today.Month)
                     {
                         _Fromdate = new DateTime(DateTime.Today.AddYears(1).Year, Quater - 12, 1);
                     }
@@ -2356,7 +2344,7 @@ namespace QBMoneyBar.Model
                     }
                     else
                     {
-                        _Fromdate = new DateTime(DateTime.Today.Year, Quater, 1);
+                        _Fromdate = new DateTime(Quater > DateTime.Today.Month ? DateTime.Today.Year : DateTime.Today.AddYears(1).Year, Quater, 1);
                     }
 
                     break;
