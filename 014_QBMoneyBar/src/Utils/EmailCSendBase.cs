@@ -69,20 +69,25 @@ namespace QBMoneyBar.Utils
 
                 // Send runs synchronously between disabling and re-enabling, so the window stays
                 // locked only while this call blocks.
-                Send();
-
-                // Enable Close once more after the send has been completed.
-                QBMoneyBarEmailCViewModelWrapper.Instance.ViewModel.ConsolidatedEmailWindow.IsEnabled = true;
-                // Each Process call attaches exactly one handler, so removing it here keeps
-                // handlers from piling up over repeated sends.
-                QBMoneyBarEmailCViewModelWrapper.Instance.ViewModel.ConsolidatedEmailWindow.Closing -= Window_Closing;
-
-                if (hMenu != IntPtr.Zero)
+                try
                 {
-                    EnableMenuItem(hMenu, SC_CLOSE, MF_ENABLED);
+                    Send();
                 }
+                finally
+                {
+                    // Enable Close once more after the send has been completed.
+                    QBMoneyBarEmailCViewModelWrapper.Instance.ViewModel.ConsolidatedEmailWindow.IsEnabled = true;
+                    // Each Process call attaches exactly one handler, so removing it here keeps
+                    // handlers from piling up over repeated sends.
+                    QBMoneyBarEmailCViewModelWrapper.Instance.ViewModel.ConsolidatedEmailWindow.Closing -= Window_Closing;
 
-                DrawMenuBar(hwndSource.Handle);
+                    if (hMenu != IntPtr.Zero)
+                    {
+                        EnableMenuItem(hMenu, SC_CLOSE, MF_ENABLED);
+                    }
+
+                    DrawMenuBar(hwndSource.Handle);
+                }
             }
         }
 
