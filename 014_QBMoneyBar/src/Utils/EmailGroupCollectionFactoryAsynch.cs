@@ -81,7 +81,7 @@ namespace QBMoneyBar.Utils
         {
             var resetEvents = ResetEvents.ToArray();
             
-            foreach (var bgWorker in BackgroundWorkerPool)
+            foreach (var bgWorker in BackgroundWorkerPool.ToArray())
             {
                 bgWorker.StopWork();
             }
