@@ -208,6 +208,28 @@ namespace Tests.QBMoneyBarTests
         }
 
         [Fact]
+        public void HiddenPanels_InvoicesFilterInvoices()
+        {
+            LoadTransactions();
+            QBMoneyBarViewModal viewModel = QBMoneyBarViewModal.Instance;
+            try
+            {
+                viewModel.HideEstimateTxn();
+                viewModel.HideSalesOrderTxn();
+                viewModel.IndexForSelectedType = 1;                      // Invoices: no Estimates or Sales Orders entry is listed
+                viewModel.ChangeSelectedType();
+                viewModel.ChangeTxnStatus();
+
+                Assert.Equal(new[] { 11 }, QBMoneyBarDataRepository.Instance.QBAllIncomeTransactionEntityCollectionCacheList.Select(t => t.TransId));
+            }
+            finally
+            {
+                viewModel.ShowEstimateTxn();
+                viewModel.ShowSalesOrderTxn();
+            }
+        }
+
+        [Fact]
         public void BatchAndRowCommands_ReachTheHost()
         {
             LoadTransactions();

@@ -944,10 +944,11 @@ namespace QBMoneyBar.ViewModel
                 {
                     ConvertTimeAndExpenseToInvoiceCommand(true);
                 }
-                // This runs after every choice, including unknown text, and dereferences
-                // selectedItem with no null check. A choice made with no row selected throws here,
-                // even though each command above checks for null itself.
-                selectedItem.NotifyActionItemsOnSelectionChanged();
+                // This runs after every choice, including unknown text, when a row is selected.
+                if (selectedItem != null)
+                {
+                    selectedItem.NotifyActionItemsOnSelectionChanged();
+                }
             }
         }
 
@@ -1874,13 +1875,15 @@ namespace QBMoneyBar.ViewModel
         public void ChangeTxnStatus()
         {
             // SelectedIndex is a position in the status list that SetStatus built. Here the type
-            // positions are offset by IsEstEnabled and IsSOEnabled alone; the collapsed flags are
-            // not read.
+            // positions are offset by each feature that is on and whose panel is not collapsed,
+            // as in SetType.
+            bool isSO = IsSOEnabled && !isSOPanelCollopsed;
+            bool isEst = IsEstEnabled && !isEstPanelCollopsed;
             if (SelectedIndex == 0) // All
             {
                 if ((QBMoneyBarDataRepository.Instance.CurrentView == MoneyBarView.MoneyBar_AllTransaction))
                 {
-                    if (IsEstEnabled && IsSOEnabled)
+                    if (isEst && isSO)
                     {
                         if (IndexForSelectedType == 0)
                         {
@@ -1919,7 +1922,7 @@ namespace QBMoneyBar.ViewModel
                             QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_ALL_SALESRECEIPT;
                         }
                     }
-                    else if (IsEstEnabled || IsSOEnabled)
+                    else if (isEst || isSO)
                     {
                         if (IndexForSelectedType == 0)
                         {
@@ -1927,11 +1930,11 @@ namespace QBMoneyBar.ViewModel
                         }
                         else if (IndexForSelectedType == 1)
                         {
-                            if (IsEstEnabled)
+                            if (isEst)
                             {
                                 QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_ALL_ESTIMATE;
                             }
-                            else if (IsSOEnabled)
+                            else if (isSO)
                             {
                                 QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_SALES_ORDER;
                             }
@@ -2020,10 +2023,10 @@ namespace QBMoneyBar.ViewModel
                     {
                         QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_ALL_OPENTXN;
                     }
-                    // With both features on, the overdue-capable types start at position 3; with
-                    // one on they start at 2, and with none at 1. A position that matches no
+                    // With both panels shown, the overdue-capable types start at position 3; with
+                    // one shown they start at 2, and with none at 1. A position that matches no
                     // branch leaves filterValue unchanged.
-                    if (IsEstEnabled && IsSOEnabled)
+                    if (isEst && isSO)
                     {
                         if (IndexForSelectedType == 3)
                         {
@@ -2038,7 +2041,7 @@ namespace QBMoneyBar.ViewModel
                             QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_OVERDUE_CREDITMEMO;
                         }
                     }
-                    else if (IsEstEnabled || IsSOEnabled)
+                    else if (isEst || isSO)
                     {
                         if (IndexForSelectedType == 2)
                         {
@@ -2074,7 +2077,7 @@ namespace QBMoneyBar.ViewModel
             {
                 if (QBMoneyBarDataRepository.Instance.CurrentView == MoneyBarView.MoneyBar_AllTransaction)
                 {
-                    if (IsEstEnabled && IsSOEnabled)
+                    if (isEst && isSO)
                     {
                         if (IndexForSelectedType == 0)
                         {
@@ -2093,7 +2096,7 @@ namespace QBMoneyBar.ViewModel
                             QBMoneyBarDataRepository.Instance.filterValue = FilterCriteria.FILTER_BY_OVERDUE_CREDITMEMO;
                         }
                     }
-                    else if (IsEstEnabled || IsSOEnabled)
+                    else if (isEst || isSO)
                     {
                         if (IndexForSelectedType == 0)
                         {
