@@ -16,7 +16,7 @@ namespace Intuit.CynoRen.SyncManagerProxy.AuthManagement
         /// Native method to create new credentials within QB
         /// </summary>
         /// <returns></returns>
-        [DllImport("Prefs.dll", EntryPoint = "?PrefUserAddSMUser@@YAGPAUSMNewUserInfoTag@@@Z")]
+        [DllImport("Prefs.dll", EntryPoint = "?PrefUserAddSMUser@@YAGPAUSMNewUserInfoTag@@@Z", CallingConvention = CallingConvention.Cdecl)]
         private static extern UInt16 PrefUserAddSMUser(ref QBCredentialsInterop credentials);
 
         /// <summary>
