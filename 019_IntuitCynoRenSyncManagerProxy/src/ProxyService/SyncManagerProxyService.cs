@@ -86,6 +86,8 @@ namespace Intuit.CynoRen.SyncManagerProxy.ProxyService
                     return;
                 }
                 this.stopProxyEvent.Reset();
+                // Set here, under the lock, so a second Start sees it before the thread runs.
+                this.proxyServiceThreadRunning.Set();
                 // Background thread, so a running host never keeps the process alive on exit.
                 Thread proxyServiceThread = new Thread(this.RunProxyService) { IsBackground = true };
                 proxyServiceThread.Start();
@@ -136,12 +138,6 @@ namespace Intuit.CynoRen.SyncManagerProxy.ProxyService
         /// </summary>
         private void RunProxyService()
         {
-            // a guard against another area creating the proxy
-            if (this.proxyServiceThreadRunning.WaitOne(0))
-            {
-                return;
-            }
-
             try
             {
                 this.proxyServiceThreadRunning.Set();
