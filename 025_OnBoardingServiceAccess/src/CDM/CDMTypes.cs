@@ -487,6 +487,7 @@ namespace OnBoardingServiceAccess.CDM
         /// The member is named "name" in lower case. DataMember without a Name uses the property
         /// name as the element name, so changing its case changes the wire contract.
         /// </summary>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
         [DataMember()]
         public string name {
             get {
