@@ -132,4 +132,19 @@ namespace Tests.OnBoardingServiceAccess
             Assert.Equal(OnBoardingServiceEnvironment.OnBoardingServiceBaseDefault + "/v1/orders", EnvConfig.Current[SyncService.CreateOrder].ToString());
         }
     }
+
+    public class CdmSerializationTests
+    {
+        [Fact]
+        public void MerchantParameter_WritesTheIdSetAfterThePageMembers()
+        {
+            var parameter = new global::OnBoardingServiceAccess.CDM.MerchantParameter { StartPageNumber = "1", ObjectIdSet = new List<string> { "7" } };
+            var writer = new StringWriter();
+            new System.Xml.Serialization.XmlSerializer(parameter.GetType()).Serialize(writer, parameter);
+
+            var root = System.Xml.Linq.XElement.Parse(writer.ToString());
+            Assert.Equal(new[] { "StartPageNumber", "ObjectIdSet" }, root.Elements().Select(e => e.Name.LocalName));
+            Assert.Equal("7", root.Element("ObjectIdSet").Element("Id").Value);
+        }
+    }
 }

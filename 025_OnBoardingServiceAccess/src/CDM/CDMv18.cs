@@ -726,9 +726,9 @@ namespace OnBoardingServiceAccess.CDM {
         /// <summary>
         /// In XML the list is written as a wrapper element holding one Id element per entry.
         /// Because IsNullable=false, null entries are skipped rather than written as nil elements.
-        /// Order=6 fixes the wrapper's position under XmlSerializer.
+        /// Declaration order fixes the wrapper's position under XmlSerializer.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayAttribute(Order=6)]
+        [System.Xml.Serialization.XmlArrayAttribute()]
         [System.Xml.Serialization.XmlArrayItemAttribute("Id", IsNullable=false)]
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Collections.Generic.List<string> ObjectIdSet {
@@ -1357,10 +1357,10 @@ namespace OnBoardingServiceAccess.CDM {
         }
         
         /// <summary>
-        /// The wrapper here sits at Order=7, one place later than in GlobalParameter, because the
+        /// The wrapper here sits one place later than in GlobalParameter, because the
         /// CDMVersion member comes first.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayAttribute(Order=7)]
+        [System.Xml.Serialization.XmlArrayAttribute()]
         [System.Xml.Serialization.XmlArrayItemAttribute("Id", IsNullable=false)]
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Collections.Generic.List<string> ObjectIdSet {
