@@ -20,6 +20,7 @@ namespace OnBoardingServiceAccess.CDM
         
         private string valueField;
         
+        [System.Xml.Serialization.XmlAttributeAttribute()]
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string name
         {
@@ -33,6 +34,7 @@ namespace OnBoardingServiceAccess.CDM
             }
         }
         
+        [System.Xml.Serialization.XmlAttributeAttribute()]
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string type
         {
