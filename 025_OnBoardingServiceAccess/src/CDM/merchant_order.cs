@@ -658,6 +658,7 @@ namespace OnBoardingServiceAccess.CDM {
         /// elements. Reading gathers every such element back into this list.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("BusinessOwner")]
+        [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Collections.Generic.List<BusinessOwner> BusinessOwner {
             get {
                 return this.businessOwnerField;
