@@ -231,6 +231,10 @@ namespace OnBoardingServiceAccess.Utils
                         }
 
                         this.Environments.Remove(existEnv);
+                        if (this.SelectedEnvironment == existEnv)
+                        {
+                            this.SelectedEnvironment = env;
+                        }
                     }
 
                     this.Environments.Add(env);
@@ -251,6 +255,12 @@ namespace OnBoardingServiceAccess.Utils
             // Callers check Find first, so this is non-null. The stored name keeps the caller's
             // casing while the environment keeps its own.
             this.SelectedEnvironment = this.Environments.Find(this.SelectedEnvironmentName);
+
+            EventHandler handler = this.SelectedEnvironmentChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
