@@ -157,5 +157,12 @@ namespace Tests.ScheduledReportsTests
             Assert.Equal(task.ReportTasks.Select(r => r.Id), backTask.ReportTasks.Select(r => r.Id));
             Assert.Equal(2, Assert.IsType<WeeklySchedule>(schedules.Single(s => s.ID == weekly.ID)).WeekRecurrence);
         }
+
+        [Fact]
+        public void DbConnectionData_KeepsAPasswordThatHoldsAnEqualsSign()
+        {
+            var data = new ScheduledReports.Engine.DataAccess.DbConnectionData("UID=dba;PWD=\"ab=c==\";DBF=C:\\Co.qbw", true);
+            Assert.Equal(new[] { "dba", "ab=c==", "C:\\Co.qbw" }, new[] { data.Uid, data.Password, data.FileName });
+        }
     }
 }

@@ -23,21 +23,21 @@ namespace ScheduledReports.Engine.DataAccess
             {
                 if (s.ToUpper().Contains("UID="))
                 {
-                    // Only the text between the first and second "=" is kept, and double quotes
+                    // All the text after the first "=" is kept, and double quotes
                     // are removed, so UID="dba" gives dba.
-                    Uid = s.Split('=')[1].Replace(quote,"");
+                    Uid = s.Split(new[] { '=' }, 2)[1].Replace(quote,"");
                 }
                 else if (s.ToUpper().Contains("PWD="))
                 {
-                    Password = s.Split('=')[1].Replace(quote, "");
+                    Password = s.Split(new[] { '=' }, 2)[1].Replace(quote, "");
                 }
                 else if (s.ToUpper().Contains("ENG=") || s.ToUpper().Contains("SERVERNAME"))
                 {
-                    DataEngine = s.Split('=')[1].Replace(quote, "");
+                    DataEngine = s.Split(new[] { '=' }, 2)[1].Replace(quote, "");
                 }
                 else if (s.ToUpper().Contains("DBF="))
                 {
-                    FileName = s.Split('=')[1].Replace(quote, "");
+                    FileName = s.Split(new[] { '=' }, 2)[1].Replace(quote, "");
                 }
               
             }
