@@ -78,7 +78,7 @@ namespace Intuit.FenriVex.EventUploader
                 existingValue += value;
                 this.entries[key] = existingValue;
             }
-            else
+            else if (!this.entries.ContainsKey(key))
             {
                 this.entries[key] = value;
             }
