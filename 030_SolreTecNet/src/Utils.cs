@@ -61,7 +61,7 @@ namespace SolreTec.Net
             try
             {
                 FileInfo _fInfo = new FileInfo(input);
-                FileStream _inStream = new FileStream(input, FileMode.Open);
+                FileStream _inStream = new FileStream(input, FileMode.Open, FileAccess.Read, FileShare.Read);
                 MemoryStream _outStream = new MemoryStream();
                 ZipOutputStream _compressedStream = new ZipOutputStream(_outStream);
                 ZipEntry _zEntry = new ZipEntry(Path.GetFileName(input));
@@ -99,7 +99,7 @@ namespace SolreTec.Net
             ZipInputStream _zInput = null;
             try 
             {
-                 _zInput = new ZipInputStream(new FileStream(szZipFile, FileMode.Open));
+                 _zInput = new ZipInputStream(new FileStream(szZipFile, FileMode.Open, FileAccess.Read, FileShare.Read));
                 if (_zInput.GetNextEntry() != null)
                 {
                     byte[] _data = new byte[4096];
