@@ -173,10 +173,10 @@ namespace PAuthHelper.View
             {
                 Helper.IsInternetConnectionAvailable();
 
-                // Substring match on RedirectURL anywhere in the frame URL. Unlike the legacy
+                // Scheme, host, port and path of the frame URL must equal RedirectURL. Unlike the legacy
                 // window, a matching URL with neither a token nor a denial goes to the else branch
                 // and fails.
-                if (args.Frame != null && args.Frame.Url != null && args.Frame.Url.Contains(m_PauthOptions.RedirectURL))
+                if (args.Frame != null && args.Frame.Url != null && IsRedirectUrl(args.Frame.Url))
                 {
                     // Parse the query of the redirect URI
                     Uri uri = new Uri(args.Frame.Url);
@@ -239,6 +239,21 @@ namespace PAuthHelper.View
                 AuthorizationException exception = new AuthorizationException { ErrorCode = AuthorizationErrorCode.ErrorInCallback };
                 PAuthAuthorizationState = Helper.HandleWebAuthorizationException(exception);
             }
+        }
+
+        /// <summary>
+        /// Returns whether the URL has the same scheme, host, port and path as RedirectURL.
+        /// </summary>
+        private bool IsRedirectUrl(string url)
+        {
+            Uri frameUri, redirectUri;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out frameUri)
+                || !Uri.TryCreate(m_PauthOptions.RedirectURL, UriKind.Absolute, out redirectUri))
+            {
+                return false;
+            }
+            return Uri.Compare(frameUri, redirectUri, UriComponents.SchemeAndServer | UriComponents.Path,
+                UriFormat.SafeUnescaped, StringComparison.Ordinal) == 0;
         }
 
         /// <summary>
