@@ -117,9 +117,7 @@ namespace FENRIZA.Selrirex.Telemetry
                     foreach (ManagementObject item in myItems)
                     {
                         antivirusDict = new Dictionary<string, string>();
-                        // Throws if displayName is null; the outer catch then stops the loop for
-                        // the remaining products.
-                        productName = item.GetPropertyValue("displayName").ToString();
+                        productName = Convert.ToString(item.GetPropertyValue("displayName"));
                         version = string.Empty;
                         installDate = string.Empty;
                         manufacturer = string.Empty;
@@ -138,9 +136,9 @@ namespace FENRIZA.Selrirex.Telemetry
                             // no match the three fields stay empty strings.
                             foreach (ManagementBaseObject avItem in avSearcher)
                             {
-                                version = avItem.GetPropertyValue("Version").ToString();
-                                installDate = avItem.GetPropertyValue("InstallDate").ToString();
-                                manufacturer = avItem.GetPropertyValue("Vendor").ToString();
+                                version = Convert.ToString(avItem.GetPropertyValue("Version"));
+                                installDate = Convert.ToString(avItem.GetPropertyValue("InstallDate"));
+                                manufacturer = Convert.ToString(avItem.GetPropertyValue("Vendor"));
                             }
 
                             antivirusDict.Add("productname", productName);
