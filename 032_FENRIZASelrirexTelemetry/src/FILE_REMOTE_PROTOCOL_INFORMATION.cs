@@ -18,7 +18,7 @@ namespace FENRIZA.Selrirex.Telemetry
         public ushort ProtocolRevision;
 
         public ushort Reserved;
-        public long Flags;
+        public int Flags;
         /// <summary>
         /// Fixed array sizes set the marshaled struct size; changing them breaks the native buffer
         /// size.
