@@ -10,6 +10,10 @@ namespace FENRIZA.Selrirex.Telemetry
 		{
 			// Strips the "\\?\" prefix that GetFinalPathNameByHandle returns, so C:\x stays as
 			// C:\x.
+			if (str.StartsWith(@"\\?\UNC\"))
+			{
+				return @"\\" + str.Substring(8);
+			}
 			if (str.StartsWith(@"\\?\"))
 			{
 				return str.Substring(4);
