@@ -80,6 +80,11 @@ namespace FENRIZA.Selrirex.Telemetry
                 ILogger logger = Factory.GetInstance<ILogger>();
                 logger.LogError("Telemetry", "exception occured while posting data to trinity {0}", ex.Message);                
             }
+            finally
+            {
+                if (response != null)
+                    response.Close();
+            }
             return cls;
         }
 

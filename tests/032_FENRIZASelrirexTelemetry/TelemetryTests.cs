@@ -181,5 +181,17 @@ namespace Tests.SelrirexTelemetry
             Assert.Equal(Status.Success, got.CLSStatus);
             Assert.NotNull(TrinityServer.WaitFor("callbacktest"));
         }
+
+        [Fact]
+        public void TrinityLogSyncPostsOneEntryAfterAnother()
+        {
+            Init();
+            var trinity = new TrinityLoggingService("Selrirex");
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(Status.Success, trinity.LogSync("diagnostics", "synctest" + i, MessageType.Information, null, null).CLSStatus);
+            }
+            Assert.NotNull(TrinityServer.WaitFor("synctest2"));
+        }
     }
 }
