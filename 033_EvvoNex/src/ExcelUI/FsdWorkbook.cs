@@ -129,7 +129,7 @@ namespace EvvoNex.ExcelUI
       private const string _totalAmountsReference = "ISW.Total Amounts"; // Reference style only used to find other totals
       private const string _totalAmountsC = "ISW.Total AmountsC";
       private const string _totalAmountsCU = "ISW.Total AmountsCU";
-      private const string _totalAmountsDU = "ISW.Total AmountDU";
+      private const string _totalAmountsDU = "ISW.Total AmountsDU";
       private const string _totalAmountsP = "ISW.Total AmountsP";
       private const string _totalAmountsU = "ISW.Total AmountsU";
 
@@ -478,7 +478,10 @@ namespace EvvoNex.ExcelUI
             FsdLogger.LogMessage("Creating the new statement ... ");
             FsdLogger.LogMessage(string.Format(CultureInfo.CurrentCulture, "StatementName : {0}", multiStatementData.StatementName));
             FsdLogger.LogMessage(string.Format(CultureInfo.CurrentCulture, "Basis: {0}", multiStatementData.StatementBasis.ToString()));
-            FsdLogger.LogMessage(string.Format(CultureInfo.CurrentCulture, "DateRange: {0}, {1}", multiStatementData.StatementDateRange.FromDate, multiStatementData.StatementDateRange.ToDate));
+            if (multiStatementData.StatementDateRange != null)
+            {
+               FsdLogger.LogMessage(string.Format(CultureInfo.CurrentCulture, "DateRange: {0}, {1}", multiStatementData.StatementDateRange.FromDate, multiStatementData.StatementDateRange.ToDate));
+            }
 
             // Give visual feedback that we're creating the report.
             SetStatusMessage(StatusMsgResource.CreatingStatement);
@@ -1462,6 +1465,10 @@ namespace EvvoNex.ExcelUI
             for (int i = 1; i <= sheets.Count; ++i)
             {
                Worksheet excelSheet = sheets.get_Item(i) as Worksheet;
+               if (excelSheet == null)
+               {
+                  continue;
+               }
 
                // See if it's in the used list.
                bool isUsed = false;
@@ -1864,8 +1871,20 @@ namespace EvvoNex.ExcelUI
          // signalled to close.
          if (progressBarThread != null)
          {
+            // Wait until the progress thread has created its form, unless that thread has ended.
+            while (_openCreateProgressBarForm == null && progressBarThread.IsAlive)
+            {
+               Thread.Sleep(0);
+            }
+
             progressBarThread.Abort();
-            progressBarForm.SignalClose();
+            LoadingForm currentForm = _openCreateProgressBarForm;
+            if (currentForm != null)
+            {
+               currentForm.SignalClose();
+            }
+
+            _openCreateProgressBarForm = null;
          }
       }
 
