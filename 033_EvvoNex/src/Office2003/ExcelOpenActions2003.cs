@@ -186,7 +186,7 @@ namespace EvvoNex.Office2003
                                     // resultName is only set once the rename target is known, so
                                     // an early failure leaves the file untouched and skips the
                                     // move back.
-                                    if (!string.IsNullOrEmpty(resultName))
+                                    if (!string.IsNullOrEmpty(resultName) && File.Exists(resultName) && !File.Exists(fileName))
                                     {
                                         File.Move(resultName, fileName);
                                     }
