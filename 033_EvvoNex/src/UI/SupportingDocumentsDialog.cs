@@ -87,9 +87,14 @@ namespace EvvoNex.UI
                     string templateFileName = Path.Combine(_userTemplateDirectoryTextBox.Text, userTemplate);
                     CreateSupportingDocument(templateFileName);
                 }
+                // Word still hidden means no merge got far enough to show it, so it is shut down.
+                if (!_wordApp.Visible)
+                { _wordApp.Quit(ref _false, ref _missing, ref _missing); }
                 // The data file is made by the first merge and is removed once all checked
                 // templates are done.
-                File.Delete(_mergeDataFileName);
+                if (!string.IsNullOrEmpty(_mergeDataFileName))
+                { File.Delete(_mergeDataFileName); }
+                _mergeDataFileName = string.Empty;
             }
         }
         private void BrowseTemplatesButton_Click(object sender, EventArgs e)
