@@ -425,7 +425,7 @@ namespace OLB_AliasesMgmt.WPF.Model
             if (indexInList < _actionList.Count() && indexInList >= 0)
             {
                 // For an Action rename/categorize there is always a pair.  Otherwise remove whatever action is selected
-                ActionBase currentAction = _actionList[indexInList + 1];
+                ActionBase currentAction = _actionList[indexInList];
                 // Update the index of all the actions after the current one
                 for (int indexForLoop = indexInList + 1; indexForLoop < _actionList.Count(); indexForLoop++)
                 {
