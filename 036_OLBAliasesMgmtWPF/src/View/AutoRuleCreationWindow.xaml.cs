@@ -45,7 +45,7 @@ namespace OLB_AliasesMgmt.WPF.View
             {
                 // Shift and Shift+Tab are let through in ACTION so that backward navigation out of
                 // that column is not turned into a forward Tab.
-                if (columnHeader == "ACTION" && ((pressedKey == Key.LeftShift) || (pressedKey == Key.Tab && Keyboard.Modifiers == ModifierKeys.Shift)))
+                if (columnHeader == "ACTION" && ((pressedKey == Key.LeftShift) || (pressedKey == Key.RightShift) || (pressedKey == Key.Tab && Keyboard.Modifiers == ModifierKeys.Shift)))
                     return;
                 if ((pressedKey == Key.Tab) || (pressedKey == Key.Return) || (pressedKey == Key.LeftShift) || (pressedKey == Key.RightShift) || (pressedKey == Key.Down) || (pressedKey == Key.Up) || (pressedKey == Key.Left) || (pressedKey == Key.Right))
                 {
