@@ -488,7 +488,7 @@ namespace OLB_AliasesMgmt.WPF.View {
              {
                  // Pushes the model's saved text into the combo whenever a new RenamePayeeAction
                  // becomes the DataContext.
-                 ComboQBName.SelectedText = _context.ComboText;
+                 ComboQBName.Text = _context.ComboText;
              }
         }
 
