@@ -393,18 +393,21 @@ namespace OLB_AliasesMgmt.WPF.View
       this.IntializeDataSource(Model.NewRuleRepository.Instance.PayeeSource, false);
       // An empty selection makes PayeeNameItem null, and the resulting exception is swallowed, so
       // closing without a choice does nothing.
+      bool bEntered = false;
       try
       {
         if ((Model.NewRuleRepository.Instance.PayeeNameItem.Row.ItemArray[2] as string).CompareTo("AddNew") == 0 && !m_bAddNewForAddMultipleEntered)
         {
           m_bAddNewForAddMultipleEntered = true;
-          // The selection is cleared before the add so that PrepareForAddNew reads the typed text
-          // rather than the "AddNew" row.
-          Model.NewRuleRepository.Instance.PayeeNameItem = null;
+          bEntered = true;
 
           AddNewQBName();
 
           string strText = this.Text;
+
+          // The selection is cleared after the add, once PrepareForAddNew has read the name stored
+          // for the "AddNew" row.
+          Model.NewRuleRepository.Instance.PayeeNameItem = null;
 
           Model.NewRuleRepository.Instance.RefreshPayeeList();
           this.IntializeDataSource(Model.NewRuleRepository.Instance.PayeeSource, true);
@@ -427,8 +430,13 @@ namespace OLB_AliasesMgmt.WPF.View
           this.Focus();
         }
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        if (bEntered)
+        {
+          m_bAddNewForAddMultipleEntered = false;
+          System.Windows.Forms.MessageBox.Show(ex.ToString());
+        }
       }
     }
 
