@@ -1577,6 +1577,7 @@ namespace OLB_AliasesMgmt.WPF.ViewModel
             if (RulesDetailsWindowLaunchedFromAuto)
             {
                 NewRuleRepository.Instance.AutoCreateRulesList[AutoCreateRulesListView.CurrentPosition] = _previousRuleModel;
+                RulesDetailsWindowLaunchedFromAuto = false;
             }
         }
 
