@@ -98,6 +98,7 @@ namespace Intuit.FenriVex.FactsEngine
                 {
                     // Returning here still runs the finally, so the end time and diagnostics are
                     // recorded for skipped runs too.
+                    this.factPesistor.Persist();
                     return;
                 }
                 FactsEngineUid.Instance.EnsureAvailable();
