@@ -424,6 +424,12 @@ namespace QBFD
         {
             try
             {
+                // A step that failed on the worker leaves no result, so the chain ends here.
+                if (e.Result == null && m_backgroundAction != BackgroundAction.NONE)
+                {
+                    DoDiagnoseRepairCompleted();
+                    return;
+                }
                 switch (m_backgroundAction)
                 {
                     case BackgroundAction.LOGIN:
