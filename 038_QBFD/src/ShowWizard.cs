@@ -183,8 +183,7 @@ namespace QBFD
                         NetworkOnlyResultView ndtPage = new NetworkOnlyResultView(ref wizdata);
                         ndtPage.NavObj = wizdata.mainWnd;
 
-                        // Parsing appends to the shared result list, so each call adds more lines
-                        // and findings from an earlier screen stay in the list.
+                        // Parsing refills the shared result list from the current network status.
                         ParseNetworkResultForDisplay();
                         // Must be set before StratAsyncThread, because the callback navigates to
                         // whatever pageToShow holds then.
@@ -481,7 +480,7 @@ namespace QBFD
 
                 fdv.richnetworkresultstxtbox.Document = mcFlowDoc;
 
-                // Appends to m_NetworkResultDispParams, which is never cleared.
+                // Refills m_NetworkResultDispParams from the current network status.
                 ParseNetworkResultForDisplay();
 
                 if (wizdata.WantToDoNetworkCheck)
@@ -524,6 +523,7 @@ namespace QBFD
         /// </summary>
         private void ParseNetworkResultForDisplay()
         {
+            m_NetworkResultDispParams.Clear();
             string machineHostName = "";
             string machineHost2Name = "";
             if (!wizdata.m_controller.IsFileLocal())
