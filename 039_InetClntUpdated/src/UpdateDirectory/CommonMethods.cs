@@ -28,7 +28,7 @@ namespace InetClntUpdated.UpdateDirectory
                     return status;
                 }
 
-                fileData = BytesToString(bytesToRead, length);
+                fileData = Encoding.ASCII.GetString(bytesToRead, offset, length);
                 return status;
             }
             catch (Exception e)
