@@ -1052,7 +1052,7 @@ internal unsafe partial class Module1
 
     internal static void SetBatchDeleteDefaultFilter(int defaultFilterValue)
     {
-        BDTUI.Model.QBBDTDataRepository.Instance.BatchDeleteTxnFilter = 1;
+        BDTUI.Model.QBBDTDataRepository.Instance.BatchDeleteTxnFilter = defaultFilterValue;
     }
     internal static void EnableRightClickSelect()
     {
