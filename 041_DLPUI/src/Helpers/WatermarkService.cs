@@ -51,10 +51,11 @@ namespace DLP.UI.Helpers
         {
             var control = (Control)sender;
 
-            // Shows or removes on each event. ShowWatermark adds a new adorner each time, and
-            // nothing removes an older one first.
+            // Shows or removes on each event. Any older adorner is removed before a new one is
+            // added.
             if (ShouldShowWatermark(control))
             {
+                RemoveWatermark(control);
                 ShowWatermark(control);
             }
             else
