@@ -471,6 +471,7 @@ namespace DLP.UI.ViewModel.CreateGroup
                 if (fieldValue2 != null)
                 {
                     this.RemoveSelectedRule(fieldValue2.Id);
+                    SelectedFieldValues.Remove(fieldValue2);
                     FieldValues.Remove(fieldValue2);
                 }
             }
@@ -631,6 +632,7 @@ namespace DLP.UI.ViewModel.CreateGroup
                 if (fieldValue2 != null)
                 {
                     RemoveSelectedRule(fieldValue2.Id);
+                    SelectedFieldValues.Remove(fieldValue2);
                 }
 
                 if (SelectedFieldValues.Count == 0)
