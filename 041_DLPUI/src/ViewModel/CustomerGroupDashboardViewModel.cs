@@ -236,14 +236,26 @@ namespace DLP.UI.ViewModel
                 return;
             }
 
-            // A failed save is only traced; Finished is still raised and the dialog closes.
+            // A failed save is traced and shown to the user; the dialog stays open.
             if (!GroupsDataProvider.SaveGroupEntitlementToDB(this.ModelCollection))
             {
                 TraceMessage.Error("DLP Engine : error occurred on saving group entitlement to DB");
+                ShowSaveFailure();
+                return;
             }
 
             OnFinished();
 
+        }
+
+        /// <summary>
+        /// Tells the user that the entitlements were not saved. Kept out of OKAction, which also
+        /// runs where the WPF dialogs cannot load.
+        /// </summary>
+        private void ShowSaveFailure()
+        {
+            new MessageDialog(StringResource.Error, StringResource.GenericErrorMessage,
+                MessageBoxButton.OK, MessageBoxImage.Error).Show();
         }
 
         /// <summary>
