@@ -125,13 +125,23 @@ namespace DLP.UI.ViewModel
             {
                 return;
             }
-            // A failed save is only traced. The dialog still closes through OnFinished, and the
-            // user is not told of the failure.
+            // A failed save is traced and shown to the user, and the dialog stays open.
             if (!GroupsDataProvider.SaveGroupEntitlementToDB(ModelCollection))
             {
                 TraceMessage.Error("DLP Engine : error occurred on saving group entitlement to DB");
+                ShowSaveFailure();
+                return;
             }
             OnFinished();
+        }
+        /// <summary>
+        /// Tells the user that the entitlements were not saved. Kept out of OKAction, which also
+        /// runs where the WPF dialogs cannot load.
+        /// </summary>
+        private void ShowSaveFailure()
+        {
+            new MessageDialog(Resources.StringResource.Error, Resources.StringResource.GenericErrorMessage,
+                MessageBoxButton.OK, MessageBoxImage.Error).Show();
         }
         public ICommand CmdOk => new DelegatedCommand(OKAction);
         public ICommand CmdCancel => new DelegatedCommand(CancelAction);
