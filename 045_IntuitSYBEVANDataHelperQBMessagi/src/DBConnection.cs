@@ -234,14 +234,15 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
         }
 
         /// <summary>
-        /// Has effect only before Connect. It rewrites the connection string but does not set
-        /// connForMessage, so no InfoMessage handler is attached.
+        /// Has effect only before Connect. It rewrites the connection string and sets
+        /// connForMessage, so Connect attaches the InfoMessage handler.
         /// </summary>
         public void MarkConnectionForReceiving()
         {
             if (!connected)
             {
                 dbConnString = MarkConnectionForMessaging(dbConnString);
+                connForMessage = true;
             }
         }
 
@@ -269,6 +270,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
                     {
                         // The handler must be attached before Open so that no server message is
                         // missed.
+                        saConn.InfoMessage -= OnMessageReceived;
                         saConn.InfoMessage += OnMessageReceived;
                     }
 
