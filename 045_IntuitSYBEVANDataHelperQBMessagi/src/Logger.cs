@@ -108,7 +108,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
                 catch (NullReferenceException) { }  //Common Error in the case of Child
                 catch (Exception e)
                 {
-                    WriteToLog("Error writing to log", e);
+                    System.Diagnostics.Debug.WriteLine("Error writing to log: " + e);
                 }
                 finally
                 {
@@ -150,9 +150,8 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
                 catch (NullReferenceException) { } //Common Exception in the case of child process
                 catch (Exception e)
                 {
-                    // This can recurse: a failing write queues another write, which can fail again
-                    // the same way.
-                    WriteToLog("Error writing to log: "+logMsg, e);
+                    // A failing write is not queued to the log again, as it could fail the same way.
+                    System.Diagnostics.Debug.WriteLine("Error writing to log: " + logMsg + "\r\n" + e);
                 }
                 finally
                 {
@@ -231,7 +230,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
                 }
                 catch (Exception e)
                 {
-                    WriteToLog("Error rolling log file", e);
+                    System.Diagnostics.Debug.WriteLine("Error rolling log file: " + e);
                 }
             }
         }
@@ -254,7 +253,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             catch (System.IO.IOException ){}
             catch (Exception e)
             {
-                WriteToLog("Error opening log file", e);
+                System.Diagnostics.Debug.WriteLine("Error opening log file: " + e);
             }
         }
 
@@ -271,7 +270,7 @@ namespace Intuit.SYBEVAN.DataHelper.QBMessaging
             catch (Exception e)
             
             {
-                WriteToLog("Error closing log file", e);
+                System.Diagnostics.Debug.WriteLine("Error closing log file: " + e);
             }
         }
     }
