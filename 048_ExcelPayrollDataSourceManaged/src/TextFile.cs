@@ -89,7 +89,7 @@ namespace ExcelPayrollDataSourceManaged
             if (j != 0)
             {
                 // Quote at the start only, as in "ab: it becomes """ab".
-                if (j == 1 & Operators.CompareString(Strings.Right(szOutputToken, 1), "\"", false) != 0)
+                if (j == 1 & (Operators.CompareString(Strings.Right(szOutputToken, 1), "\"", false) != 0 | Strings.Len(szOutputToken) == 1))
                 {
                     szOutputToken = Strings.Replace(szOutputToken, "\"", "\"\"", 1, -1, Constants.vbBinaryCompare);
                     szOutputToken = "\"" + szOutputToken + "\"";
