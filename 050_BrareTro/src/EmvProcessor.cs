@@ -328,12 +328,12 @@ namespace BrareTro
         {
             // The tracked state is trusted first. The SDK is only asked when the state is neither
             // connected nor not connected.
-            if (EmvConnectionModeState.Mode == EmvConnectMode.UsbConnected || EmvConnectionModeState.Mode == EmvConnectMode.UsbAlreadyConnected)
+            if (EmvConnectionModeState != null && (EmvConnectionModeState.Mode == EmvConnectMode.UsbConnected || EmvConnectionModeState.Mode == EmvConnectMode.UsbAlreadyConnected))
             {
                 return "USB";
             }
 
-            else if (EmvConnectionModeState.Mode == EmvConnectMode.UsbNotConnected)
+            else if (EmvConnectionModeState != null && EmvConnectionModeState.Mode == EmvConnectMode.UsbNotConnected)
             {
                 return "NOTUSB";
             }
