@@ -588,12 +588,12 @@ namespace BrareTro
 
         /// <summary>
         /// Uploads the PDF once; a 401 does not trigger a sign-in or retry here. bResult starts
-        /// true, so it is still true if the headers can't be built or an exception is caught.
-        /// Failures inside PostInvoicePDFToICN set it to false.
+        /// false, so it is still false if the headers can't be built or an exception is caught.
+        /// Only a successful PostInvoicePDFToICN sets it to true.
         /// </summary>
         public bool UploadInvoicePDFToICN(string domainId, string pdfPath, out WebResponse ICNResponse, out string LastError, out string tId)
         {
-            bool bResult = true;
+            bool bResult = false;
             ICNResponse = null;
             LastError = string.Empty;
             tId = string.Empty;
@@ -612,6 +612,8 @@ namespace BrareTro
                         TraceMessage.Error(string.Format("Error Interacting with ICN (UploadInvoicePDF) for Domain ID: {0} - Error: {1}", domainId, strErrorMsg));
                         bResult = false;
                     }
+                    else
+                        bResult = true;
                 }
             }
             catch (Exception ex)
@@ -634,7 +636,7 @@ namespace BrareTro
         /// </summary>
         public bool DeleteInvoice(string domainId)
         {
-            bool bResult = true;
+            bool bResult = false;
             WebResponse ICNResponse = null;
             try
             {
@@ -664,6 +666,8 @@ namespace BrareTro
                         else
                             retryCount = 0; //reset retryCount to '0'
                     }
+                    else
+                        bResult = true;
                 }
             }
             catch (Exception ex)

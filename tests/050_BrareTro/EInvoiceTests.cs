@@ -24,6 +24,10 @@ namespace Tests.BrareTroTests
                     return Tuple.Create(200, request.HttpMethod == "GET"
                         ? "{\"offeringAttribute\":[{\"name\":\"agreedTermsToSendL3Data\",\"value\":[\"Accepted\"]}]}" : "{}");
                 }
+                if (request.HttpMethod == "DELETE" && request.Url.AbsolutePath.EndsWith("/inv-gone"))
+                {
+                    return Tuple.Create(404, "no such invoice");
+                }
                 if (request.HttpMethod == "PUT" && body.Contains("void") && unauthorized-- > 0)
                 {
                     return Tuple.Create(401, "expired");
@@ -58,6 +62,9 @@ namespace Tests.BrareTroTests
                     Assert.Contains("\"value\": \"Accepted\"", calls[6]);
                     Assert.StartsWith("GET /v1/realms/realm-9/attributes?attr_namespace=", calls[7]);
                     Assert.Contains("SignInToPayments", File.ReadAllText(Path.Combine(host.Dir, "HostCalls.log")));
+
+                    // a delete the service refuses is not reported as done
+                    Assert.False(icn.DeleteInvoice("inv-gone"));
                 }
                 finally
                 {
