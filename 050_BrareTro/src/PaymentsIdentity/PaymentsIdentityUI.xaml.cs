@@ -112,6 +112,7 @@ namespace BrareTro.PaymentsIdentity
             // All three web pages share the same script bridge, so page callbacks reach this
             // window no matter which browser raised them.
             Browser.ObjectForScripting = jsBridge;
+            Header_Browser.ObjectForScripting = jsBridge;
             Footer_Browser.ObjectForScripting = jsBridge;
 
             _mode = mode;
@@ -426,8 +427,9 @@ namespace BrareTro.PaymentsIdentity
             // PostSignInPage() will handle what to do with the login response.
             if (!Helper.IsNullOrEmpty(ROAControl.IUSOptions.UserEmailID))
             {
-                //URL encode.
-                ROAControl.IUSOptions.UserEmailID = Uri.EscapeDataString(email);
+                //URL encode. The shared options may already hold the encoded email of an earlier load,
+                // so it is decoded first and never encoded twice.
+                ROAControl.IUSOptions.UserEmailID = Uri.EscapeDataString(Uri.UnescapeDataString(ROAControl.IUSOptions.UserEmailID));
             }
             else
             {
