@@ -24,7 +24,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         private object lockobject = new object();
         /// <summary>
         /// Set on every terminal outcome (opened, failed, lost, closed, or token invalid) so
-        /// IsConnected with a timeout never waits longer than needed; it is never reset here.
+        /// IsConnected with a timeout never waits longer than needed; each new connection attempt resets it.
         /// </summary>
         private ManualResetEvent mreIsConnected = new ManualResetEvent(false);
         private bool disposed = false;
@@ -222,6 +222,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
             // once and see not connected.
             if (AuthProvider.IsTokenValid(ConnectionId))
             {
+                this.mreIsConnected.Reset();
                 Initialize();
                 var rsocketOption = RSocketOptions.Default;
                 rsocketOption.KeepAlive = WSOption.KeepAliveInterval;
@@ -253,8 +254,8 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
                 initialized = false;
             }
 
-            // Cancels the shared token source even when no client exists; the same source is
-            // handed to every transport created later.
+            // Cancels the shared token source even when no client exists; a later Connect
+            // creates a new source for the next transport.
             CancellationSource.Cancel();
         }
 
@@ -522,6 +523,11 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RemoteService
         {
             if (!initialized)
             {
+                if (CancellationSource.IsCancellationRequested)
+                {
+                    CancellationSource = new CancellationTokenSource();
+                }
+
                 (SocketClient, SocketEvents) = CreateSocketEventPair(URL, WSOption, CancellationSource);
                 SubscribeWSEvents();
                 SocketClient.OnError += this.OnDataError;
