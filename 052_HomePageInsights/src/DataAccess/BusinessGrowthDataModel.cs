@@ -121,18 +121,21 @@ namespace HomePageInsights.DataAccess {
 
                 // With fewer than two rows the previous values stay unchanged, but notifications
                 // still fire below.
-                if (ResultSet.Count < 6)
-                    return;
-
+                if (ResultSet.Count >= 3)
+                {
                 // The values are read back from ResultSet in groups of three: income, then start
                 // date, then end date for each period.
                 decimal.TryParse(ResultSet[0].ToString(), out thisPeriodTotalIncome);
                 DateTime.TryParse(ResultSet[1].ToString(), out thisPeriodStartDate);
                 DateTime.TryParse(ResultSet[2].ToString(), out thisPeriodEndDate);
+                }
 
+                if (ResultSet.Count >= 6)
+                {
                 decimal.TryParse(ResultSet[3].ToString(), out lastPeriodTotalIncome);
                 DateTime.TryParse(ResultSet[4].ToString(), out lastPeriodStartDate);
                 DateTime.TryParse(ResultSet[5].ToString(), out lastPeriodEndDate);
+                }
             }
             catch (Exception ex)
             {
