@@ -150,6 +150,24 @@ namespace Tests.HomePageInsightsTests
         }
 
         [Fact]
+        public void ExpenseDoughnutTotalUnderACommaDecimalCulture()
+        {
+            DataTable rows = Fetch(null, SqlQueries.ExpenseDonutStoredProcedureName, "This Fiscal Year-to-date", today, fiscalStartMonth);
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var model = new ExpenseTrackerDataModel();
+                model.InterpreteResultSet(rows.CreateDataReader());
+                Assert.Equal(1090m, model.NetExpense);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void TopCustomersBySales()
         {
             // TopCustomersBySalesDataModel holds WPF views: the rows it reads (sales, name, id; income negative).

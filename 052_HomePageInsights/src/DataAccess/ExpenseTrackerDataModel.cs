@@ -38,8 +38,8 @@ namespace HomePageInsights.DataAccess
 
         /// <summary>
         /// The getter rebuilds the slices from the top-expense arrays and replaces the collection
-        /// only when ForceRedraw is set or a new slice matches no existing one on name, number, rec
-        /// number or amount within 0.0001. The same instance is always returned.
+        /// only when ForceRedraw is set, the slice count changes, or a new slice matches no existing
+        /// one on name, number, rec number and amount within 0.0001. The same instance is always returned.
         /// </summary>
         public ObservableCollection<DonutPart> DonutParts
         {
@@ -64,11 +64,16 @@ namespace HomePageInsights.DataAccess
                             };
 
                             tempExpenseParts.Add(tempPart);
-                            if (_donutParts.FirstOrDefault(q => (q.AccountName == tempPart.AccountName || q.AccountNumber == tempPart.AccountNumber || q.AccountRecNum == tempPart.AccountRecNum || Math.Abs(q.Amount - tempPart.Amount) < 0.0001)) == null)
+                            if (_donutParts.FirstOrDefault(q => (q.AccountName == tempPart.AccountName && q.AccountNumber == tempPart.AccountNumber && q.AccountRecNum == tempPart.AccountRecNum && Math.Abs(q.Amount - tempPart.Amount) < 0.0001)) == null)
                             {
                                 updateCollection = true;  // turn on the update collection flag
                             }
                         }
+                    }
+
+                    if (tempExpenseParts.Count != _donutParts.Count)
+                    {
+                        updateCollection = true;
                     }
 
                     if (updateCollection)
@@ -193,7 +198,7 @@ namespace HomePageInsights.DataAccess
 
                 decimal amount = 0.0M;
 
-                decimal.TryParse("0.001".ToString(CultureInfo.InvariantCulture), out amount);
+                decimal.TryParse("0.001", NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
 
                 _topExpenseAmount[index] = Convert.ToDouble(amount);
                 _topExpensecategory[index] = _zsExpense;
@@ -294,7 +299,7 @@ namespace HomePageInsights.DataAccess
                     string val2 = valArr2[i];
                     decimal amount = 0.0M;
 
-                    decimal.TryParse(val.ToString(CultureInfo.InvariantCulture), out amount);
+                    decimal.TryParse(val, NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
 
                     //CR16739 - Donut Chart Doesn't Display the NetExpense i.e Last Record
                     if (key != "NetExpense")
@@ -336,7 +341,7 @@ namespace HomePageInsights.DataAccess
 
                     decimal amount = 0.0M;
 
-                    decimal.TryParse("0.001".ToString(CultureInfo.InvariantCulture), out amount);
+                    decimal.TryParse("0.001", NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
 
                     _topExpenseAmount[index] = Convert.ToDouble(amount);
                     _topExpensecategory[index] = _zsExpense;
