@@ -54,7 +54,7 @@ namespace HomePageInsights.DataAccess
         public void ReleaseDbInterface()
         {
             // This requires a prior successful InitializeDbInterface. After it runs, _dbConnection
-            // is null and Dispose would throw.
+            // is null and Dispose does nothing.
             _dbConnection.Disconnect();
             _dbConnection.Dispose();
             _dbConnection = null;
@@ -114,6 +114,6 @@ namespace HomePageInsights.DataAccess
         /// <summary>
         /// IDispose interface method.
         /// </summary>
-        public void Dispose() => _dbConnection.Dispose();
+        public void Dispose() => _dbConnection?.Dispose();
     }
 }
