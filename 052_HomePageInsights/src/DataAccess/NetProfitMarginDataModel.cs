@@ -262,22 +262,24 @@ namespace HomePageInsights.DataAccess
 
                 reader.Close();
 
-                // Do a safety check in case the database does not return all 8 values
-                if (ResultSet.Count < 8)
-                {
-                    return;
-                }
-
                 // Values round-trip through ToString and TryParse; a failed parse writes zero or
                 // DateTime.MinValue into the backing field.
-                decimal.TryParse(ResultSet[0].ToString(), out thisPeriodNetIncome);
-                decimal.TryParse(ResultSet[1].ToString(), out thisPeriodTotalIncome);
-                DateTime.TryParse(ResultSet[2].ToString(), out thisPeriodStartDate);
-                DateTime.TryParse(ResultSet[3].ToString(), out thisPeriodEndDate);
-                decimal.TryParse(ResultSet[4].ToString(), out lastPeriodNetIncome);
-                decimal.TryParse(ResultSet[5].ToString(), out lastPeriodTotalIncome);
-                DateTime.TryParse(ResultSet[6].ToString(), out lastPeriodStartDate);
-                DateTime.TryParse(ResultSet[7].ToString(), out lastPeriodEndDate);
+                if (ResultSet.Count >= 4)
+                {
+                    decimal.TryParse(ResultSet[0].ToString(), out thisPeriodNetIncome);
+                    decimal.TryParse(ResultSet[1].ToString(), out thisPeriodTotalIncome);
+                    DateTime.TryParse(ResultSet[2].ToString(), out thisPeriodStartDate);
+                    DateTime.TryParse(ResultSet[3].ToString(), out thisPeriodEndDate);
+                }
+
+                // Do a safety check in case the database does not return all 8 values
+                if (ResultSet.Count >= 8)
+                {
+                    decimal.TryParse(ResultSet[4].ToString(), out lastPeriodNetIncome);
+                    decimal.TryParse(ResultSet[5].ToString(), out lastPeriodTotalIncome);
+                    DateTime.TryParse(ResultSet[6].ToString(), out lastPeriodStartDate);
+                    DateTime.TryParse(ResultSet[7].ToString(), out lastPeriodEndDate);
+                }
             }
             catch (Exception e)
             {
