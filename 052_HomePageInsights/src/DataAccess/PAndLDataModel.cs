@@ -413,8 +413,8 @@ namespace HomePageInsights.DataAccess
 
                             KeyValuePair<string, decimal> keyvalpairTemp = new KeyValuePair<string, decimal>(curDateInfo, Math.Round(valTemp, 2));
                             WeeklyIncomeAmount.Add(keyvalpairTemp);
-                            // The unrounded income value is kept for the trend and for the IndexOf
-                            // lookup below.
+                            // The unrounded income value is kept for the trend; the IndexOf
+                            // lookup below rounds it to match the stored entry.
                             tempIncome = valTemp;
                         }
                         else if (tempArray.Count % 2 == 0)
@@ -438,11 +438,9 @@ namespace HomePageInsights.DataAccess
                             {
                                 valTemp += tempIncome;
 
-                                // IndexOf matches both the label and the exact unrounded value. If
-                                // the stored income had more than two decimals, it would not match
-                                // the rounded entry, the position would be -1, and RemoveAt would
-                                // throw.
-                                int position = WeeklyIncomeAmount.IndexOf(new KeyValuePair<string, decimal>(curDateInfo, tempIncome));
+                                // IndexOf matches both the label and the value rounded the same
+                                // way as the stored income entry.
+                                int position = WeeklyIncomeAmount.IndexOf(new KeyValuePair<string, decimal>(curDateInfo, Math.Round(tempIncome, 2)));
                                 WeeklyIncomeAmount.RemoveAt(position);
                                 keyvalpairTemp = new KeyValuePair<string, decimal>(curDateInfo, Math.Round(valTemp, 2));
                                 WeeklyIncomeAmount.Add(keyvalpairTemp);
