@@ -103,7 +103,7 @@ namespace HomePageInsights.DataAccess
                 }
 
                 // A duplicate name, including "All", or fewer ids than names throws here, and the
-                // catch then adds "All" again.
+                // catch then offers only "All".
                 for (int i = 0; i < allKeyElements.Count; i++)
                 {
                     _expenseAccountTypeList.Add(allKeyElements[i], allValElements[i]);
@@ -119,6 +119,8 @@ namespace HomePageInsights.DataAccess
             catch (Exception e)
             {
                 //Add hard coded All option at the top of Combo box
+                _expenseAccountTypeList.Clear();
+                KeyList.Clear();
                 _expenseAccountTypeList.Add("All", Convert.ToString(-1));
                 KeyList.Add("All");
 
