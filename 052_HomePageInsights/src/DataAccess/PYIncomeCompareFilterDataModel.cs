@@ -115,7 +115,7 @@ namespace HomePageInsights.DataAccess
                 }
                 // The keys come from column 0 and the values from column 1, matched by position. A
                 // shorter second list throws, and so does a key that repeats or equals "All". In
-                // every such case the catch block adds "All" again, and that also throws.
+                // every such case the catch block falls back to "All".
                 for (int i = 0; i < list1.Count; i++)
                 {
                     _incomeAccountTypeList.Add(list1[i], list2[i]);
@@ -129,7 +129,7 @@ namespace HomePageInsights.DataAccess
             }
             catch (Exception ex)
             {
-                _incomeAccountTypeList.Add("All", Convert.ToString(-1));
+                _incomeAccountTypeList["All"] = Convert.ToString(-1);
                 KeyList.Add("All");
                 TraceMessage.Error("PYIncomeCompare::InterpreteResultSet - unable to create income collection " + ex);
             }
