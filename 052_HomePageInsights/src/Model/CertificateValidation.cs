@@ -54,9 +54,9 @@ namespace HomePageInsights.Model
                 objX509Chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
                 objX509Chain.ChainPolicy.UrlRetrievalTimeout = new TimeSpan(0, 1, 0);
                 objX509Chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
-                // Only a missing certificate skips the chain build; other policy errors still get
+                // A missing certificate or a host name mismatch skips the chain build; other policy errors still get
                 // a fresh chain check, whose result alone decides validity.
-                if (sslPolicyErrors != System.Net.Security.SslPolicyErrors.RemoteCertificateNotAvailable)
+                if ((sslPolicyErrors & (System.Net.Security.SslPolicyErrors.RemoteCertificateNotAvailable | System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch)) == 0)
                 {
                     isValid = objX509Chain.Build((X509Certificate2)certificate);
                 }
