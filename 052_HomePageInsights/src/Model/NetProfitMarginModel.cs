@@ -350,13 +350,13 @@ namespace HomePageInsights.Model
         {
             // The range is split into about five steps, truncated to a whole number, and steps
             // above 10 are rounded up to the next multiple of 10. Example: margins -12.4 and 63.0
-            // give 75.4 / 5 = 15, which becomes 20. A range under 5 gives an interval of 0.
+            // give 75.4 / 5 = 15, which becomes 20. A range under 5 keeps the untruncated fifth.
             int interval = Decimal.ToInt32((GetMaxValue()-GetMinValue())/5);
             if (interval > 10 && (interval % 10) != 0)
             {
                 interval += 10 - (interval % 10);
             }
-            Interval = interval;
+            Interval = interval > 0 ? interval : (GetMaxValue() - GetMinValue()) / 5;
         }
 
         decimal _interval = 0;
