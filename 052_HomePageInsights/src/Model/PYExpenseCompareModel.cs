@@ -458,8 +458,8 @@ namespace HomePageInsights.Model
             // Rows are taken in pairs: each even index goes to firstHalf (this year) and the
             // following odd index to lastHalf (previous year), so the pairing depends on the row
             // order in allDurationData. The inner i++ plus the loop's i++ advance by two; with an
-            // odd count the last read goes one past the end.
-            for (int i = 0; i < allDurationData.Count; i++)
+            // odd count the unpaired last row is not split into either half.
+            for (int i = 0; i + 1 < allDurationData.Count; i++)
             {
                 firstHalf.Add(allDurationData[i++]);
                 lastHalf.Add(allDurationData[i]);
