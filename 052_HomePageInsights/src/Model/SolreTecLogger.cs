@@ -14,8 +14,8 @@ using ManagedCommon.Utils.Tracing;
 namespace HomePageInsights.Model
 {
     /// <summary>
-    /// Sends tracking records on a BackgroundWorker; str holds the pending payload and is shared
-    /// between the caller thread and the worker.
+    /// Sends tracking records on a BackgroundWorker; str holds the pending payload, which each
+    /// worker is started with.
     /// </summary>
     public class SolreTecLogger
     {
@@ -100,7 +100,7 @@ namespace HomePageInsights.Model
                 this.str.Add("CompanyFileId", tpCompanyId);
 
                 // A fresh worker is created each call, so the IsBusy check is always false here; a
-                // second call before completion overwrites str.
+                // second call before completion replaces str, but not the payload of the running worker.
                 bgWorker = new System.ComponentModel.BackgroundWorker();
                 bgWorker.WorkerReportsProgress = true;
                 bgWorker.WorkerSupportsCancellation = true;
@@ -210,8 +210,7 @@ namespace HomePageInsights.Model
             try
             {
                 var instance = SolreTecLoggerFactory.GetSolreTecLogger();
-                // The shared singleton's payload is replaced; DoWork reads whatever str holds when
-                // the worker runs.
+                // The shared singleton's payload is replaced; the worker is started with it.
                 instance.str = info.GetDictionary();
                 if (instance.str == null)
                 {
@@ -281,7 +280,7 @@ namespace HomePageInsights.Model
                         resultNode = XDocument.Load(sr);
                         // The request is re-parsed so the new ticket replaces the old one before
                         // the next attempt.
-                        resultNode.Element("qdbapi").SetElementValue("ticket", Ticket);
+                        resultNode.Root.SetElementValue("ticket", Ticket);
                         xmlRequest = resultNode.ToString(SaveOptions.DisableFormatting);
                         retryCount++;
                         continue;
@@ -435,7 +434,7 @@ namespace HomePageInsights.Model
             ReleaseAsync(workerFunc, runWorkerCompletedFunc, bgWorker);
             bgWorker.DoWork += workerFunc;
             bgWorker.RunWorkerCompleted += runWorkerCompletedFunc;
-            bgWorker.RunWorkerAsync();
+            bgWorker.RunWorkerAsync(str);
         }
 
         // Releases the specified background worker function
@@ -463,7 +462,7 @@ namespace HomePageInsights.Model
                 {
                     // Payload is flattened as key=value pairs joined by commas, so values must not
                     // contain commas or equals signs.
-                    string input = string.Join(",", str.Select(x => x.Key + "=" + x.Value).ToArray());
+                    string input = string.Join(",", ((e.Argument as Dictionary<string, string>) ?? str).Select(x => x.Key + "=" + x.Value).ToArray());
                     e.Result = _proxyToQb.PostInsightsLogsToIPD(input);
                 }
             }
@@ -478,7 +477,7 @@ namespace HomePageInsights.Model
         private void RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // Detaches handlers and clears the payload so the next event starts empty.
-            this.ReleaseAsync(this.DoWork, this.RunWorkerCompleted, this.bgWorker);
+            this.ReleaseAsync(this.DoWork, this.RunWorkerCompleted, (sender as System.ComponentModel.BackgroundWorker) ?? this.bgWorker);
             tableId = string.Empty;
             str = null;
         }
