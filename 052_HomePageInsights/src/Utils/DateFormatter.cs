@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace HomePageInsights.Utils
 {
@@ -89,14 +90,16 @@ namespace HomePageInsights.Utils
 
             mmm = mmm.ToLower();
 
-            // Labels are compared against English month abbreviations, so month names formatted
-            // under another culture are not recognised.
+            // Labels are compared against English month abbreviations and against the current
+            // culture's abbreviated month names.
             foreach (var month in Months)
             {
                 // After the loop, mm is the 1-based index of the match; an unmatched name leaves
                 // mm at 12, treating it as December.
                 mm = mm + 1;
-                if (mmm.Equals(month))
+                if (mmm.Equals(month)
+                    || mmm.Equals(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames[mm - 1].ToLower())
+                    || mmm.Equals(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthGenitiveNames[mm - 1].ToLower()))
                 {
                     break;
                 }
