@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -71,7 +72,10 @@ namespace HomePageInsights.Utils
                 BitmapEncoder enc = new BmpBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                 enc.Save(outStream);
-                bitmap = new System.Drawing.Bitmap(outStream);
+                using (var streamBitmap = new System.Drawing.Bitmap(outStream))
+                {
+                    bitmap = new System.Drawing.Bitmap(streamBitmap);
+                }
             }
 
             // Fully transparent pixels are painted opaque white, so transparent areas show white
@@ -100,11 +104,22 @@ namespace HomePageInsights.Utils
         /// <returns>System.Windows.Media.Imaging.BitmapSource</returns>
         public static System.Windows.Media.Imaging.BitmapSource SourceFromBitmap(System.Drawing.Bitmap bitmap)
         {
-            // GetHbitmap creates a GDI handle that this method never frees, so the caller cannot
-            // release it through this method.
-            var bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            return bitmapSource;
+            // GetHbitmap creates a GDI handle, which this method frees once the source is created.
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                var bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                return bitmapSource;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Averages colour over the image, skipping pure white and pure black pixels in the sums
