@@ -172,12 +172,16 @@ namespace HomePageInsights.Utils
             try
             {
                 NativeLayerLock.WaitOne();
-
-                // Copies the marshalled return value into a new managed string before the lock is
-                // released.
-                strData = string.Copy(GetQBDataFolder());
-
-                NativeLayerLock.ReleaseMutex();
+                try
+                {
+                    // Copies the marshalled return value into a new managed string before the lock is
+                    // released.
+                    strData = string.Copy(GetQBDataFolder());
+                }
+                finally
+                {
+                    NativeLayerLock.ReleaseMutex();
+                }
             }
             catch (Exception e)
             {
@@ -547,10 +551,14 @@ namespace HomePageInsights.Utils
             try
             {
                 NativeLayerLock.WaitOne(); // Lock native layer
-
-                InsightsLogsToIPD(payload);
-
-                NativeLayerLock.ReleaseMutex(); // Unlock native layer
+                try
+                {
+                    InsightsLogsToIPD(payload);
+                }
+                finally
+                {
+                    NativeLayerLock.ReleaseMutex(); // Unlock native layer
+                }
             }
             catch (Exception e)
             {
@@ -651,10 +659,14 @@ namespace HomePageInsights.Utils
             try
             {
                 NativeLayerLock.WaitOne();
-
-                strACEName = GetACEVariableValue(ACEName);
-
-                NativeLayerLock.ReleaseMutex();
+                try
+                {
+                    strACEName = GetACEVariableValue(ACEName);
+                }
+                finally
+                {
+                    NativeLayerLock.ReleaseMutex();
+                }
             }
             catch (Exception e)
             {
