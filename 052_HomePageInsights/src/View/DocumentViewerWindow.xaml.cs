@@ -199,6 +199,7 @@ namespace HomePageInsights.View
             object sender,
             ExecutedRoutedEventArgs e)
         {
+            e.Handled = true;
             try
             {
                 PrintDialog printDialog = new PrintDialog();
