@@ -460,6 +460,7 @@ namespace HomePageInsights.View
 
         public void Dispose()
         {
+            InsightsRepository.Instance.PropertyChanged -= RepositoryPropertyChanged;
             _timer?.Dispose();
         }
 
