@@ -17,9 +17,8 @@ namespace FenriVex.Browser.AuthUtils
                 case AuthType.QBDT_OII:                    
                     var webHeaderCollection = IUSHelper.GetOAuth2Header(new IUSOptions(QIMWrapper.GetSignedInUserName()));
                     AuthProviderDetails authProviderDetails;
-                    // A null header gives details with a null token, but an empty collection would
-                    // throw at GetValues(0).
-                    if (webHeaderCollection == null)
+                    // A null or empty header collection gives details with a null token.
+                    if (webHeaderCollection == null || webHeaderCollection.Count == 0)
                     {                        
                         authProviderDetails = new AuthProviderDetails();
                     }
