@@ -65,6 +65,7 @@ namespace FenriVex.Browser.Utils
             catch (Exception ex)
             {
                 _browserLogger.Error("AppShellV2: Exception occured in GetBrowserValuesAsArray = " + ex.Message);
+                returnValue = defaultValue;
             }
 
             return returnValue;
