@@ -189,7 +189,7 @@ namespace FenriVex.Browser.Views
                                                 if (Clipboard.ContainsText(System.Windows.TextDataFormat.Text))
                                                 {
                                                     string clipboardText = Clipboard.GetText(TextDataFormat.Text);
-                                                    focusElement.innerText = clipboardText;                                                    
+                                                    ((HTMLInputElementClass)focusElement).value = clipboardText;                                                    
                                                 }
                                             }
                                         }
@@ -252,6 +252,10 @@ namespace FenriVex.Browser.Views
                                     if (keyCode == TAB_ID || keyCode == SHIFT_TAB_ID)
                                     {
                                         HTMLDocumentClass doc = embededBrowser.Document as HTMLDocumentClass;
+                                        if (doc == null)
+                                        {
+                                            return;
+                                        }
 
                                         IHTMLElement currentElementInFocus = doc.activeElement;
                                         IHTMLElementCollection allElementsInDoc = doc.all;
@@ -403,7 +407,7 @@ namespace FenriVex.Browser.Views
                 return false;
             }
 
-            bool authFailureFallbackUrlExist = (browserParams.AuthFailureFallbackUrl != null);
+            bool authFailureFallbackUrlExist = _browserParam.Any(x => x.Key == QBBrowserParam.AUTHFAILUREFALLBACKURL && x.Value != null);
             if (!authFailureFallbackUrlExist)
             {
                 return false;
@@ -729,7 +733,7 @@ namespace FenriVex.Browser.Views
                             this.userControlGrid.Children.Add(this.getSomeThingWentWrongUserControl());
                         }
                     }
-                    else if (!string.IsNullOrEmpty(browserParams.AuthFailureFallbackUrl))
+                    else if (_browserParam.Any(x => x.Key == QBBrowserParam.AUTHFAILUREFALLBACKURL && x.Value != null) && !string.IsNullOrEmpty(browserParams.AuthFailureFallbackUrl))
                     {
                         browserParams.Url = browserParams.AuthFailureFallbackUrl;
                         System.Windows.Controls.UserControl fallbackControl = GetBrowserCoreControl(browserParams);
