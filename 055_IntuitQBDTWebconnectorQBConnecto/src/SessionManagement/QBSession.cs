@@ -130,7 +130,8 @@ namespace Intuit.QBDT.Webconnector.QBConnector.SessionManagement
                 // contain the session
                 if (disposing)
                 {
-                    // Only drops references; it does not end the session or close the connection.
+                    // Ends any open session and closes the connection, then drops references.
+                    EndSession();
                     rp = null;
                     ticket = null;
                 }
