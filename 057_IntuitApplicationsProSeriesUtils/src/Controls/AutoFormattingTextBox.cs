@@ -82,6 +82,7 @@ namespace Intuit.Applications.ProSeries.Utils.Controls
                 if (changeCaret)
                     this.CaretIndex = caretIndex;
             }
+            base.OnTextChanged(e);
         }
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
@@ -206,9 +207,8 @@ namespace Intuit.Applications.ProSeries.Utils.Controls
 
                 if (Char.IsDigit(inputChar))
                 {
-                    // maxLength counts separators too. With MaxLength 0, every digit typed without
-                    // a selection is rejected here, along with the rest of inputText.
-                    if ((index == maxLength) || ((text.Length >= maxLength)))
+                    // maxLength counts separators too. A MaxLength of 0 means no limit.
+                    if ((maxLength > 0) && ((index == maxLength) || ((text.Length >= maxLength))))
                     {
                         if (selectedTextLength == 0)
                         { return true; }
@@ -341,6 +341,7 @@ namespace Intuit.Applications.ProSeries.Utils.Controls
         {
             // Digit characters in Mask are digit slots; every other character becomes a fixed
             // separator at its index.
+            formatCharList.Clear();
             for (int i = 0; i < Mask.Length; i++)
             {
                 if (!Char.IsDigit(Mask[i]))
