@@ -446,7 +446,7 @@ namespace Intuit.Applications.ProSeries.Utils
             get
             {
                 if (isThrdPrty) { return false; }	// TPF shortcircut.
-				return GetValue(CurrentYearINI, kSecDebug, SIGNATUREPADDEBUG_KEY, "0").Equals("1") == true ? true : false;
+				return string.Equals(GetValue(CurrentYearINI, kSecDebug, SIGNATUREPADDEBUG_KEY, "0"), "1") == true ? true : false;
             }
         }
         /// <summary>
@@ -460,7 +460,7 @@ namespace Intuit.Applications.ProSeries.Utils
                 if (isThrdPrty) { return true; }	// TPF shortcircut.
 				// A missing key defaults to "1", so filter mode is on unless the INI says
 				// otherwise. Only the exact text "1" counts as true.
-				return GetValue(CurrentYearINI, kSecGlobalOptions, HOMEBASEFILTERMODE_KEY, "1").Equals("1") == true ? true : false;
+				return string.Equals(GetValue(CurrentYearINI, kSecGlobalOptions, HOMEBASEFILTERMODE_KEY, "1"), "1") == true ? true : false;
             }
             set
             {
@@ -645,7 +645,7 @@ namespace Intuit.Applications.ProSeries.Utils
 			get
 			{
 				if (isThrdPrty) { return true; }	// TPF shortcircut.
-				return GetValue(CurrentYearINI, kSecGlobalOptions, Use64BitEmailClient_Key, "1").Equals("1") == true ? true : false;
+				return string.Equals(GetValue(CurrentYearINI, kSecGlobalOptions, Use64BitEmailClient_Key, "1"), "1") == true ? true : false;
 			}
 		}
 
