@@ -42,7 +42,6 @@ namespace Tests.ProSeriesUtils
             Assert.DoesNotContain("111111", File.ReadAllText(file));
         }
 
-        // EFINReadWrite keeps the INIAccess of its first call, so every EFIN job runs here on one file.
         [Fact]
         public void EfinEntriesEnrollmentsAndAckTokenRoundTrip()
         {
@@ -70,6 +69,16 @@ namespace Tests.ProSeriesUtils
             Assert.Contains("EFEntryCount=2", text);
             Assert.DoesNotContain("654321", text);
             Assert.DoesNotContain("CAN-A", text);
+        }
+
+        [Fact]
+        public void EfinAckTokensGoToTheFileNamedInEachCall()
+        {
+            string first = TempPath("EFile.ini"), second = TempPath("EFile.ini");
+            EFINReadWrite.WriteEFINAckToken("123456", "tok-1", first);
+            EFINReadWrite.WriteEFINAckToken("123456", "tok-2", second);
+            Assert.Equal("tok-1", EFINReadWrite.ReadEFINAckToken("123456", first));
+            Assert.Equal("tok-2", EFINReadWrite.ReadEFINAckToken("123456", second));
         }
     }
 }

@@ -79,17 +79,20 @@ namespace Intuit.Applications.ProSeries.Utils.Ini.EFINIReader
         #region Public Methods
 
         private static INIAccess _iniAccess;
+        private static string _iniAccessPath;
 
         /// <summary>
-        /// Created on first use from the path set at that time, then reused by every later call.
+        /// Created on first use from the path set at that time, then reused until the path changes.
         /// </summary>
         private static INIAccess INIAccessor
         {
             get
             {
-                if (_iniAccess == null)
+                var path = _iniPath ?? INI.EFileIniPath;
+                if (_iniAccess == null || _iniAccessPath != path)
                 {
-                    _iniAccess = new INIAccess(_iniPath ?? INI.EFileIniPath);
+                    _iniAccess = new INIAccess(path);
+                    _iniAccessPath = path;
                 }
                 return _iniAccess;
             }
