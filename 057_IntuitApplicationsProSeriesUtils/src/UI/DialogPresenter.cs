@@ -548,8 +548,12 @@ namespace Intuit.Applications.ProSeries.Utils.UI
                 productConfig.WidgetDisplayName = displayName;
                 productConfig.WidgetURL = url;
                 var lPresenter = new DialogPresenter();
-                // Wait blocks the calling thread until the widget task completes.
-                lPresenter.DoLaunchWidget(productConfig, null).Wait();
+                // Messages are pumped on the calling thread until the widget task completes.
+                var launchTask = lPresenter.DoLaunchWidget(productConfig, null);
+                var frame = new System.Windows.Threading.DispatcherFrame();
+                launchTask.ContinueWith(_ => frame.Continue = false, TaskScheduler.Default);
+                System.Windows.Threading.Dispatcher.PushFrame(frame);
+                launchTask.Wait();
                 _Logger.Debug("DoLaunchWidget returns");
             }
             catch (Exception ex)
