@@ -247,7 +247,7 @@ namespace Intuit.Applications.ProSeries.Utils.UI
             // Determine Token ID
             startIndex = value.IndexOf("<");
 
-            int newlineIndex = value.IndexOf(">");
+            int newlineIndex = startIndex < 0 ? -1 : value.IndexOf(">", startIndex);
             if (startIndex < 0)
             {
                 return false;
@@ -352,7 +352,8 @@ namespace Intuit.Applications.ProSeries.Utils.UI
 
             if (sender is TextBlock textBlock)
             {
-                // Inlines are appended to whatever the TextBlock already holds, not replaced.
+                // Inlines replace whatever the TextBlock already holds.
+                textBlock.Inlines.Clear();
                 textBlock.Inlines.Add(Traverse(newValue));
             }
         }
