@@ -55,28 +55,30 @@ namespace Intuit.Applications.ProSeries.Utils.WebService
         /// <typeparam name="K"></typeparam>
         /// <param name="requestUri"></param>
         /// <param name="dtoObject"></param>
-        public async void PostJSONRequest<T, K>(Uri requestUri, T dtoObject)
+        public void PostJSONRequest<T, K>(Uri requestUri, T dtoObject)
         {
             try
             {
-                HttpResponseMessage response = _Client.PostAsJsonAsync(requestUri, dtoObject).Result;
+                HttpResponseMessage response = Task.Run(() => _Client.PostAsJsonAsync(requestUri, dtoObject)).Result;
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    K errorResult = await response.Content.ReadAsAsync<K>();
+                    K errorResult = Task.Run(() => response.Content.ReadAsAsync<K>()).Result;
                     _ServiceResponseObject = errorResult;
                 }
                 else
                 {
-                    T result = await response.Content.ReadAsAsync<T>();
+                    T result = Task.Run(() => response.Content.ReadAsAsync<T>()).Result;
                     _ServiceResponseObject = result;
                 }
             }
             catch (System.AggregateException aEx)
             {
+                _ServiceResponseObject = Activator.CreateInstance(typeof(K));
             }
             catch (Exception ex)
             {
+                _ServiceResponseObject = Activator.CreateInstance(typeof(K));
             }
         }
 
@@ -104,20 +106,20 @@ namespace Intuit.Applications.ProSeries.Utils.WebService
         /// <typeparam name="T">return object type</typeparam>
         /// <param name="requestUri">string of the rest request</param>
         /// <returns></returns>
-        public async void GetJSONRequest<T, K>(Uri requestUri)
+        public void GetJSONRequest<T, K>(Uri requestUri)
         {
             try
             {
-                HttpResponseMessage response = _Client.GetAsync(requestUri).Result;
+                HttpResponseMessage response = Task.Run(() => _Client.GetAsync(requestUri)).Result;
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    K errorResult = await response.Content.ReadAsAsync<K>();
+                    K errorResult = Task.Run(() => response.Content.ReadAsAsync<K>()).Result;
                     _ServiceResponseObject = errorResult;
                 }
                 else
                 {
-                    var result = await response.Content.ReadAsAsync<T>();
+                    var result = Task.Run(() => response.Content.ReadAsAsync<T>()).Result;
                     _ServiceResponseObject = result;
                 }
             }
