@@ -18,6 +18,7 @@ namespace FenriVexFileManager.Forms
         private string _defaultExtension;
         private string _fileName;
         private string _folderLocation;
+        private bool _initialized;
 
         private IContainer components;
         private Label HeadingLabel;
@@ -67,6 +68,13 @@ namespace FenriVexFileManager.Forms
         #region Event Handlers
         private void CreateBackupLocationForm_Activated(object sender, EventArgs e)
         {
+            // The boxes are filled once each time the form is shown, so returning from another
+            // window keeps what the user typed.
+            if (_initialized)
+            {
+                return;
+            }
+            _initialized = true;
             string backupFileName = string.Empty;
             // The arguments are passed as month, day, year, so en-GB swaps the first two
             // placeholders to put the day first. For example, month 3 and day 14 give
@@ -87,8 +95,8 @@ namespace FenriVexFileManager.Forms
             if (!string.IsNullOrEmpty(_defaultExtension))
             {
                 // Path.ChangeExtension treats the text after the last dot as the extension and
-                // replaces it.
-                FileNameTextBox.Text = Path.ChangeExtension(fileName, _defaultExtension);
+                // replaces it. The date-based name gets a trailing dot so its year is kept.
+                FileNameTextBox.Text = Path.ChangeExtension(!string.IsNullOrEmpty(_fileName) ? fileName : fileName + ".", _defaultExtension);
             }
             FolderLocationTextBox.Text = _folderLocation;
             // Setting Text raises TextChanged only when the value differs, so the button state is
@@ -135,6 +143,15 @@ namespace FenriVexFileManager.Forms
         private void FileNameTextBox_TextChanged(object sender, EventArgs e)
         {
             EnableOKButton();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (!Visible)
+            {
+                _initialized = false;
+            }
+            base.OnVisibleChanged(e);
         }
         #endregion
 
