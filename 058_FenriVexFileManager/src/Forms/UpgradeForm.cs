@@ -482,8 +482,9 @@ namespace FenriVexFileManager.Forms
                             }
                             catch (Exception ex)
                             {
-                                // Exceptions are only logged. The row keeps the in-progress status
-                                // and _failedUpgradeCount is not incremented.
+                                // Exceptions are logged and reported as a failure of the file.
+                                info.Status = Resources.UpgradeStatusTextFailed;
+                                _failedUpgradeCount++;
                                 QfmLogger.LogErrorMessage("some error occurred: " + ex.ToString());
                             }
 
