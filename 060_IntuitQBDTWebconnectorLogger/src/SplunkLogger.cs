@@ -16,11 +16,12 @@ namespace Intuit.QBDT.Webconnector.Logger
     public class SplunkLogger : LoggerBase
     {
         /// <summary>
-        /// The client is static and created lazily by whichever of LogLED or LogTracking runs
-        /// first. Its app context, LED or TRACKING, is therefore set by that first call and shared
-        /// by every instance.
+        /// The clients are static and created lazily: the LED client by the first LogLED call and
+        /// the TRACKING client by the first LogTracking call. Each keeps its own app context and
+        /// is shared by every instance.
         /// </summary>
         static ICloudLoggingService s_clsClient = null;
+        static ICloudLoggingService s_clsTrackingClient = null;
         static ICloudLoggerFacade s_clFacade = null;
         const string LOGDATA_LOG_LEVEL = "LogLevel";
         const string LOGDATA_MSG = "Message";
@@ -108,9 +109,9 @@ namespace Intuit.QBDT.Webconnector.Logger
         {
             try
             {
-                if (s_clsClient == null)
+                if (s_clsTrackingClient == null)
                 {
-                    s_clsClient = s_clFacade.GetLoggingService(LOG_TOKEN, "qbdt", "TRACKING", string.Format(@"{0}\CLSLibraryConfig.xml", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)));
+                    s_clsTrackingClient = s_clFacade.GetLoggingService(LOG_TOKEN, "qbdt", "TRACKING", string.Format(@"{0}\CLSLibraryConfig.xml", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)));
                 }
                 IDictionary<string, string> logdataDict = new Dictionary<string, string>();
                 logdataDict.Add(LOGDATA_LOG_LEVEL, args.Level.ToString());
@@ -131,11 +132,11 @@ namespace Intuit.QBDT.Webconnector.Logger
                 }                
                 if (isAsync)
                 {
-                    s_clsClient.LogAsync("", MessageType.TRACKING, logdataDict, metadataDict, new Action<CLSResponse>(this.HandleSplunkResponse));
+                    s_clsTrackingClient.LogAsync("", MessageType.TRACKING, logdataDict, metadataDict, new Action<CLSResponse>(this.HandleSplunkResponse));
                 }
                 else
                 {
-                    CLSResponse iLogResp = s_clsClient.LogSync("", MessageType.TRACKING, logdataDict, metadataDict);
+                    CLSResponse iLogResp = s_clsTrackingClient.LogSync("", MessageType.TRACKING, logdataDict, metadataDict);
                     HandleSplunkResponse(iLogResp);
                 }
             }

@@ -151,8 +151,10 @@ namespace Tests.WebconnectorLogger
                     Assert.Equal(2, got.Count);
                     string led = got.Single(p => p.Contains("messagetype=LED"));
                     Assert.StartsWith("Intuit_APIKey intuit_apikey=wc-key|", led);
+                    Assert.Contains("&appcontext=LED&", led);
                     Assert.Contains("LogLevel=Error&Message=" + error + "&CallerClass=LoggerTests&MethodName=SplunkLoggerSendsErrorsAsLedAndTrackingThroughCls&ProjectName=QBWC3.0&AppName=WebConnector3.0", led);
                     string track = got.Single(p => p.Contains("messagetype=TRACKING"));
+                    Assert.Contains("&appcontext=TRACKING&", track);
                     Assert.Contains("LogLevel=Tracking&Message=" + tracking + "&ProjectName=QBWC3.0&realm=42&AppName=WebConnector3.0", track);
                 }
             }
