@@ -489,6 +489,7 @@ namespace StatementModel
         {
             _columnReferenceStrategy.UpdateReferenceColumnName
                 (oldName, newName, this);
+            _columnMemento = _columnReferenceStrategy.ReferenceMemento;
         }
 
         #region Cell Factory Methods
