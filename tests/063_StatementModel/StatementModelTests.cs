@@ -240,6 +240,19 @@ namespace Tests.StatementModelPart
         }
 
         [Fact]
+        public void ABudgetPercentageColumnTakesTheNearestActualAndTheBudgetWhenTwoActualsPrecedeIt()
+        {
+            StatementBook book = _company.NewBook();
+            Statement budget = _company.Create(book, "BudgetToActual.xml", StatementTypes.Budget);
+            budget.InsertColumns(ColumnType.Actual, 3, 2);    // Description0, Actual1, Budget2, Actual, Actual, Variance3
+
+            Column percent = budget.InsertColumns(ColumnType.BudgetPercentage, 5, 1)[0];
+
+            Assert.Equal(budget.Columns.GetColumnAt(4).Name, percent.Operand1Name);
+            Assert.Equal(budget.Columns.GetColumnAt(2).Name, percent.Operand2Name);
+        }
+
+        [Fact]
         public void CashFlowRetainedEarningsAndBudgetToActualStatementsTakeTheirOwnBalances()
         {
             StatementBook book = _company.NewBook();

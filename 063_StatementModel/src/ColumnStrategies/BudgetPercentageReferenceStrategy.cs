@@ -63,13 +63,13 @@ namespace StatementModel.ColumnStrategies {
 			bool retVal = false;
 
 			//Validate we are unique or were previously one of these columns
-			if (column.ColumnType == ColumnType.Actual && string.IsNullOrEmpty(_firstOperandColumn) || string.IsNullOrEmpty(_secondOperandColumn) || !_referenceMemento.ColumnMap.ContainsKey(column.Name)) {
+			if (column.ColumnType == ColumnType.Actual && string.IsNullOrEmpty(_firstOperandColumn) || column.ColumnType == ColumnType.Budget && string.IsNullOrEmpty(_secondOperandColumn)) {
 				// The operand is recorded only if the referenced column accepts this column as a
 				// dependant; a refusal leaves both operands unchanged.
 				if (column.AddColumn(currentColumn)) {
 					int operandPosition = _firstOperandPosition;
-					// Actual fills operand 1 and Budget fills operand 2, so adding a second Actual
-					// overwrites the first operand name.
+					// Actual fills operand 1 and Budget fills operand 2; a slot is only filled
+					// while it is empty.
 					if (column.ColumnType == ColumnType.Actual) {
 						_firstOperandColumn = column.Name;
 						currentColumn.Operand1Name = column.Name;
