@@ -285,7 +285,7 @@ namespace StatementModel
                 if (string.Equals(row.Name, RetainedEarningsBeginning, StringComparison.CurrentCulture))
                 {
                     // Create the beginning of period info
-                    DateInfo startOfPeriodDateInfo = new DateInfo(PeriodType.Weekly, 0);
+                    DateInfo startOfPeriodDateInfo = new DateInfo(PeriodType.BeginningOfPeriod, 0);
                     row.Cells[columnIndex].DateOverride = startOfPeriodDateInfo;
                 }
                 else if (string.Equals(RetainedEarningsAdjustment, row.Name, StringComparison.CurrentCultureIgnoreCase))
