@@ -42,18 +42,27 @@ namespace StatementModel
         }
 
         /// <summary>
-        /// Compares contents without regard to order, but account names are never compared and any
+        /// Compares contents without regard to order, and any
         /// null collection throws. Duplicates can make two sets with equal counts compare equal
         /// even when their contents differ.
         /// </summary>
         public bool Equals(RowInfo other)
         {
-            if (_accountRanges.Count != other._accountRanges.Count ||
+            if (_accountNames.Count != other._accountNames.Count ||
+                _accountRanges.Count != other._accountRanges.Count ||
                 _accountTypes.Count != other._accountTypes.Count ||
                 _cashClassifications.Count != other._cashClassifications.Count ||
                 _autoExpand != other._autoExpand)
             {
                 return false;
+            }
+
+            foreach (string accountName in _accountNames)
+            {
+                if (!other._accountNames.Contains(accountName))
+                {
+                    return false;
+                }
             }
 
             foreach (AccountRange accountRange in _accountRanges)
