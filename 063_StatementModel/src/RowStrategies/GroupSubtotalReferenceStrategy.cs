@@ -97,6 +97,7 @@ namespace StatementModel.RowStrategies
 						// For totals the reference is recorded first, then the total is asked to
 						// take this row. If the total refuses, the recorded entry is removed again
 						// so that the two sides stay in step.
+						string previousOwningTotal = this._owningTotal;
 						if (AddReferenceRowAsTotalRow(row, currentRow, isDemand))
 						{
 							changed = true;
@@ -104,6 +105,7 @@ namespace StatementModel.RowStrategies
 							if (!row.HasRow(currentRow.Name) && !row.AddRow(currentRow))
 							{
 								this._referenceMemento.RemoveRowInfo(row.Name);
+								this._owningTotal = previousOwningTotal;
 								changed = false;
 							}
 						}
