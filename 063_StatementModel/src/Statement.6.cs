@@ -159,7 +159,7 @@ namespace StatementModel
             if (sectionHeaders.Count == 0) sectionHeaders = this.GetIndexesOfRows(RowType.ColumnHeader);
 
             int sectionHeaderIndex = 0;
-            int currentSectionHeader = 0;
+            int currentSectionHeader = (sectionHeaders.Count > 0) ? sectionHeaders[0] : 0;
             groupFooters.AddRange(groupRows);
             // Group footers come first and group subtotals follow them; the list is not re-sorted,
             // so the pairing with currentSectionHeader relies on this order, and groupFooters
