@@ -341,7 +341,7 @@ namespace StatementModel
                                             // the template description has
                                             // no bearing, just let it be the
                                             // same as the name.
-                                            templateRow.Cells[descriptionColumnIndex].Text = string.Empty;
+                                            accountRow.Cells[descriptionColumnIndex].Text = string.Empty;
                                         }
                                     }
                                 }
