@@ -16,10 +16,11 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.AuthProvider
     {
         public static object lockObject = new Object();
         /// <summary>
-        /// Created once on the first successful header request and then reused, so a later change
-        /// of realm slot or environment does not rebuild it.
+        /// Created on the first successful header request and reused for the same connection id;
+        /// a request for another connection id rebuilds it, a change of environment does not.
         /// </summary>
         public AuthorizationClient authorizationClient = null;
+        private string authorizationClientConnectionId = null;
         public IConfigurationManager ConfigManager { get; private set; }
 
         public OAuth2Provider(IConfigurationManager c)
@@ -81,9 +82,10 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.AuthProvider
                 return null;
             }
 
-            if (authorizationClient == null)
+            if (authorizationClient == null || authorizationClientConnectionId != connectionId)
             {
                 authorizationClient = new AuthorizationClient(DataStorageScope.AllUsersOnThisMachine, identityEnvironment, ConfigManager.AppToken, ConfigManager.OfferingId, slot);
+                authorizationClientConnectionId = connectionId;
             }
 
             WebHeaderCollection headerCollection = null;
