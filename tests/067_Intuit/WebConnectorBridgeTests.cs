@@ -3,8 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using ICECloud;
+using ManagedCommon.Utils.SharedMemory;
 using Intuit.QBDT.WebconnectorBridge.BusinessModel.LocalService;
 using Intuit.QBDT.WebconnectorBridge.Communication;
+using Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory;
 using Intuit.QBDT.WebconnectorBridge.Helper;
 using Newtonsoft.Json.Linq;
 using WebConnectorBridge;
@@ -98,6 +100,39 @@ namespace Tests.WebConnectorBridge
         static int[] Started()
         {
             return Process.GetProcessesByName(ProgramName).Select(p => p.Id).ToArray();
+        }
+
+        [Fact]
+        public void RequestTooLargeForTheMemoryLeavesTheChannelReady()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "wc3big-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            WriteDce(folder, "<Key name=\"MemorySize\">64</Key>");
+            var program = new QBSharedMemory("QBWCSharedMemory", "QBWCSharedMemory", "QBWCSharedMemoryQBDT", "QBWCSharedMemoryWC", 64);
+            try
+            {
+                program.Open();
+                program.SignalSource();   // the program's end: ready
+                using (var channel = new SharedMemoryCommunication())
+                {
+                    Assert.True(channel.CreateCommunicationChannel());
+                    var response = new ServiceResponse();
+                    channel.SendMessage(new string('x', 100), ref response, 1, 1);
+                    Assert.Equal(ResponseStatusCodes.StatusError, response.StatusCode);
+
+                    response = new ServiceResponse();
+                    channel.SendMessage("{}", ref response, 1, 1);
+                    Assert.Equal("OperationTimeout", response.Message);   // sent, and the program did not answer
+                    Assert.True(program.WaitForDestinationSignal(TimeSpan.Zero));
+                    Assert.Equal("{}", program.RetrieveFromMemory(QBSharedMemory.DataSecurity.None));
+                }
+            }
+            finally
+            {
+                program.Close();
+                Environment.SetEnvironmentVariable("QBHOST_DCE", null);
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]

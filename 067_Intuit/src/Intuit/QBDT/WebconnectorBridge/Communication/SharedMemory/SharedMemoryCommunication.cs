@@ -56,7 +56,7 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
         }
 
         /// <summary>
-        /// Idempotent: once the channel object exists, later calls return true without reopening
+        /// Idempotent: once the channel has been opened, later calls return true without reopening
         /// it. Any exception is traced and reported as false.
         /// </summary>
         public bool CreateCommunicationChannel()
@@ -78,11 +78,16 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
                     sendMessageWaitTimeOut = DCEConfigHelper.GetSendMsgWaitTimeoutInSeconds();
 
                     openMemoryStatus = m_SharedMemory.Open();
+                    if (!openMemoryStatus)
+                    {
+                        m_SharedMemory = null;
+                    }
                 }
             }
             catch (Exception e)
             {
                 openMemoryStatus = false;
+                m_SharedMemory = null;
                 TraceMessage.Error("WC_3_0_ERROR : SharedMemoryCommunication :: Exception in CreateCommunicationChannel:" + e.Message);
             }
 
@@ -111,11 +116,13 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
                         // Both signals are cleared before writing so that the next source signal
                         // can only come from the reply to this request, not a stale one.
                         m_SharedMemory.ResetSourceSignal();
+                        needToSignalResponseWaitRelease = true;
                         m_SharedMemory.ResetDestinationSignal();
                         m_SharedMemory.PutInMemory(json);
                         // Only after the request is fully in memory is the other side woken, so it
                         // never reads a partial message.
                         m_SharedMemory.SignalDestination();
+                        needToSignalResponseWaitRelease = false;
 
                         // Waiting for the reply uses the longer send timeout, not the lock
                         // timeout.
@@ -166,7 +173,7 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
                 {
                     m_SharedMemory.Unlock();
                 }
-                // If reading or parsing the reply threw, the source signal is restored so the
+                // If writing the request or reading or parsing the reply threw, the source signal is restored so the
                 // channel does not stay blocked for later senders.
                 if (needToSignalResponseWaitRelease)
                 {
@@ -192,9 +199,11 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
                     if (m_SharedMemory.WaitForSourceSignal(TimeSpan.FromSeconds(lockWaitTimeoutInSeconds)))
                     {
                         m_SharedMemory.ResetSourceSignal();
+                        needToSignalResponseWaitRelease = true;
                         m_SharedMemory.ResetDestinationSignal();
                         m_SharedMemory.PutInMemory(json);
                         m_SharedMemory.SignalDestination();
+                        needToSignalResponseWaitRelease = false;
 
                         if (m_SharedMemory.WaitForSourceSignal(TimeSpan.FromSeconds(msgTimeoutInSeconds)))
                         {
