@@ -43,6 +43,16 @@ namespace Tests.PAuthHelperTests
         }
 
         [Fact]
+        public void GetPAUTTokensSendsAnEncodedResponseTokenUnchanged()
+        {
+            using (var server = new PartnerAuthServer(r => r.QueryString["response_token"] == "rt+1/a=="
+                ? Answer(200, "{\"partnerAuthTokens\":[{\"partnerAuthTokenId\":\"pat-7\"}]}") : Answer(400, "{}")))
+            {
+                Assert.Equal("pat-7", PAUTHelper.GetPAUTTokens(AuthHeader, "rt+1/a=="));
+            }
+        }
+
+        [Fact]
         public void GetAccessTokenPostsForAuthHeadersAndAnswersTheBearerValue()
         {
             using (var server = new PartnerAuthServer(r => Answer(200, "{\"standardHeader\":{\"name\":\"Authorization\",\"value\":\"Bearer acc-3\"}}")))

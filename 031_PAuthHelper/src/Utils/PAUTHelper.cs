@@ -87,9 +87,7 @@ namespace PAuthHelper.Utils
             string pauthToken = string.Empty;
             try
             {
-                // The response token goes into the query unencoded, so it must contain only
-                // URL-safe characters.
-                string authURL = string.Format("{0}?response_token={1}", PAUTHOptions.PAUTH_TOKEN_URL, responseToken);
+                string authURL = string.Format("{0}?response_token={1}", PAUTHOptions.PAUTH_TOKEN_URL, Uri.EscapeDataString(responseToken));
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(authURL);
                 webrequest.Method = "GET";
                 webrequest.Accept = "application/json";
