@@ -246,8 +246,7 @@ namespace WebmailOAuthHelper.View
         {
             try
             {
-                // The response token is inserted into the query as received, without URL encoding.
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(String.Format("{0}?response_token={1}", PAUTHOptions.PAUTH_TOKEN_URL, responseToken));
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(String.Format("{0}?response_token={1}", PAUTHOptions.PAUTH_TOKEN_URL, Uri.EscapeDataString(responseToken)));
                 request.Method = WebRequestMethods.Http.Get;
                 request.Accept = "application/json";
                 request.Headers.Add("Cache-Control", "no-cache");
