@@ -173,9 +173,8 @@ namespace WebmailOAuthHelper.View
                 // check if internet is available
                 Helper.IsInternetConnectionAvailable();
 
-                // Each frame's URL is checked, so a subframe that contains RedirectURL is also
-                // treated as the callback.
-                if ((args.Frame != null) &&(args.Frame.Url != null) && (args.Frame.Url.Contains(m_PauthOptions.RedirectURL)))
+                // Each frame's URL is checked; scheme, host, port and path must equal RedirectURL.
+                if ((args.Frame != null) &&(args.Frame.Url != null) && IsRedirectUrl(args.Frame.Url))
                 {
                     //Start the animation while we are in the redirect url (it will stop when we navigate away)
                     StartAnimation();
@@ -299,6 +298,21 @@ namespace WebmailOAuthHelper.View
                     ErrorCode = AuthorizationErrorCode.ErrorGettingAuthorizationURI
                 };
             }
+        }
+
+        /// <summary>
+        /// Returns whether the URL has the same scheme, host, port and path as RedirectURL.
+        /// </summary>
+        private bool IsRedirectUrl(string url)
+        {
+            Uri frameUri, redirectUri;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out frameUri)
+                || !Uri.TryCreate(m_PauthOptions.RedirectURL, UriKind.Absolute, out redirectUri))
+            {
+                return false;
+            }
+            return Uri.Compare(frameUri, redirectUri, UriComponents.SchemeAndServer | UriComponents.Path,
+                UriFormat.SafeUnescaped, StringComparison.Ordinal) == 0;
         }
 
         #endregion
