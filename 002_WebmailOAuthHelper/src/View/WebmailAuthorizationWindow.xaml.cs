@@ -158,7 +158,7 @@ namespace WebmailOAuthHelper.View
         #region web browser wrapper event handlers
 
         /// <summary>
-        /// Every navigation passes through here, and only a URL containing RedirectURL is treated
+        /// Every navigation passes through here, and only a URL at RedirectURL is treated
         /// as the OAuth callback.
         /// </summary>
         private void EmbBrowser_Navigating(object sender, System.Windows.Navigation.NavigatingCancelEventArgs args)
@@ -179,9 +179,8 @@ namespace WebmailOAuthHelper.View
                 // check if internet is available
                 Helper.IsInternetConnectionAvailable();
 
-                // A substring match is used, so any URL that contains the redirect text, query
-                // included, counts as the callback.
-                if ((args != null) && (args.Uri != null) && (args.Uri.AbsoluteUri.Contains(m_PauthOptions.RedirectURL)))
+                // Scheme, host, port and path of the URL must equal RedirectURL.
+                if ((args != null) && (args.Uri != null) && (Uri.Compare(args.Uri, new Uri(m_PauthOptions.RedirectURL), UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.SafeUnescaped, StringComparison.Ordinal) == 0))
                 {
                     NameValueCollection nvc = HttpUtility.ParseQueryString(args.Uri.Query);
                     // A response token takes precedence over any error parameters in the same
