@@ -153,9 +153,9 @@ namespace PAuthHelper.View
             {
                 Helper.IsInternetConnectionAvailable();
 
-                // Matches RedirectURL as a substring anywhere in the absolute URI. A redirect
+                // Scheme, host, port and path of the URI must equal RedirectURL. A redirect
                 // carrying neither a token nor an error is ignored and the page stays open.
-                if (args != null && args.Uri != null && args.Uri.AbsoluteUri.Contains(m_PauthOptions.RedirectURL))
+                if (args != null && args.Uri != null && Uri.Compare(args.Uri, new Uri(m_PauthOptions.RedirectURL), UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.SafeUnescaped, StringComparison.Ordinal) == 0)
                 {
                     // Parse the query of the redirect URI
                     NameValueCollection nameValue = HttpUtility.ParseQueryString(args.Uri.Query);
