@@ -3971,8 +3971,7 @@ namespace QBMoneyBar.ViewModel
                     {
                         foreach (var entity in datacollection.Descendants("QBAllTxnData"))
                         {
-                            // Each ?? pair repeats the same TryParse call. Each amount therefore
-                            // reduces to the parsed value when TryParse gives one, and to
+                            // Each amount is the parsed value when TryParse gives one, and
                             // Decimal.Zero when it gives null. Date follows the same rule with
                             // DateTime.MinValue, and DueDate keeps null. NoPost is false only for
                             // the exact text 'false'; 'False', '0' or an empty element all give
@@ -3988,10 +3987,10 @@ namespace QBMoneyBar.ViewModel
                                 NoPost = (entity.Element("QBNoPost").Value == "false") ? false : true,
                                 Paid = entity.Element("Paid").Value,
 
-                                Total = (DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value)),
-                                AmountDue = (DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value) ?? DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value) ?? DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value) ?? DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value)),
+                                Total = DecimalConverterUtil.TryParse(entity.Element("QBAmount").Value) ?? Decimal.Zero,
+                                AmountDue = DecimalConverterUtil.TryParse(entity.Element("BalanceDue").Value) ?? Decimal.Zero,
 
-                                Date = (DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value) ?? DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value)) == null ? DateTime.MinValue : (DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value) ?? DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value)) == null ? DateTime.MinValue : (DateTime)(DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value) ?? DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value)),
+                                Date = DateTimeConverterUtil.TryParse(entity.Element("QBTransactionDate").Value) ?? DateTime.MinValue,
                                 DueDate = DateTimeConverterUtil.TryParse(entity.Element("QBDueDate").Value),
                                 Status = entity.Element("QBStatus").Value,
                                 SentStatus = entity.Element("SentStatus").Value,
@@ -4000,10 +3999,10 @@ namespace QBMoneyBar.ViewModel
                                 PhoneNumber = entity.Element("PhoneNumber").Value,
                                 Email = entity.Element("EmailId").Value,
 
-                                Time = (DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value)),
-                                Expense = (DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value)),
-                                Mileage = (DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value)),
-                                Items = (DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value)) == null ? Decimal.Zero : (DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value)) == null ? Decimal.Zero : (decimal)(DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value) ?? DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value)),
+                                Time = DecimalConverterUtil.TryParse(entity.Element("TimeAmount").Value) ?? Decimal.Zero,
+                                Expense = DecimalConverterUtil.TryParse(entity.Element("ExpenseAmount").Value) ?? Decimal.Zero,
+                                Mileage = DecimalConverterUtil.TryParse(entity.Element("MileageAmount").Value) ?? Decimal.Zero,
+                                Items = DecimalConverterUtil.TryParse(entity.Element("ItemsAmount").Value) ?? Decimal.Zero,
 
                                 IsActive = true,
                                 IsAccntRecievable = true,
