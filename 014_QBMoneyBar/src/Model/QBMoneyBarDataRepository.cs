@@ -2093,7 +2093,7 @@ namespace QBMoneyBar.Model
                 case DateFilter.Filter_By_ThisWeek:
 
                     //calculate the From Date: Today
-                    int DayOfWeek = (int)DateTime.Today.DayOfWeek - 0;
+                    int DayOfWeek = (int)DateTime.Today.DayOfWeek;
                     _Fromdate = DateTime.Today.AddDays(-DayOfWeek);
 
                     break;
@@ -2104,7 +2104,7 @@ namespace QBMoneyBar.Model
                     break;
                 case DateFilter.Filter_By_ThisWeektodate:
 
-                    int DayOfWeek1 = (int)DateTime.Today.DayOfWeek - 0;
+                    int DayOfWeek1 = (int)DateTime.Today.DayOfWeek;
                     _Fromdate = DateTime.Today.AddDays(-DayOfWeek1);
                     break;
                 case DateFilter.Filter_By_ThisMonthtodate:
@@ -2207,13 +2207,13 @@ namespace QBMoneyBar.Model
                     break;
                 case DateFilter.Filter_By_LastWeek:
 
-                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek - 0;
+                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek;
                     // The Sunday one week before this week's Sunday.
                     _Fromdate = DateTime.Today.AddDays(-(7 + DayOfWeek1));
                     break;
                 case DateFilter.Filter_By_LastWeektodate:
 
-                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek - 0;
+                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek;
                     _Fromdate = DateTime.Today.AddDays(-(7 + DayOfWeek1));
                     break;
                 case DateFilter.Filter_By_LastMonth:
@@ -2295,14 +2295,14 @@ namespace QBMoneyBar.Model
                     break;
                 case DateFilter.Filter_By_NextWeek:
 
-                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek - 0;
+                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek;
                     // 7-DayOfWeek days ahead is always next Sunday. Example: on a Saturday (6)
                     // that is 1 day.
                     _Fromdate = DateTime.Today.AddDays(7 - DayOfWeek1);
                     break;
                 case DateFilter.Filter_By_Next4Week:
 
-                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek - 0;
+                    DayOfWeek1 = (int)DateTime.Today.DayOfWeek;
                     _Fromdate = DateTime.Today.AddDays(-DayOfWeek1);
                     break;
                 case DateFilter.Filter_By_NextMonth:
