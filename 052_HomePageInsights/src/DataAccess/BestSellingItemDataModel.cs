@@ -102,7 +102,7 @@ namespace HomePageInsights.DataAccess
 						decimal itemAmtOrCnt = 0;
 						if (!reader.IsDBNull(2))
 						{
-							decimal.TryParse(reader.GetString(2), out itemAmtOrCnt);
+							decimal.TryParse(reader.GetString(2), NumberStyles.Number, CultureInfo.InvariantCulture, out itemAmtOrCnt);
 						}
 						ResultSet.Add(index, itemAmtOrCnt);
 						index++;
