@@ -122,7 +122,7 @@ namespace HomePageInsights.DataAccess
                         {
                             // A value that cannot be parsed leaves index at 0. The value is stored
                             // as a double, and the second loop reads it back as the sales volume.
-                            double.TryParse(reader.GetString(0), out index);
+                            double.TryParse(reader.GetString(0), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out index);
                         }
 
                         this.ResultSet.Add(i, index);
