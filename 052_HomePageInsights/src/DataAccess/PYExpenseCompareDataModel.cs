@@ -2,6 +2,7 @@ namespace HomePageInsights.DataAccess
 {
     using System;
     using System.Data;
+    using System.Globalization;
     using System.Text;
     using System.Collections.Generic;
     using ManagedCommon.Utils.Tracing;
@@ -91,7 +92,7 @@ namespace HomePageInsights.DataAccess
                             {
                                 _isAnyDataPresent = true;
                             }
-                            decimal.TryParse(reader.GetString(2), out columnDecimalData);
+                            decimal.TryParse(reader.GetString(2), NumberStyles.Number, CultureInfo.InvariantCulture, out columnDecimalData);
                         }
                         ResultSet.Add(index, columnDecimalData);
                         ++index;
@@ -119,7 +120,7 @@ namespace HomePageInsights.DataAccess
                             {
                                 _isAnyDataPresent = true;
                             }
-                            decimal.TryParse(reader.GetString(5), out columnDecimalData);
+                            decimal.TryParse(reader.GetString(5), NumberStyles.Number, CultureInfo.InvariantCulture, out columnDecimalData);
                         }
                         ResultSet.Add(index, columnDecimalData);
                         ++index;
