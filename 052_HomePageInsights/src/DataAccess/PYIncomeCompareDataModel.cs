@@ -2,6 +2,7 @@ using ManagedCommon.Utils.Tracing;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace HomePageInsights.DataAccess
@@ -130,7 +131,7 @@ namespace HomePageInsights.DataAccess
                                 _isAnyDataPresent = true;
                             }
 
-                            decimal.TryParse(reader.GetString(2), out totalIncome);
+                            decimal.TryParse(reader.GetString(2), NumberStyles.Number, CultureInfo.InvariantCulture, out totalIncome);
                         }
                         ResultSet.Add(index, totalIncome);
                         index++;
@@ -159,7 +160,7 @@ namespace HomePageInsights.DataAccess
                                 _isAnyDataPresent = true;
                             }
 
-                            decimal.TryParse(reader.GetString(5), out totalIncome);
+                            decimal.TryParse(reader.GetString(5), NumberStyles.Number, CultureInfo.InvariantCulture, out totalIncome);
                         }
                         ResultSet.Add(index, totalIncome);
                         index++;
