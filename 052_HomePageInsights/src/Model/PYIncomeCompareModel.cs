@@ -337,9 +337,9 @@ namespace HomePageInsights.Model
             List<PYIncomeCompareChartData> preresult = new List<PYIncomeCompareChartData>();
 
             // Rows arrive in pairs: each even index is a current-year row and the following odd
-            // index is the matching previous-year row. An odd row count makes allDurationData[i +
-            // 1] throw ArgumentOutOfRangeException.
-            for (int i = 0; i < allDurationData.Count; i += 2)
+            // index is the matching previous-year row. With an odd row count the unpaired last row
+            // is not split into either list.
+            for (int i = 0; i + 1 < allDurationData.Count; i += 2)
             {
                 result.Add(allDurationData[i]);
                 preresult.Add(allDurationData[i + 1]);
