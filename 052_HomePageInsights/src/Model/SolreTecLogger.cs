@@ -14,14 +14,14 @@ using ManagedCommon.Utils.Tracing;
 namespace HomePageInsights.Model
 {
     /// <summary>
-    /// Sends tracking records on a BackgroundWorker; str holds the pending payload, which each
+    /// Sends tracking records on a BackgroundWorker; payload holds the pending record, which each
     /// worker is started with.
     /// </summary>
     public class SolreTecLogger
     {
         private const string qbUrl = "https://tracking.example";
         #region private members
-        private Dictionary<string, string> str;
+        private Dictionary<string, string> payload;
         private string apptoken = string.Empty;
         private string dbid = string.Empty;
         private string _oLBErrorsTableId = string.Empty;
@@ -83,24 +83,24 @@ namespace HomePageInsights.Model
             try
             {
                 // Bid is 0 in current case..But still keep the code in place in case we decide to enable this in future
-                this.str = new Dictionary<string, string>();
+                this.payload = new Dictionary<string, string>();
                 string FI = string.Empty;
                 // Channel type 0 is tagged "DC"; every other value is tagged "WC".
                 string channelTypeString = (channelType == 0) ? "DC" : "WC";
                 // Example: bid 0, fiName "Bank", channel 0 gives "[DC]:[0]:Bank".
                 FI = string.Format("[{2}]:[{0}]:{1}", bid.ToString(), fiName, channelTypeString);
-                this.str.Add("FI", FI);
+                this.payload.Add("FI", FI);
 
-                this.str.Add("ErrorCode", errorCode.ToString());
+                this.payload.Add("ErrorCode", errorCode.ToString());
                 // The description is only sent for error codes containing 8888 or 9999.
                 if (errorCode.ToString().Contains("8888") || errorCode.ToString().Contains("9999"))
                 {
-                    this.str.Add("Description", description);
+                    this.payload.Add("Description", description);
                 }
-                this.str.Add("CompanyFileId", tpCompanyId);
+                this.payload.Add("CompanyFileId", tpCompanyId);
 
                 // A fresh worker is created each call, so the IsBusy check is always false here; a
-                // second call before completion replaces str, but not the payload of the running worker.
+                // second call before completion replaces payload, but not the one of the running worker.
                 bgWorker = new System.ComponentModel.BackgroundWorker();
                 bgWorker.WorkerReportsProgress = true;
                 bgWorker.WorkerSupportsCancellation = true;
@@ -211,8 +211,8 @@ namespace HomePageInsights.Model
             {
                 var instance = SolreTecLoggerFactory.GetSolreTecLogger();
                 // The shared singleton's payload is replaced; the worker is started with it.
-                instance.str = info.GetDictionary();
-                if (instance.str == null)
+                instance.payload = info.GetDictionary();
+                if (instance.payload == null)
                 {
                     return null;
                 }
@@ -226,7 +226,7 @@ namespace HomePageInsights.Model
                 if (!instance.bgWorker.IsBusy)
                 {
                     instance.ExecuteAsync(instance.DoWork, instance.RunWorkerCompleted, instance.bgWorker);
-                    return instance.str;
+                    return instance.payload;
                 }
             }
             catch (Exception exception)
@@ -434,7 +434,7 @@ namespace HomePageInsights.Model
             ReleaseAsync(workerFunc, runWorkerCompletedFunc, bgWorker);
             bgWorker.DoWork += workerFunc;
             bgWorker.RunWorkerCompleted += runWorkerCompletedFunc;
-            bgWorker.RunWorkerAsync(str);
+            bgWorker.RunWorkerAsync(payload);
         }
 
         // Releases the specified background worker function
@@ -462,7 +462,7 @@ namespace HomePageInsights.Model
                 {
                     // Payload is flattened as key=value pairs joined by commas, so values must not
                     // contain commas or equals signs.
-                    string input = string.Join(",", ((e.Argument as Dictionary<string, string>) ?? str).Select(x => x.Key + "=" + x.Value).ToArray());
+                    string input = string.Join(",", ((e.Argument as Dictionary<string, string>) ?? payload).Select(x => x.Key + "=" + x.Value).ToArray());
                     e.Result = _proxyToQb.PostInsightsLogsToIPD(input);
                 }
             }
@@ -479,7 +479,7 @@ namespace HomePageInsights.Model
             // Detaches handlers and clears the payload so the next event starts empty.
             this.ReleaseAsync(this.DoWork, this.RunWorkerCompleted, (sender as System.ComponentModel.BackgroundWorker) ?? this.bgWorker);
             tableId = string.Empty;
-            str = null;
+            payload = null;
         }
         #endregion
     }
