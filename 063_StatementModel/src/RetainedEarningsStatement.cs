@@ -70,9 +70,6 @@ namespace StatementModel
         public override bool IsValidPeriodForStatement(PeriodType period, int increment)
         {
             // Throw out the Daily, Weekly and Semi-Monthly
-
-            // Bug 4222
-            // Bug 4334
             return (period != PeriodType.Daily)
                 && (period != PeriodType.Weekly)
                 && (period != PeriodType.SemiMonthly)

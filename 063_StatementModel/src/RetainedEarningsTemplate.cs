@@ -32,7 +32,6 @@ namespace StatementModel
                 if((row.RowType == RowType.Account && string.Equals(RetainedEarningsStatement.RetainedEarningsBeginning, row.Name, StringComparison.CurrentCultureIgnoreCase))
                     || (string.Equals(RetainedEarningsStatement.RetainedEarningsAdjustment, row.Name, StringComparison.CurrentCultureIgnoreCase)))
                 {
-                    // Bug #5597
                     // If an account containing Retain and Earnings exist, add it to specific statements.
                     AccountCollection accTypes = accounts.GetAccountsOfType(AccountType.RetainedEarnings);
                     foreach (Account acc in accTypes)

@@ -316,7 +316,7 @@ namespace StatementModel.ColumnStrategies
                 {
                     _partnerColumnReference = null;
 
-                    // Bug #8396: only remove the 2nd column from the 1 st other wise infinit recursion
+                    // only remove the 2nd column from the 1 st other wise infinit recursion
                     if (column.HasColumn(currentColumn.Name))
                     {
                         column.RemoveColumn(currentColumn);
