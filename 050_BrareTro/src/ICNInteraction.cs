@@ -689,20 +689,20 @@ namespace BrareTro
         /// </summary>
         private int ExtractErrorStatusCodeFromResponse(WebResponse webResponse)
         {
-            int strErrorStatusCode = 0;
+            int errorStatusCode = 0;
             try
             {
                 if (webResponse != null)
                 {
                     HttpStatusCode statusCode = ((HttpWebResponse)webResponse).StatusCode;
-                    strErrorStatusCode = (Int32)statusCode;
+                    errorStatusCode = (Int32)statusCode;
                 }
             }
             catch (Exception we)
             {
                 TraceMessage.Error("Exception in IsUnauthorizedAuth: " + we.Message);
             }
-            return strErrorStatusCode;
+            return errorStatusCode;
         }
 
         /// <summary>
