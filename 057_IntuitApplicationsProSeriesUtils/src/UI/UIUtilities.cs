@@ -247,18 +247,18 @@ namespace Intuit.Applications.ProSeries.Utils.UI
             // Determine Token ID
             startIndex = value.IndexOf("<");
 
-            int newlineIndex = startIndex < 0 ? -1 : value.IndexOf(">", startIndex);
+            int tagEndIndex = startIndex < 0 ? -1 : value.IndexOf(">", startIndex);
             if (startIndex < 0)
             {
                 return false;
             }
 
-            if (newlineIndex < 0)
+            if (tagEndIndex < 0)
             {
                 return false;
             }
 
-            token = value.Substring(startIndex, newlineIndex - startIndex + 1);
+            token = value.Substring(startIndex, tagEndIndex - startIndex + 1);
             if (token.EndsWith("/>"))
             {
                 endIndex = startIndex + token.Length;
