@@ -672,7 +672,7 @@ namespace Intuit.Applications.ProSeries.Utils
         {
 			StringBuilder temp = new StringBuilder(kMaxStringLength);
             GetPrivateProfileString(section, key, defaultValue, temp, kMaxStringLength, file);
-			if (temp.ToString().Trim().Length > 0) return temp.ToString().Trim();	// PRO-5187,PRO-5510
+			if (temp.ToString().Trim().Length > 0) return temp.ToString().Trim();
 			return null;
         }
 
