@@ -681,7 +681,6 @@ namespace Intuit.Applications.ProSeries.Utils
         /// </summary>
         public static void WriteValue(string file, string section, string key, string value)
         {
-            StringBuilder temp = new StringBuilder(kMaxStringLength);
             WritePrivateProfileString(section, key, value, file);
         }
 
