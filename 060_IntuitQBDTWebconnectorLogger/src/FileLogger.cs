@@ -33,7 +33,7 @@ namespace Intuit.QBDT.Webconnector.Logger
 
             // Serializes appends from several threads on this instance. Any exception while
             // opening or writing is swallowed, so logging never throws back to the caller.
-            lock ((object)this)
+            lock (this)
             {
                 try
                 {

@@ -46,7 +46,7 @@ namespace Intuit.QBDT.Webconnector.Logger
         {
             // Any exception from the service is swallowed, so a failed send never reaches the code
             // that logged.
-            lock ((object)this)
+            lock (this)
             {
                 try
                 {
