@@ -74,7 +74,7 @@ namespace Intuit.QBDT.WebconnectorBridge.Communication.SharedMemory
                                                         DCEConfigHelper.GetMemorySize());
                     // Timeouts are read only when the channel is first created, so config changes
                     // after that are not picked up.
-                    lockWaitTimeOut = DCEConfigHelper.GetLockWaitTimeoutInSeconds(); ;
+                    lockWaitTimeOut = DCEConfigHelper.GetLockWaitTimeoutInSeconds();
                     sendMessageWaitTimeOut = DCEConfigHelper.GetSendMsgWaitTimeoutInSeconds();
 
                     openMemoryStatus = m_SharedMemory.Open();
