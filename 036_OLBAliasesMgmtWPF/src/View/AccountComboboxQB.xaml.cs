@@ -79,7 +79,7 @@ namespace OLB_AliasesMgmt.WPF.View
             _context = DataContext as CategorizeAction;
             if (null != _context)
             {
-                ComboQBAccount.SelectedText = _context.ComboText;
+                ComboQBAccount.Text = _context.ComboText;
             }
         }
 
