@@ -82,7 +82,7 @@ namespace OLB_AliasesMgmt.WPF.View
             {
                 // On the ACTION column, Shift and Shift+Tab are left to the default backward
                 // navigation.
-                if (keyInfo == Key.LeftShift || (keyInfo == Key.Tab && System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Shift))
+                if (keyInfo == Key.LeftShift || keyInfo == Key.RightShift || (keyInfo == Key.Tab && System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Shift))
                 {
                     return;
                 }
