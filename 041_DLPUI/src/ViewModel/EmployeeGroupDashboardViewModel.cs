@@ -145,14 +145,26 @@ namespace DLP.UI.ViewModel
                 return;
             }
 
-            // A save failure is only traced; the dialog still finishes.
+            // A save failure is traced and shown to the user; the dialog stays open.
             if (!GroupsDataProvider.SaveGroupEntitlementToDB(this.ModelCollection))
             {
                 TraceMessage.Error("DLP Engine : error occurred on saving group entitlement to DB");
+                ShowSaveFailure();
+                return;
             }
 
             OnFinished();
 
+        }
+
+        /// <summary>
+        /// Tells the user that the entitlements were not saved. Kept out of OKAction, which also
+        /// runs where the WPF dialogs cannot load.
+        /// </summary>
+        private void ShowSaveFailure()
+        {
+            new MessageDialog(StringResource.Error, StringResource.GenericErrorMessage,
+                MessageBoxButton.OK, MessageBoxImage.Error).Show();
         }
 
         private void InitializeControlCommands()
