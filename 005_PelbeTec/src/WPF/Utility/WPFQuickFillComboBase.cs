@@ -950,8 +950,6 @@ namespace PelbeTec.WPF.Utility
                             this.SelectedItem = Text;
 
                             QuickFillUpdateDropDownState();
-                            int nStart = strTxt.Length + m_nHighlightPositionAdjustment;
-                            int nEnd = strTxt.Length;
                             bNeedToDisplay = true;
                             DoMoveCursorToPosition(nSelection, nSelectionLength);
                         }
