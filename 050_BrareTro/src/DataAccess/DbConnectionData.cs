@@ -34,21 +34,20 @@ namespace BrareTro.DataAccess
             {
                 if (p.ToUpper().Contains("UID="))
                 {
-                    // Only the text between the first and second '=' is kept, so a value holding
-                    // '=' is cut short; quotes are removed.
-                    Uid = p.Split('=')[1].Replace(qt, "");
+                    // All the text after the first '=' is kept; quotes are removed.
+                    Uid = p.Split(new[] { '=' }, 2)[1].Replace(qt, "");
                 }
                 else if (p.ToUpper().Contains("PWD="))
                 {
-                    Password = p.Split('=')[1].Replace(qt, "");
+                    Password = p.Split(new[] { '=' }, 2)[1].Replace(qt, "");
                 }
                 else if (p.ToUpper().Contains("ENG=") || p.ToUpper().Contains("SERVERNAME"))
                 {
-                    DataEngine = p.Split('=')[1].Replace(qt, "");
+                    DataEngine = p.Split(new[] { '=' }, 2)[1].Replace(qt, "");
                 }
                 else if (p.ToUpper().Contains("DBF="))
                 {
-                    FileName = p.Split('=')[1].Replace(qt, "");
+                    FileName = p.Split(new[] { '=' }, 2)[1].Replace(qt, "");
                 }
             }
 
