@@ -1,4 +1,4 @@
-// The host's part for issue 60's view-model jobs: several calls on the same native blocks in one process
+// The host's part for the view-model jobs: several calls on the same native blocks in one process
 // (BridgeHost makes one call a process), each a Module1 function called by name through reflection as BridgeHost does.
 // The host's own constructors (new of the 8-byte blocks, gcnew of the object a wrapper's handle roots) are done as they
 // do them: AllocateBlock, the Alloc...Handle function, the Set...Target one. Run from the work tree:
