@@ -23,7 +23,7 @@ namespace PelbeTec
 
         //--- begin methods related to DataGridViewQBEntry ---//
         /// <summary>
-        /// Fixed Bug 762 by escaping special characters in miscgrid
+        /// Escapes special characters in miscgrid
         /// </summary>
         /// <param name="strTxt"></param>
         /// <returns>Returns the valid string with escape sequence (remains same for valid string)</returns>
@@ -64,7 +64,7 @@ namespace PelbeTec
         }
 
         /// <summary>
-        /// Bug 806: checks for the QB invalid character exception
+        /// Checks for the QB invalid character exception
         /// </summary>
         /// <param name="exp"></param>
         /// <returns></returns>
@@ -217,7 +217,7 @@ namespace PelbeTec
             return Resource.StrTypeAccountsPayable;
         }
         /// <summary>
-        /// Bug 536 fix for incorrect mixing up of columnn names, indexes
+        /// Fix for incorrect mixing up of columnn names, indexes
         /// </summary>
         /// <returns></returns>
         static public string GetStrAccountGridComboBox()
@@ -225,7 +225,7 @@ namespace PelbeTec
             return Resource.StrAccountGridComboBox;
         }
         /// <summary>
-        /// Bug 536 fix for incorrect mixing up of columnn names, indexes
+        /// Fix for incorrect mixing up of columnn names, indexes
         /// </summary>
         /// <returns></returns>
         static public string GetStrPayeeGridComboBox()
@@ -233,7 +233,7 @@ namespace PelbeTec
             return Resource.StrPayeeGridComboBox;
         }
         /// <summary>
-        /// Bug 536 fix for incorrect mixing up of columnn names, indexes
+        /// Fix for incorrect mixing up of columnn names, indexes
         /// </summary>
         /// <returns></returns>
         static public string GetStrClassGridComboBox()
@@ -271,7 +271,6 @@ namespace PelbeTec
             // The new-row check only runs when the current row is the last one in the grid.
             int index = g.CurrentRow.Index;
 
-            //Bug 1011: 
             //if the current row is the last row in the grid(declaring row)
             //and if there are some values in the cells, add a new row
             if ((index > -1) && (index == (g.Rows.Count - 1)))
@@ -687,7 +686,7 @@ namespace PelbeTec
                 }
             }
 
-            //Fix Bug 513 : Hiden SortOrder From Qb Mapping Dialog grid
+            //Hide SortOrder From Qb Mapping Dialog grid
             if (dataGridView1.Columns.Contains(Resource.StrSortOrder))
             {
                 dataGridView1.Columns[Resource.StrSortOrder].Visible = false;

@@ -69,7 +69,6 @@ namespace StatementModel
             {
                 throw new ArgumentNullException("column");
             }
-            // BUG #89091 IndexOutOfRangeException...
             if (columnIndex < 0 || columnIndex > Cells.Count)
             {
                 columnIndex = Cells.Count;

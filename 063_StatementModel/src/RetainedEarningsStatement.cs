@@ -123,7 +123,6 @@ namespace StatementModel
                     filter.ClassNames = column.ClassNames;
                     filter.JobNames = column.JobNames;
 
-                    // Bug# 6919, 6920, 6921 k2b#2550_IncomeStatement
                     filter.DateRange = column.DateInfo.GetDateRange(this.DateRange, this.StatementBook.ClientInfo.FirstMonthFiscalYear);
 
                     // Column balances come from GetAccountBalances, which here returns

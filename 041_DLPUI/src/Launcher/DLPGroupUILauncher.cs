@@ -153,7 +153,7 @@ namespace DLP.UI.Launcher
                 // CustomerGroupCreated fires only when the dialog adds a group to this collection.
                 customerGroupCollection.GroupAdded += this.OnNewCustomerGroup;
 
-                // DLP-1255 Create dispoable customer group instances with default variables
+                // Create dispoable customer group instances with default variables
                 // create a customer group instance to be displayed on creating new group
                 CustomerGroupModel customerGroup = new CustomerGroupModel();
                 // A blank model with no Id is shown. The collection receives the group if it is
@@ -263,7 +263,7 @@ namespace DLP.UI.Launcher
                 vendorGroupCollection.SetGroupsFields(new System.Collections.Generic.List<VendorGroupModel>());
                 vendorGroupCollection.GroupAdded += this.OnNewVendorGroup;
 
-                // DLP-1255 Create dispoable customer group instances with default variables
+                // Create dispoable customer group instances with default variables
                 // create a customer group instance to be displayed on creating new group
                 CustomerGroupModel customerGroup = new CustomerGroupModel();
                 customerGroup.GroupEntityType = GroupModel.QBDomainType.VENDOR;

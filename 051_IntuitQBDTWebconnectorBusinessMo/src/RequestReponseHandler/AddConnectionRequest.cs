@@ -4,7 +4,6 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
 
     /// <summary>
     /// Request format to Add connection via RSocket.
-    /// Refer to DTL-715
     /// </summary>
     public class AddConnectionRequest
     {

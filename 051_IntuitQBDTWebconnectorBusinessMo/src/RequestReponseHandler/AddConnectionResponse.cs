@@ -9,7 +9,6 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Services.RequestReponseHandler
 
     /// <summary>
     /// Response format to Add connection via RSocket.
-    /// Refer to DTL-715
     /// </summary>
     public class AddConnectionResponse : IResponseHandler
     {

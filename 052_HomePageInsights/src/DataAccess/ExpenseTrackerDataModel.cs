@@ -301,7 +301,7 @@ namespace HomePageInsights.DataAccess
 
                     decimal.TryParse(val, NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
 
-                    //CR16739 - Donut Chart Doesn't Display the NetExpense i.e Last Record
+                    //NetExpense (the last record) is not one of the donut's parts
                     if (key != "NetExpense")
                     {
                         // Rows are taken in result order, so the procedure has to return the
@@ -324,7 +324,7 @@ namespace HomePageInsights.DataAccess
             }
             else
             {
-                //CR16762 - Donut Chart is blank with no Expense values
+                //With no expense values the donut gets zero-state parts, so it is not blank
 
                 for (int index = 0; index < MaxNumberOfDonutParts; index++)
                 {
