@@ -20,6 +20,7 @@ namespace OLB_AliasesMgmt.WPF.Model
         public CategorizeAction(int indexInList)
         {
             Initialize();
+            this.CurrentOperationType.IndexInCurrentList = indexInList;
         }
 
         /// <summary>
@@ -33,6 +34,7 @@ namespace OLB_AliasesMgmt.WPF.Model
             // The account name is put in ComboText after Initialize, so the default set-up does
             // not overwrite it.
             ComboText = accountName;
+            this.CurrentOperationType.IndexInCurrentList = indexInList;
         }
 
         public CategorizeAction()

@@ -14,16 +14,18 @@ namespace OLB_AliasesMgmt.WPF.Model
         private ActionOption _selectedAction;
 
         /// <summary>
-        /// The index is accepted but not stored; the part keeps the default index from its base.
+        /// The index is stored as the part's position in its action list.
         /// </summary>
         public RenamePayeeAction(int indexInList)
         {
             Initialize();
+            this.CurrentOperationType.IndexInCurrentList = indexInList;
         }
         public RenamePayeeAction(string payeeName, int indexInList)
         {
             Initialize();
             ComboText = payeeName;
+            this.CurrentOperationType.IndexInCurrentList = indexInList;
         }
         public RenamePayeeAction()
         {

@@ -1029,15 +1029,15 @@ namespace OLB_AliasesMgmt.WPF.Model
             {
                 ActionBase clonedAction = null;
 
-                // Only the action's text and button/label flags carry over. Every cloned action
-                // gets index 0, so indices are not preserved.
+                // Only the action's text and button/label flags carry over. Each cloned action
+                // gets its position in the cloned list as its index.
                 if (currentAction.RenameActionSelected)
                 {
-                    clonedAction = new RenamePayeeAction(currentAction.ComboText, 0);
+                    clonedAction = new RenamePayeeAction(currentAction.ComboText, clonedModel.ActionList.Count);
                 }
                 else if (currentAction.CategorizeActionSelected)
                 {
-                    clonedAction = new CategorizeAction(currentAction.ComboText, 0);
+                    clonedAction = new CategorizeAction(currentAction.ComboText, clonedModel.ActionList.Count);
                 }
                 clonedAction.ShowMinusButton = currentAction.ShowMinusButton;
                 clonedAction.ShowPlusButton = currentAction.ShowPlusButton;
