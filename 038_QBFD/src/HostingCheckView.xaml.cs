@@ -26,22 +26,19 @@ namespace QBFD
         }
 
         /// <summary>
-        /// The first click only creates the controller. The host typed in textBox1 reaches
-        /// HostSelected only on later clicks, once a controller exists.
+        /// The first click creates the controller when there is none yet. Every click, the first
+        /// included, passes the host typed in textBox1 to HostSelected.
         /// </summary>
         private void CheckConnectivityBtn_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             WizardData wizData = (WizardData)this.DataContext;
             if (wizData.m_controller == null)
                 wizData.m_controller = new Controller(wizData.QBInstallPath, ReqTest.NDT_TEST);
-            else
-            {
-                // The mode flags are set before HostSelected so they are already in place when it
-                // runs.
-                wizData.m_controller.option = ReqTest.NDT_TEST;
-                wizData.m_controller.m_remoteHostNDT = true;
-                wizData.m_controller.HostSelected(textBox1.Text);
-            }
+            // The mode flags are set before HostSelected so they are already in place when it
+            // runs.
+            wizData.m_controller.option = ReqTest.NDT_TEST;
+            wizData.m_controller.m_remoteHostNDT = true;
+            wizData.m_controller.HostSelected(textBox1.Text);
         }
         public void wizardPage_Return(object sender,
        ReturnEventArgs<WizardResult> e)
