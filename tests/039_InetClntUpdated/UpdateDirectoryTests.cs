@@ -137,6 +137,19 @@ namespace Tests.InetClntUpdated
         }
 
         [Fact]
+        public void ACompleteReplyIsUnpackedItselfWhenAPreviousFileIsGiven()
+        {
+            string previous = TempFile(Summary(1, QFError.ICNoError, 0) + Part("n", "fidir.txt", "FI list v1"));
+            string download = TempFile(Summary(1, QFError.ICNoError, 0) + Part("n", "fidir.txt", "FI list v2"));
+
+            QFError result = QFError.ICError;
+            var entry = Unpack(download, false, ref result, previous).Single();
+
+            Assert.Equal(QFError.ICNoError, result);
+            Assert.Equal("FI list v2", Contents(entry));
+        }
+
+        [Fact]
         public void AServerOutOfMemoryErrorStillGivesThePartsOnlyWhenPartialProcessingIsAllowed()
         {
             string reply = TempFile(Summary(1, QFError.ICNoMemory, 0) + Part("n", "fidir.txt", "FI list"));

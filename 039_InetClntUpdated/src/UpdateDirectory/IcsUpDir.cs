@@ -391,13 +391,13 @@ namespace InetClntUpdated.UpdateDirectory
                         long offset = fileStream.Position;
                         fileStream.Close();
                         status = AppendDataToFile(szPrevTransFile, transactionFile, offset);
-                    }
 
-                    if (status == CommonEnumAndConstants.QFError.ICNoError)
-                    {
-                        // This redirect also happens when there was no partial offset, as long as
-                        // the summary read succeeded.
-                        transactionFile = szPrevTransFile;
+                        if (status == CommonEnumAndConstants.QFError.ICNoError)
+                        {
+                            // Only a joined partial download redirects to the previous file; a
+                            // complete reply is unpacked from the downloaded file itself.
+                            transactionFile = szPrevTransFile;
+                        }
                     }
                 }
                 return status;
