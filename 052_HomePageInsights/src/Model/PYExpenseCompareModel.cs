@@ -708,6 +708,8 @@ namespace HomePageInsights.Model
             if (_thisYearExpenseCollection.Where(x => x.Value != 0).Count() > 0 || _prevYearExpenseCollection.Where(x => x.Value != 0).Count() > 0)
             {
                 IsVisible = Visibility.Visible;
+                // Real data takes the interval of a first load (0), not the 0.25 an all-zero load left.
+                IntervalY = 0;
                 // Min and Max need both collections to be non-empty. In yearly mode both hold the
                 // same keys, so this holds.
                 var minVal = Math.Min(_thisYearExpenseCollection.Min(x => x.Value), _prevYearExpenseCollection.Min(x => x.Value));

@@ -579,6 +579,8 @@ namespace HomePageInsights.Model
                 _preYearIncomeCollection.Where(x => x.Value != 0).Count() > 0)
             {
                 IsVisible = Visibility.Visible;
+                // Real data takes the interval of a first load (0), not the 0.25 an all-zero load left.
+                IntervalY = 0;
                 decimal tempMin = Math.Min(_thisYearIncomeCollection.Min(x => x.Value), _preYearIncomeCollection.Min(x => x.Value));
                 decimal tempMax = Math.Max(_thisYearIncomeCollection.Max(x => x.Value), _preYearIncomeCollection.Max(x => x.Value));
                 MinValue = tempMin > 0 ? 0 : tempMin;
@@ -618,8 +620,8 @@ namespace HomePageInsights.Model
         }
 
         /// <summary>
-        /// Intervals below 1 only arise for the fixed zero-data axis, which needs two decimals to
-        /// label its steps.
+        /// Intervals below 1 (0.25 for the fixed zero-data axis, 0 for real data) take two decimals,
+        /// which the zero-data axis needs to label its steps.
         /// </summary>
         public string GraphYScaleNumberFormat
         {
