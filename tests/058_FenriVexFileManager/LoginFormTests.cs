@@ -45,5 +45,32 @@ namespace Tests.FenriVexFileManager
                 }
             }
         }
+
+        [Fact]
+        public void ChangeRestoreLoginFormRefusesARecentPassword()
+        {
+            using (var f = new QfmFixture())
+            {
+                var questions = LoginUtilities.ChallengeQuestionList;
+                new LoginController().UpdateVaultLogin("ann", "First1pass",
+                    new StringPairBindingList { new StringPair(questions[0], "Rex"), new StringPair(questions[1], "Paris") });
+                using (var form = new ChangeRestoreLoginForm { Questions = questions })
+                {
+                    form.Show();
+                    var login = (ChangeRestoreLoginControl)form.Controls.Find("LoginControl", true)[0];
+                    Type(login, "CurrentUserNameTextBox", "ann");
+                    Type(login, "CurrentPasswordTextBox", "First1pass");
+                    Type(login, "PasswordTextBox", "First1pass");
+                    Type(login, "ConfirmTextBox", "First1pass");
+                    Assert.False(login.IsValid());
+                    Assert.Equal(string.Empty, form.UserPassword);
+
+                    Type(login, "PasswordTextBox", "Second2pass");
+                    Type(login, "ConfirmTextBox", "Second2pass");
+                    Assert.True(login.IsValid());
+                    Assert.Equal("Second2pass", form.UserPassword);
+                }
+            }
+        }
     }
 }

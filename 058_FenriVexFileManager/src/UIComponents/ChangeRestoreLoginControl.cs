@@ -95,9 +95,6 @@ namespace FenriVexFileManager.UIComponents
             var evalAltChallenge = false;
             var evalAltAnswer = false;
 
-            // Setting this flag before EvaluatePassword means the recent-password check in
-            // EvaluatePassword is skipped for every call made through IsValid.
-            _passwordReset = true;
             if (!EvaluateCurrentPassword())
             {
                 return false;
