@@ -186,7 +186,7 @@ namespace FenriVexFileManager.UIComponents
         [EditorBrowsable(EditorBrowsableState.Never)]
         public string UserPassword
         {
-            // Empty after a failed match or complexity check.
+            // Empty after a failed match, complexity or recent-password check.
             get
             {
                 return _userPassword;
