@@ -187,7 +187,7 @@ namespace FenriVexFileManager.UIComponents
         {
             string selectedFile = this.CompanyFileComboBox.SelectedItem as string;
 
-            // Clearing first leaves a blank grid when no file matches the selected text, such as
+            // Clearing first leaves a blank grid when no file is at the selected index, as with
             // the placeholder. PopulateMessage then keeps its previous visibility.
             this.ClearFileInfo();
 
@@ -290,7 +290,7 @@ namespace FenriVexFileManager.UIComponents
 
                     this.PopulateMessage.Visible = dataEmpty;
 
-                    // Only the first file with the selected name is shown.
+                    // Only the file at the selected index is shown.
                     break;
                 }
             }
