@@ -225,10 +225,9 @@ namespace StatementModel
             int operandReferenceCount = cellIds.Count <= operandNames.Length ? cellIds.Count : operandNames.Length;
             for (int index = 0; index < operandReferenceCount; index++)
             {
-                // The cell id is used as a regex pattern, so an id such as "B1" also matches the
-                // start of "B10". Replacing in list order therefore matters when ids share a
-                // prefix.
-                subtotalFormula = Regex.Replace(subtotalFormula, cellIds[index], "{" + operandNames[index] + "}", RegexOptions.IgnoreCase);
+                // The cell id is used as a regex pattern that no digit may follow, so "B1" does not
+                // match the start of "B10".
+                subtotalFormula = Regex.Replace(subtotalFormula, cellIds[index] + @"(?!\d)", "{" + operandNames[index] + "}", RegexOptions.IgnoreCase);
             }
 
             if (rangeCellIds != null && rangeCellIds.Count > 0)
@@ -294,7 +293,7 @@ namespace StatementModel
             for (int index = 0; index < operandReferenceCount; index++)
             {
                 // positional, as AmountFormulaOperands fills it (Row.ApplyFormula)
-                totalFormula = Regex.Replace(totalFormula, cellIds[index], "{" + index + "}", RegexOptions.IgnoreCase);
+                totalFormula = Regex.Replace(totalFormula, cellIds[index] + @"(?!\d)", "{" + index + "}", RegexOptions.IgnoreCase);
             }
 
             return totalFormula;

@@ -240,6 +240,22 @@ namespace Tests.StatementModelPart
         }
 
         [Fact]
+        public void AFormulaOverRowsOneAndTenKeepsBothOperandsOnASubtotalAndATotal()
+        {
+            StatementBook book = _company.NewBook();
+            Statement s = _company.Create(book, "Income.xml", StatementTypes.IncomeStatement);
+            s.InsertRows(RowType.Text, 1, 7);    // Sales is now row 10
+            Row subtotal = s.ChangeToGroupSubtotal((GroupFooterRow)s.Rows["TotalRevenue"]);
+
+            s.UpdateFromFormula("=B1+B10", 1, s.Rows.IndexOf(subtotal));
+            s.UpdateFromFormula("=B1+B10", 1, s.Rows.IndexOf(s.Rows["NetIncome"]));
+
+            Assert.Equal("={0}+{1}", subtotal.AmountFormula);
+            Assert.Equal(new[] { "ColumnHeader0", "Sales" }, subtotal.AmountFormulaOperands);
+            Assert.Equal("={0}+{1}", s.Rows["NetIncome"].AmountFormula);
+        }
+
+        [Fact]
         public void ABudgetPercentageColumnTakesTheNearestActualAndTheBudgetWhenTwoActualsPrecedeIt()
         {
             StatementBook book = _company.NewBook();
