@@ -146,6 +146,17 @@ namespace Tests.EvvoNexPart
             });
         }
 
+        [Fact]
+        public void UnderExcel2003TheToolbarsPercentOfBudgetItemIsOffOnAStatementWithoutBudgetPercentColumns()
+        {
+            Excel2003(new StatementWorkbook { NewStatementTemplate = "Income.xml" }, book =>
+            {
+                var columns = book.Excel.CommandBars["Statement Writer"].Controls.OfType<Microsoft.Office.Core.CommandBarPopup>().Single(popup => popup.Caption == "Insert Columns");
+                Assert.False(columns.Controls.Single(item => item.Caption == "Percent of Budget").Enabled);
+                Assert.True(columns.Controls.Single(item => item.Caption == "Percent of Whole").Enabled);
+            });
+        }
+
         private static void Excel2003(StatementWorkbook workbook, Action<StatementWorkbook> run)
         {
             string version = Environment.GetEnvironmentVariable("EXCEL_VERSION");

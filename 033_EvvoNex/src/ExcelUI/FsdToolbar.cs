@@ -257,7 +257,7 @@ namespace EvvoNex.ExcelUI
 			if (workSheet != null && workSheet.Statement != null)
 			{
 				_toolbarMenuInsertColumnAccounts.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
-				_toolbarMenuInsertColumnPercentOfBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Percentage);
+				_toolbarMenuInsertColumnPercentOfBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.BudgetPercentage);
 				_toolbarMenuInsertColumnFenriVexDataActual.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Actual);
 				_toolbarMenuInsertColumnFenriVexDataBudget.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Budget);
 				_toolbarMenuInsertColumnFenriVexData.Enabled = workSheet.Statement.InsertableColumnTypes.Contains(ColumnType.Amount);
