@@ -431,9 +431,10 @@ namespace HomePageInsights.DataAccess
                             keyvalpairTemp = new KeyValuePair<string, decimal>(curDateInfo, Math.Round(trendValue, 2));
                             WeeklyTrendAmount.Add(keyvalpairTemp);
 
-                            // When income and the stored expense have opposite signs, the bar nets
-                            // them. For example, income 100 with negated expense -40 replaces the
-                            // income entry with 60.
+                            // When income and the stored expense have opposite signs, the income
+                            // and the charted expense lie on the same side of zero and the bar
+                            // stacks them. For example, income 100 with a stored expense of -40
+                            // (charted as 40) replaces the income entry with 140.
                             if ((tempIncome > 0 && inverseVal < 0) || (tempIncome < 0 && inverseVal > 0))
                             {
                                 valTemp += tempIncome;
@@ -447,7 +448,7 @@ namespace HomePageInsights.DataAccess
                             }
                         }
 
-                        // After a merge, valTemp holds the netted value, and that is what drives
+                        // After a merge, valTemp holds the stacked value, and that is what drives
                         // the axis range.
                         if (valTemp > _maxVal)
                         {
