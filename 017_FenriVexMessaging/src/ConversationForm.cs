@@ -605,11 +605,12 @@ namespace FenriVexMessaging
                 _msgSender = msg.Sender;//create internal copy for user reuse, it can be admin or non-admin
                 _isAdmin = nIsAdminUser;
 
-                // A cancel shows only the top row at 60 pixels and stops blocking close. The
-                // running timer is not stopped here.
+                // A cancel shows only the top row at 60 pixels, stops blocking close and stops the
+                // countdown.
                 if (msg.Action == QBInterAppCmds.ActionsToQB.CancelCoCloseMsg)
                 {
                     _notificationVisible = false;//dont need to block user anymore
+                    timerLogOutCompany.Stop();
                     rtxtAdminMessage.Text = string.Format(kCancelLogOffMessage, DateTime.Now.ToShortTimeString(), msg.Sender);
                     ShowTimerMessagePanel(false);
                     ShowEstimateMessagePanel(false);

@@ -172,6 +172,18 @@ namespace Tests.MessengerProgram
             });
         }
 
+        /// <summary>The sender's cancel of its close request, shown in the conversation with it: whether the countdown still runs.</summary>
+        public bool CountdownRunsAfterCancelFrom(string user)
+        {
+            return Run(() =>
+            {
+                ConversationForm chat = Chat(user);
+                QBMsgAddressee sender = chat.UsersInConversation.Cast<QBMsgAddressee>().First(a => a.Name == user);
+                chat.ShowNotificationPanel(0, 0, 0, new QBIMMsg { Sender = sender, Action = QBInterAppCmds.ActionsToQB.CancelCoCloseMsg });
+                return Field<System.Windows.Forms.Timer>(chat, "timerLogOutCompany").Enabled;
+            });
+        }
+
         // ---- the accounting program's side ----
 
         /// <summary>Puts the data into the shared memory and posts the action to the messenger's window, as the host does.</summary>

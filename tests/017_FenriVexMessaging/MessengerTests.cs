@@ -81,6 +81,17 @@ namespace Tests.MessengerProgram
         }
 
         [Fact]
+        public void TheAdminsCancelStopsTheOtherUsersCountdown()
+        {
+            Eventually(aliceDesk.Users, bob + "  -  Online");
+            aliceDesk.PostFromHost(QBInterAppCmds.ActionsFromQB.QBMsgCloseCompanyFileAfterSave, "10~75~1~");
+            Assert.Equal(alice + "~10", bobDesk.HostReceived());
+            Assert.StartsWith("74:", bobDesk.Countdown(alice));
+
+            Assert.False(bobDesk.CountdownRunsAfterCancelFrom(alice));
+        }
+
+        [Fact]
         public void TheHostsOpenMessagingUIMessageOpensAChatWithItsText()
         {
             Eventually(aliceDesk.Users, bob + "  -  Online");
