@@ -522,7 +522,12 @@ namespace FenriVexMessaging
 
         private void ConversationTextBox_LinkClicked(object sender, LinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(e.LinkText);
+            // The link text comes from the other participants, so only web and mail links are
+            // opened ("www." ones as http), never a file, share or other program.
+            Uri link;
+            string target = e.LinkText.StartsWith("www.", StringComparison.OrdinalIgnoreCase) ? "http://" + e.LinkText : e.LinkText;
+            if (Uri.TryCreate(target, UriKind.Absolute, out link) && (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps || link.Scheme == Uri.UriSchemeMailto))
+                System.Diagnostics.Process.Start(link.AbsoluteUri);
         }
         #endregion EVENT HANDLERS
 
