@@ -36,6 +36,17 @@ namespace Tests.ProSeriesUtils
         }
 
         [Fact]
+        public void IntuitWebRequestWithGetSendsNoBodyAndReadsTheReply()
+        {
+            using (var server = new LocalServer(r => LocalServer.Reply(200, "text/plain", "forms list")))
+            {
+                var web = new IntuitWebRequest { Method = "GET", Timeout = 10000 };
+                Assert.Equal("forms list", web.PostData(server.Url + "forms", "year=2021"));
+                Assert.Equal("GET", server.Requests[0].Method);
+            }
+        }
+
+        [Fact]
         public void EfeWebClientPostsTheBody()
         {
             using (var server = new LocalServer(r => LocalServer.Reply(200, "text/plain", "ack:" + r.Text)))

@@ -96,11 +96,11 @@ namespace Intuit.Applications.ProSeries.Utils.WebService
             // count; for example, "a=é" gives 3 bytes, "a=?".
             Encoding writeEncoding = new ASCIIEncoding();
             byte[] returnBytes = writeEncoding.GetBytes(data);
-            request.ContentLength = returnBytes.Length;
 
-            // No body is written for GET, but ContentLength is still set from the data.
+            // No body is written for GET, and no ContentLength is declared for it.
             if (request.Method != "GET")
             {
+                request.ContentLength = returnBytes.Length;
                 using (Stream stream = request.GetRequestStream())
                 {
                     stream.Write(returnBytes, 0, returnBytes.Length);
