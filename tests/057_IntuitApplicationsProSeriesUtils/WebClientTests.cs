@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Intuit.Applications.ProSeries.Utils.Box;
 using Intuit.Applications.ProSeries.Utils.WebService;
 using Intuit.Applications.ProSeries.Utils.WebService.Resources;
@@ -43,6 +44,17 @@ namespace Tests.ProSeriesUtils
                 var web = new IntuitWebRequest { Method = "GET", Timeout = 10000 };
                 Assert.Equal("forms list", web.PostData(server.Url + "forms", "year=2021"));
                 Assert.Equal("GET", server.Requests[0].Method);
+            }
+        }
+
+        [Fact]
+        public void IntuitWebRequestPostsAccentedLettersAsUtf8()
+        {
+            using (var server = new LocalServer(r => LocalServer.Reply(200, "application/json", "got " + r.Text)))
+            {
+                var web = new IntuitWebRequest { ContentType = "application/json" };
+                Assert.Equal("got {\"city\":\"Montréal\"}", web.PostData(server.Url + "post", "{\"city\":\"Montréal\"}"));
+                Assert.Equal(Encoding.UTF8.GetBytes("{\"city\":\"Montréal\"}"), server.Requests[0].Body);
             }
         }
 

@@ -92,9 +92,9 @@ namespace Intuit.Applications.ProSeries.Utils.WebService
 
             HttpWebRequest request = CreateWebRequest(url);
 
-            // ASCII encoding turns every non-ASCII character into '?'. ContentLength is the byte
-            // count; for example, "a=é" gives 3 bytes, "a=?".
-            Encoding writeEncoding = new ASCIIEncoding();
+            // The body is sent as UTF-8, the same bytes as ASCII for ASCII text. ContentLength is
+            // the byte count; for example, "a=é" gives 4 bytes.
+            Encoding writeEncoding = new UTF8Encoding();
             byte[] returnBytes = writeEncoding.GetBytes(data);
 
             // No body is written for GET, and no ContentLength is declared for it.
