@@ -20,6 +20,28 @@ namespace Tests.WebconnectorBusinessModelCore
 
         internal static string Slot(string text) => Base64CodecHelper.EncodeBase64(text);
 
+        // File storage that, on the first write after During is set, runs During on another thread and gives it up to
+        // two seconds to finish before writing.
+        class InterleavingStorage : IFileStorage
+        {
+            readonly BinaryFileStorage file;
+            public Action During;
+            public System.Threading.Tasks.Task Other;
+            public InterleavingStorage(string folder) { file = new BinaryFileStorage(folder); }
+            public string Get(string key) => file.Get(key);
+            public void Store(string key, string content)
+            {
+                var during = During;
+                During = null;
+                if (during != null)
+                {
+                    Other = System.Threading.Tasks.Task.Run(during);
+                    Other.Wait(TimeSpan.FromSeconds(2));
+                }
+                file.Store(key, content);
+            }
+        }
+
         [Fact]
         public void RealmsArePersistedWithProtectedSlotAndReadBack()
         {
@@ -92,6 +114,21 @@ namespace Tests.WebconnectorBusinessModelCore
             var again = new ConfigurationManager(new BinaryFileStorage(folder));
             Assert.Equal(new[] { "a2" }, again.GetQBAppData("r1").Select(a => a.AppId));
             Assert.False(again.AreAppsConfigured());
+        }
+
+        [Fact]
+        public void AppDataAddedWhileAddRealmWritesTheFileIsKept()
+        {
+            string folder = NewFolder();
+            var storage = new InterleavingStorage(folder);
+            var mgr = new ConfigurationManager(storage);
+            storage.During = () => mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
+            mgr.AddRealm("r1", "a.qbw", Slot("s"));
+            Assert.True(storage.Other.Wait(TimeSpan.FromSeconds(10)));
+
+            var again = new ConfigurationManager(new BinaryFileStorage(folder));
+            Assert.True(again.IsRealmEnabled("r1"));
+            Assert.Equal(new[] { "a1" }, again.GetQBAppData("r1")?.Select(a => a.AppId));
         }
 
         [Fact]

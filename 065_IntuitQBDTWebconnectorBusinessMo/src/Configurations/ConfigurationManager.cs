@@ -61,12 +61,9 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
                     group.Enabled = 1;
                     group.IdSlot = DataProtection.Protect(idSlot);
                 }
+                Storage.Store("QBConfiguration", Configuration.Serialize());
+                Log.Debug("Saving realm data to config store");
             }
-
-            // The file is written after rwlock is released, so a concurrent change may be
-            // serialized at the same time.
-            Storage.Store("QBConfiguration", Configuration.Serialize());
-            Log.Debug("Saving realm data to config store");
         }
 
         public string GetIntuitIdentity(string groupid)
