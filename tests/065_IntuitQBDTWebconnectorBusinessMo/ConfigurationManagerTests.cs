@@ -132,6 +132,22 @@ namespace Tests.WebconnectorBusinessModelCore
         }
 
         [Fact]
+        public void AppDataAddedWhileUpdateRealmWritesTheFileIsKept()
+        {
+            string folder = NewFolder();
+            var storage = new InterleavingStorage(folder);
+            var mgr = new ConfigurationManager(storage);
+            mgr.AddRealm("r1", "a.qbw", Slot("s"));
+            storage.During = () => mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
+            mgr.UpdateRealm("r1", Slot("t"), false);
+            Assert.True(storage.Other.Wait(TimeSpan.FromSeconds(10)));
+
+            var again = new ConfigurationManager(new BinaryFileStorage(folder));
+            Assert.False(again.IsRealmEnabled("r1"));
+            Assert.Equal(new[] { "a1" }, again.GetQBAppData("r1")?.Select(a => a.AppId));
+        }
+
+        [Fact]
         public void ConcurrentReadersThenAWriterAllFinish()
         {
             var mgr = new ConfigurationManager(new BinaryFileStorage(NewFolder()));

@@ -106,9 +106,9 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
                 }
                 realm.Enabled = update ? 1 : 0;
                 realm.IdSlot = DataProtection.Protect(idSlot);
+                Storage.Store("QBConfiguration", Configuration.Serialize());
+                Log.Debug($"Saved data to config store for RealmGroup: {groupid}");
            }
-            Storage.Store("QBConfiguration", Configuration.Serialize());
-            Log.Debug($"Saved data to config store for RealmGroup: {groupid}");
         }
 
         public RealmGroup GetRealm(string groupId)
