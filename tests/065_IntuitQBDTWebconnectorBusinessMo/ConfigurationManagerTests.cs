@@ -148,6 +148,23 @@ namespace Tests.WebconnectorBusinessModelCore
         }
 
         [Fact]
+        public void AppListBeingWalkedIsNotChangedByARemovalOnAnotherThread()
+        {
+            var mgr = new ConfigurationManager(new BinaryFileStorage(NewFolder()));
+            mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
+            mgr.AddQBAppData("r1", new QBAppData { AppId = "a2", AppName = "Second" });
+            var walked = new System.Collections.Generic.List<string>();
+            foreach (var app in mgr.GetQBAppData("r1"))
+            {
+                if (walked.Count == 0)
+                    Assert.True(System.Threading.Tasks.Task.Run(() => mgr.RemoveQBAppData("r1", "a1")).Wait(TimeSpan.FromSeconds(10)));
+                walked.Add(app.AppId);
+            }
+            Assert.Equal(new[] { "a1", "a2" }, walked);
+            Assert.Equal(new[] { "a2" }, mgr.GetQBAppData("r1").Select(a => a.AppId));
+        }
+
+        [Fact]
         public void ConcurrentReadersThenAWriterAllFinish()
         {
             var mgr = new ConfigurationManager(new BinaryFileStorage(NewFolder()));

@@ -175,7 +175,8 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
         }
 
         /// <summary>
-        /// Returns null for an unknown realm, otherwise the live app list of that realm.
+        /// Returns null for an unknown realm, otherwise a copy of that realm's app list taken under
+        /// rwlock, so a caller walking it is not disturbed by apps added or removed meanwhile.
         /// </summary>
         public List<QBAppData> GetQBAppData(string realmId)
         {
@@ -186,7 +187,7 @@ namespace Intuit.QBDT.Webconnector.BusinessModel.Core.Configurations
                if (instance == null)
                    return null;
 
-               return instance.QBAppGroup;
+               return instance.QBAppGroup.ToList();
            });
         }
 
