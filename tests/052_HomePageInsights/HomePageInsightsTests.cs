@@ -85,6 +85,16 @@ namespace Tests.HomePageInsightsTests
         }
     
         [Fact]
+        public void PdfTheHostDidNotWriteIsReportedAsNotSaved()
+        {
+            // As InsightsMainUserControl.PrintAsPdf hands over its XPS; the host stand-in answers failure.
+            string xps = Path.Combine(dir, "Insights.xps"), pdf = Path.Combine(dir, "Insights.pdf");
+            File.WriteAllText(xps, "xps");
+            Assert.False(QBProxy.PrintXPSToPDF(xps, pdf));
+            Assert.Contains("QBDomain SaveXPSAsPDF " + xps + " " + pdf, File.ReadAllText(Path.Combine(dir, "HostCalls.log")));
+        }
+    
+        [Fact]
         public void IpdPlacementIsFetchedFilledWithAceValuesAndTurnedIntoThePost()
         {
             File.AppendAllText(Path.Combine(dir, "host.ini"), "[ACE]\nCompanyType=Retail\n");

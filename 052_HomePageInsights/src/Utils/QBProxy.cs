@@ -631,9 +631,8 @@ namespace HomePageInsights.Utils
             bool bRetValue = true;
             try
             {
-                // Returns true unless the call threw. The bool returned by SaveXPSAsPDF is not
-                // checked.
-                SaveXPSAsPDF(xpsFileFullName, pdfFileFullName);
+                // Returns what SaveXPSAsPDF returns, or false if the call threw.
+                bRetValue = SaveXPSAsPDF(xpsFileFullName, pdfFileFullName);
             }
             catch (Exception exception)
             {
