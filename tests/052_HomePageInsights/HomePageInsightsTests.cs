@@ -85,6 +85,20 @@ namespace Tests.HomePageInsightsTests
         }
     
         [Fact]
+        public void DominantColourAveragesOnlyTheColouredPixels()
+        {
+            using (var chart = new System.Drawing.Bitmap(2, 2))
+            {
+                chart.SetPixel(0, 0, System.Drawing.Color.FromArgb(200, 100, 50));
+                chart.SetPixel(0, 1, System.Drawing.Color.FromArgb(200, 100, 50));
+                chart.SetPixel(1, 0, System.Drawing.Color.White);
+                chart.SetPixel(1, 1, System.Drawing.Color.White);
+                var colour = ImageSerializer.GetDominantColor(chart);
+                Assert.Equal(new[] { 200, 100, 50 }, new int[] { colour.R, colour.G, colour.B });
+            }
+        }
+
+        [Fact]
         public void PdfTheHostDidNotWriteIsReportedAsNotSaved()
         {
             // As InsightsMainUserControl.PrintAsPdf hands over its XPS; the host stand-in answers failure.

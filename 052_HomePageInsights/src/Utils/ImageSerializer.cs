@@ -122,9 +122,8 @@ namespace HomePageInsights.Utils
         private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
-        /// Averages colour over the image, skipping pure white and pure black pixels in the sums
-        /// while still counting them in totPix, so those pixels darken the average. An empty image
-        /// gives totPix 0 and a divide-by-zero.
+        /// Averages colour over the image, skipping pure white and pure black pixels; an image with
+        /// no other pixels gives black. An empty image gives totPix 0 and a divide-by-zero.
         /// </summary>
         public static System.Drawing.Color GetDominantColor(System.Drawing.Bitmap imageBitmap)
         {
@@ -132,6 +131,7 @@ namespace HomePageInsights.Utils
             int green = 0;
             int blue = 0;
             int totPix = 0;
+            int colPix = 0;
 
             for (int x = 0; x < imageBitmap.Width; x++)
             {
@@ -147,14 +147,16 @@ namespace HomePageInsights.Utils
                             red += clr.R;
                             green += clr.G;
                             blue += clr.B;
+                            colPix++;
                         }
                     }
                     // Example: 2 pixels of (200,100,50) plus 2 white pixels average to
-                    // (100,50,25).
+                    // (200,100,50).
                     totPix++;
                 }
             }
 
+            if (colPix > 0) totPix = colPix;
             red = red/totPix;
             green = green/totPix;
             blue = blue/totPix;
