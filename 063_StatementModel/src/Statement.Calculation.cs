@@ -230,11 +230,11 @@ namespace StatementModel
                 subtotalFormula = Regex.Replace(subtotalFormula, cellIds[index] + @"(?!\d)", "{" + operandNames[index] + "}", RegexOptions.IgnoreCase);
             }
 
-            if (rangeCellIds != null && rangeCellIds.Count > 0)
+            // Convert Cell references to Rows; a range whose rows all lie beyond the statement
+            // resolves none and is left as written.
+            RowCollection rangeRows = rangeCellIds != null && rangeCellIds.Count > 0 ? GetRowsFromCells(rangeCellIds) : null;
+            if (rangeRows != null && rangeRows.Count > 0)
             {
-                // Convert Cell references to Rows
-                RowCollection rangeRows = GetRowsFromCells(rangeCellIds);
-
                 // This pattern only matches after the cell ids above have been rewritten to
                 // "{name}" form, so the replacement loop must run first.
                 string replaceRangeRegexString = @"SUM\(\{" + rangeRows[0].Name + @"\}:\{" + rangeRows[rangeRows.Count - 1].Name + @"\}";

@@ -240,6 +240,20 @@ namespace Tests.StatementModelPart
         }
 
         [Fact]
+        public void AFormulaTypedOnAGroupFooterOverRowsPastTheLastRowIsKeptAsWritten()
+        {
+            StatementBook book = _company.NewBook();
+            Statement s = _company.Create(book, "Income.xml", StatementTypes.IncomeStatement);    // 9 rows
+            Row footer = s.Rows["TotalRevenue"];
+
+            s.UpdateFromFormula("=ROUND(SUM(B30:B40),2)", 1, s.Rows.IndexOf(footer));
+
+            Assert.Equal(RowType.GroupSubtotal, footer.RowType);
+            Assert.Equal("=ROUND(SUM(B30:B40),2)", footer.AmountFormula);
+            Assert.Empty(footer.AmountFormulaOperands);
+        }
+
+        [Fact]
         public void AFormulaOverRowsOneAndTenKeepsBothOperandsOnASubtotalAndATotal()
         {
             StatementBook book = _company.NewBook();
