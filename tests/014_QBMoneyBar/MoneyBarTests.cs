@@ -182,6 +182,23 @@ namespace Tests.QBMoneyBarTests
         }
 
         [Fact]
+        public void OpenStatus_ShowsUnpaidRowsOfTheDateRangeOnly()
+        {
+            LoadTransactions();
+            QBMoneyBarViewModal viewModel = QBMoneyBarViewModal.Instance;
+            viewModel.MoneyBarXML = "<MoneyBar><AllTxnList>" +
+                Txn(14, "Payment", "Baker", "", "true", 300m, 0m, DateTime.Today.AddDays(-120), null) + "</AllTxnList></MoneyBar>";
+
+            viewModel.IndexForSelectedType = 0;
+            viewModel.ChangeSelectedType();
+            viewModel.SelectedIndex = 1;                                 // Open
+            viewModel.ChangeTxnStatus();
+            viewModel.IndexForSelectedDateType = 1;                      // Last 90 days
+
+            Assert.Equal(new[] { 11, 12 }, QBMoneyBarDataRepository.Instance.QBAllIncomeTransactionEntityCollectionCacheList.Select(t => t.TransId).OrderBy(id => id));
+        }
+
+        [Fact]
         public void CustomerList_KeepsTheAllEntryAndEachCustomerOnce()
         {
             QBMoneyBarViewModal.Instance.AllCustomerNameXML = "<Customers><AllCustomerData>" + Customer(5, "Adams", "a@example.com") +

@@ -819,11 +819,10 @@ namespace QBMoneyBar.Model
                             }
                             break;
                         }
-                    // Keeps a transaction that is unpaid, or whose date falls outside the current
-                    // range. A paid transaction inside the range is the only kind left out.
+                    // Keeps a transaction that is unpaid and dated inside the current range.
                     case FilterCriteria.FILTER_BY_ALL_OPENTXN:
                         {
-                            if (!txn.Ispaid || !(txn.TransactionDate <= _Todate && txn.TransactionDate >= _Fromdate))
+                            if (!txn.Ispaid && (txn.TransactionDate <= _Todate && txn.TransactionDate >= _Fromdate))
                             {
                                 bIsAdd = true;
                             }
@@ -1292,14 +1291,14 @@ namespace QBMoneyBar.Model
         }
 
         /// <summary>
-        /// Keeps every unpaid transaction, plus every transaction dated outside the current range
-        /// whether paid or not. This matches the rule in AddDataToEntityList.
+        /// Keeps every unpaid transaction dated inside the current range. This matches the rule in
+        /// AddDataToEntityList.
         /// </summary>
         public void ShowAllOpenTxn()
         {
             IEnumerable<QBAllIncomeTransactionEntity> enumerator = (from x in _qbAllIncomeTransactionEntityList
                                                                     where ((!x.Ispaid)
-                                                                          || !(x.TransactionDate <= _Todate && x.TransactionDate >= _Fromdate))
+                                                                          && (x.TransactionDate <= _Todate && x.TransactionDate >= _Fromdate))
                                                                     select x);
 
             PopulateCacheWithEnumerator(enumerator);
