@@ -3461,14 +3461,12 @@ namespace QBMoneyBar.ViewModel
                     QBMoneyBarDataRepository.Instance.QBMissingEmailIdList.Clear();
                     // This builds one entry per customer name. The IndexOf check is evaluated
                     // lazily as the foreach runs, so it also sees entries added earlier in the
-                    // same pass; two invoices for one customer give one entry. Each row's Name
-                    // must equal some CustomerFullName in the customer list. Otherwise
-                    // FirstOrDefault yields null, reading RecNum throws, and that exception is not
-                    // caught here.
+                    // same pass; two invoices for one customer give one entry. A row whose Name
+                    // matches no CustomerFullName in the customer list gets CustID 0.
                     foreach (
                         QBMissingEmailIdStructure missingEmailIdStruct in selectedList.Select(qbTransactionEnt => new QBMissingEmailIdStructure
                                                                                                       {
-                                                                                                          CustID = QBAllCsutomerDatacollection.Where(X => X.CustomerFullName == qbTransactionEnt.Name).FirstOrDefault().RecNum,
+                                                                                                          CustID = QBAllCsutomerDatacollection.Where(X => X.CustomerFullName == qbTransactionEnt.Name).FirstOrDefault()?.RecNum ?? 0,
                                                                                                           CustomerName = qbTransactionEnt.Name,
                                                                                                           EmailId = qbTransactionEnt.Email
                                                                                                       }).Select(missingEmailIdStruct => new { missingEmailIdStruct, indexRecNum = QBMoneyBarDataRepository.Instance.QBMissingEmailIdList.IndexOf(QBMoneyBarDataRepository.Instance.QBMissingEmailIdList.Where(x => x.CustomerName == missingEmailIdStruct.CustomerName).FirstOrDefault()) }).Where(
