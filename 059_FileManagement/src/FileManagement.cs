@@ -194,14 +194,15 @@ namespace FileManagement
 
         /// <summary>
         /// Fills both arrays from index 0, with names only and full paths at matching indexes. Both
-        /// arrays must be large enough for every split element, because a 21st element in a 20-slot
-        /// array throws IndexOutOfRangeException.
+        /// arrays need one slot per listed file, because a 21st file in a 20-slot array throws
+        /// IndexOutOfRangeException.
         /// </summary>
         public static int TokenizeINIList(String iniList, ref String[] programFileList, ref String[] fullPathFileList)
         {
             int i = 0;
 
             String[] fileArray = iniList.Split('|');
+            Array.Resize(ref fileArray, fileArray.Length - 1);
 
             foreach (String file in fileArray)
             {
@@ -210,10 +211,10 @@ namespace FileManagement
                 i++;
             }
 
-            // Split yields one more element than there are separators, and the last element is not
-            // counted. For example, "a.qbw|b.qbw|" splits into "a.qbw", "b.qbw" and "", so this
-            // returns 2. An empty string returns 0.
-            return i - 1;
+            // Split yields one more element than there are separators, and the last element is neither
+            // stored nor counted. For example, "a.qbw|b.qbw|" splits into "a.qbw", "b.qbw" and "", so
+            // this returns 2. An empty string returns 0.
+            return i;
         }
 
         private static void WriteToLog(String message)

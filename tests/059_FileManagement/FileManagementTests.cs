@@ -113,6 +113,22 @@ namespace Tests.FileManagementTool
         }
 
         [Fact]
+        public void TwentyCompanyFilesUnderProgramFolderAreAllListed()
+        {
+            string[] files = Enumerable.Range(1, 20).Select(i => Path.Combine(_program, "Company" + i + ".qbw")).ToArray();
+            foreach (string file in files)
+                File.WriteAllText(file, "C");
+            WriteIni(files);
+            List<string> listed = null;
+            Answering(() => RunMain(_ini, _common), f =>
+            {
+                listed = ((ListBox)f.Controls.Find("_companyListBox", true)[0]).Items.Cast<string>().ToList();
+                return true;
+            });
+            Assert.Equal(files.Select(Path.GetFileName).OrderBy(n => n), listed);
+        }
+
+        [Fact]
         public void MoveMovesBothFilesAndReportsThemMoved()
         {
             MoveFilesForm form = ShownMoveForm();
