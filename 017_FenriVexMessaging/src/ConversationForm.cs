@@ -310,9 +310,10 @@ namespace FenriVexMessaging
 
         private void ConversationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // This cancels every close request whatever its CloseReason, including Escape from the
-            // KeyPress handler, until the notification is hidden, cancelled or times out.
-            if (_notificationVisible)
+            // This cancels the user's close (UserClosing), including Escape from the KeyPress handler,
+            // until the notification is hidden, cancelled or times out. An application exit or a
+            // Windows shutdown still closes the window.
+            if (_notificationVisible && e.CloseReason == CloseReason.UserClosing)
             {
                 // ignore close, as user didn't close the application/conversation form
                 e.Cancel = true;

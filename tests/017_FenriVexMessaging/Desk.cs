@@ -79,7 +79,9 @@ namespace Tests.MessengerProgram
 
         public void Stop()
         {
-            if (form != null && !form.IsDisposed)
+            // After Application.Exit the loop has ended and nothing is left to shut down, though MainForm may stay
+            // undisposed: Mono drops from OpenForms a form whose window it recreated, as MainForm's when it hides.
+            if (form != null && !form.IsDisposed && thread.IsAlive)
                 form.Invoke(new Action(() => Call(form, "ShutDownApplication")));
             thread.Join(Patience);
             memory.Close();
@@ -182,6 +184,25 @@ namespace Tests.MessengerProgram
                 chat.ShowNotificationPanel(0, 0, 0, new QBIMMsg { Sender = sender, Action = QBInterAppCmds.ActionsToQB.CancelCoCloseMsg });
                 return Field<System.Windows.Forms.Timer>(chat, "timerLogOutCompany").Enabled;
             });
+        }
+
+        /// <summary>The user's Escape in the conversation with the user: whether the window stays open.</summary>
+        public bool ChatStaysOpenOnEscape(string user)
+        {
+            ConversationForm chat = Until(() => Run(() => Chat(user)));
+            return Run(() =>
+            {
+                Call(chat, "ConversationForm_KeyPress", chat, new KeyPressEventArgs((char)Keys.Escape));
+                return !chat.IsDisposed && chat.Visible;
+            });
+        }
+
+        /// <summary>Application.Exit in the messenger's process: whether no window refuses it and its message loop ends.</summary>
+        public bool EndsOnApplicationExit()
+        {
+            var exit = new System.ComponentModel.CancelEventArgs();
+            Run(() => { Application.Exit(exit); return 0; });
+            return !exit.Cancel && thread.Join(Patience);
         }
 
         // ---- the accounting program's side ----

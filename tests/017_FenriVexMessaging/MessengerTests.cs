@@ -92,6 +92,18 @@ namespace Tests.MessengerProgram
         }
 
         [Fact]
+        public void TheCloseNoticeHoldsTheUsersEscapeButNotAnApplicationExit()
+        {
+            Eventually(aliceDesk.Users, bob + "  -  Online");
+            // 10 minutes away and no time to log out: the notice stays until the admin cancels it.
+            aliceDesk.PostFromHost(QBInterAppCmds.ActionsFromQB.QBMsgCloseCompanyFileAfterSave, "10~0~1~");
+            Assert.Equal(alice + "~10", bobDesk.HostReceived());
+
+            Assert.True(bobDesk.ChatStaysOpenOnEscape(alice));
+            Assert.True(bobDesk.EndsOnApplicationExit());
+        }
+
+        [Fact]
         public void TheHostsOpenMessagingUIMessageOpensAChatWithItsText()
         {
             Eventually(aliceDesk.Users, bob + "  -  Online");
