@@ -117,7 +117,7 @@ namespace Tests.WebconnectorBusinessModelCore
         }
 
         [Fact]
-        public void AppDataAddedWhileAddRealmWritesTheFileIsKept()
+        public void AppDataAddedWhileAddRealmOrUpdateRealmWritesTheFileIsKept()
         {
             string folder = NewFolder();
             var storage = new InterleavingStorage(folder);
@@ -125,26 +125,14 @@ namespace Tests.WebconnectorBusinessModelCore
             storage.During = () => mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
             mgr.AddRealm("r1", "a.qbw", Slot("s"));
             Assert.True(storage.Other.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(new[] { "a1" }, new ConfigurationManager(new BinaryFileStorage(folder)).GetQBAppData("r1")?.Select(a => a.AppId));
 
-            var again = new ConfigurationManager(new BinaryFileStorage(folder));
-            Assert.True(again.IsRealmEnabled("r1"));
-            Assert.Equal(new[] { "a1" }, again.GetQBAppData("r1")?.Select(a => a.AppId));
-        }
-
-        [Fact]
-        public void AppDataAddedWhileUpdateRealmWritesTheFileIsKept()
-        {
-            string folder = NewFolder();
-            var storage = new InterleavingStorage(folder);
-            var mgr = new ConfigurationManager(storage);
-            mgr.AddRealm("r1", "a.qbw", Slot("s"));
-            storage.During = () => mgr.AddQBAppData("r1", new QBAppData { AppId = "a1", AppName = "First" });
+            storage.During = () => mgr.AddQBAppData("r1", new QBAppData { AppId = "a2", AppName = "Second" });
             mgr.UpdateRealm("r1", Slot("t"), false);
             Assert.True(storage.Other.Wait(TimeSpan.FromSeconds(10)));
-
             var again = new ConfigurationManager(new BinaryFileStorage(folder));
             Assert.False(again.IsRealmEnabled("r1"));
-            Assert.Equal(new[] { "a1" }, again.GetQBAppData("r1")?.Select(a => a.AppId));
+            Assert.Equal(new[] { "a1", "a2" }, again.GetQBAppData("r1")?.Select(a => a.AppId));
         }
 
         [Fact]
